@@ -1,0 +1,235 @@
+using UnityEngine;
+
+/// <summary>
+/// Tuning for one enemy type: movement, push and attack constants, difficulty-scaled getters and
+/// face animation tables. Every member is static, so instances carry no serialized state and all
+/// values come only from these initializers.
+/// </summary>
+[System.Serializable]
+public class NPC_40_Data
+{
+    
+	// Info
+	[System.NonSerialized]
+	public static float NORMAL_MOVE_ANIMATION_SPEED		= 66f;
+	
+	[System.NonSerialized]
+	public static float MAX_NORMAL_MOVE_SPEED			= 66f;	
+	
+	[System.NonSerialized]
+	public static float MAX_MOVE_INTERACT_RADIUS		= 120f; 
+	
+	[System.NonSerialized]
+	public static float MIN_MOVE_INTERACT_RADIUS		= 1f;	
+	
+	/// <summary>
+	/// 16 × 54.125 evaluates to 866.
+	/// </summary>
+	[System.NonSerialized]
+	public static float MOVE_K_PUSH_FACTOR				= 16f * 54.125f;
+	
+	[System.NonSerialized]
+	private	static float SHILD_HP_MAX_VALUE				= 70f;
+	   
+	[System.NonSerialized]
+	private	static float HP_MAX_VALUE					= 50f;
+	
+	[System.NonSerialized]
+	private	static float ATTACK_VALUE					= 0.75f;
+	
+	// 공격당했을때 플레이어 스피드에 대한 비율
+	// ex)	0.3 -> 30% 감소
+	[System.NonSerialized]
+	private static float PLAYER_SPEED_RATIO_UNDER_ATTACK	= 0.33333f;	
+
+	[System.NonSerialized]
+	private static float KILL_NPC_EXP						= 7f;
+	
+	[System.NonSerialized]
+	public static float ATTACK_FREEZING_TIME				= 0.11f;
+	
+	[System.NonSerialized]
+	public static float RUSH_ATTACK_RADIUS					= 90f;	// 상대을 향한 Radius Max
+	
+	[System.NonSerialized]
+	public static float NEAR_ATTACK_RADIUS					= 45f;	// 가까이서 공격할때 상대을 향한 Radius Max
+	
+	[System.NonSerialized]
+	public static float FAR_ATTACK_RADIUS					= 100f;	// 멀리서 공격할때 상대을 향한 Radius Max
+
+	[System.NonSerialized]
+	public static float ATTACK_RANGE_Z_RATIO				= 0.8f; // Z Range Ratio (= 0.8)
+	
+	/// <summary>
+	/// 16 × 50 evaluates to 800.
+	/// </summary>
+	[System.NonSerialized]
+	public static float RUSH_TO_ATTACK_SPEED				= 16f * 50f;	// 돌진할때 목표 Pos으로 가는 고정 스피드
+		
+	[System.NonSerialized]
+	public static int CREATE_COLLISION_RADIUS				= 60;
+	
+	/// <summary>
+	/// 50 × 2 evaluates to 100.
+	/// </summary>
+	[System.NonSerialized]
+	public static int SHOOTING_COLLISION_RADIUS				= 50 * 2;
+	
+	[System.NonSerialized]
+	public static float ATTACK_FROM_BEHIND_BONUS			= 2f;
+		
+	/// <summary>
+	/// Reads the same HP ratio list as GET_HP_MAX_VALUE, so shield and HP scale together with
+	/// difficulty. hardLevel must index inside that list or the array access throws.
+	/// </summary>
+	public static float GET_SHILD_HP_MAX_VALUE( int hardLevel )
+	{
+		return NPC_40_Data.SHILD_HP_MAX_VALUE * NPCData.HARD_LEVEL_HP_RATIO_LIST[ hardLevel ];
+	}
+	
+	/// <summary>
+	/// hardLevel must index inside HARD_LEVEL_HP_RATIO_LIST. For example, a ratio of 1.5 turns the
+	/// base 50 into 75.
+	/// </summary>
+	public static float GET_HP_MAX_VALUE( int hardLevel )
+	{
+		return NPC_40_Data.HP_MAX_VALUE * NPCData.HARD_LEVEL_HP_RATIO_LIST[ hardLevel ];
+	}
+	
+	public static float GET_ATTACK_VALUE( int hardLevel )
+	{
+		return NPC_40_Data.ATTACK_VALUE * NPCData.HARD_LEVEL_ATTACK_RATIO_LIST[ hardLevel ];
+	}
+	
+	/// <summary>
+	/// hardLevel is ignored, so every level gets the same 0.33333.
+	/// </summary>
+	public static float GET_PLAYER_SPEED_RATIO_UNDER_ATTACK( int hardLevel )
+	{
+		return NPC_40_Data.PLAYER_SPEED_RATIO_UNDER_ATTACK;
+	}
+	
+	/// <summary>
+	/// The int cast truncates toward zero. For example, a ratio of 1.5 gives 7 × 1.5 = 10.5, paid
+	/// out as 10.
+	/// </summary>
+	public static int GET_KILL_NPC_EXP( int hardLevel )
+	{
+		return (int)( NPC_40_Data.KILL_NPC_EXP * NPCData.HARD_LEVEL_EXP_RATIO_LIST[ hardLevel ] );
+	}
+	
+	// Texture
+	[System.NonSerialized]
+	public static float 		NPC_NORMAL_FACE_TIME				= 0.1f;	// sec	
+	
+	/// <summary>
+	/// Pixel positions divided by the 256-pixel sheet size. Corners run (x0,y0), (x1,y0), (x0,y1),
+	/// (x1,y1), and the longer lists repeat that order for each frame.
+	/// </summary>
+	[System.NonSerialized]
+	public static Vector2[] 	NPC_NORMAL_FACE_UV_LIST				=	new Vector2[] {
+																			new Vector2(129f/256f,  86f / 256f), 
+																			new Vector2(214.5f/256f,  86f / 256f), 
+																			new Vector2(129f/256f, 170f / 256f), 
+																			new Vector2(214.5f/256f, 170f / 256f),	
+																		};
+	
+	[System.NonSerialized]
+	public static int 			NPC_NORMAL_FACE_ID					= 10;	
+	
+	[System.NonSerialized]
+	public static float[] 		NPC_NORMAL_FACE_SEQUENCE_TIME		= new float[1];
+	
+	[System.NonSerialized]
+	public static int[] 		NPC_NORMAL_FACE_SEQUENCE_ID			= new int[1];	// 0, 1
+	
+	[System.NonSerialized]
+	public static float 		NPC_FLAP_FACE_TIME					= 0.125f;	
+	
+	/// <summary>
+	/// Two frames of four corners, one frame per start time in NPC_FLAP_FACE_SEQUENCE_TIME.
+	/// </summary>
+	[System.NonSerialized]
+	public static Vector2[] 	NPC_FLAP_FACE_UV_LIST				= new Vector2[] {
+																			new Vector2( 80.5f/256f, 171f / 256f), 
+																			new Vector2(166f/256f, 171f / 256f), 
+																			new Vector2( 80.5f/256f, 255f / 256f), 
+																			new Vector2(166f/256f, 255f / 256f),	
+																			new Vector2(167f/256f, 171f / 256f), 
+																			new Vector2(252.5f/256f, 171f / 256f), 
+																			new Vector2(167f/256f, 255f / 256f), 
+																			new Vector2(252.5f/256f, 255f / 256f),
+																		};
+	
+	[System.NonSerialized]
+	public static int 			NPC_FLAP_FACE_ID					= 10;	
+	
+	[System.NonSerialized]
+	public static float[] 		NPC_FLAP_FACE_SEQUENCE_TIME			= new float[2] { 0f, 0.1f };
+	
+	[System.NonSerialized]
+	public static int[] 		NPC_FLAP_FACE_SEQUENCE_ID			= new int[1];	// 0, 1
+	
+	[System.NonSerialized]
+	public static float 		NPC_HIT_FACE_TIME					= 1f;	
+	/// <summary>
+	/// Four frames of four corners. Frames 1 and 3 repeat the second flap frame and frame 2 repeats
+	/// the first, so moving a flap rectangle means editing these copies too.
+	/// </summary>
+	[System.NonSerialized]
+	public static Vector2[] 	NPC_HIT_FACE_UV_LIST				= new Vector2[] {
+																			new Vector2( 42.5f/256f,  86f / 256f), 
+																			new Vector2(128f/256f,  86f / 256f), 
+																			new Vector2( 42.5f/256f, 170f / 256f), 
+																			new Vector2(128f/256f, 170f / 256f),
+																			new Vector2(167f/256f, 171f / 256f), 
+																			new Vector2(252.5f/256f, 171f / 256f), 
+																			new Vector2(167f/256f, 255f / 256f), 
+																			new Vector2(252.5f/256f, 255f / 256f),
+																			new Vector2( 80.5f/256f, 171f / 256f), 
+																			new Vector2(166f/256f, 171f / 256f), 
+																			new Vector2( 80.5f/256f, 255f / 256f), 
+																			new Vector2(166f/256f, 255f / 256f),	
+																			new Vector2(167f/256f, 171f / 256f), 
+																			new Vector2(252.5f/256f, 171f / 256f), 
+																			new Vector2(167f/256f, 255f / 256f), 
+																			new Vector2(252.5f/256f, 255f / 256f),		
+																		};
+	
+	[System.NonSerialized]
+	public static int 			NPC_HIT_FACE_ID						= 10;	
+	
+	/// <summary>
+	/// Start times ascend and stay below NPC_HIT_FACE_TIME of 1. Entry i pairs with
+	/// NPC_HIT_FACE_SEQUENCE_ID[i], so keep both arrays the same length.
+	/// </summary>
+	[System.NonSerialized]
+	public static float[] 		NPC_HIT_FACE_SEQUENCE_TIME			= new float[4] {0f, 0.85f, 0.9f, 0.975f};
+	
+	[System.NonSerialized]
+	public static int[] 		NPC_HIT_FACE_SEQUENCE_ID			= new int[4] { 0, 1, 2, 3 };
+	
+	/// <summary>
+	/// 99999 s is roughly 27.8 hours, which keeps the die face up instead of letting it time out.
+	/// </summary>
+	[System.NonSerialized]
+	public static float 		NPC_DIE_FACE_TIME					= 99999f;
+	
+	[System.NonSerialized]
+	public static Vector2[] 	NPC_DIE_FACE_UV_LIST				= new Vector2[] {
+																			new Vector2( 80.5f/256f,   1f / 256f), 
+																			new Vector2(166f/256f,   1f / 256f),
+																			new Vector2( 80.5f/256f,  85f / 256f), 
+																			new Vector2(166f/256f,  85f / 256f),
+																		};
+	
+	[System.NonSerialized]
+	public static int 			NPC_DIE_FACE_ID						= 10;	
+	
+	[System.NonSerialized]
+	public static float[] 		NPC_DIE_FACE_SEQUENCE_TIME			= new float[1];
+	
+	[System.NonSerialized]
+	public static int[] 		NPC_DIE_FACE_SEQUENCE_ID			= new int[1];	// 0, 1
+	
+}

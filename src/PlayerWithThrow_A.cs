@@ -1,0 +1,40 @@
+using UnityEngine;
+using BasicLevelDefs;
+
+/// <summary>
+/// Grenade variant that passes HP, countdown, activation and count settings unscaled. No player
+/// attack or range ratio is applied.
+/// </summary>
+[System.Serializable]
+public class PlayerWithThrow_A : PlayerWithThrow
+{
+	protected int HP_MAX;
+	protected float COUNT_DOWN_TIME;
+	protected float ACTIVE_RATIO;
+	protected int LIMITED_NUMBER;
+	protected float ACTIVE_RANGE_RADIUS;
+
+	protected override void CreateThrower()
+	{
+		Vector3 _bulletInitDirVec = BULLET_INIT_POSITION_SHIFT;
+		Vector2 _bulletInitSpeedXRange = BULLET_INIT_SPEED_X_RANGE;
+		if (_currentState == BasePlayerState.RUN)
+		{
+			// Running adds a quarter of move speed to both ends of the x speed range: (4, 6) at
+			// speed 8 becomes (6, 8).
+			_bulletInitSpeedXRange.x += _basicPlayer.GetMoveSpeed() * 0.25f;
+			_bulletInitSpeedXRange.y += _basicPlayer.GetMoveSpeed() * 0.25f;
+		}
+		// Only the spawn offset's x is mirrored; the speed range stays positive and facing is
+		// passed as a flag.
+		if (_basicPlayer.IsFaceLeft())
+		{
+			_bulletInitDirVec.x = -_bulletInitDirVec.x;
+			MonoBasicLevel.levelManager.GetDynamicObjectManager().CreateThrower_1(_basicPlayer.GetPosition() + _bulletInitDirVec, _basicPlayer.IsFaceLeft(), _bulletInitSpeedXRange, BULLET_INIT_SPEED_Y_RANGE, BULLET_INIT_SPEED_Z_RANGE, BULLET_ROTATE_SPEED, BULLET_HIT_GROUND_LIMITED, _basicPlayer, _basicPlayer.GetRuntimeID(), HP_MAX, COUNT_DOWN_TIME, ACTIVE_RATIO, LIMITED_NUMBER, ACTIVE_RANGE_RADIUS);
+		}
+		else
+		{
+			MonoBasicLevel.levelManager.GetDynamicObjectManager().CreateThrower_1(_basicPlayer.GetPosition() + _bulletInitDirVec, _basicPlayer.IsFaceLeft(), _bulletInitSpeedXRange, BULLET_INIT_SPEED_Y_RANGE, BULLET_INIT_SPEED_Z_RANGE, BULLET_ROTATE_SPEED, BULLET_HIT_GROUND_LIMITED, _basicPlayer, _basicPlayer.GetRuntimeID(), HP_MAX, COUNT_DOWN_TIME, ACTIVE_RATIO, LIMITED_NUMBER, ACTIVE_RANGE_RADIUS);
+		}
+	}
+}
