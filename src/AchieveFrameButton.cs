@@ -15,6 +15,44 @@ public class AchieveFrameButton : SimpleRectButtonBase , IVerticalScrollerFrame{
 	[System.NonSerialized]
 	static int _HEIGHT_INTERVAL = 150;
 	
+	[System.NonSerialized]
+	static string _FRAME_RESOURCES_PATH = "Menus/Achieve/AchieveFrame";
+	
+	/// <summary>
+	/// One row for an achievement: its icon at the left, its name, description, points and
+	/// progress (completed / needed, or the accomplished text once done).
+	/// </summary>
+	public AchieveFrameButton(int achieveID) : this(achieveID, Object.Instantiate(Resources.Load(_FRAME_RESOURCES_PATH)) as GameObject){
+	}
+	
+	private AchieveFrameButton(int achieveID, GameObject frameView) : base(frameView.transform.Find("BG"), frameView.transform.Find("BG"), _WIDTH, _HEIGHT){
+		_achieveID = achieveID;
+		_frameView = frameView;
+		_frameView.name = "AchieveFrame" + achieveID;
+		
+		CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(_frameView.transform.Find("TitleText"), AchivementGeneralLogicData.NAME_LIST[_achieveID]);
+		CommonMenuUIData.SetupSkillDescriptionTextDirectly(_frameView.transform.Find("DescriptionText"), AchivementGeneralLogicData.DESC_LIST[_achieveID]);
+		
+		string points = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.ACHIEVEMENT_POINT_TEXT_ID);
+		if(points.Contains("#1"))
+			points = points.Replace("#1", string.Empty + AchivementGeneralLogicData.POINT_LIST[_achieveID]);
+		else
+			points = AchivementGeneralLogicData.POINT_LIST[_achieveID] + points;
+		CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(_frameView.transform.Find("PointText"), points);
+		
+		if(AchivementGeneralLogic.IsAchivementFinished(_achieveID))
+			CommonMenuUIData.SetupStoreFrameTitleFrontText(_frameView.transform.Find("ProgressText"), CommonMenuUIData.ACHIEVEMENT_ACOMPLISHED_TEXT_ID);
+		else
+			CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(_frameView.transform.Find("ProgressText"), AchivementGeneralLogic.GetAchivementCompleted(_achieveID) + "/" + AchivementGeneralLogicData.FLAG_LIST[_achieveID]);
+		
+		// The icon is a square of the row's height at its left end, just in front of it, and moves
+		// with the row.
+		_achieveIconTransform = (Object.Instantiate(Resources.Load(AchivementGeneralLogicData.ACHIEVE_ICON_RESOURCES_PATH[_achieveID])) as GameObject).transform;
+		_achieveIconTransform.localScale = Vector3.one * 0.76f;
+		_achieveIconTransform.position = new Vector3(_frameView.transform.position.x - _WIDTH / 2 + _HEIGHT / 2, _frameView.transform.position.y, _frameView.transform.position.z - 1);
+		_achieveIconTransform.parent = _frameView.transform;
+	}
+	
 	public override void OnActiveHandler(){
 
 	}

@@ -7,6 +7,8 @@ public class AchivementGeneralLogic {
 
 	[NonSerialized] private static bool _hasUncheckAchievement = false;
 	[NonSerialized] private static string _keyPrefix = "AchieveState_";
+	// One frozen NPC killed: the count added to the frozen-kill achievement.
+	[NonSerialized] public static int FROZEN_MAN = 1;
 	
 	public static void Init(){		
 		

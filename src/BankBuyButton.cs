@@ -37,7 +37,7 @@ public class BankBuyButton : SimpleRectButtonBase
                 if (!Bonjour.isLogined())
                 {
                     MonoThe91Plugin.LOGINING = true;
-                    MonoThe91Plugin.AFTER_LOGIN_CALLBACK = Inovke91IAP;
+                    MonoThe91Plugin.AFTER_LOGIN_CALLBACK = new Callable(Inovke91IAP);
                     Bonjour.U3dNdSetScreenOrientation();
                     Bonjour.login();
                 }
@@ -60,7 +60,7 @@ public class BankBuyButton : SimpleRectButtonBase
         else if (GlobalVars.BUILD_BRANCH == GlobalVars.BUILD_FREE)
         {
             GameObject.Instantiate(Resources.Load(CommonMenuUIData.CHARGE_IAP_POP_UP_RESOURCES_PATH)).name = "ChargeIAPDialog";
-            ((MonoChargeIAPDialog)GameObject.Find("ChargeIAPDialog").GetComponent(typeof(MonoChargeIAPDialog))).Init(_bankID, IAPCallBack_Free);
+            ((MonoChargeIAPDialog)GameObject.Find("ChargeIAPDialog").GetComponent(typeof(MonoChargeIAPDialog))).Init(_bankID, new Callable(IAPCallBack_Free));
         }
     }
     
@@ -71,12 +71,12 @@ public class BankBuyButton : SimpleRectButtonBase
         {
             if (StoreKitGeneralLogic.GetReceipt() != null)
             {
-                StoreKitGeneralLogic.IAP_PURCHASE_VERIFY_CALLBACK = IAPCallBack_IAPServer;
+                StoreKitGeneralLogic.IAP_PURCHASE_VERIFY_CALLBACK = new Callable(IAPCallBack_IAPServer);
                 StoreKitGeneralLogic.CheckFakePay();
             }
             else
             {
-                MonoStoreKitEventListener.IAP_PURCHASE_CALLBACK = IAPCallBack_AppStore;
+                MonoStoreKitEventListener.IAP_PURCHASE_CALLBACK = new Callable(IAPCallBack_AppStore);
                 StoreKitBinding.purchaseProduct(BankGeneralLogicData.PRODUCT_ID_APPSTORE[_bankID - 1], 1);
             }
         }
@@ -96,7 +96,7 @@ public class BankBuyButton : SimpleRectButtonBase
             else if (StoreKitGeneralLogic.VerifyReceiptLocal( transaction.base64EncodedTransactionReceipt ))
             {
                 StoreKitGeneralLogic.AddReceipt(transaction.base64EncodedTransactionReceipt, _bankID);
-                StoreKitGeneralLogic.IAP_PURCHASE_VERIFY_CALLBACK = IAPCallBack_IAPServer;
+                StoreKitGeneralLogic.IAP_PURCHASE_VERIFY_CALLBACK = new Callable(IAPCallBack_IAPServer);
                 StoreKitGeneralLogic.CheckFakePay();
             }
             else 
@@ -130,7 +130,7 @@ public class BankBuyButton : SimpleRectButtonBase
                 ((GameObject)GameObject.Instantiate(Resources.Load("91Plugins/The91Plugin"))).name = "The91Plugin";
             }
 
-            MonoThe91Plugin.AFTER_IAP_CALLBACK = IAPCallBack_91;
+            MonoThe91Plugin.AFTER_IAP_CALLBACK = new Callable(IAPCallBack_91);
             Bonjour.U3dNdSetScreenOrientation();
             string cooOrderSerial = Guid.NewGuid().ToString("N");
             Bonjour.payUni(cooOrderSerial, BankGeneralLogicData.PRODUCT_ID_91[_bankID], BankGeneralLogicData.PRODUCT_NAME_91[_bankID], BankGeneralLogicData.PRODUCT_PRICE_91[_bankID], BankGeneralLogicData.PRODUCT_PRICE_91[_bankID], 1, string.Empty + PlayerGeneralLogic.GetUserID());

@@ -194,7 +194,7 @@ public class BankTab : SingleTabBase {
 			if (StoreKitGeneralLogic.GetReceipt() != null) {
 				BankBuyButton.SetIAPPurchasing();
 				
-				StoreKitGeneralLogic.IAP_PURCHASE_VERIFY_CALLBACK = IAPCheckFakeCallBack;
+				StoreKitGeneralLogic.IAP_PURCHASE_VERIFY_CALLBACK = new Callable(IAPCheckFakeCallBack);
 				
 				if (!GameObject.Find ("LoadingWheel")) (GameObject.Instantiate (Resources.Load (CommonMenuUIData.LOADING_WHEEL_RESOURCE_PATH) as GameObject)).name = "LoadingWheel";
 				StoreKitGeneralLogic.CheckFakePay();

@@ -102,6 +102,11 @@ public class BaseLevelDesign
 		throw new Exception(MoleExceptions.ABSTRACT_FUNCTION_EXCEPTION);
 	}
 	
+	protected virtual void SpawnContainer(int positionXType, int count)
+	{
+		throw new Exception(MoleExceptions.ABSTRACT_FUNCTION_EXCEPTION);
+	}
+	
 	/*---------------------Utility Functions---------------------*/
 	protected virtual Vector3 GetPlayerPosition() //Only For Player, not for remote player
 	{
@@ -149,7 +154,7 @@ public class BaseLevelDesign
 	
 	protected virtual void RegistAPattern( float trigDistance, Callback callback)
 	{
-		MonoBasicLevel.levelManager.RegistAPattern( trigDistance, callback);
+		MonoBasicLevel.levelManager.RegistAPattern( trigDistance, new NPCPatternMain(callback));
 	}
 	
 	protected virtual BaseStaticObject GetStaticObjectByRuntimeID(int runtimeID)

@@ -75,14 +75,14 @@ public partial class BaseLevelDesignExt : BaseLevelDesign
 	
 	public virtual void AddPositionXTrigger(float posX, Action callback)
 	{
-		RegistAPattern(posX, callback);
+		RegistAPattern(posX, new Callback(callback));
 	}
 
 	public virtual void AddPositionXForwardTrigger(float posXForward, Action callback)
 	{
 		// The offset is taken from the leader's position at call time. For example, leader at x =
 		// 400 plus 300 registers at x = 700.
-		RegistAPattern(GetMultiPlayerLeaderPosition().x + posXForward, callback);
+		RegistAPattern(GetMultiPlayerLeaderPosition().x + posXForward, new Callback(callback));
 	}
 
 	public virtual TimeTrigger AddTimeTrigger(float time, Action callback)
@@ -593,6 +593,72 @@ public partial class BaseLevelDesignExt : BaseLevelDesign
 		// Replaces any previous machine state and runs the first step in the same call.
 		_mState0 = new MachineState(script);
 		MachineCore0();
+	}
+	
+	/// <summary>
+	/// Runs script commands until one of them waits or the script ends; a waiting command
+	/// registers MachineCore0 as its callback, so the machine resumes where it stopped. A command
+	/// is letters followed by an optional number, e.g. "sna1": spawn (sn*, sc, sb, sd), clear
+	/// barriers (cba), wait seconds (wt), wait NPCs left (wnl), NPC deaths (wnd), counted static
+	/// objects left (wsl), x ahead of the leader (wx), kill-all countdowns (wka NPCs, wks static
+	/// objects, tcw the current round's time) and the time challenge steps (tci, tcm, tct, tcr, tcp).
+	/// At the end of the script OnScriptFinished runs.
+	/// </summary>
+	protected virtual void MachineCore0()
+	{
+		MachineState state = _mState0;
+		
+		while(state == _mState0 && !state.IsFinished())
+		{
+			string command = state.NextCommand();
+			int i = 0;
+			
+			while(i < command.Length && IsCharAlphaBeta(command[i]))
+			{
+				i++;
+			}
+			
+			string op = command.Substring(0, i);
+			float fparam = (i < command.Length) ? float.Parse(command.Substring(i), System.Globalization.CultureInfo.InvariantCulture) : 0;
+			int param = (int)fparam;
+			
+			switch(op)
+			{
+			case "sn": SpawnNpcDefault(param); break;
+			case "sna": SpawnNpcA(param); break;
+			case "snb": SpawnNpcB(param); break;
+			case "snc": SpawnNpcC(param); break;
+			case "snd": SpawnNpcD(param); break;
+			case "sne": SpawnNpcE(param); break;
+			case "snf": SpawnNpcF(param); break;
+			case "sng": SpawnNpcG(param); break;
+			case "sc": SpawnContainer(param); break;
+			case "sb": SpawnBarrier(param); break;
+			case "sd": SpawnDestination(param); break;
+			case "cba": ClearBarriersAll(); break;
+			case "tci": TimeChallengeInit(); break;
+			case "tcm": TimeChallengeSetMaxRounds(param); break;
+			case "tct": TimeChallengeTutorialStep(param); break;
+			case "tcr": TimeChallengeSetRoundTime(param); break;
+			case "tcp": TimeChallengeRoundPrintInfo(); break;
+			case "wt": AddTimeTrigger(fparam, MachineCore0); return;
+			case "wnl": AddNpcLeftCountTrigger(param, MachineCore0); return;
+			case "wnd": AddNpcDieCountTrigger(param, MachineCore0); return;
+			case "wsl": AddStaticObjectLeftCountTrigger(param, MachineCore0); return;
+			case "wx": AddPositionXForwardTrigger(fparam, MachineCore0); return;
+			case "wka": AddKillAllCountdown(fparam, ContinueFunc2); return;
+			case "wks": AddKillAllCountdownStaticObject(fparam, ContinueFunc2); return;
+			case "tcw": AddKillAllCountdown(_tcCurrentRoundTime, ContinueFunc2); return;
+			default:
+				throw new Exception("Unknown level script command \"" + command + "\" at " + (state.GetProgramCounter() - 1));
+			}
+		}
+		
+		// A spawn hook may have started another script; only the machine that ran out finishes.
+		if(state == _mState0)
+		{
+			OnScriptFinished();
+		}
 	}
 	
 	protected virtual bool IsCharAlphaBeta(char c)

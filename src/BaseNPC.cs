@@ -92,10 +92,10 @@ public class BaseNPC
 	[NonSerialized] private static float SWITCH_ATTACK_TARGET_DISTANCE_RATIO = 0.5f;
 	
 	/********************BORN DIE STUFF**********************/
-	[NonSerialized] protected static int BORN = 0;
-	[NonSerialized] protected static int RUN = 1;
-	[NonSerialized] protected static int ATTACK = 2;
-	[NonSerialized] protected static int DIE = 3;
+	[NonSerialized] protected const int BORN = 0;
+	[NonSerialized] protected const int RUN = 1;
+	[NonSerialized] protected const int ATTACK = 2;
+	[NonSerialized] protected const int DIE = 3;
 	/// <summary>
 	/// Indexed by the state constants: 0.6 s to be born, 3.4 s to die. RUN and ATTACK have no
 	/// timer.

@@ -37,6 +37,27 @@ public class BaseParticle {
 		_particleTransform.position = new UnityEngine.Vector3(_particleTransform.position.x, _particleTransform.position.y, _particleTransform.position.z - 1);
 	}
 	
+	// Richer activations; a particle that does not use the extra arguments activates at the position.
+	public virtual void SetActive(UnityEngine.Transform owner, float originalRatio) {
+		SetActive(owner.position);
+	}
+	
+	public virtual void SetActive(UnityEngine.Vector3 activePos, bool attackFaceLeft) {
+		SetActive(activePos);
+	}
+	
+	public virtual void SetActive(UnityEngine.Vector3 activePos, bool attackFaceLeft, bool eliteEffect) {
+		SetActive(activePos, attackFaceLeft);
+	}
+	
+	public virtual void SetActive(UnityEngine.Vector3 activePos, bool attackFaceLeft, int xType, int yType) {
+		SetActive(activePos, attackFaceLeft);
+	}
+	
+	public virtual void SetActive(UnityEngine.Vector3 activePos, bool attackFaceLeft, UnityEngine.Vector2 xSpeedRange, UnityEngine.Vector2 ySpeedRange, UnityEngine.Vector2 zSpeedRange, UnityEngine.Vector2 scaleRange, int angleSpeed, int hitGroundTotalCount) {
+		SetActive(activePos, attackFaceLeft);
+	}
+	
 	public virtual void SetInActive() {
 		if (_isActive == false){
 			throw new System.Exception(MoleExceptions.INVALID_STATE_EXCEPTION);

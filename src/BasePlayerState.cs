@@ -78,6 +78,18 @@ public class BasePlayerState {
 
 		throw new Exception(MoleExceptions.ABSTRACT_FUNCTION_EXCEPTION);
 	}
+
+	// Sets the weapon's settings (animation names, *_Data values for the grade). The family
+	// constructors call it before their bodies, which read those settings.
+	protected virtual void InitData(int grade){
+
+		throw new Exception(MoleExceptions.ABSTRACT_FUNCTION_EXCEPTION);
+	}
+
+	protected virtual void ShowGunFireEffect(float randRadian, float distance, Vector3 relativeTargetPos, bool attackFaceLeft){
+
+		throw new Exception(MoleExceptions.ABSTRACT_FUNCTION_EXCEPTION);
+	}
 	
 	public virtual void Core(){
 		

@@ -80,6 +80,7 @@ public class BasicPlayer : INPCAttackable
 	public float SLOW_DOWN_RATIO = 1;
 	public float SLOW_NPC_DOWN_SPEED_RATIO = 1;
 	public float SLOW_NPC_DOWN_RATIO;
+	public float SLOW_NPC_DOWN_TIME_RATIO = 1;
 	public float UNTOUCH_RATIO;
 	public float UNTOUCH_HURT;
 	public float EHT_ATTACK_RATIO = 1;

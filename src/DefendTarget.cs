@@ -75,6 +75,7 @@ public class DefendTarget : BaseDynamicObject , ICollision , INPCAttackable {
 
 
   public virtual bool IsDied() { return _HP.IsEmpty(); }
+  public virtual bool IsAvaiable() { return !IsDied(); }
   public virtual void BeHit( float attackValue )
   {
 

@@ -18,6 +18,14 @@ public class FreeSiteButton : SimpleRectButtonBase
 	
 	private GameObject _buttonView;
 	
+	/// <summary>
+	/// A map icon with BtnUp and BtnDown.
+	/// </summary>
+	public FreeSiteButton(GameObject buttonView) : base(buttonView.transform.Find("BtnUp"), buttonView.transform.Find("BtnDown"), _WIDTH, _HEIGHT)
+	{
+		_buttonView = buttonView;
+	}
+	
 	public override void OnActiveHandler()
 	{
 			// Opens the partner site outside the game.

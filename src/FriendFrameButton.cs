@@ -21,6 +21,24 @@ public class FriendFrameButton : SimpleRectButtonBase, IVerticalScrollerFrame
 	
 	private GameObject _newFrameMark;
 		
+	[NonSerialized]
+	private static string _FRAME_RESOURCES_PATH = "Menus/Friend/FriendFrame";
+	
+	/// <summary>
+	/// One row of the friend list; its texts are filled in by Core on every frame.
+	/// </summary>
+	public FriendFrameButton(FriendItem friend) : this(friend, UnityEngine.Object.Instantiate(Resources.Load(_FRAME_RESOURCES_PATH)) as GameObject)
+	{
+	}
+	
+	private FriendFrameButton(FriendItem friend, GameObject frameView) : base(frameView.transform.Find("BG"), frameView.transform.Find("BG"), _WIDTH, _HEIGHT)
+	{
+		_friend = friend;
+		_frameView = frameView;
+		_frameView.name = "FriendFrame" + friend.GetPlayerID();
+		_newFrameMark = null;
+	}
+	
 	public override void OnActiveHandler ()
 	{
 		MonoFriendScroller.SetSelectID(_friend.GetPlayerID());

@@ -282,6 +282,16 @@ public class GlobalVars
 	[System.NonSerialized]
 	public static int NORMALIZED_NUMBER_NAME_LENGTH = 3;
 
+	[System.NonSerialized]
+	public static float PI = Mathf.PI;
+
+	// Degrees to radians (PI / 180), for angles kept in degrees.
+	[System.NonSerialized]
+	public static float DEGREE_TO_RANDIAN = Mathf.PI / 180;
+
+	[System.NonSerialized]
+	public static float INVERSE_OF_RADIUS = Mathf.PI / 180;
+
 	/// <summary>
 	/// Checks run with a tolerance of 4 pixels: 4:3 first, then 16:9 (640 * 1.775 = 1136), then 3:2
 	/// (640 * 1.5 = 960). Any other ratio, including 5:3, falls back to iPhone mode.

@@ -63,6 +63,36 @@ public class LevelButton_V4 : SimpleRectButtonBase
 		_allEnabled = enabled;
 	}
 	
+	/// <summary>
+	/// The map icon holds BtnUp, BtnDown, BtnFinished and LvText. A new level grows in and a removed
+	/// one shrinks away, through UpdateEffect.
+	/// </summary>
+	public LevelButton_V4(GameObject buttonView, LevelMetaData_V4 levelMeta) : base(buttonView.transform.Find("BtnUp"), buttonView.transform.Find("BtnDown"), _WIDTH, _HEIGHT)
+	{
+		_buttonView = buttonView;
+		_levelMeta = levelMeta;
+		_levelID = levelMeta.GetLevelID();
+		_levelIConID = levelMeta.GetIconType();
+		_levelType = levelMeta.GetLevelType();
+		_inStage = levelMeta.GetStageID();
+		_aniTimeLeft = 0;
+		_aniWaitTimeLeft = 0;
+		
+		// The repeatable last normal level shows its current depth, as LevelDialog_V4 does.
+		if(_levelID == LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM)
+			((TextMesh)_buttonView.transform.Find("LvText").GetComponent(typeof(TextMesh))).text = _levelMeta.GetTitleOnMap() + (_levelMeta.GetChallengeProgress()+1);
+		else
+			((TextMesh)_buttonView.transform.Find("LvText").GetComponent(typeof(TextMesh))).text = _levelMeta.GetTitleOnMap();
+		// The finished overlay shows only on an ended level.
+		if(!_levelMeta.IsEnd())
+			_buttonView.transform.Find("BtnFinished").localScale = Vector3.zero;
+		
+		if(_levelMeta.IsNew())
+			SetNewButtonEffect();
+		else if(_levelMeta.IsRemove())
+			SetRemoveButtonEffect();
+	}
+	
 	public virtual void SetNewButtonEffect()
 	{
 		// The delay is a random 0 to 0.75 s plus 0.3 + 0.5, so 0.8 to 1.55 s. For example,

@@ -36,7 +36,7 @@ public class LevelChargeBuyButton:SimpleRectButtonBase
 				{
 				   MonoThe91Plugin.LOGINING=true;
 				   
-				   MonoThe91Plugin.AFTER_LOGIN_CALLBACK=Inovke91IAP;
+				   MonoThe91Plugin.AFTER_LOGIN_CALLBACK=new Callable(Inovke91IAP);
 					
 				   #if UNITY_IPHONE
 				   Bonjour.U3dNdSetScreenOrientation();
@@ -62,7 +62,7 @@ public class LevelChargeBuyButton:SimpleRectButtonBase
 		   		(((GameObject)GameObject.Instantiate(Resources.Load("91Plugins/The91Plugin") as GameObject)) as GameObject).name="The91Plugin";
 		   }
 		
-		   MonoThe91Plugin.AFTER_IAP_CALLBACK=IAPCallBack;
+		   MonoThe91Plugin.AFTER_IAP_CALLBACK=new Callable(IAPCallBack);
 		   
 		   #if UNITY_IPHONE
 		   Bonjour.U3dNdSetScreenOrientation();

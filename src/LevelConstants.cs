@@ -13,6 +13,11 @@ public class LevelConstants
 	[System.NonSerialized] public static int OBJECT_REMOVE_RANGE = 480;
 	[System.NonSerialized] public static int LEVEL_LEFT_LOCK_RANGE = 960;
 
+	// x offset of a full-screen particle effect from the camera centre (it stays centred).
+	[System.NonSerialized] public static float BOUND_PARTICLE_EFFECT_POS_INFLUENCE = 0f;
+	// Share of the player's run speed added to a thrown bullet's x speed (the same 0.25 the other throw states use).
+	[System.NonSerialized] public static float PLAYER_SPEED_INFUENCE_ON_X_SPEED = 0.25f;
+
 	/// <summary>
 	/// Prefixes occupy the top four bits; RUNTIME_ID_PREFIX_MASK keeps the low 28 bits, which hold
 	/// the sequence number.

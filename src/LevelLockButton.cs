@@ -16,6 +16,15 @@ public class LevelLockButton : SimpleRectButtonBase
 	
 	private int _stageUnlockLevel;
 	
+	/// <summary>
+	/// A map icon that stays locked until the player reaches stageUnlockLevel.
+	/// </summary>
+	public LevelLockButton(GameObject buttonView, int stageUnlockLevel) : base(buttonView.transform.Find("BtnUp"), buttonView.transform.Find("BtnDown"), _WIDTH, _HEIGHT)
+	{
+		_buttonView = buttonView;
+		_stageUnlockLevel = stageUnlockLevel;
+	}
+	
 	public override void OnActiveHandler()
 	{		
 		if(PlayerGeneralLogic.GetEXPLevel() < _stageUnlockLevel)

@@ -300,7 +300,7 @@ public class LevelManager
 		
 		// Sorts the patterns registered so far with ToCreatePatternMeta.Compare. Patterns pushed
 		// later by RegistAPattern are appended unsorted.
-		_createList.Sort(ToCreatePatternMeta.Compare);
+		_createList.Sort((a, b) => ToCreatePatternMeta.Compare((ToCreatePatternMeta)a, (ToCreatePatternMeta)b));
 		
 		_inLevelUIManager.Initialize();
 		
@@ -583,7 +583,7 @@ public class LevelManager
 	
 	public virtual void RegistAPattern(float trigDistance, NPCPatternMain callback)
 	{
-		ToCreatePatternMeta ToCreatePatternMetaInstance = new ToCreatePatternMeta(trigDistance,callback);
+		ToCreatePatternMeta ToCreatePatternMetaInstance = new ToCreatePatternMeta(trigDistance,new PatternCallBack(callback));
 		
 		_createList.push(ToCreatePatternMetaInstance);
 	}
@@ -998,7 +998,7 @@ public class LevelManager
 	{
 		List<ICollision> complexList = new List<ICollision>();
 		
-		List<ICollision> staticObjects = _staticObjectManager.GetAllCollisionObjects();
+		List<ICollision> staticObjects = new List<ICollision>(_staticObjectManager.GetAllCollisionObjects());
 		
 		List<ICollision> dynamicObjects = _dynamicObjectManager.GetAllCollisionObjects();
 		

@@ -38,6 +38,31 @@ public class MonoBaseState : MonoBehaviour
 				MonoNetworkManager.GetInstance().AddNextSession(new GetSysTimeSession());
 		}
 	}
+
+	// Scene hooks; each scene controller overrides the ones it has.
+	public virtual void Awake(){}
+	public virtual void Start(){}
+	public virtual void Update(){}
+	public virtual void OnDrawGizmos(){}
+	public virtual UIAudioManager GetUIAudioManager(){ return null; }
+	public virtual PossiveTab GetPossiveTab(){ return null; }
+	public virtual BankTab GetBankTab(){ return null; }
+	public virtual void PopUpChargeDialog(bool isHardCoin){}
+	public virtual void ChangeToBank(){}
+	public virtual void ShowTutorialText(int textID, float time){}
+	public virtual void HideTutorialText(){}
+	public virtual void SwitchStage(int stage){}
+	public virtual void ShowBackwardButton(int stage){}
+	public virtual SwitchStageButton_V4 ShowForwardButton(int stage){ return null; }
+	public virtual void SelectLevel(LevelMetaData_V4 levelMeta){}
+	public virtual void HideDialog(){}
+	public virtual bool IsInActiveRange(){ return false; }
+	public virtual void MarkPosition(){}
+	public virtual void ShowTutorial(){}
+	public virtual void ShowUnlockPvPTutorial(){}
+	public virtual void ShowUnlockMapAreaTutorial(int stageUnlockLevel){}
+	public virtual bool IsFreezeAllButtons(){ return false; }
+	public virtual void JumpTolevel(int staminaCost){}
 	
 	
 	

@@ -22,7 +22,7 @@ public class MonoFriendTab : MonoBaseState
 		_UIAudioManager = new UIAudioManager(AudioData.BGM_SHOP);
 	}
 
-	public override IEnumerator Start()
+	public new IEnumerator Start()
 	{
 		LoadingWheel.Hide();
 		_UIAudioManager.StartBGM();

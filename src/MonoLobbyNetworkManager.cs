@@ -311,7 +311,7 @@ public class MonoLobbyNetworkManager : MonoBehaviour {
 				
 			if(networkMgr.CanUse()){
 				_networkGameReqVersion = WAITING;
-				networkMgr.StartSession(new SPSession(SPGeneralLogic.NETWORK_NEED_GAME_VERSION));
+				networkMgr.StartSession(new SPSession((byte)SPGeneralLogic.NETWORK_NEED_GAME_VERSION));
 			}
 			
 			waitTimes = 25;

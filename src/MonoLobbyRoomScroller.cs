@@ -322,7 +322,7 @@
 
         if (roomButton.CheckLevel())
         {
-          yield return StartCoroutine(lobbyNetwork.ConnectToServer(hostData, QuickJoinConnectCallback));
+          yield return StartCoroutine(lobbyNetwork.ConnectToServer(hostData, new Callable(QuickJoinConnectCallback)));
 
           if (_quickJoinSuccess)
           {

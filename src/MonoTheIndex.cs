@@ -135,7 +135,7 @@ public class MonoTheIndex : MonoBehaviour {
 			yield return new WaitForSeconds(0.2F);
 		}
 		if (networkMgr.CanUse()) {
-			networkMgr.StartSession(new SPSession(SPGeneralLogic.RESTRICT_CONTENT));
+			networkMgr.StartSession(new SPSession((byte)SPGeneralLogic.RESTRICT_CONTENT));
 		}
 		waitTimes = 15;
 		while (!networkMgr.CanUse() && waitTimes > 0)
@@ -144,7 +144,7 @@ public class MonoTheIndex : MonoBehaviour {
 			yield return new WaitForSeconds(0.2F);
 		}
 		if (networkMgr.CanUse()) {
-			networkMgr.StartSession(new SPSession(SPGeneralLogic.FREE_LIMIT_CONTENT));
+			networkMgr.StartSession(new SPSession((byte)SPGeneralLogic.FREE_LIMIT_CONTENT));
 		}
 
 		// Unsynced players fetch their data from the server, and synced players push local data

@@ -273,7 +273,7 @@ public class MonoTheMapV4 : MonoBaseState
     /// <summary>
     /// Runs as a Unity coroutine, so the network wait below does not block frames.
     /// </summary>
-    override public System.Collections.IEnumerator Start()
+    new public System.Collections.IEnumerator Start()
     {
         _UIAudioManager.StartBGM();
         

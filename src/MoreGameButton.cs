@@ -11,6 +11,14 @@ public class MoreGameButton : SimpleRectButtonBase
     [NonSerialized] static int _WIDTH = 120;
     [NonSerialized] static int _HEIGHT = 120;
 
+    /// <summary>
+    /// A map icon with BtnUp and BtnDown.
+    /// </summary>
+    public MoreGameButton(GameObject buttonView) : base(buttonView.transform.Find("BtnUp"), buttonView.transform.Find("BtnDown"), _WIDTH, _HEIGHT)
+    {
+        _buttonView = buttonView;
+    }
+
     public override void OnActiveHandler()
     {
         CommonMenuUIData.ShowWebview(MapGeneralLogic_V4.MOREGAMES_VIEW, PlayerGeneralLogic.GetUserID()+"", GlobalVars.GetGameVersionString(), GlobalVars.BUILD_BRANCH);

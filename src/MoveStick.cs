@@ -11,7 +11,7 @@ public class MoveStick : SimpleJoyStickBase
 		_controller = controller;
 	}
 	
-	public override void OnActiveHandler()
+	protected override void OnActiveHandler()
 	{
 		// The angle is truncated to int. This only fires while the stick is active.
 		_controller.MoveStickActiveHander( (int)(GetCurrentAngle()));

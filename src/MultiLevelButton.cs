@@ -21,6 +21,19 @@ public class MultiLevelButton : SimpleRectButtonBase {
 	/// </summary>
 	private static bool _allEnabled = true;
 
+	/// <summary>
+	/// The level icon is drawn by the HUD camera here, hence the layer, and shows its level number.
+	/// </summary>
+	public MultiLevelButton(GameObject buttonView, int levelType, int levelLevel) : base(buttonView.transform.Find("BtnUp"), buttonView.transform.Find("BtnDown"), _WIDTH, _HEIGHT) {
+		_buttonView = buttonView;
+		_levelType = levelType;
+		_levelLevel = levelLevel;
+		ChangeLayersRecursively(_buttonView.transform, "HUDLayer");
+		_buttonView.transform.localScale = LEVEL_BTN_LOCAL_SCALE;
+		if(_buttonView.transform.Find("LvText"))
+			((TextMesh)_buttonView.transform.Find("LvText").GetComponent(typeof(TextMesh))).text = string.Empty + levelLevel;
+	}
+
 	public static void SetAllEnabled(bool enabled) {
 		_allEnabled = enabled;
 	}

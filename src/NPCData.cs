@@ -31,6 +31,8 @@ public class NPCData
     [NonSerialized]
     public static int NPC_50_TYPE = 7;
     [NonSerialized]
+    public static int NPC_TYPE_50 = NPC_50_TYPE;
+    [NonSerialized]
     public static int NPC_60_TYPE = 8;
     [NonSerialized]
     public static int NPC_70_TYPE = 9;

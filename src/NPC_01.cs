@@ -20,6 +20,45 @@ public partial class NPC_01: BaseNPC{
 
 	public NPC_01(GameObject npcView, int bornX, int bornZ, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror):this (npcView, bornX, bornZ, false, runtimeID, eliteTypeList, dropList, isLocal, isMirror){}
 
+	/// <summary>
+	/// The tuning comes from NPC_01_Data at the level's hard level; with skipBorn the NPC starts
+	/// running instead of being born.
+	/// </summary>
+	public NPC_01(GameObject npcView, int bornX, int bornZ, bool skipBorn, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror)
+		: base(npcView, NPCData.NPC_01_TYPE, bornX, bornZ, runtimeID, eliteTypeList, dropList, isLocal, isMirror)
+	{
+		NPC_TYPE = NPCData.NPC_01_TYPE;
+		RUN_ANI = "NPC_01Run";
+		HIT_ANI = "NPC_01Hit";
+		ATTACK_ANI = "NPC_01Attack";
+		DIE_ANI = "NPC_01Die";
+		BORN_ANI = "NPC_01Born";
+
+		int hardLevel = MonoBasicLevel.levelManager.GetLevelHardLevel();
+		CREATE_COLLISION_RADIUS = NPC_01_Data.CREATE_COLLISION_RADIUS;
+		HP_MAX_VALUE = NPC_01_Data.GET_HP_MAX_VALUE(hardLevel);
+		SHOOTING_COLLISION_RADIUS = NPC_01_Data.SHOOTING_COLLISION_RADIUS;
+		NORMAL_MOVE_ANIMATION_SPEED = NPC_01_Data.NORMAL_MOVE_ANIMATION_SPEED;
+		MAX_NORMAL_MOVE_SPEED = NPC_01_Data.MAX_NORMAL_MOVE_SPEED;
+		MAX_MOVE_INTERACT_RADIUS = NPC_01_Data.MAX_MOVE_INTERACT_RADIUS;
+		MIN_MOVE_INTERACT_RADIUS = NPC_01_Data.MIN_MOVE_INTERACT_RADIUS;
+		MOVE_K_PUSH_FACTOR = NPC_01_Data.MOVE_K_PUSH_FACTOR;
+		KILL_NPC_EXP = NPC_01_Data.GET_KILL_NPC_EXP(hardLevel);
+		ATTACK_RANGE_Z_RATIO = NPC_01_Data.ATTACK_RANGE_Z_RATIO;
+		RUSH_ATTACK_RADIUS = NPC_01_Data.RUSH_ATTACK_RADIUS;
+		ATTACK_FREEZING_TIME = NPC_01_Data.ATTACK_FREEZING_TIME;
+		NEAR_ATTACK_RADIUS = NPC_01_Data.NEAR_ATTACK_RADIUS;
+		FAR_ATTACK_RADIUS = NPC_01_Data.FAR_ATTACK_RADIUS;
+		RUSH_TO_ATTACK_SPEED = NPC_01_Data.RUSH_TO_ATTACK_SPEED;
+		ATTACK_VALUE = NPC_01_Data.GET_ATTACK_VALUE(hardLevel);
+		PLAYER_SPEED_RATIO_UNDER_ATTACK = NPC_01_Data.GET_PLAYER_SPEED_RATIO_UNDER_ATTACK(hardLevel);
+
+		// The base constructor built HP before HP_MAX_VALUE was known.
+		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
+
+		Init(skipBorn);
+	}
+
 	public override void InitAnimation()
 	{		
 			_npcAnimation.wrapMode = WrapMode.Loop;
@@ -454,7 +493,7 @@ public partial class NPC_01: BaseNPC{
 		}
 	}
 
-	public override bool CanAttackTarget()
+	protected override bool CanAttackTarget()
 	{
 		bool result = base.CanAttackTarget();
 		// Other peers are told only when an attack becomes possible, and are sent the target's

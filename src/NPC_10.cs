@@ -64,6 +64,52 @@ public partial class NPC_10 : BaseNPC
 	public NPC_10(GameObject npcView, int bornX, int bornZ, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror) : this(npcView, bornX, bornZ, false, runtimeID, eliteTypeList, dropList,isLocal, isMirror)
 	{
 	}
+
+	/// <summary>
+	/// The tuning comes from NPC_10_Data at the level's hard level; with skipBorn the NPC starts
+	/// running instead of being born.
+	/// </summary>
+	public NPC_10(GameObject npcView, int bornX, int bornZ, bool skipBorn, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror)
+		: base(npcView, NPCData.NPC_10_TYPE, bornX, bornZ, runtimeID, eliteTypeList, dropList, isLocal, isMirror)
+	{
+		NPC_TYPE = NPCData.NPC_10_TYPE;
+		RUN_ANI = "NPC_10Run";
+		HIT_ANI = "NPC_10Hit";
+		SHORT_RANGE_ATTACK_ANI = "NPC_10ShortRangeAttack";
+		LONG_RANGE_ATTACK_ANI = "NPC_10LongRangeAttack";
+		AFTER_LONG_RANGE_ATTACK_ANI = "NPC_10AfterLongRangeAttack";
+		DIE_ANI = "NPC_10Die";
+		BORN_ANI = "NPC_10Born";
+
+		int hardLevel = MonoBasicLevel.levelManager.GetLevelHardLevel();
+		CREATE_COLLISION_RADIUS = NPC_10_Data.CREATE_COLLISION_RADIUS;
+		HP_MAX_VALUE = NPC_10_Data.GET_HP_MAX_VALUE(hardLevel);
+		SHOOTING_COLLISION_RADIUS = NPC_10_Data.SHOOTING_COLLISION_RADIUS;
+		NORMAL_MOVE_ANIMATION_SPEED = NPC_10_Data.NORMAL_MOVE_ANIMATION_SPEED;
+		MAX_NORMAL_MOVE_SPEED = NPC_10_Data.MAX_NORMAL_MOVE_SPEED;
+		MAX_MOVE_INTERACT_RADIUS = NPC_10_Data.MAX_MOVE_INTERACT_RADIUS;
+		MIN_MOVE_INTERACT_RADIUS = NPC_10_Data.MIN_MOVE_INTERACT_RADIUS;
+		MOVE_K_PUSH_FACTOR = NPC_10_Data.MOVE_K_PUSH_FACTOR;
+		KILL_NPC_EXP = NPC_10_Data.GET_KILL_NPC_EXP(hardLevel);
+		PLAYER_SPEED_RATIO_UNDER_ATTACK = NPC_10_Data.GET_PLAYER_SPEED_RATIO_UNDER_ATTACK(hardLevel);
+		SHORT_RANGE_ATTACK_FREEZING_TIME = NPC_10_Data.SHORT_RANGE_ATTACK_FREEZING_TIME;
+		RUSH_SHORT_RANGE_ATTACK_RADIUS = NPC_10_Data.RUSH_SHORT_RANGE_ATTACK_RADIUS;
+		NEAR_SHORT_RANGE_ATTACK_RADIUS = NPC_10_Data.NEAR_SHORT_RANGE_ATTACK_RADIUS;
+		FAR_SHORT_RANGE_ATTACK_RADIUS = NPC_10_Data.FAR_SHORT_RANGE_ATTACK_RADIUS;
+		SHORT_RANGE_ATTACK_RANGE_Z_RATIO = NPC_10_Data.SHORT_RANGE_ATTACK_RANGE_Z_RATIO;
+		RUSH_TO_SHORT_RANGE_ATTACK_SPEED = NPC_10_Data.RUSH_TO_SHORT_RANGE_ATTACK_SPEED;
+		SHORT_RANGE_ATTACK_VALUE = NPC_10_Data.GET_SHORT_RANGE_ATTACK_VALUE(hardLevel);
+		LONG_RANGE_ATTACK_CD = NPC_10_Data.GET_LONG_RANGE_ATTACK_CD(hardLevel);
+		LONG_RANGE_SET_ARROW_NORMALIZED_TIME = NPC_10_Data.LONG_RANGE_SET_ARROW_NORMALIZED_TIME;
+		LONG_RANGE_ATTACK_VALUE = NPC_10_Data.GET_LONG_RANGE_ATTACK_VALUE(hardLevel);
+		LONG_RANGE_DYNAMIC_OBJECT_SPEED = NPC_10_Data.LONG_RANGE_DYNAMIC_OBJECT_SPEED;
+		LONG_RANGE_ATTACK_RADIUS = NPC_10_Data.LONG_RANGE_ATTACK_RADIUS;
+
+		// The base constructor built HP before HP_MAX_VALUE was known.
+		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
+
+		Init(skipBorn);
+	}
 	
 	public override void InitAnimation()
 	{		

@@ -19,6 +19,45 @@ public partial class NPC_20 : BaseNPC
 
 	public NPC_20(GameObject npcView, int bornX, int bornZ, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror) : this (npcView, bornX, bornZ, false, runtimeID, eliteTypeList, dropList, isLocal, isMirror) {}
 
+	/// <summary>
+	/// The tuning comes from NPC_20_Data at the level's hard level; with skipBorn the NPC starts
+	/// running instead of being born.
+	/// </summary>
+	public NPC_20(GameObject npcView, int bornX, int bornZ, bool skipBorn, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror)
+		: base(npcView, NPCData.NPC_20_TYPE, bornX, bornZ, runtimeID, eliteTypeList, dropList, isLocal, isMirror)
+	{
+		NPC_TYPE = NPCData.NPC_20_TYPE;
+		RUN_ANI = "NPC_20Run";
+		HIT_ANI = "NPC_20Hit";
+		ATTACK_ANI = "NPC_20Attack";
+		DIE_ANI = "NPC_20Die";
+		BORN_ANI = "NPC_20Born";
+
+		int hardLevel = MonoBasicLevel.levelManager.GetLevelHardLevel();
+		CREATE_COLLISION_RADIUS = NPC_20_Data.CREATE_COLLISION_RADIUS;
+		HP_MAX_VALUE = NPC_20_Data.GET_HP_MAX_VALUE(hardLevel);
+		SHOOTING_COLLISION_RADIUS = NPC_20_Data.SHOOTING_COLLISION_RADIUS;
+		NORMAL_MOVE_ANIMATION_SPEED = NPC_20_Data.GET_NORMAL_MOVE_ANIMATION_SPEED(hardLevel);
+		MAX_NORMAL_MOVE_SPEED = NPC_20_Data.GET_MAX_NORMAL_MOVE_SPEED(hardLevel);
+		MAX_MOVE_INTERACT_RADIUS = NPC_20_Data.MAX_MOVE_INTERACT_RADIUS;
+		MIN_MOVE_INTERACT_RADIUS = NPC_20_Data.MIN_MOVE_INTERACT_RADIUS;
+		MOVE_K_PUSH_FACTOR = NPC_20_Data.MOVE_K_PUSH_FACTOR;
+		KILL_NPC_EXP = NPC_20_Data.GET_KILL_NPC_EXP(hardLevel);
+		ATTACK_RANGE_Z_RATIO = NPC_20_Data.ATTACK_RANGE_Z_RATIO;
+		RUSH_ATTACK_RADIUS = NPC_20_Data.RUSH_ATTACK_RADIUS;
+		ATTACK_FREEZING_TIME = NPC_20_Data.ATTACK_FREEZING_TIME;
+		NEAR_ATTACK_RADIUS = NPC_20_Data.NEAR_ATTACK_RADIUS;
+		FAR_ATTACK_RADIUS = NPC_20_Data.FAR_ATTACK_RADIUS;
+		RUSH_TO_ATTACK_SPEED = NPC_20_Data.RUSH_TO_ATTACK_SPEED;
+		ATTACK_VALUE = NPC_20_Data.GET_ATTACK_VALUE(hardLevel);
+		PLAYER_SPEED_RATIO_UNDER_ATTACK = NPC_20_Data.GET_PLAYER_SPEED_RATIO_UNDER_ATTACK(hardLevel);
+
+		// The base constructor built HP before HP_MAX_VALUE was known.
+		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
+
+		Init(skipBorn);
+	}
+
 	public override void InitAnimation()
 	{
 		_npcAnimation.wrapMode = WrapMode.Loop;
@@ -490,7 +529,7 @@ public partial class NPC_20 : BaseNPC
 		}
 	}
 	
-	public override bool CanAttackTarget()
+	protected override bool CanAttackTarget()
 	{
 		bool ret = base.CanAttackTarget();
 		// Other players learn the target's runtime ID only when attacking is allowed and this copy

@@ -10,6 +10,54 @@ public partial class NPC_30 : BaseNPC
     {
     }
 
+    /// <summary>
+    /// The tuning comes from NPC_30_Data at the level's hard level; with skipBorn the NPC starts
+    /// running instead of being born.
+    /// </summary>
+    public NPC_30(GameObject npcView, int bornX, int bornZ, bool skipBorn, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror)
+        : base(npcView, NPCData.NPC_30_TYPE, bornX, bornZ, runtimeID, eliteTypeList, dropList, isLocal, isMirror)
+    {
+        NPC_TYPE = NPCData.NPC_30_TYPE;
+        RUN_ANI = "NPC_30Run";
+        HIT_ANI = "NPC_30Hit";
+        ATTACK_ANI = "NPC_30Attack";
+        DIE_ANI = "NPC_30Die";
+        BORN_ANI = "NPC_30Born";
+        DASH_ANI = "NPC_30Dash";
+
+        int hardLevel = MonoBasicLevel.levelManager.GetLevelHardLevel();
+        CREATE_COLLISION_RADIUS = NPC_30_Data.CREATE_COLLISION_RADIUS;
+        HP_MAX_VALUE = NPC_30_Data.GET_HP_MAX_VALUE(hardLevel);
+        SHOOTING_COLLISION_RADIUS = NPC_30_Data.SHOOTING_COLLISION_RADIUS;
+        NORMAL_MOVE_ANIMATION_SPEED = NPC_30_Data.NORMAL_MOVE_ANIMATION_SPEED;
+        MAX_NORMAL_MOVE_SPEED = NPC_30_Data.MAX_NORMAL_MOVE_SPEED;
+        MAX_MOVE_INTERACT_RADIUS = NPC_30_Data.MAX_MOVE_INTERACT_RADIUS;
+        MIN_MOVE_INTERACT_RADIUS = NPC_30_Data.MIN_MOVE_INTERACT_RADIUS;
+        MOVE_K_PUSH_FACTOR = NPC_30_Data.MOVE_K_PUSH_FACTOR;
+        KILL_NPC_EXP = NPC_30_Data.GET_KILL_NPC_EXP(hardLevel);
+        ATTACK_RANGE_Z_RATIO = NPC_30_Data.ATTACK_RANGE_Z_RATIO;
+        RUSH_ATTACK_RADIUS = NPC_30_Data.RUSH_ATTACK_RADIUS;
+        ATTACK_FREEZING_TIME = NPC_30_Data.ATTACK_FREEZING_TIME;
+        NEAR_ATTACK_RADIUS = NPC_30_Data.NEAR_ATTACK_RADIUS;
+        FAR_ATTACK_RADIUS = NPC_30_Data.FAR_ATTACK_RADIUS;
+        RUSH_TO_ATTACK_SPEED = NPC_30_Data.RUSH_TO_ATTACK_SPEED;
+        ATTACK_VALUE = NPC_30_Data.GET_ATTACK_VALUE(hardLevel);
+        PLAYER_SPEED_RATIO_UNDER_ATTACK = NPC_30_Data.GET_PLAYER_SPEED_RATIO_UNDER_ATTACK(hardLevel);
+        ATTACK_CD_TIME = NPC_30_Data.ATTACK_CD_TIME;
+        STOP_MOVE_RANGE = NPC_30_Data.STOP_MOVE_RANGE;
+        DASH_MIN_RANGE = NPC_30_Data.DASH_MIN_RANGE;
+        DASH_MAX_RANGE = NPC_30_Data.DASH_MAX_RANGE;
+        DASH_CD_TIME = NPC_30_Data.DASH_CD_TIME;
+        DASH_ACTIVE_CD_TIME = NPC_30_Data.DASH_ACTIVE_CD_TIME;
+        DASH_SPEED = NPC_30_Data.DASH_SPEED;
+        BORN_CD_TIME = NPC_30_Data.BORN_CD_TIME;
+
+        // The base constructor built HP before HP_MAX_VALUE was known.
+        _HP = new XPer(HP_MAX_VALUE * HP_RATIO);
+
+        Init(skipBorn);
+    }
+
     protected int NPC_TYPE;
 
     protected string RUN_ANI;
@@ -753,7 +801,7 @@ public partial class NPC_30 : BaseNPC
         }
     }
 
-    public override bool CanAttackTarget()
+    protected override bool CanAttackTarget()
     {
         bool result = base.CanAttackTarget();
         // The target is announced only by the sending side, and only once the attack cooldown has

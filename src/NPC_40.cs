@@ -10,6 +10,47 @@ public partial class NPC_40 : BaseNPC
 	{
 	}
 
+	/// <summary>
+	/// The tuning comes from NPC_40_Data at the level's hard level; with skipBorn the NPC starts
+	/// running instead of being born.
+	/// </summary>
+	public NPC_40(GameObject npcView, int bornX, int bornZ, bool skipBorn, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror)
+		: base(npcView, NPCData.NPC_40_TYPE, bornX, bornZ, runtimeID, eliteTypeList, dropList, isLocal, isMirror)
+	{
+		NPC_TYPE = NPCData.NPC_40_TYPE;
+		RUN_ANI = "NPC_40Run";
+		HIT_ANI = "NPC_40Hit";
+		ATTACK_ANI = "NPC_40Attack";
+		DIE_ANI = "NPC_40Die";
+		BORN_ANI = "NPC_40Born";
+
+		int hardLevel = MonoBasicLevel.levelManager.GetLevelHardLevel();
+		CREATE_COLLISION_RADIUS = NPC_40_Data.CREATE_COLLISION_RADIUS;
+		HP_MAX_VALUE = NPC_40_Data.GET_HP_MAX_VALUE(hardLevel);
+		SHOOTING_COLLISION_RADIUS = NPC_40_Data.SHOOTING_COLLISION_RADIUS;
+		NORMAL_MOVE_ANIMATION_SPEED = NPC_40_Data.NORMAL_MOVE_ANIMATION_SPEED;
+		MAX_NORMAL_MOVE_SPEED = NPC_40_Data.MAX_NORMAL_MOVE_SPEED;
+		MAX_MOVE_INTERACT_RADIUS = NPC_40_Data.MAX_MOVE_INTERACT_RADIUS;
+		MIN_MOVE_INTERACT_RADIUS = NPC_40_Data.MIN_MOVE_INTERACT_RADIUS;
+		MOVE_K_PUSH_FACTOR = NPC_40_Data.MOVE_K_PUSH_FACTOR;
+		KILL_NPC_EXP = NPC_40_Data.GET_KILL_NPC_EXP(hardLevel);
+		ATTACK_RANGE_Z_RATIO = NPC_40_Data.ATTACK_RANGE_Z_RATIO;
+		RUSH_ATTACK_RADIUS = NPC_40_Data.RUSH_ATTACK_RADIUS;
+		ATTACK_FREEZING_TIME = NPC_40_Data.ATTACK_FREEZING_TIME;
+		NEAR_ATTACK_RADIUS = NPC_40_Data.NEAR_ATTACK_RADIUS;
+		FAR_ATTACK_RADIUS = NPC_40_Data.FAR_ATTACK_RADIUS;
+		RUSH_TO_ATTACK_SPEED = NPC_40_Data.RUSH_TO_ATTACK_SPEED;
+		ATTACK_VALUE = NPC_40_Data.GET_ATTACK_VALUE(hardLevel);
+		PLAYER_SPEED_RATIO_UNDER_ATTACK = NPC_40_Data.GET_PLAYER_SPEED_RATIO_UNDER_ATTACK(hardLevel);
+		SHILD_HP_MAX_VALUE = NPC_40_Data.GET_SHILD_HP_MAX_VALUE(hardLevel);
+
+		// The base constructor built HP before HP_MAX_VALUE was known.
+		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
+		_SHILD_HP = new XPer(SHILD_HP_MAX_VALUE * HP_RATIO);
+
+		Init(skipBorn);
+	}
+
 	protected int NPC_TYPE;
 	[NonSerialized]	protected static float FLAP_EYE_CYCLE = 5f;
 	[NonSerialized]	protected static float SHILD_CHANGE_UV_THRESHOLD = 0.5f;	
@@ -469,7 +510,7 @@ public partial class NPC_40 : BaseNPC
 		return _HP.GetValue() / _HP.GetMaxValue();
 	}
 	
-	public override bool  CanAttackTarget()
+	protected override bool  CanAttackTarget()
 	{
 		bool r = base.CanAttackTarget();
 		// Peers are told only when an attack actually starts.

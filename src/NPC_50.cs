@@ -25,6 +25,41 @@ public partial class NPC_50 : BaseNPC
 	public NPC_50( GameObject npcView, int bornX, int bornZ, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror ) : this( npcView, bornX, bornZ, false, runtimeID, eliteTypeList, dropList, isLocal, isMirror )
 	{
 	}
+
+	/// <summary>
+	/// The tuning comes from NPC_50_Data at the level's hard level; with skipBorn the NPC starts
+	/// running instead of being born.
+	/// </summary>
+	public NPC_50(GameObject npcView, int bornX, int bornZ, bool skipBorn, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror)
+		: base(npcView, NPCData.NPC_50_TYPE, bornX, bornZ, runtimeID, eliteTypeList, dropList, isLocal, isMirror)
+	{
+		int hardLevel = MonoBasicLevel.levelManager.GetLevelHardLevel();
+		CREATE_COLLISION_RADIUS = NPC_50_Data.CREATE_COLLISION_RADIUS;
+		HP_MAX_VALUE = NPC_50_Data.GET_HP_MAX_VALUE(hardLevel);
+		SHOOTING_COLLISION_RADIUS = NPC_50_Data.SHOOTING_COLLISION_RADIUS;
+		NORMAL_MOVE_ANIMATION_SPEED = NPC_50_Data.NORMAL_MOVE_ANIMATION_SPEED;
+		MAX_NORMAL_MOVE_SPEED = NPC_50_Data.MAX_NORMAL_MOVE_SPEED;
+		MAX_MOVE_INTERACT_RADIUS = NPC_50_Data.MAX_MOVE_INTERACT_RADIUS;
+		MIN_MOVE_INTERACT_RADIUS = NPC_50_Data.MIN_MOVE_INTERACT_RADIUS;
+		MOVE_K_PUSH_FACTOR = NPC_50_Data.MOVE_K_PUSH_FACTOR;
+		KILL_NPC_EXP = NPC_50_Data.GET_KILL_NPC_EXP(hardLevel);
+		ATTACK_RANGE_Z_RATIO = NPC_50_Data.ATTACK_RANGE_Z_RATIO;
+		RUSH_ATTACK_RADIUS = NPC_50_Data.RUSH_ATTACK_RADIUS;
+		ATTACK_FREEZING_TIME = NPC_50_Data.ATTACK_FREEZING_TIME;
+		NEAR_ATTACK_RADIUS = NPC_50_Data.NEAR_ATTACK_RADIUS;
+		FAR_ATTACK_RADIUS = NPC_50_Data.FAR_ATTACK_RADIUS;
+		RUSH_TO_ATTACK_SPEED = NPC_50_Data.RUSH_TO_ATTACK_SPEED;
+		ATTACK_VALUE = NPC_50_Data.GET_ATTACK_VALUE(hardLevel);
+		PLAYER_SPEED_RATIO_UNDER_ATTACK = NPC_50_Data.GET_PLAYER_SPEED_RATIO_UNDER_ATTACK(hardLevel);
+		CAMERA_SHAKE_TIME = NPC_50_Data.CAMERA_SHAKE_TIME;
+		CAMERA_SHAKE_RANGE = NPC_50_Data.CAMERA_SHAKE_RANGE;
+		EXPLODE_ATTACK_RADIUS = NPC_50_Data.EXPLODE_ATTACK_RADIUS;
+
+		// The base constructor built HP before HP_MAX_VALUE was known.
+		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
+
+		Init(skipBorn);
+	}
 	
 	public override void InitAnimation()
 	{
@@ -502,7 +537,7 @@ public partial class NPC_50 : BaseNPC
 		}
 	}
 	
-	public override bool CanAttackTarget()
+	protected override bool CanAttackTarget()
 	{
 		bool ret = base.CanAttackTarget();
 		// Others are told only when an attack becomes possible.

@@ -47,6 +47,45 @@ public partial class NPC_60 : BaseNPC {
     public NPC_60( GameObject npcView,int bornX,int bornZ,int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror ) : this( npcView, bornX,bornZ,false,runtimeID, eliteTypeList, dropList, isLocal, isMirror ){
 				
 			}
+
+    /// <summary>
+    /// The tuning comes from NPC_60_Data at the level's hard level; with skipBorn the NPC starts
+    /// running instead of being born.
+    /// </summary>
+    public NPC_60(GameObject npcView, int bornX, int bornZ, bool skipBorn, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror)
+        : base(npcView, NPCData.NPC_60_TYPE, bornX, bornZ, runtimeID, eliteTypeList, dropList, isLocal, isMirror)
+    {
+        NPC_TYPE = NPCData.NPC_60_TYPE;
+        RUN_ANI = "NPC_60Run";
+        HIT_ANI = "NPC_60Hit";
+        DIE_ANI = "NPC_60Die";
+        BORN_ANI = "NPC_60Born";
+        DIG_1_ANI = "NPC_60Dig_1";
+        RUN2DIG_1_ANI = "NPC_60Run2Dig_1";
+        DIG_2_ANI = "NPC_60Dig_2";
+        RUN2DIG_2_ANI = "NPC_60Run2Dig_2";
+
+        int hardLevel = MonoBasicLevel.levelManager.GetLevelHardLevel();
+        CREATE_COLLISION_RADIUS = NPC_60_Data.CREATE_COLLISION_RADIUS;
+        HP_MAX_VALUE = NPC_60_Data.GET_HP_MAX_VALUE(hardLevel);
+        SHOOTING_COLLISION_RADIUS = NPC_60_Data.SHOOTING_COLLISION_RADIUS;
+        NORMAL_MOVE_ANIMATION_SPEED = NPC_60_Data.NORMAL_MOVE_ANIMATION_SPEED;
+        MAX_NORMAL_MOVE_SPEED = NPC_60_Data.MAX_NORMAL_MOVE_SPEED;
+        MAX_MOVE_INTERACT_RADIUS = NPC_60_Data.MAX_MOVE_INTERACT_RADIUS;
+        MIN_MOVE_INTERACT_RADIUS = NPC_60_Data.MIN_MOVE_INTERACT_RADIUS;
+        MOVE_K_PUSH_FACTOR = NPC_60_Data.MOVE_K_PUSH_FACTOR;
+        KILL_NPC_EXP = NPC_60_Data.GET_KILL_NPC_EXP(hardLevel);
+        RANDOM_MIN_RANGE = NPC_60_Data.RANDOM_MIN_RANGE;
+        RANDOM_MAX_RANGE = NPC_60_Data.RANDOM_MAX_RANGE;
+        STOP_RANGE = NPC_60_Data.STOP_RANGE;
+        ESCAPE_TIME_LEFT = NPC_60_Data.ESCAPE_TIME_LEFT;
+        DROP_GOOD_AFTER_HP_DECREASE_RATIO = NPC_60_Data.DROP_GOOD_AFTER_HP_DECREASE_RATIO;
+
+        // The base constructor built HP before HP_MAX_VALUE was known.
+        _HP = new XPer(HP_MAX_VALUE * HP_RATIO);
+
+        Init(skipBorn);
+    }
     public override void InitAnimation(){
         _npcAnimation.wrapMode = WrapMode.Loop;
         // Scales the run clip so the step rate follows MAX_NORMAL_MOVE_SPEED.

@@ -29,6 +29,45 @@ public partial class NPC_70 : BaseNPC
 		:this(npcView, bornX, bornZ, false, runtimeID, eliteTypeList, dropList, isLocal, isMirror)
 	{
 	}
+
+	/// <summary>
+	/// The tuning comes from NPC_70_Data at the level's hard level; with skipBorn the NPC starts
+	/// running instead of being born.
+	/// </summary>
+	public NPC_70(GameObject npcView, int bornX, int bornZ, bool skipBorn, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, System.Object isMirror)
+		: base(npcView, NPCData.NPC_70_TYPE, bornX, bornZ, runtimeID, eliteTypeList, dropList, isLocal, (bool)isMirror)
+	{
+		NPC_TYPE = NPCData.NPC_70_TYPE;
+		RUN_ANI = "NPC_70Run";
+		HIT_ANI = "NPC_70Hit";
+		ATTACK_ANI = "NPC_70Attack";
+		DIE_ANI = "NPC_70Die";
+		BORN_ANI = "NPC_70Born";
+
+		int hardLevel = MonoBasicLevel.levelManager.GetLevelHardLevel();
+		CREATE_COLLISION_RADIUS = NPC_70_Data.CREATE_COLLISION_RADIUS;
+		HP_MAX_VALUE = NPC_70_Data.GET_HP_MAX_VALUE(hardLevel);
+		SHOOTING_COLLISION_RADIUS = NPC_70_Data.SHOOTING_COLLISION_RADIUS;
+		NORMAL_MOVE_ANIMATION_SPEED = NPC_70_Data.NORMAL_MOVE_ANIMATION_SPEED;
+		MAX_NORMAL_MOVE_SPEED = NPC_70_Data.MAX_NORMAL_MOVE_SPEED;
+		MAX_MOVE_INTERACT_RADIUS = NPC_70_Data.MAX_MOVE_INTERACT_RADIUS;
+		MIN_MOVE_INTERACT_RADIUS = NPC_70_Data.MIN_MOVE_INTERACT_RADIUS;
+		MOVE_K_PUSH_FACTOR = NPC_70_Data.MOVE_K_PUSH_FACTOR;
+		KILL_NPC_EXP = NPC_70_Data.GET_KILL_NPC_EXP(hardLevel);
+		ATTACK_RANGE_Z_RATIO = NPC_70_Data.ATTACK_RANGE_Z_RATIO;
+		RUSH_ATTACK_RADIUS = NPC_70_Data.RUSH_ATTACK_RADIUS;
+		ATTACK_FREEZING_TIME = NPC_70_Data.ATTACK_FREEZING_TIME;
+		NEAR_ATTACK_RADIUS = NPC_70_Data.NEAR_ATTACK_RADIUS;
+		FAR_ATTACK_RADIUS = NPC_70_Data.FAR_ATTACK_RADIUS;
+		RUSH_TO_ATTACK_SPEED = NPC_70_Data.RUSH_TO_ATTACK_SPEED;
+		ATTACK_VALUE = NPC_70_Data.GET_ATTACK_VALUE(hardLevel);
+		PLAYER_SPEED_RATIO_UNDER_ATTACK = NPC_70_Data.GET_PLAYER_SPEED_RATIO_UNDER_ATTACK(hardLevel);
+
+		// The base constructor built HP before HP_MAX_VALUE was known.
+		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
+
+		Init(skipBorn);
+	}
 	
 	/// <summary>
 	/// Inits the animation.
@@ -581,7 +620,7 @@ public partial class NPC_70 : BaseNPC
 	/// <returns>
 	/// <c>true</c> if this instance can attack target; otherwise, <c>false</c>.
 	/// </returns>
-	public override bool CanAttackTarget()
+	protected override bool CanAttackTarget()
 	{
 		bool		_t		= base.CanAttackTarget();
 		

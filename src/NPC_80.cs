@@ -28,6 +28,45 @@ public partial class NPC_80 : BaseNPC
 	              bool isMirror)
 		: this(npcView, bornX, bornZ, false, runtimeID, eliteTypeList, dropList, isLocal, isMirror) {
 	}
+
+	/// <summary>
+	/// The tuning comes from NPC_80_Data at the level's hard level; with skipBorn the NPC starts
+	/// running instead of being born.
+	/// </summary>
+	public NPC_80(GameObject npcView, int bornX, int bornZ, bool skipBorn, int runtimeID, List<int> eliteTypeList, List<int> dropList, bool isLocal, bool isMirror)
+		: base(npcView, NPCData.NPC_80_TYPE, bornX, bornZ, runtimeID, eliteTypeList, dropList, isLocal, isMirror)
+	{
+		NPC_TYPE = NPCData.NPC_80_TYPE;
+		RUN_ANI = "NPC_80Run";
+		HIT_ANI = "NPC_80Hit";
+		ATTACK_ANI = "NPC_80Attack";
+		DIE_ANI = "NPC_80Die";
+		BORN_ANI = "NPC_80Born";
+
+		int hardLevel = MonoBasicLevel.levelManager.GetLevelHardLevel();
+		CREATE_COLLISION_RADIUS = NPC_80_Data.CREATE_COLLISION_RADIUS;
+		HP_MAX_VALUE = NPC_80_Data.GET_HP_MAX_VALUE(hardLevel);
+		SHOOTING_COLLISION_RADIUS = NPC_80_Data.SHOOTING_COLLISION_RADIUS;
+		NORMAL_MOVE_ANIMATION_SPEED = NPC_80_Data.NORMAL_MOVE_ANIMATION_SPEED;
+		MAX_NORMAL_MOVE_SPEED = NPC_80_Data.MAX_NORMAL_MOVE_SPEED;
+		MAX_MOVE_INTERACT_RADIUS = NPC_80_Data.MAX_MOVE_INTERACT_RADIUS;
+		MIN_MOVE_INTERACT_RADIUS = NPC_80_Data.MIN_MOVE_INTERACT_RADIUS;
+		MOVE_K_PUSH_FACTOR = NPC_80_Data.MOVE_K_PUSH_FACTOR;
+		KILL_NPC_EXP = NPC_80_Data.GET_KILL_NPC_EXP(hardLevel);
+		ATTACK_RANGE_Z_RATIO = NPC_80_Data.ATTACK_RANGE_Z_RATIO;
+		RUSH_ATTACK_RADIUS = NPC_80_Data.RUSH_ATTACK_RADIUS;
+		ATTACK_FREEZING_TIME = NPC_80_Data.ATTACK_FREEZING_TIME;
+		NEAR_ATTACK_RADIUS = NPC_80_Data.NEAR_ATTACK_RADIUS;
+		FAR_ATTACK_RADIUS = NPC_80_Data.FAR_ATTACK_RADIUS;
+		RUSH_TO_ATTACK_SPEED = NPC_80_Data.RUSH_TO_ATTACK_SPEED;
+		ATTACK_VALUE = NPC_80_Data.GET_ATTACK_VALUE(hardLevel);
+		PLAYER_SPEED_RATIO_UNDER_ATTACK = NPC_80_Data.GET_PLAYER_SPEED_RATIO_UNDER_ATTACK(hardLevel);
+
+		// The base constructor built HP before HP_MAX_VALUE was known.
+		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
+
+		Init(skipBorn);
+	}
 	public override void InitAnimation()
 	{
 		_npcAnimation.wrapMode = WrapMode.Loop;
@@ -466,7 +505,7 @@ public partial class NPC_80 : BaseNPC
 			_npcAnimation[HIT_ANI].speed = 0.3f;
 		}
 	}
-	public override bool CanAttackTarget()
+	protected override bool CanAttackTarget()
 	{
 		var canAttack = base.CanAttackTarget();
 		// UpdateState calls this every RUN frame, so the notice goes out on the frame the NPC

@@ -13,6 +13,20 @@ public class OnlyFriendButton : SimpleRectButtonBase {
 
 	private Transform _buttonTransform;
 
+	/// <summary>
+	/// Shows the kept choice at once: StatusOn or StatusOff.
+	/// </summary>
+	public OnlyFriendButton(Transform buttonView) : base(buttonView.Find("OnlyFriendButtonUp"), buttonView.Find("OnlyFriendButtonDown"), _WIDTH, _HEIGHT) {
+		_buttonTransform = buttonView;
+		if(_onlyFriend) {
+			_buttonTransform.Find("StatusOff").localScale = Vector3.zero;
+			_buttonTransform.Find("StatusOn").localScale = Vector3.one;
+		} else {
+			_buttonTransform.Find("StatusOff").localScale = Vector3.one;
+			_buttonTransform.Find("StatusOn").localScale = Vector3.zero;
+		}
+	}
+
 	public override void Core() { base.Core(); }
 
 	/// <summary>

@@ -78,8 +78,9 @@ public class PlayerWithAutogun : BasePlayerState
 	protected int _baseAttack;
 	
 	public PlayerWithAutogun(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, 
-	                         int weaponControlID, int weaponID) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID)
+	                         int weaponControlID, int weaponID, int grade) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID)
 	{		
+		InitData(grade);
 		_isShooting = false;
 		_isTriggerDown = false;
 

@@ -11,6 +11,49 @@ public class PlayerWithAutogun_D : PlayerWithAutogun
     private float _existTimeLeft;
     private RoleTexture _roleTexture;
 
+    // grade picks the per-grade entries of Autogun_D_Data.
+    public PlayerWithAutogun_D(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int grade, RoleTexture roleTexture)
+        : base(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.AUTOGUN_D, grade)
+    {
+        _roleTexture = roleTexture;
+    }
+
+    protected override void InitData(int grade)
+    {
+        STANDBY_ANI = "MinigunStandby";
+        RUN_ANI = "MinigunRun";
+        RUN_SHOOT = "MinigunRunShoot";
+        STANDBY_SHOOT = "MinigunStandbyShoot";
+        STANDBY_SHOOT_ONCE = "MinigunStandbyShootOnce";
+        STANDBY_HOLD = "MinigunStandbyHold";
+        STANDBY_DROP = "MinigunStandbyDrop";
+        STANDBY_HIT = "MinigunStandbyHit";
+        RUN_HIT = "MinigunRunHit";
+        STANDBY_READY_WEAPON = "MinigunStandbyReady";
+        RUN_READY_WEAPON = "MinigunRunReady";
+        DIE_ANI = "MinigunDie";
+
+        ATTACK = Autogun_D_Data.ATTACK[grade];
+        MAX_AMMO = Autogun_D_Data.MAX_AMMO[grade];
+        CD = Autogun_D_Data.CD[grade];
+        ANIMATION_CD = Autogun_D_Data.ANIMATION_CD;
+        CRITICAL_RATE = Autogun_D_Data.CRITICAL_RATE;
+        MAX_MISS_RATE = Autogun_D_Data.MAX_MISS_RATE;
+        SHOOT_RAND_ANGLE = Autogun_D_Data.SHOOT_RAND_ANGLE;
+        CAMERA_SHAKE_TIME = Autogun_D_Data.CAMERA_SHAKE_TIME;
+        CAMERA_SHAKE_RANGE = Autogun_D_Data.CAMERA_SHAKE_RANGE;
+        BULLET_INIT_POSITION_SHIFT = Autogun_D_Data.BULLET_INIT_POSITION_SHIFT;
+        BULLET_INIT_SPEED_X_RANGE = Autogun_D_Data.BULLET_INIT_SPEED_X_RANGE;
+        BULLET_INIT_SPEED_Y_RANGE = Autogun_D_Data.BULLET_INIT_SPEED_Y_RANGE;
+        BULLET_INIT_SPEED_Z_RANGE = Autogun_D_Data.BULLET_INIT_SPEED_Z_RANGE;
+        BULLET_INIT_SCALE_RANGE = Autogun_D_Data.BULLET_INIT_SCALE_RANGE;
+        BULLET_ROTATE_SPEED = Autogun_D_Data.BULLET_ROTATE_SPEED;
+        BULLET_HIT_GROUND_LIMITED = Autogun_D_Data.BULLET_HIT_GROUND_LIMITED;
+        // muzzle flash: ahead of and above the player's origin
+        SHOOT_POSITION_OFFSET_X = 110;
+        SHOOT_POSITION_OFFSET_Y = 95;
+    }
+
     protected override void UpdateAnimation()
     {
         base.UpdateAnimation();

@@ -58,8 +58,9 @@ public class PlayerWithFist : BasePlayerState {
 	//-------------------Functions------------------------------
 	
 	public PlayerWithFist(Animation playerAnimation, Transform playerTransform,
-		BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID)
+		BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID, int grade)
 			:base(playerAnimation, playerTransform, basicPlayer , weaponControlID , weaponID){
+		InitData(grade);
 
 		AudioSource sound;
 		// FIST_C gets the stick sound, and every other weapon ID gets the blade sound.

@@ -44,8 +44,9 @@ public class PlayerWithNear : BasePlayerState
 	
 	protected int _baseAttack;
 	
-	public PlayerWithNear(Animation playerAnimation,Transform playerTransform,BasicPlayer basicPlayer,GameObject gunFireView,int weaponControlID, int weaponID):base(playerAnimation,playerTransform,basicPlayer,weaponControlID, weaponID)
+	public PlayerWithNear(Animation playerAnimation,Transform playerTransform,BasicPlayer basicPlayer,GameObject gunFireView,int weaponControlID, int weaponID, int grade):base(playerAnimation,playerTransform,basicPlayer,weaponControlID, weaponID)
 	{
+		InitData(grade);
 		AudioSource soundPlayer;
 		// Only NEAR_C gets the stick sound; every other melee weapon gets the blade sound.
 		if(_weaponID == WeaponGeneralLogicData.NEAR_C)

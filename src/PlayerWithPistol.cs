@@ -44,9 +44,10 @@ public class PlayerWithPistol : BasePlayerState
 	protected int BULLET_ROTATE_SPEED;
 	protected int BULLET_HIT_GROUND_LIMITED;
 
-	public PlayerWithPistol(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID)
+	public PlayerWithPistol(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID, int grade)
 		: base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID)
 	{
+		InitData(grade);
 		_onShoot = false;
 		_gunFirer = new GunFirer(PlayerData.CORE_FIRE_TYPE_NUM, gunFireView, 1);
 		// Adding 0.001f keeps a float product just under a whole number from truncating one short;

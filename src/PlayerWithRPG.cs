@@ -66,7 +66,8 @@ public class PlayerWithRPG : BasePlayerState{
 
                  protected int _baseAttack;
 
-                 public PlayerWithRPG(Animation playerAnimation,Transform playerTransform,BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID):base(playerAnimation,playerTransform,basicPlayer,weaponControlID,weaponID){
+                 public PlayerWithRPG(Animation playerAnimation,Transform playerTransform,BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID, int grade):base(playerAnimation,playerTransform,basicPlayer,weaponControlID,weaponID){
+                           InitData(grade);
                             
                            _onShoot = false;
                            _gunFirer = new GunFirer(PlayerData.CORE_FIRE_TYPE_NUM,gunFireView,1);

@@ -84,9 +84,10 @@ public class PlayerWithShotgun : BasePlayerState
 
 	protected int _baseAttack;
 
-	public PlayerWithShotgun(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID)
+	public PlayerWithShotgun(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID, int grade)
 		: base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID)
 	{
+		InitData(grade);
 		// SHOOT_LINE_NUM, MAX_AMMO and ATTACK are read in this body, so they must already hold
 		// their values when it runs. Values assigned in a derived constructor body arrive too
 		// late.

@@ -19,6 +19,54 @@ public class PlayerWithShotgun_E : PlayerWithShotgun
 	protected float RETREAT_MIN;
 	protected float NPC_FREEZE_TIME;
 	
+	// grade picks the per-grade entries of Shotgun_E_Data.
+	public PlayerWithShotgun_E(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int grade)
+		: base(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.SHOTGUN_E, grade)
+	{
+	}
+
+	protected override void InitData(int grade)
+	{
+		STANDBY_ANI = "ShotgunStandby";
+		RUN_ANI = "ShotgunRun";
+		RUN_SHOOT = "ShotgunRunShoot";
+		STANDBY_SHOOT = "ShotgunStandbyShoot";
+		STANDBY_SHOOT_FOR_RUN = "ShotgunStandbyShootForRun";
+		STANDBY_DROP = "ShotgunStandbyDrop";
+		STANDBY_HIT = "ShotgunStandbyHit";
+		RUN_HIT = "ShotgunRunHit";
+		STANDBY_READY_WEAPON = "ShotgunStandbyReady";
+		RUN_READY_WEAPON = "ShotgunRunReady";
+		DIE_ANI = "ShotgunDie";
+
+		ATTACK = Shotgun_E_Data.ATTACK[grade];
+		MAX_AMMO = Shotgun_E_Data.MAX_AMMO[grade];
+		CD = Shotgun_E_Data.CD[grade];
+		CRITICAL_RATE = Shotgun_E_Data.CRITICAL_RATE;
+		MAX_MISS_RATE = Shotgun_E_Data.MAX_MISS_RATE;
+		SHOOT_FAN_ANGLE = Shotgun_E_Data.SHOOT_FAN_ANGLE;
+		SHOOT_RAND_ANGLE = Shotgun_E_Data.SHOOT_RAND_ANGLE;
+		SHOOT_LINE_NUM = Shotgun_E_Data.SHOOT_LINE_NUM;
+		CAMERA_SHAKE_TIME = Shotgun_E_Data.CAMERA_SHAKE_TIME;
+		CAMERA_SHAKE_RANGE = Shotgun_E_Data.CAMERA_SHAKE_RANGE;
+		BULLET_INIT_POSITION_SHIFT = Shotgun_E_Data.BULLET_INIT_POSITION_SHIFT;
+		BULLET_INIT_SPEED_X_RANGE = Shotgun_E_Data.BULLET_INIT_SPEED_X_RANGE;
+		BULLET_INIT_SPEED_Y_RANGE = Shotgun_E_Data.BULLET_INIT_SPEED_Y_RANGE;
+		BULLET_INIT_SPEED_Z_RANGE = Shotgun_E_Data.BULLET_INIT_SPEED_Z_RANGE;
+		BULLET_INIT_SCALE_RANGE = Shotgun_E_Data.BULLET_INIT_SCALE_RANGE;
+		BULLET_ROTATE_SPEED = Shotgun_E_Data.BULLET_ROTATE_SPEED;
+		BULLET_HIT_GROUND_LIMITED = Shotgun_E_Data.BULLET_HIT_GROUND_LIMITED;
+		NEAR_SHIFT = 110;
+		SPEED_X = Shotgun_E_Data.SPEED_X;
+		ATTACK_RADIUS = Shotgun_E_Data.ATTACK_RADIUS[grade];
+		RETREAT_MAX = Shotgun_E_Data.RETREAT_MAX;
+		RETREAT_MIN = Shotgun_E_Data.RETREAT_MIN;
+		NPC_FREEZE_TIME = Shotgun_E_Data.NPC_FREEZE_TIME[grade];
+		// muzzle flash: ahead of and above the player's origin
+		SHOOT_POSITION_OFFSET_X = 110;
+		SHOOT_POSITION_OFFSET_Y = 90;
+	}
+
 	protected override void UpdateShoot()
 	{
 		if (_currentState == BasePlayerState.DIE)

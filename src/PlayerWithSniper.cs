@@ -52,8 +52,9 @@ public class PlayerWithSniper : BasePlayerState
 	protected float _ChargeTimeLeft = 0f;
 	protected int _changeToFistTimeLeft = 0;
 	protected int _baseAttack = 0;
-	public PlayerWithSniper(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID)
+	public PlayerWithSniper(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID, int grade) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID)
 	{
+		InitData(grade);
 		AudioSource soundS = ((GameObject)UnityEngine.Object.Instantiate (Resources.Load (AudioData.SNIPER_UP_SOUND_RESOURCE_PATH) as GameObject)).GetComponent (typeof(AudioSource)) as AudioSource;
 		soundS.loop = false;
 		_soundList.Add (soundS);

@@ -11,6 +11,45 @@ public class PlayerWithThrow_E : PlayerWithThrow
 	protected int ATTACK_MIN;
 	protected int LIMITED_NUMBER;
 
+	// grade picks the per-grade entries of Throw_E_Data.
+	public PlayerWithThrow_E(UnityEngine.Animation playerAnimation, UnityEngine.Transform playerTransform, BasicPlayer basicPlayer, UnityEngine.GameObject gunFireView, int weaponControlID, int grade)
+		: base(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.THROW_E, grade)
+	{
+	}
+
+	protected override void InitData(int grade)
+	{
+		STANDBY_ANI = "ThrowStandby";
+		RUN_ANI = "ThrowRun";
+		RUN_SHOOT = "ThrowRunShoot";
+		STANDBY_SHOOT = "ThrowStandbyShoot";
+		STANDBY_HIT = "ThrowStandbyHit";
+		RUN_HIT = "ThrowRunHit";
+		STANDBY_READY_WEAPON = "ThrowStandbyReady";
+		RUN_READY_WEAPON = "ThrowRunReady";
+		DIE_ANI = "ThrowDie";
+
+		ATTACK = Throw_E_Data.ATTACK[grade];
+		MAX_AMMO = Throw_E_Data.MAX_AMMO[grade];
+		CD = Throw_E_Data.CD[grade];
+		CRITICAL_RATE = Throw_E_Data.CRITICAL_RATE;
+		MAX_MISS_RATE = Throw_E_Data.MAX_MISS_RATE;
+		CAMERA_SHAKE_TIME = Throw_E_Data.CAMERA_SHAKE_TIME;
+		CAMERA_SHAKE_RANGE = Throw_E_Data.CAMERA_SHAKE_RANGE;
+		BULLET_INIT_POSITION_SHIFT = Throw_E_Data.BULLET_INIT_POSITION_SHIFT;
+		BULLET_INIT_SPEED_X_RANGE = Throw_E_Data.BULLET_INIT_SPEED_X_RANGE;
+		BULLET_INIT_SPEED_Y_RANGE = Throw_E_Data.BULLET_INIT_SPEED_Y_RANGE;
+		BULLET_INIT_SPEED_Z_RANGE = Throw_E_Data.BULLET_INIT_SPEED_Z_RANGE;
+		BULLET_INIT_SCALE_RANGE = Throw_E_Data.BULLET_INIT_SCALE_RANGE;
+		BULLET_ROTATE_SPEED = Throw_E_Data.BULLET_ROTATE_SPEED;
+		BULLET_HIT_GROUND_LIMITED = Throw_E_Data.BULLET_HIT_GROUND_LIMITED;
+		ATTACK_RADIUS = Throw_E_Data.ATTACK_RADIUS;
+		RETREAT_MAX = Throw_E_Data.RETREAT_MAX;
+		RETREAT_MIN = Throw_E_Data.RETREAT_MIN;
+		ATTACK_MIN = Throw_E_Data.ATTACK_MIN[grade];
+		LIMITED_NUMBER = Throw_E_Data.LIMITED_NUMBER[grade];
+	}
+
 	protected override void CreateThrower ()
 	{
 		UnityEngine.Vector3 tempPosition = BULLET_INIT_POSITION_SHIFT;

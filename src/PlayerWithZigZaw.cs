@@ -42,8 +42,9 @@ public class PlayerWithZigZaw : BasePlayerState
 
     protected int _baseAttack;
 
-    public PlayerWithZigZaw(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID)
+    public PlayerWithZigZaw(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID, int grade) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID)
     {
+        InitData(grade);
         _soundList[WEAPON_FIRE_SOUND].loop = true;
 
         // The idle sound is added before the switch sound so their positions in _soundList match

@@ -10,6 +10,37 @@ public class PlayerWithZigZaw_A : PlayerWithZigZaw
 	private bool _uvSide;
 	private RoleTexture _roleTexture;
 	
+	// grade picks the per-grade entries of ZigZaw_A_Data.
+	public PlayerWithZigZaw_A(UnityEngine.Animation playerAnimation, UnityEngine.Transform playerTransform, BasicPlayer basicPlayer, UnityEngine.GameObject gunFireView, int weaponControlID, int grade, RoleTexture roleTexture)
+		: base(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.ZIGZAW_A, grade)
+	{
+		_roleTexture = roleTexture;
+	}
+
+	protected override void InitData(int grade)
+	{
+		STANDBY_ANI = "ZigZawStandby";
+		RUN_ANI = "ZigZawRun";
+		RUN_SHOOT = "ZigZawRunShoot";
+		STANDBY_SHOOT = "ZigZawStandbyShoot";
+		STANDBY_SHOOT_ONCE = "ZigZawStandbyShootOnce";
+		STANDBY_DROP = "ZigZawStandbyDrop";
+		STANDBY_HIT = "ZigZawStandbyHit";
+		RUN_HIT = "ZigZawRunHit";
+		STANDBY_READY_WEAPON = "ZigZawStandbyReady";
+		RUN_READY_WEAPON = "ZigZawRunReady";
+		DIE_ANI = "ZigZawDie";
+
+		ATTACK = ZigZaw_A_Data.ATTACK[grade];
+		CD = ZigZaw_A_Data.CD[grade];
+		ANIMATION_CD = ZigZaw_A_Data.ANIMATION_CD;
+		CRITICAL_RATE = ZigZaw_A_Data.CRITICAL_RATE;
+		MAX_MISS_RATE = ZigZaw_A_Data.MAX_MISS_RATE;
+		ATTACK_RADIUS = ZigZaw_A_Data.ATTACK_RADIUS;
+		CAMERA_SHAKE_TIME = ZigZaw_A_Data.CAMERA_SHAKE_TIME;
+		CAMERA_SHAKE_RANGE = ZigZaw_A_Data.CAMERA_SHAKE_RANGE;
+	}
+
 	protected override void UpdateAnimation() {
 		base.UpdateAnimation();
 		UpdateWeaponUV();

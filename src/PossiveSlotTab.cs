@@ -32,6 +32,20 @@ public class PossiveSlotTab : SingleTabBase {
 	private Flasher _bgFlasher;
 	private Flasher _iconFlasher;
 	
+	/// <summary>
+	/// The slot view holds ButtonUp, ButtonDown and EquipArrow. The slots stand in one row centred
+	/// on their parent, one tab width apart.
+	/// </summary>
+	public PossiveSlotTab(GameObject tabView, int tabID, TabManagerBase tabManager, GameObject[] possiveIcons)
+		: base(tabView.transform.Find("ButtonUp"), tabView.transform.Find("ButtonDown"), TAB_WIDTH, TAB_HEIGHT, tabID, tabManager) {
+		_tabView = tabView;
+		_possiveIcons = possiveIcons;
+		_currentIcon = null;
+		_currentIconID = 0;
+		_waitingToEquip = false;
+		_tabView.transform.localPosition = new Vector3((tabID - (PossiveGeneralLogicData.POSSIVE_CATCH_NUM - 1) / 2f) * TAB_WIDTH, 0, 0);
+	}
+	
 	protected override void OnHit() {
 		if (_waitingToEquip) {
 			// Slots are numbered from 1 in PossiveGeneralLogic while _tabID starts at 0, so tab 0

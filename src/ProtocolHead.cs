@@ -4,7 +4,7 @@ using System.Net;
 using System.Text;
 
 [Serializable]
-public class ProtocolHead {
+public class ProtocolHead : BasePacket {
 	public int m_uLen;				// 4byte value object
 	public short m_uCmd;				// 2byte value object
 	public short m_uVer;			// 2byte value object
@@ -66,6 +66,10 @@ public class ProtocolHead {
 		return (long)IPAddress.NetworkToHostOrder(uid);	
 	}
 	
+	public virtual int GetUID(){
+		return (int)m_uId;
+	}
+
 	public static long GetSID(byte[] buffer){
 		long sid = (long)BitConverter.ToUInt64(buffer,ENU_PACKET_SID_OFFSET);
 		return (long)IPAddress.NetworkToHostOrder(sid);	

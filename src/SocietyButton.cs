@@ -21,6 +21,14 @@ public class SocietyButton : SimpleRectButtonBase
 	[System.NonSerialized] 
 	public static string OLD_PLAYER_BONUS_AES_LV = "8765432112345678";
 	
+	/// <summary>
+	/// A map icon with BtnUp and BtnDown.
+	/// </summary>
+	public SocietyButton(GameObject buttonView) : base(buttonView.transform.Find("BtnUp"), buttonView.transform.Find("BtnDown"), _WIDTH, _HEIGHT)
+	{
+		_buttonView = buttonView;
+	}
+	
 	public override void OnActiveHandler()
 	{		
 		SocietyButton me = this;

@@ -38,6 +38,14 @@ public class StaminaButton : SimpleRectButtonBase
 	private Flasher _bgFlasher;
 	private System.Action _flashFinishedCallBack;
 	
+	/// <summary>
+	/// The stamina UI's BG is both the hit area and the flashing graphic; it keeps one look.
+	/// </summary>
+	public StaminaButton(Transform buttonView) : base(buttonView, buttonView, _WIDTH, _HEIGHT)
+	{
+		_buttonView = buttonView;
+	}
+	
 	public override void Core()
 	{		
 		base.Core();	

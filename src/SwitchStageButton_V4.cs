@@ -29,6 +29,17 @@ public class SwitchStageButton_V4 : SimpleRectButtonBase {
     private bool                            _showTutorial                                   ;
 
 
+    /// <summary>
+    /// A map arrow icon (BtnUp, BtnDown) that switches the map to toStage.
+    /// </summary>
+    public SwitchStageButton_V4 ( GameObject buttonView , int toStage ) : base( buttonView.transform.Find("BtnUp") , buttonView.transform.Find("BtnDown") , _WIDTH , _HEIGHT ){
+        _buttonView = buttonView;
+        _toStage = toStage;
+        _aniTimeLeft = 0;
+        _aniWaitTimeLeft = 0;
+        _showTutorial = false;
+    }
+
     public virtual void SetNewButtonEffect (){
         _aniWaitTimeLeft = NEW_ANI_WAIT_TIME_MAX * UnityEngine.Random.value + ANI_PLAY_TIME + ANI_TOTAL_WAIT_TIME ;
         _buttonView.transform.localScale = Vector3.zero;

@@ -29,6 +29,21 @@ public class WeaponSlotTab : SingleTabBase
 	public static float BUTTON_BG_FLASH_DOWN_TIME = 0.45f;
 	public static int BUTTON_BG_FLASH_TIMES = 9999;
 	
+	/// <summary>
+	/// The slot view holds ButtonUp, ButtonDown and EquipArrow. The slots stand in one row centred
+	/// on their parent, one tab width apart.
+	/// </summary>
+	public WeaponSlotTab(GameObject tabView, int tabID, TabManagerBase tabManager, GameObject[] weaponIcons)
+		: base(tabView.transform.Find("ButtonUp"), tabView.transform.Find("ButtonDown"), TAB_WIDTH, TAB_HEIGHT, tabID, tabManager)
+	{
+		_tabView = tabView;
+		_weaponIcons = weaponIcons;
+		_currentIcon = null;
+		_currentIconID = 0;
+		_waitingToEquip = false;
+		_tabView.transform.localPosition = new Vector3((tabID - (WeaponGeneralLogicData.GetWeaponCatchNum() - 1) / 2f) * TAB_WIDTH, 0, 0);
+	}
+	
 	#region Interface
 	public virtual void SetLocked() {
 		_lockedSlot = Object.Instantiate(Resources.Load("Menus/Store/UnlockSlot/SlotLocked") as GameObject) as GameObject;

@@ -69,7 +69,7 @@ public class WeaponUpgradeButton : SimpleRectButtonBase{
    public override void OnDownHandler (){
       base.OnDownHandler ();
       
-      AudioData.UI_CLICK_SOUND_ID = "UI_Click";
+      //AudioData.UI_CLICK_SOUND_ID = "UI_Click"; (the id is an int: the click sound is already its default)
       ((MonoStoreTab)GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab))).GetUIAudioManager().PlaySoundByID( AudioData.UI_CLICK_SOUND_ID );
    }
    

@@ -44,7 +44,8 @@ public class PlayerWithSpray : BasePlayerState {
 	protected int BULLET_HIT_GROUND_LIMITED;
 	protected int _changeToFistTimeLeft;
 	protected int _baseAttack;
-	public PlayerWithSpray(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID) {
+	public PlayerWithSpray(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID, int grade) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID) {
+		InitData(grade);
 		_onShoot = false;
 		_gunFirer = new GunFirer(PlayerData.CORE_FIRE_TYPE_NUM, gunFireView, 1);
 		// The 0.001 keeps a product that lands just under a whole number, such as 5.9999995, from
@@ -342,7 +343,8 @@ public class PlayerWithThrow : BasePlayerState {
 	protected int _changeToFistTimeLeft;
 	protected float _toThrowEmptyTimeLeft;
 	protected int _baseAttack;
-	public PlayerWithThrow(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID) {
+	public PlayerWithThrow(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int weaponID, int grade) : base(playerAnimation, playerTransform, basicPlayer, weaponControlID, weaponID) {
+		InitData(grade);
 		_onShoot = false;
 		_ammo = new Counter((int)(MAX_AMMO * _basicPlayer.AMO_RATIO + 0.001f));
 		_CDTimeLeft = 0;

@@ -1,0 +1,50 @@
+// The start: the engine's part and no more. Sets the screen, points the game's server at this
+// machine, registers each scene of SceneGeneralLogicData with its root script, loads the entry
+// scene and steps frames for the seconds given (default 10), then sends quit.
+using System;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+	// scene constant (without its _IPAD/_IPHONE_5 suffix) -> root object name and script
+	static readonly object[,] SCENES = {
+		{ "GAME_ENTRY_SCENE", "GameEntry", typeof(MonoGameEntry) },
+		{ "INDEX_MENU", "TheIndex", typeof(MonoTheIndex) },
+		{ "LOADING_MENU", "TheLoading", typeof(MonoTheLoading) },
+		{ "MAP_MENU", "TheMapV4", typeof(MonoTheMapV4) },
+		{ "STORE_MENU", "StoreTab", typeof(MonoStoreTab) },
+		{ "FRIEND_MENU", "FriendTab", typeof(MonoFriendTab) },
+		{ "GAME_LEVEL_SCENE", "BasicLevel", typeof(MonoBasicLevel) },
+		{ "MULTI_PLAYER_GAME_LOBBY", "MultiPlayerGameLobby", typeof(MonoMultiPlayerGameLobbyManager) },
+		{ "MULTI_PLAYER_GAME_ROOM", "MultiPlayerGameRoom", typeof(MonoMultiPlayerRoomManager) },
+		{ "DEBUG_REGIST_MENU", "DebugRegistPanel", typeof(DebugRegistPanelScript) },
+	};
+
+	public static void RegisterScenes()
+	{
+		foreach (FieldInfo field in typeof(SceneGeneralLogicData).GetFields(BindingFlags.Public | BindingFlags.Static))
+		{
+			if (field.FieldType != typeof(string))
+				continue;
+			string key = field.Name.Replace("_IPHONE_5", "").Replace("_IPAD", "");
+			for (int i = 0; i < SCENES.GetLength(0); i++)
+				if ((string)SCENES[i, 0] == key)
+					EngineHost.RegisterScene((string)field.GetValue(null), (string)SCENES[i, 1], (Type)SCENES[i, 2]);
+		}
+	}
+
+	public static void Main(string[] args)
+	{
+		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 10f;
+		EngineHost.SetScreenSize(960, 640);
+		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
+		RegisterScenes();
+		EngineHost.SceneLoaded += name => Console.WriteLine("[host] scene loaded: " + name);
+		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
+		EngineHost.RunSeconds(seconds);
+		EngineHost.Quit();
+		Console.WriteLine("[host] quit after " + seconds + " s");
+	}
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlayerWithSniper_B : PlayerWithSniper
+{
+	// grade picks the per-grade entries of Sniper_B_Data.
+	public PlayerWithSniper_B(Animation playerAnimation, Transform playerTransform, BasicPlayer basicPlayer, GameObject gunFireView, int weaponControlID, int grade)
+		: base(playerAnimation, playerTransform, basicPlayer, gunFireView, weaponControlID, WeaponGeneralLogicData.SNIPER_B, grade)
+	{
+	}
+
+	protected override void InitData(int grade)
+	{
+		STANDBY_ANI = "SniperStandby";
+		RUN_ANI = "SniperRun";
+		STANDBY_SHOOT = "SniperStandbyShoot";
+		STANDBY_HOLD = "SniperStandbyHold";
+		STANDBY_HIT = "SniperStandbyHit";
+		RUN_HIT = "SniperRunHit";
+		STANDBY_READY_WEAPON = "SniperStandbyReady";
+		RUN_READY_WEAPON = "SniperRunReady";
+		DIE_ANI = "SniperDie";
+		LINE_ANI = "SniperLine";
+
+		ATTACK = Sniper_B_Data.ATTACK[grade];
+		MAX_AMMO = Sniper_B_Data.MAX_AMMO[grade];
+		CD = Sniper_B_Data.CD[grade];
+		CHARGE_TIME = Sniper_B_Data.CHARGE_TIME;
+		ANI_CHARGE_TIME = Sniper_B_Data.ANI_CHARGE_TIME;
+		CRITICAL_RATE = Sniper_B_Data.CRITICAL_RATE;
+		MAX_MISS_RATE = Sniper_B_Data.MAX_MISS_RATE;
+		SHOOT_RAND_ANGLE = Sniper_B_Data.SHOOT_RAND_ANGLE;
+		CAMERA_SHAKE_TIME = Sniper_B_Data.CAMERA_SHAKE_TIME;
+		CAMERA_SHAKE_RANGE = Sniper_B_Data.CAMERA_SHAKE_RANGE;
+		BULLET_INIT_POSITION_SHIFT = Sniper_B_Data.BULLET_INIT_POSITION_SHIFT;
+		BULLET_INIT_SPEED_X_RANGE = Sniper_B_Data.BULLET_INIT_SPEED_X_RANGE;
+		BULLET_INIT_SPEED_Y_RANGE = Sniper_B_Data.BULLET_INIT_SPEED_Y_RANGE;
+		BULLET_INIT_SPEED_Z_RANGE = Sniper_B_Data.BULLET_INIT_SPEED_Z_RANGE;
+		BULLET_INIT_SCALE_RANGE = Sniper_B_Data.BULLET_INIT_SCALE_RANGE;
+		BULLET_ROTATE_SPEED = Sniper_B_Data.BULLET_ROTATE_SPEED;
+		BULLET_HIT_GROUND_LIMITED = Sniper_B_Data.BULLET_HIT_GROUND_LIMITED;
+		// muzzle flash: ahead of and above the player's origin
+		SHOOT_POSITION_OFFSET_X = 130;
+		SHOOT_POSITION_OFFSET_Y = 115;
+	}
+}
