@@ -1,0 +1,41 @@
+// Test helpers: each test starts the game's process afresh on the stand-in engine.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Game
+{
+	static string _prefsFile;
+
+	// A new process: the engine emptied, the game's singletons dropped and PlayerPrefs read again
+	// from the file. keepPrefs = false starts from an empty PlayerPrefs file (a fresh install).
+	public static void NewProcess(bool keepPrefs = false)
+	{
+		if (!keepPrefs || _prefsFile == null)
+		{
+			_prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+			Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", _prefsFile);
+		}
+		EngineHost.Reset();
+		NetworkPeer.ResetAll();
+		PlayerPrefs.Reload();
+		typeof(LanraRaGameData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		// no server unless a test starts one: port 1 on this machine refuses at once
+		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
+		NetworkConstants.SERVER_PORT = 1;
+		Program.RegisterScenes();
+	}
+
+	// the game's own start-up, as its entry scene runs it
+	public static void Launch(bool keepPrefs = false)
+	{
+		NewProcess(keepPrefs);
+		GeneralLogicManager.InitAll();
+	}
+
+	public static LanraRaGameData Store { get { return LanraRaGameData.GetInstance(); } }
+}
