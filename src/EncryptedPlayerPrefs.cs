@@ -7,15 +7,18 @@ using System.Globalization;
 /// <summary>
 /// PlayerPrefs with hidden key names and tamper-checked values. The scheme is chosen by the prefs
 /// version through SetEncryptionMethod, so data written under an older version can still be read
-/// while it is migrated (see GeneralLogicManager). Under method v a key K is stored in PlayerPrefs
-/// as Md5(K + secret(v)), and its value as the string "type:base64(value):check", where check is
-/// Md5(type + value + secret(v)). A value whose check fails, whose type differs from the one asked
+/// while it is migrated (see GeneralLogicManager). A key K is stored in PlayerPrefs as
+/// Md5(K + KEY_SALT) under every method, so HasKey finds data of any version (InitAll tells an old
+/// store from a fresh install by it); under method v its value is the string
+/// "type:base64(value):check", where check is Md5(type + value + secret(v)). A value whose check fails, whose type differs from the one asked
 /// for, or that was written under another method reads as missing, and the getter returns its
 /// default.
 /// </summary>
 public static class EncryptedPlayerPrefs
 {
 	private static string[] SECRET_LIST = {"lr-pp-v0:7f3a91", "lr-pp-v1:c2e85d", "lr-pp-v2:4b19e0"};
+	
+	private static string KEY_SALT = "lr-pp-key";
 	
 	private static string INT_TYPE = "i";
 	private static string FLOAT_TYPE = "f";
@@ -101,7 +104,7 @@ public static class EncryptedPlayerPrefs
 	
 	private static string HideKey(string key)
 	{
-		return Md5(key + _secret);
+		return Md5(key + KEY_SALT);
 	}
 	
 	private static void Write(string key, string type, string value)

@@ -73,7 +73,6 @@ public class LevelDesignTutorial : BaseLevelDesignExt
 		_levelRightX = _cameraRightX = LEVEL_RIGHT_X;
 		_destinationX = LEVEL_RIGHT_X + 1;
 		_levelLeftLock = true;
-		_localPlayerBornX = 300;
 		_localPlayerBornZ = (GetLevelLowerZ() + GetLevelUpperZ()) / 2;
 	}
 

@@ -31,7 +31,7 @@ public class LevelDesignV2B : BaseLevelDesignExt
 	[System.NonSerialized]
 	private static float FIRST_WAVE_TIME = 3f;
 	[System.NonSerialized]
-	private static float WAVE_INTERVAL_TIME = 6f;
+	private static float WAVE_INTERVAL_TIME = 5f;
 	/// <summary>
 	/// A wave waits while more NPCs than MAX_ALIVE_NPC_BASE + hard level / 4 (at most
 	/// MAX_ALIVE_NPC_LIMIT) are alive.

@@ -20,6 +20,13 @@ public class ModifyNicknameReadPacket : BaseNormalPacket
         throw new System.Exception(MoleExceptions.INVALID_STATE_EXCEPTION);
     }
     
+    public override void Serialize(ReadStream readStream)
+    {
+        _strNickName = readStream.Serialize(new DATA_STRING(LIMIT_MAX_NICKNAME_LENGTH));
+        _strNickNameStr = new System.Text.UTF8Encoding().GetString(_strNickName.GetData());
+        _retcode = readStream.Serialize(_retcode);
+    }
+    
     /// <summary>
     /// Returns 0 until a value is set.
     /// </summary>

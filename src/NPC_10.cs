@@ -105,6 +105,20 @@ public partial class NPC_10 : BaseNPC
 		LONG_RANGE_DYNAMIC_OBJECT_SPEED = NPC_10_Data.LONG_RANGE_DYNAMIC_OBJECT_SPEED;
 		LONG_RANGE_ATTACK_RADIUS = NPC_10_Data.LONG_RANGE_ATTACK_RADIUS;
 
+		// Its own sounds follow the base ones, at BOW_DRAW_SOUND and ARROW_SHOOT_SOUND.
+		AudioSource bowDrawSound = (AudioSource)((GameObject)GameObject.Instantiate(Resources.Load(AudioData.NPC_BOW_DRAW_SOUND_RESOURCE_PATH))).GetComponent(typeof(AudioSource));
+		bowDrawSound.loop = false;
+		_soundList.Add(bowDrawSound);
+		AudioSource arrowShootSound = (AudioSource)((GameObject)GameObject.Instantiate(Resources.Load(AudioData.NPC_ARROW_SHOOT_SOUND_RESOURCE_PATH))).GetComponent(typeof(AudioSource));
+		arrowShootSound.loop = false;
+		_soundList.Add(arrowShootSound);
+
+		// The long range attack is a timed state of its own.
+		float[] stateTimes = new float[LONG_RANGE_ATTACK + 1];
+		System.Array.Copy(STATE_TIME_INTERVAL, stateTimes, STATE_TIME_INTERVAL.Length);
+		stateTimes[LONG_RANGE_ATTACK] = NPC_10_Data.LONG_RANGE_ATTACK_TIME;
+		STATE_TIME_INTERVAL = stateTimes;
+
 		// The base constructor built HP before HP_MAX_VALUE was known.
 		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
 

@@ -52,6 +52,11 @@ public partial class NPC_30 : BaseNPC
         DASH_SPEED = NPC_30_Data.DASH_SPEED;
         BORN_CD_TIME = NPC_30_Data.BORN_CD_TIME;
 
+        // Its own sound follows the base ones, at SWORD_WAVE_SOUND.
+        AudioSource swordWaveSound = (AudioSource)((GameObject)GameObject.Instantiate(Resources.Load(AudioData.NPC_SWORD_WAVE_SOUND_RESOURCE_PATH))).GetComponent(typeof(AudioSource));
+        swordWaveSound.loop = false;
+        _soundList.Add(swordWaveSound);
+
         // The base constructor built HP before HP_MAX_VALUE was known.
         _HP = new XPer(HP_MAX_VALUE * HP_RATIO);
 

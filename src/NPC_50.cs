@@ -55,6 +55,11 @@ public partial class NPC_50 : BaseNPC
 		CAMERA_SHAKE_RANGE = NPC_50_Data.CAMERA_SHAKE_RANGE;
 		EXPLODE_ATTACK_RADIUS = NPC_50_Data.EXPLODE_ATTACK_RADIUS;
 
+		// Its own sound follows the base ones, at EXPLODE_SOUND.
+		AudioSource explodeSound = (AudioSource)((GameObject)GameObject.Instantiate(Resources.Load(AudioData.NPC_EXPLODE_SOUND_RESOURCE_PATH))).GetComponent(typeof(AudioSource));
+		explodeSound.loop = false;
+		_soundList.Add(explodeSound);
+
 		// The base constructor built HP before HP_MAX_VALUE was known.
 		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
 

@@ -20,6 +20,9 @@ namespace UnityEngine
 		/// <summary>Tags for which GameObject.FindWithTag answers null (not a placeholder) when no live object has the tag.</summary>
 		public static readonly HashSet<string> TagsWithoutPlaceholder = new HashSet<string>();
 
+		/// <summary>Names (objects the game makes itself) for which GameObject.Find answers null, not a placeholder, when no live object has the name.</summary>
+		public static readonly HashSet<string> NamesWithoutPlaceholder = new HashSet<string>();
+
 		/// <summary>Raised after a scene was loaded, with its name.</summary>
 		public static event Action<string> SceneLoaded;
 
@@ -97,7 +100,7 @@ namespace UnityEngine
 
 		/// <summary>For tests: drops every object (DontDestroyOnLoad ones too, without calling scripts), the scene
 		/// table, loaded assets, touches, coroutines and pending work; time back to 0; screen and DeltaTime to their
-		/// defaults. PlayerPrefs, DataFolder and TagsWithoutPlaceholder are kept.</summary>
+		/// defaults. PlayerPrefs, DataFolder, TagsWithoutPlaceholder and NamesWithoutPlaceholder are kept.</summary>
 		public static void Reset()
 		{
 			World.Reset();

@@ -204,12 +204,14 @@ namespace UnityEngine
 
 		// ---- lookup ----
 
-		/// <summary>Finds a live object by name or path "A/B"; answers a placeholder of that name when none is there.</summary>
+		/// <summary>Finds a live object by name or path "A/B"; answers a placeholder of that name when none is there
+		/// (unless the host listed the name in EngineHost.NamesWithoutPlaceholder).</summary>
 		public static GameObject Find(string name)
 		{
 			if (name == null) throw new ArgumentNullException("name");
 			GameObject found = World.FindLiveByPath(name);
 			if (found != null) return found;
+			if (EngineHost.NamesWithoutPlaceholder.Contains(name)) return null;
 			return World.MakePlaceholderPath(name);
 		}
 

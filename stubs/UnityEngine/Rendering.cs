@@ -60,6 +60,8 @@ namespace UnityEngine
 			Material instance = m == null ? new Material(Shader.Find("Diffuse")) : new Material(m);
 			instance.name = (m == null ? "Default-Diffuse" : m.name) + " (Instance)";
 			instance._instanceOwner = this;
+			// a scene object's renderer would have drawn its art: a texture of the art's size
+			if (m == null && gameObject != null && gameObject._placeholder) instance.mainTexture = new Texture2D();
 			SetSlot(index, instance);
 			return instance;
 		}
