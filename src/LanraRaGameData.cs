@@ -411,7 +411,7 @@ public class LanraRaGameData
 		return 0f;
 	}
 	
-	private static string ToText(object value)
+	internal static string ToText(object value)
 	{
 		if (value is int)
 			return ((int)value).ToString(CultureInfo.InvariantCulture);
@@ -420,7 +420,7 @@ public class LanraRaGameData
 		return (string)value;
 	}
 	
-	private static void AppendEscaped(StringBuilder sb, string text)
+	internal static void AppendEscaped(StringBuilder sb, string text)
 	{
 		for (int i = 0; i < text.Length; i++)
 		{
@@ -448,7 +448,7 @@ public class LanraRaGameData
 	/// <summary>
 	/// Splits at every separator without an escape before it. The parts stay escaped.
 	/// </summary>
-	private static List<string> SplitEscaped(string text, char separator)
+	internal static List<string> SplitEscaped(string text, char separator)
 	{
 		List<string> parts = new List<string>();
 		int start = 0;
@@ -466,7 +466,7 @@ public class LanraRaGameData
 		return parts;
 	}
 	
-	private static string Unescape(string text)
+	internal static string Unescape(string text)
 	{
 		StringBuilder sb = new StringBuilder(text.Length);
 		for (int i = 0; i < text.Length; i++)

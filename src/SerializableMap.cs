@@ -18,7 +18,6 @@ public class SerializableMap
 {
 	private static char ENTRY_SPLIT = ';';
 	private static char VALUE_SPLIT = '=';
-	private static char ESCAPE = '\\';
 	
 	private List<string> _keyList = new List<string>();
 	private Dictionary<string, object> _valueMap = new Dictionary<string, object>();
@@ -76,7 +75,7 @@ public class SerializableMap
 		object value;
 		if (!_valueMap.TryGetValue(key, out value))
 			return string.Empty;
-		return ValueToText(value);
+		return LanraRaGameData.ToText(value);
 	}
 	
 	public virtual string Serialize()
@@ -93,9 +92,9 @@ public class SerializableMap
 				sb.Append('f');
 			else
 				sb.Append('s');
-			AppendEscaped(sb, _keyList[i]);
+			LanraRaGameData.AppendEscaped(sb, _keyList[i]);
 			sb.Append(VALUE_SPLIT);
-			AppendEscaped(sb, ValueToText(value));
+			LanraRaGameData.AppendEscaped(sb, LanraRaGameData.ToText(value));
 		}
 		return sb.ToString();
 	}
@@ -109,17 +108,17 @@ public class SerializableMap
 		SerializableMap map = new SerializableMap();
 		if (string.IsNullOrEmpty(data))
 			return map;
-		List<string> entryList = SplitEscaped(data, ENTRY_SPLIT);
+		List<string> entryList = LanraRaGameData.SplitEscaped(data, ENTRY_SPLIT);
 		for (int i = 0; i < entryList.Count; i++)
 		{
 			string entry = entryList[i];
 			if (entry.Length < 2)
 				continue;
-			List<string> parts = SplitEscaped(entry.Substring(1), VALUE_SPLIT);
+			List<string> parts = LanraRaGameData.SplitEscaped(entry.Substring(1), VALUE_SPLIT);
 			if (parts.Count != 2)
 				continue;
-			string key = Unescape(parts[0]);
-			string text = Unescape(parts[1]);
+			string key = LanraRaGameData.Unescape(parts[0]);
+			string text = LanraRaGameData.Unescape(parts[1]);
 			switch (entry[0])
 			{
 			case 'i':
@@ -147,80 +146,5 @@ public class SerializableMap
 		if (!_valueMap.ContainsKey(key))
 			_keyList.Add(key);
 		_valueMap[key] = value;
-	}
-	
-	private static string ValueToText(object value)
-	{
-		if (value is int)
-			return ((int)value).ToString(CultureInfo.InvariantCulture);
-		if (value is float)
-			return ((float)value).ToString("R", CultureInfo.InvariantCulture);
-		return (string)value;
-	}
-	
-	private static void AppendEscaped(StringBuilder sb, string text)
-	{
-		for (int i = 0; i < text.Length; i++)
-		{
-			char c = text[i];
-			if (c == ESCAPE || c == ENTRY_SPLIT || c == VALUE_SPLIT)
-			{
-				sb.Append(ESCAPE);
-				sb.Append(c);
-			}
-			else if (c == '\n')
-			{
-				sb.Append(ESCAPE);
-				sb.Append('n');
-			}
-			else if (c == '\r')
-			{
-				sb.Append(ESCAPE);
-				sb.Append('r');
-			}
-			else
-				sb.Append(c);
-		}
-	}
-	
-	/// <summary>
-	/// Splits at every separator that has no escape before it. The parts stay escaped.
-	/// </summary>
-	private static List<string> SplitEscaped(string text, char separator)
-	{
-		List<string> parts = new List<string>();
-		int start = 0;
-		for (int i = 0; i < text.Length; i++)
-		{
-			if (text[i] == ESCAPE)
-				i++;
-			else if (text[i] == separator)
-			{
-				parts.Add(text.Substring(start, i - start));
-				start = i + 1;
-			}
-		}
-		parts.Add(text.Substring(start));
-		return parts;
-	}
-	
-	private static string Unescape(string text)
-	{
-		StringBuilder sb = new StringBuilder(text.Length);
-		for (int i = 0; i < text.Length; i++)
-		{
-			char c = text[i];
-			if (c == ESCAPE && i + 1 < text.Length)
-			{
-				i++;
-				c = text[i];
-				if (c == 'n')
-					c = '\n';
-				else if (c == 'r')
-					c = '\r';
-			}
-			sb.Append(c);
-		}
-		return sb.ToString();
 	}
 }
