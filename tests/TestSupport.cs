@@ -7,8 +7,23 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+namespace System.Runtime.CompilerServices
+{
+	[AttributeUsage(AttributeTargets.Method)]
+	sealed class ModuleInitializerAttribute : Attribute { }
+}
+
 public static class Game
 {
+	// before any test: no run reaches the server name the game holds, nor writes prefs in the work tree
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void Init()
+	{
+		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
+		NetworkConstants.SERVER_PORT = 1;
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "prefs-tests.txt"));
+	}
+
 	static string _prefsFile;
 
 	// A new process: the engine emptied, the game's singletons dropped and PlayerPrefs read again
@@ -24,10 +39,9 @@ public static class Game
 		NetworkPeer.ResetAll();
 		PlayerPrefs.Reload();
 		typeof(LanraRaGameData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Program.Setup();
 		// no server unless a test starts one: port 1 on this machine refuses at once
-		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
 		NetworkConstants.SERVER_PORT = 1;
-		Program.RegisterScenes();
 	}
 
 	// the game's own start-up, as its entry scene runs it

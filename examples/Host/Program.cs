@@ -17,10 +17,31 @@ public static class Program
 		{ "STORE_MENU", "StoreTab", typeof(MonoStoreTab) },
 		{ "FRIEND_MENU", "FriendTab", typeof(MonoFriendTab) },
 		{ "GAME_LEVEL_SCENE", "BasicLevel", typeof(MonoBasicLevel) },
-		{ "MULTI_PLAYER_GAME_LOBBY", "MultiPlayerGameLobby", typeof(MonoMultiPlayerGameLobbyManager) },
-		{ "MULTI_PLAYER_GAME_ROOM", "MultiPlayerGameRoom", typeof(MonoMultiPlayerRoomManager) },
+		{ "MULTI_PLAYER_GAME_LOBBY", "MultiPlayerGameLobbyManager", typeof(MonoMultiPlayerGameLobbyManager) },
+		{ "MULTI_PLAYER_GAME_ROOM", "MultiPlayerRoomManager", typeof(MonoMultiPlayerRoomManager) },
 		{ "DEBUG_REGIST_MENU", "DebugRegistPanel", typeof(DebugRegistPanelScript) },
 	};
+
+	// Objects the game makes itself (dialogs, plug-in receivers, managers) and then looks up to see
+	// whether they exist: no scene holds them, so the engine answers no placeholder for them.
+	public static readonly string[] TAGS_MADE_BY_GAME = { "ChargeDialog", "ChargeIAPDialog", "ChargeStaminaDialog",
+		"SetupDialog", "LevelUpDialog", "LevelDialogFrame", "DailyAwardDialog", "DailyBonusDialog", "DailyMissionDialog", "FreeCoinDialog" };
+	public static readonly string[] NAMES_MADE_BY_GAME = { "ChargeDialog", "ChargeStaminaDialog", "SetupDialog", "LevelUpDialog",
+		"DailyAwardDialog", "DailyBonusDialog", "FreeCoinDialog", "ChargeIAPDialog", "FriendRequireDialog", "WeiboDialog",
+		"LoadingWheel", "LoadingWheel(Clone)", "SinaWeibo", "The91Plugin", "ToLevelTutorial", "ToChallengeLevelTutorial", "ToPvPTutorial",
+		"UnlockMapTutorial", "TutorialArrow", "WeaponScroller", "WeaponSlotTabs", "PossiveScroller", "PossiveSlotTabs", "CostumeScroller",
+		"BankScroller", "MultiPlayerGameLobbyManager", "MultiPlayerRoomManager", "MultiPlayerCreateRoomManager", "InRoomNetworkManager",
+		"LobbyNetworkManager", "StoreTab", "BasicLevel" };
+
+	// everything the start does before it loads the entry scene
+	public static void Setup()
+	{
+		EngineHost.SetScreenSize(960, 640);
+		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
+		EngineHost.TagsWithoutPlaceholder.UnionWith(TAGS_MADE_BY_GAME);
+		EngineHost.NamesWithoutPlaceholder.UnionWith(NAMES_MADE_BY_GAME);
+		RegisterScenes();
+	}
 
 	public static void RegisterScenes()
 	{
@@ -38,9 +59,7 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 10f;
-		EngineHost.SetScreenSize(960, 640);
-		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
-		RegisterScenes();
+		Setup();
 		EngineHost.SceneLoaded += name => Console.WriteLine("[host] scene loaded: " + name);
 		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
 		EngineHost.RunSeconds(seconds);
