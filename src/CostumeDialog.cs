@@ -21,6 +21,7 @@ public class CostumeDialog
 	private CostumeBuyButton _softBuyButton;
 	private CostumeBuyButton _hardBuyButton;
 	private CostumeEquipButton _equipButton;
+	private CostumeTryButton _tryButton;
 	private Flasher _bgFlasher;
 	private Flasher _iconFlasher;
 	public CostumeDialog(GameObject frameView, int costumeID, GameObject costumeIcon)
@@ -42,6 +43,7 @@ public class CostumeDialog
 		_softBuyButton = new CostumeBuyButton(((Transform)_frameView.transform.Find("SoftBuyButton")), _costumeID, GlobalVars.SOFT_COIN);
 		_hardBuyButton = new CostumeBuyButton(((Transform)_frameView.transform.Find("HardBuyButton")), _costumeID, GlobalVars.HARD_COIN);
 		_equipButton = new CostumeEquipButton(((Transform)_frameView.transform.Find("EquipButton")), _costumeID);
+		_tryButton = new CostumeTryButton(_frameView.transform.Find("TryButton"), _costumeID);
 		CommonMenuUIData.SetupStoreFrameTitleFrontText(((Transform)_frameView.transform.Find("TitleTextFront")), LocalizationGeneralLogicData.ParseTextID(CostumeGeneralLogicData.DISPLAY_TITLE[_costumeID]));
 		CommonMenuUIData.SetupStoreFrameTitleBackText(((Transform)_frameView.transform.Find("TitleTextBack")), LocalizationGeneralLogicData.ParseTextID(CostumeGeneralLogicData.DISPLAY_TITLE[_costumeID]));
 		ShowState();
@@ -56,6 +58,7 @@ public class CostumeDialog
 
 	public virtual void Destory()
 	{
+		_tryButton.OnCloseHandler();
 		UnityEngine.Object.Destroy(_frameView);
 		UnityEngine.Object.Destroy(_costumeIcon);
 	}
@@ -89,6 +92,7 @@ public class CostumeDialog
 		_softBuyButton.Core();
 		_hardBuyButton.Core();
 		_equipButton.Core();
+		_tryButton.Core();
 		if (UnityEngine.Input.touchCount != 0)
 		{
 			// Only the most recent touch is tested.
@@ -97,7 +101,7 @@ public class CostumeDialog
 			float touchY = t.position.y / UnityEngine.Screen.height;
 			// A touch that begins inside the frame but outside all three buttons closes the
 			// dialog. The buttons' Core has already run this frame.
-			if (touchX <= _right && touchX >= _left && touchY <= _top && touchY >= _bottom && !_softBuyButton.TestInRange() && !_hardBuyButton.TestInRange() && !_equipButton.TestInRange() && t.phase == UnityEngine.TouchPhase.Began)
+			if (touchX <= _right && touchX >= _left && touchY <= _top && touchY >= _bottom && !_softBuyButton.TestInRange() && !_hardBuyButton.TestInRange() && !_equipButton.TestInRange() && !_tryButton.TestInRange() && t.phase == UnityEngine.TouchPhase.Began)
 			{
 				NoticeHide();
 			}

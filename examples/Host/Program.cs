@@ -16,6 +16,7 @@ public static class Program
 		{ "MAP_MENU", "TheMapV4", typeof(MonoTheMapV4) },
 		{ "STORE_MENU", "StoreTab", typeof(MonoStoreTab) },
 		{ "FRIEND_MENU", "FriendTab", typeof(MonoFriendTab) },
+		{ "ACHIEVE_MENU", "AchieveUIManager", typeof(MonoAchieveUIManager) },
 		{ "GAME_LEVEL_SCENE", "BasicLevel", typeof(MonoBasicLevel) },
 		{ "MULTI_PLAYER_GAME_LOBBY", "MultiPlayerGameLobbyManager", typeof(MonoMultiPlayerGameLobbyManager) },
 		{ "MULTI_PLAYER_GAME_ROOM", "MultiPlayerRoomManager", typeof(MonoMultiPlayerRoomManager) },

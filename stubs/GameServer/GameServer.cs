@@ -18,7 +18,7 @@ using System.Threading;
 public static class GameServer
 {
 	public const int DEFAULT_PORT = 5001;
-	const int HEAD_SIZE = 36;          // ProtocolHead on the wire: 4+2+2+8+8+2+2+2+8
+	const int HEAD_SIZE = 38;          // ProtocolHead on the wire: 4+2+2+8+8+2+2+2+8
 	const int FIRST_UID = 10001;
 	const int MAX_FRIEND_NUM = 100;    // FriendGeneralLogic.MAX_FRIEND_NUM
 	const int INVITE_AWARD = 15;       // FriendGeneralLogic.INVITE_LEFT_AWARD

@@ -336,14 +336,15 @@ namespace UnityEngine
 			return s;
 		}
 
-		// The default clip; without one set, the clip of the first state.
+		// The default clip; without one set, the clip of the first state (a blank "Default" one
+		// when there is none yet: the prefab would have held it).
 		public AnimationClip clip
 		{
 			get
 			{
 				if (_clip != null) return _clip;
 				StateTable t = Table;
-				if (t.states.Count == 0) return null;
+				if (t.states.Count == 0) return GetOrMake("Default").clip;
 				return t.states[0].clip;
 			}
 			set { _clip = value; }

@@ -53,6 +53,12 @@ namespace UnityEngine
 			World.RegisterScene(sceneName, rootObjectName, rootScripts ?? new Type[0]);
 		}
 
+		/// <summary>Gives the blank prefab at a Resources path the scripts the prefab held (in order); its clones carry them.</summary>
+		public static void RegisterPrefab(string path, params Type[] scripts)
+		{
+			World.RegisterPrefab(path, scripts ?? new Type[0]);
+		}
+
 		/// <summary>Same as Application.LoadLevel: at once between frames, at the end of the frame during one.</summary>
 		public static void LoadScene(string sceneName)
 		{
@@ -99,7 +105,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>For tests: drops every object (DontDestroyOnLoad ones too, without calling scripts), the scene
-		/// table, loaded assets, touches, coroutines and pending work; time back to 0; screen and DeltaTime to their
+		/// and prefab tables, loaded assets, touches, coroutines and pending work; time back to 0; screen and DeltaTime to their
 		/// defaults. PlayerPrefs, DataFolder, TagsWithoutPlaceholder and NamesWithoutPlaceholder are kept.</summary>
 		public static void Reset()
 		{

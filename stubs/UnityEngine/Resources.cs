@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine.Resources and TextAsset. Resources.Load of a data file (a file
 // Resources/<path>.<ext> under EngineHost.DataFolder) gives a TextAsset; of anything else a blank
 // asset of that name: a placeholder prefab GameObject (outside the scene until Instantiate'd), or a
-// blank object of the asked type (Texture2D, AudioClip, Font...); an untyped load from a folder named
-// Font... answers a blank Font. Each path is made once.
+// blank object of the asked type (Texture2D, AudioClip, Font...); an untyped load of a name ending in
+// Material answers a blank Material, and one from a folder named Font... a blank Font. Each path is made once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +43,8 @@ namespace UnityEngine
 				if (data != null) return data;
 				if (type == typeof(TextAsset)) return null;
 			}
+			if (type == typeof(Object) && path.EndsWith("Material", StringComparison.OrdinalIgnoreCase))
+				return World.BlankAsset(path, typeof(Material));
 			if (type == typeof(Object) && IsInFontFolder(path))
 				return World.BlankAsset(path, typeof(Font));
 			if (type == typeof(Object) || type == typeof(GameObject))
@@ -52,7 +54,7 @@ namespace UnityEngine
 			return World.BlankAsset(path, type);
 		}
 
-		/// <summary>An untyped load can't tell what asset the path held; one in a folder named Font... is taken for a font, anything else for a prefab.</summary>
+		/// <summary>An untyped load can't tell what asset the path held; a name ending in Material is taken for a material, one in a folder named Font... for a font, anything else for a prefab.</summary>
 		static bool IsInFontFolder(string path)
 		{
 			string[] segs = path.Split('/');

@@ -880,8 +880,18 @@ namespace UnityEngine
 			GameObject go = new GameObject(name, false);
 			go._placeholder = true;
 			go._tag = name;
+			Type[] scripts;
+			if (s_prefabScripts.TryGetValue(path, out scripts))
+				foreach (Type t in scripts) go.AddComponent(t);
 			s_resources[key] = go;
 			return go;
+		}
+
+		static readonly Dictionary<string, Type[]> s_prefabScripts = new Dictionary<string, Type[]>();
+
+		internal static void RegisterPrefab(string path, Type[] scripts)
+		{
+			s_prefabScripts[path.Replace('\\', '/').Trim('/')] = scripts;
 		}
 
 		internal static Object BlankAsset(string path, Type type)
@@ -933,6 +943,7 @@ namespace UnityEngine
 			s_processingLoads = false;
 			s_scenes.Clear();
 			s_sceneOrder.Clear();
+			s_prefabScripts.Clear();
 			LoadedLevelName = string.Empty;
 			LoadedLevel = -1;
 		}

@@ -1,0 +1,299 @@
+// Issue 8: sharing, web pages, offer walls, notifications, the 91 build, alerts and the debug tools,
+// each from the game's own button or script to its plug-in stand-in and back.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class PluginJobTests : IDisposable
+{
+	static void Start(int branch = 3)
+	{
+		GlobalVars.BUILD_BRANCH = branch;
+		NotificationServices.HostReset();
+		SinaWeibo.TestReset(); Bonjour.TestReset(); AlertDialogManager.TestReset(); NativeCallbacks.Reset();
+		ImmobManager.TestReset(); DianruManager.TestReset(); DomobManager.TestReset(); WebviewManager.Shown.Clear();
+		Game.Launch();
+	}
+
+	public void Dispose()
+	{
+		GlobalVars.BUILD_BRANCH = GlobalVars.BUILD_APPSTORE;
+		GlobalVars.DEBUG_BUILD = false;
+	}
+
+	// the prefab at path holds this script, as the asset does
+	static void Prefab(string path, Type script)
+	{
+		((GameObject)Resources.Load(path)).AddComponent(script);
+	}
+
+	static void StepUntil(Func<bool> done, int frames = 300)
+	{
+		for (int i = 0; i < frames && !done(); i++) EngineHost.Step();
+		Assert.True(done());
+	}
+
+	static T Field<T>(object o, string name)
+	{
+		return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+	}
+
+	static void TapCenter()
+	{
+		EngineHost.Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+		EngineHost.Step(3);
+	}
+
+	[Fact]
+	public void SnapshotInTheLevelIsSharedFromTheLoadingScreenWhichThenGoesOn()
+	{
+		Start();
+		EngineHost.LoadScene(SceneGeneralLogicData.GAME_LEVEL_SCENE);
+		EngineHost.Step(5);
+		File.Delete(FriendGeneralLogic.PIC_PATH_IOS);
+		new SnapShootButton(GameObject.Find("Up").transform, GameObject.Find("Down").transform).OnActiveHandler();
+		Assert.True(FriendGeneralLogic.has_photo);
+		Assert.True(File.Exists(FriendGeneralLogic.PIC_PATH_IOS));
+
+		Prefab("Menus/Loading/WeiboDialog", typeof(MonoWeiboDialog));
+		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.SUCCESS);
+		SceneGeneralLogic.SetNextScene(SceneGeneralLogicData.MAP_MENU);
+		EngineHost.LoadScene(SceneGeneralLogicData.LOADING_MENU);
+		StepUntil(() => GameObject.Find("WeiboDialog") != null);
+		EngineHost.Step(2);
+		StepUntil(() => !LoadingWheel.IsShow());
+		TapCenter();
+
+		Assert.Single(SinaWeibo.SharedImages);
+		Assert.Equal(FriendGeneralLogic.PIC_PATH_IOS, SinaWeibo.SharedImages[0].Value);
+		Assert.Contains("ID是" + PlayerGeneralLogic.GetUserID(), SinaWeibo.SharedImages[0].Key);
+		StepUntil(() => Application.loadedLevelName == SceneGeneralLogicData.MAP_MENU);
+		Assert.False(FriendGeneralLogic.has_photo);
+	}
+
+	[Fact]
+	public void TextShareCarriesTheInviteCodeAndTheSuccessAlert()
+	{
+		Start();
+		new ShareTextButton(GameObject.Find("WeiboButton").transform).OnActiveHandler();
+		Assert.True(LoadingWheel.IsShow());
+		EngineHost.Step(2);
+		Assert.Single(SinaWeibo.SharedTexts);
+		Assert.Contains(FriendGeneralLogic.DOWNLOAD_WEBSITE, SinaWeibo.SharedTexts[0]);
+		Assert.Contains("邀请码" + FriendGeneralLogic.GetMyInvite(), SinaWeibo.SharedTexts[0]);
+		Assert.False(LoadingWheel.IsShow());
+		// the default answer: the service can't be reached; nothing is claimed
+		Assert.Empty(AlertDialogManager.Alerts);
+	}
+
+	[Fact]
+	public void ShareRetriesAfterAuthorisationAndAnswersOnceASuccess()
+	{
+		Start();
+		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.AUTHORIZE_FAILTURE);
+		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.SUCCESS);
+		new GameObject("InviteCode");
+		FriendGeneralLogic.ShareText();
+		EngineHost.Step(4);
+		Assert.Equal(1, SinaWeibo.AuthorizeCount);
+		Assert.Equal(2, SinaWeibo.SharedTexts.Count);
+		Assert.Single(AlertDialogManager.Alerts);
+		Assert.False(LoadingWheel.IsShow());
+	}
+
+	[Fact]
+	public void MapIconsAndRankButtonOpenTheirWebPages()
+	{
+		Start();
+		SPGeneralLogic.SetRestrictContentVersion(GlobalVars.GetGameVersionShort());
+		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		EngineHost.Step(5);
+		MonoTheMapV4 map = (MonoTheMapV4)GameObject.Find("TheMapV4").GetComponent(typeof(MonoTheMapV4));
+		Field<MoreGameButton>(map, "_moreGameButton").OnActiveHandler();
+		Field<SocietyButton>(map, "_societyButton").OnActiveHandler();
+		new RankButton(GameObject.Find("RankButton").transform).OnActiveHandler();
+
+		string uid = PlayerGeneralLogic.GetUserID().ToString();
+		Assert.Equal(new[] { MapGeneralLogic_V4.MOREGAMES_VIEW, MapGeneralLogic_V4.SOCIETY_VIEW, MapGeneralLogic_V4.LEADERBOARD_VIEW },
+			WebviewManager.Shown.ConvertAll(r => r.webviewType).ToArray());
+		Assert.All(WebviewManager.Shown, r => Assert.Equal(uid, r.uid));
+		Assert.All(WebviewManager.Shown, r => Assert.Equal(GlobalVars.GetGameVersionString(), r.gameVersion));
+
+		// the community page's bonus string: "uuid|uid|level|last level|SHA1 of the rest", AES-encrypted
+		RijndaelManaged aes = new RijndaelManaged { Key = Encoding.UTF8.GetBytes(SocietyButton.OLD_PLAYER_BONUS_AES_KEY), IV = Encoding.UTF8.GetBytes(SocietyButton.OLD_PLAYER_BONUS_AES_LV), Mode = CipherMode.CBC, Padding = PaddingMode.Zeros };
+		byte[] cipher = Convert.FromBase64String(WebviewManager.Shown[1].extra);
+		string plain = Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(cipher, 0, cipher.Length)).TrimEnd('\0');
+		string[] parts = plain.Split('|');
+		Assert.Equal(new[] { GlobalVars.GetUUID(), uid, PlayerGeneralLogic.GetEXPLevel().ToString(), "1" }, new[] { parts[0], parts[1], parts[2], parts[3] });
+		string info = plain.Substring(0, plain.LastIndexOf('|'));
+		Assert.Equal(Convert.ToBase64String(new SHA1Managed().ComputeHash(Encoding.UTF8.GetBytes(info))), parts[4]);
+	}
+
+	[Fact]
+	public void OfferWallPointsBecomeHardCoinsOnce()
+	{
+		Start();
+		SPGeneralLogic.SetRestrictContentVersion(GlobalVars.GetGameVersionShort());
+		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
+		EngineHost.Step(5);
+		ImmobManager.Points = 30; DianruManager.Points = 20; DomobManager.Points = 5;
+		new FreeBankDialog(GameObject.Find("FreeBankDialog"));
+		EngineHost.Step(4);
+		Assert.Equal(55, BankGeneralLogic.GetFreeHardCoinNumber());
+		new FreeBankDialog(GameObject.Find("FreeBankDialog"));
+		EngineHost.Step(4);
+		Assert.Equal(55, BankGeneralLogic.GetFreeHardCoinNumber());
+
+		new BoxButton(GameObject.Find("Box").transform, GlobalVars.IMMOB_ID).OnActiveHandler();
+		new BoxButton(GameObject.Find("Box").transform, GlobalVars.DIANRU_ID).OnActiveHandler();
+		EngineHost.Step(3);
+		Assert.Contains(MonoImmobPlugin.AdWall, ImmobManager.DisplayedViews);
+		Assert.True(DianruManager.WallShowing);
+
+		int hard = PlayerGeneralLogic.GetHardCoinNum();
+		new FreeBankButton(GameObject.Find("Buy").transform).OnActiveHandler();
+		new FreeBankButton(GameObject.Find("Buy").transform).OnActiveHandler();
+		Assert.Equal(hard + 55, PlayerGeneralLogic.GetHardCoinNum());
+		Assert.Equal(0, BankGeneralLogic.GetFreeHardCoinNumber());
+	}
+
+	[Fact]
+	public void FreeCoinGiftIsGivenOnce()
+	{
+		Start();
+		Prefab(CommonMenuUIData.FREE_COIN_DIALOG_RESOURCES_PATH, typeof(MonoFreeCoinDialog));
+		for (int i = 0; i < 2; i++)
+		{
+			UnityEngine.Object.Instantiate(Resources.Load(CommonMenuUIData.FREE_COIN_DIALOG_RESOURCES_PATH)).name = "FreeCoinDialog";
+			((MonoFreeCoinDialog)GameObject.Find("FreeCoinDialog").GetComponent(typeof(MonoFreeCoinDialog))).SetFreeCoinStatus(0);
+			new FreeCoinButton(GameObject.Find("OkButton").transform).OnActiveHandler();
+			EngineHost.Step();
+		}
+		Assert.Equal(SPGeneralLogic.FREE_COIN_NUM, BankGeneralLogic.GetFreeHardCoinNumber());
+		Assert.True(SPGeneralLogic.IsFreeCoinTaken());
+	}
+
+	[Fact]
+	public void RecallNotificationIsScheduledAtEightAndMovesOnWhenItFired()
+	{
+		Start();
+		Assert.Equal(RemoteNotificationType.Alert | RemoteNotificationType.Badge | RemoteNotificationType.Sound, NotificationServices.enabledRemoteNotificationTypes);
+		LocalNotification recall = Assert.Single(NotificationServices.scheduledLocalNotifications);
+		Assert.Equal(DateTime.Now.Date.AddDays(1).AddHours(20), recall.fireDate);
+		Assert.Equal(1, recall.userInfo["TypeID"]);
+		Assert.Equal(1, recall.applicationIconBadgeNumber);
+		Assert.Equal(LocalizationGeneralLogicData.GetTextByID(601), recall.alertBody);
+
+		// back before it fired: the pending one is replaced, the delay kept
+		Game.Launch(keepPrefs: true);
+		recall = Assert.Single(NotificationServices.scheduledLocalNotifications);
+		Assert.Equal(DateTime.Now.Date.AddDays(1).AddHours(20), recall.fireDate);
+
+		// it fired: the player stayed away, so the next one waits a day longer
+		recall.fireDate = DateTime.Now.AddMinutes(-1);
+		Game.Launch(keepPrefs: true);
+		recall = Assert.Single(NotificationServices.scheduledLocalNotifications);
+		Assert.Equal(DateTime.Now.Date.AddDays(2).AddHours(20), recall.fireDate);
+		Assert.Equal(0, NotificationServices.localNotificationCount);
+	}
+
+	[Fact]
+	public void The91BuildLogsInAndItsPurchasesStayUnpaid()
+	{
+		Start(GlobalVars.BUILD_91);
+		Prefab("91Plugins/The91Plugin", typeof(MonoThe91Plugin));
+		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
+		StepUntil(() => Application.loadedLevelName == SceneGeneralLogicData.INDEX_MENU, 20);
+		Assert.Equal(MonoThe91Plugin.APP_ID_91, Bonjour.AppId);
+		Assert.Equal(MonoThe91Plugin.APP_KEY_91, Bonjour.AppKey);
+		Assert.Equal(RemoteNotificationType.None, NotificationServices.enabledRemoteNotificationTypes);
+		Assert.Single(NotificationServices.scheduledLocalNotifications);
+
+		int hard = PlayerGeneralLogic.GetHardCoinNum();
+		BankBuyButton buy = new BankBuyButton(GameObject.Find("Buy").transform, 1);
+		buy.OnActiveHandler();
+		EngineHost.Step(2);
+		Assert.Empty(Bonjour.PayRequests);
+		Assert.False(MonoThe91Plugin.LOGINING);
+
+		Bonjour.TestLogin();
+		buy.OnActiveHandler();
+		EngineHost.Step(3);
+		Assert.Single(Bonjour.PayRequests);
+		Assert.Equal(string.Empty, Game.Store.GetString("cooOrderSerialList"));
+
+		The91IAPGeneralLogic.AddCooOrderSerial("missed");
+		The91IAPGeneralLogic.CheckMissPay();
+		EngineHost.Step(2);
+		Assert.Contains("The91Plugin.searchPayResultInfoDidFinish(error=0&success=0&CooOrderSerial=missed)", NativeCallbacks.Sent);
+		Assert.Equal(string.Empty, Game.Store.GetString("cooOrderSerialList"));
+		Assert.Equal(hard, PlayerGeneralLogic.GetHardCoinNum());
+
+		new The91Button(GameObject.Find("91Button").transform).OnActiveHandler();
+		EngineHost.Step(2);
+		Assert.Contains("The91Plugin.kNdCPLeavePlatformNotification()", NativeCallbacks.Sent);
+	}
+
+	[Fact]
+	public void AlertButtonsReachTheCallbackTheGameSet()
+	{
+		Start();
+		int hard = PlayerGeneralLogic.GetHardCoinNum();
+		SPGeneralLogic.HandleSPSetup(SPGeneralLogic.REWARD_LAST_UID, PlayerGeneralLogic.GetUserID());
+		Assert.True(AlertDialogManager.PressButton(0));
+		EngineHost.Step(2);
+		Assert.Equal(hard + SPGeneralLogic.FREE_COIN_NUM, PlayerGeneralLogic.GetHardCoinNum());
+		Assert.True(SPGeneralLogic.IsFreeCoinTaken());
+		Assert.Null(GameObject.FindObjectOfType(typeof(MonoAlertDialogPlugin)));
+
+		// delete-friend confirmation: the cancel button (1) deletes nothing and closes the alert
+		new DeleteFriendButton(GameObject.Find("Del").transform, "7").OnActiveHandler();
+		Assert.True(AlertDialogManager.PressButton(1));
+		EngineHost.Step(2);
+		Assert.Null(GameObject.FindObjectOfType(typeof(MonoAlertDialogPlugin)));
+	}
+
+	[Fact]
+	public void DebugCheatCodesAndRegisterFormChecks()
+	{
+		Start();
+		GlobalVars.DEBUG_BUILD = true;
+		new GameObject("Debugger").AddComponent(typeof(UIDebugger));
+		int hard = PlayerGeneralLogic.GetHardCoinNum(), soft = PlayerGeneralLogic.GetSoftCoinNum();
+		foreach (string code in new[] { "Hc 50", "Sc 7", "Nope 1" })
+		{
+			for (int f = 0; f < 4; f++) EngineHost.TouchBegin(f, new Vector2(10 * f, 10));
+			EngineHost.Step();
+			for (int f = 0; f < 4; f++) EngineHost.TouchEnd(f);
+			EngineHost.Step(2);
+			TouchScreenKeyboard.HostType(code, false);
+			EngineHost.Step();
+			TouchScreenKeyboard.HostType(code);
+			EngineHost.Step();
+		}
+		Assert.Equal(hard + 50, PlayerGeneralLogic.GetHardCoinNum());
+		Assert.Equal(soft + 7, PlayerGeneralLogic.GetSoftCoinNum());
+
+		EngineHost.LoadScene(SceneGeneralLogicData.DEBUG_REGIST_MENU);
+		EngineHost.Step();
+		DebugRegistPanelScript panel = (DebugRegistPanelScript)GameObject.Find("DebugRegistPanel").GetComponent(typeof(DebugRegistPanelScript));
+		TextMesh message = (TextMesh)panel.transform.Find("Message").GetComponent(typeof(TextMesh));
+		Action<string, string> set = (f, v) => typeof(DebugRegistPanelScript).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, v);
+		set("_emailText", "not-an-address");
+		EngineHost.Step();
+		Assert.Equal("Invalid E-mail\nAddress!", message.text);
+		set("_emailText", "me@mail.example.com"); set("_nameText", "ab");
+		EngineHost.Step();
+		Assert.StartsWith("Name can only", message.text);
+		set("_nameText", "player_1"); set("_passwordText", "secret1"); set("_retypeText", "secret2");
+		EngineHost.Step();
+		Assert.Equal("password not\nthe same!", message.text);
+		set("_retypeText", "secret1");
+		EngineHost.Step();
+		Assert.Equal(string.Empty, message.text);
+	}
+}
