@@ -46,6 +46,6 @@ public class GetConnSvrInfoReadPacket : BaseNormalPacket
     
     public virtual int GetServerPort()
     {
-        return _uPortList[0];
+        return (ushort)_uPortList[0];
     }
 }

@@ -67,7 +67,7 @@ public class GetDSvrListReadPacket : BaseNormalPacket
             {
                 continue;
             }
-            return _uPortList[i];
+            return (ushort)_uPortList[i];
         }
         return 0;
     }

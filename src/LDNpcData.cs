@@ -10,24 +10,22 @@ public class LDNpcData
 {
 	/// <summary>
 	/// NPC types that waves are built from, in the order the levels bring them in. The thief
-	/// (NPC_60) is left out: it runs off with its loot and is spawned on its own. So is NPC_80:
-	/// the per-type hit and die tables of NPCData (HIT_POSITION_*, DIE_POSITION_*) stop at type 9,
-	/// so a wave NPC_80 could not be hit.
+	/// (NPC_60) is left out: it runs off with its loot and is spawned on its own.
 	/// </summary>
 	[System.NonSerialized]
 	public static int[] WAVE_NPC_TYPES = new int[]{
 		NPCData.NPC_01_TYPE, NPCData.NPC_10_TYPE, NPCData.NPC_20_TYPE, NPCData.NPC_30_TYPE,
-		NPCData.NPC_40_TYPE, NPCData.NPC_50_TYPE, NPCData.NPC_70_TYPE};
+		NPCData.NPC_40_TYPE, NPCData.NPC_50_TYPE, NPCData.NPC_70_TYPE, NPCData.NPC_80_TYPE};
 	/// <summary>
 	/// First hard level of each WAVE_NPC_TYPES entry.
 	/// </summary>
 	[System.NonSerialized]
-	public static int[] WAVE_NPC_UNLOCK_HARD_LEVEL = new int[]{1, 2, 3, 5, 7, 9, 12};
+	public static int[] WAVE_NPC_UNLOCK_HARD_LEVEL = new int[]{1, 2, 3, 5, 7, 9, 12, 15};
 	/// <summary>
 	/// Cards of each WAVE_NPC_TYPES entry in a type deck: the first grunts stay the most common.
 	/// </summary>
 	[System.NonSerialized]
-	public static int[] WAVE_NPC_CARD_NUM = new int[]{6, 4, 3, 3, 3, 2, 2};
+	public static int[] WAVE_NPC_CARD_NUM = new int[]{6, 4, 3, 3, 3, 2, 2, 2};
 
 	/// <summary>
 	/// What one NPC of a type (indexed by type id) takes from a wave's NPC count.

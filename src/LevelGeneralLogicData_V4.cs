@@ -10,8 +10,10 @@ using System;
 /// on, one after another; challenge i opens when normal level CHALLENGE_LEVEL_UNLOCK_LEVEL_ID[i] is
 /// completed, shows from player level PlayerGeneralLogicData.UNLOCK_CHALLENGE_LEVEL_LEVEL, and runs
 /// CHALLENGE_LEVEL_DEPTH_LIST[i] steps at hard level step + CHALLENGE_LEVEL_OFFSET[i]. The map shows
-/// one stage, stage 0, and every level is placed on it. PvP matches are played as level PVP_LEVEL_ID,
-/// an ID no table level uses.
+/// three stages, each an area of its own: normal levels 1 to 7 with the first challenge on stage 0,
+/// 8 to 14 with the second on stage 1, 15 to 20 with the third on stage 2. A stage's area opens when
+/// the player's level reaches STAGE_UNLOCK_LEVEL of that stage. PvP matches are played as level
+/// PVP_LEVEL_ID, an ID no table level uses.
 ///
 /// Icon types are numbered like the level types, so a level's icon follows its type.
 /// </summary>
@@ -63,8 +65,15 @@ public class LevelGeneralLogicData_V4
 	/// </summary>
 	public static int[] oldPlateToNewLevelID = {2, 4, 6, 8, 10, 12, 14, 16, 18, 20};
 	
+	/// <summary>
+	/// Player level that opens each stage's area, one entry per stage (as
+	/// MapGeneralLogic_V4.STAGE_RANGE); stage 0 is open from the start.
+	/// </summary>
+	public static int[] STAGE_UNLOCK_LEVEL = {1, 5, 10};
+	
 	public static string FORWARD_ICON = "Map/StageForwardButton";
 	public static string BACKWARD_ICON = "Map/StageBackwardButton";
+	public static string LOCK_ICON = "Map/StageLockButton";
 	public static string MORE_GAME_ICON_ON_MAP_RESOURCE_PATH = "Map/LevelIcons/MoreGameIconOnMap";
 	public static string SOCIETY_ICON_ON_MAP_RESOURCE_PATH = "Map/LevelIcons/SocietyIconOnMap";
 	public static string ESCAPE_ICON_ON_MAP_3_RESOURCE_PATH = "Map/LevelIcons/EscapeIconOnMap3";
@@ -112,7 +121,8 @@ public class LevelGeneralLogicData_V4
 			|| CHALLENGE_LEVEL_INDEX.Length != CHALLENGE_LEVEL_NUM
 			|| CHALLENGE_LEVEL_UNLOCK_LEVEL_ID.Length != CHALLENGE_LEVEL_NUM
 			|| CHALLENGE_LEVEL_DEPTH_LIST.Length != CHALLENGE_LEVEL_NUM
-			|| CHALLENGE_LEVEL_OFFSET.Length != CHALLENGE_LEVEL_NUM)
+			|| CHALLENGE_LEVEL_OFFSET.Length != CHALLENGE_LEVEL_NUM
+			|| STAGE_UNLOCK_LEVEL.Length != MapGeneralLogic_V4.STAGE_RANGE.Length)
 			throw new Exception(MoleExceptions.INVALID_STATE_EXCEPTION);
 		for (int i = 0; i < NORMAL_LEVEL_NUM; i++)
 			if (NORMAL_LEVEL_LIST[i].GetLevelID() != i + 1)
@@ -164,19 +174,19 @@ public class LevelGeneralLogicData_V4
 			new LevelMetaData_V4(5, LEVEL_TYPE_A, 3, 4, 0, "Location5", LEVEL_TYPE_A, "TEXT3005", "TEXT3105", 8, "5"),
 			new LevelMetaData_V4(6, LEVEL_TYPE_A, 3, 5, 0, "Location6", LEVEL_TYPE_A, "TEXT3006", "TEXT3106", 9, "6"),
 			new LevelMetaData_V4(7, LEVEL_TYPE_B, 4, 6, 0, "Location7", LEVEL_TYPE_B, "TEXT3007", "TEXT3107", 9, "7"),
-			new LevelMetaData_V4(8, LEVEL_TYPE_A, 5, 7, 0, "Location8", LEVEL_TYPE_A, "TEXT3008", "TEXT3108", 9, "8"),
-			new LevelMetaData_V4(9, LEVEL_TYPE_A, 5, 8, 0, "Location9", LEVEL_TYPE_A, "TEXT3009", "TEXT3109", 9, "9"),
-			new LevelMetaData_V4(10, LEVEL_TYPE_B, 6, 9, 0, "Location10", LEVEL_TYPE_B, "TEXT3010", "TEXT3110", 9, "10"),
-			new LevelMetaData_V4(11, LEVEL_TYPE_A, 7, 10, 0, "Location11", LEVEL_TYPE_A, "TEXT3011", "TEXT3111", 10, "11"),
-			new LevelMetaData_V4(12, LEVEL_TYPE_A, 8, 11, 0, "Location12", LEVEL_TYPE_A, "TEXT3012", "TEXT3112", 10, "12"),
-			new LevelMetaData_V4(13, LEVEL_TYPE_B, 9, 12, 0, "Location13", LEVEL_TYPE_B, "TEXT3013", "TEXT3113", 10, "13"),
-			new LevelMetaData_V4(14, LEVEL_TYPE_A, 10, 13, 0, "Location14", LEVEL_TYPE_A, "TEXT3014", "TEXT3114", 10, "14"),
-			new LevelMetaData_V4(15, LEVEL_TYPE_A, 11, 14, 0, "Location15", LEVEL_TYPE_A, "TEXT3015", "TEXT3115", 10, "15"),
-			new LevelMetaData_V4(16, LEVEL_TYPE_B, 12, 15, 0, "Location16", LEVEL_TYPE_B, "TEXT3016", "TEXT3116", 11, "16"),
-			new LevelMetaData_V4(17, LEVEL_TYPE_A, 13, 16, 0, "Location17", LEVEL_TYPE_A, "TEXT3017", "TEXT3117", 11, "17"),
-			new LevelMetaData_V4(18, LEVEL_TYPE_A, 14, 17, 0, "Location18", LEVEL_TYPE_A, "TEXT3018", "TEXT3118", 11, "18"),
-			new LevelMetaData_V4(19, LEVEL_TYPE_B, 15, 18, 0, "Location19", LEVEL_TYPE_B, "TEXT3019", "TEXT3119", 11, "19"),
-			new LevelMetaData_V4(20, LEVEL_TYPE_A, 16, 19, 0, "Location20", LEVEL_TYPE_A, "TEXT3020", "TEXT3120", 11, "20-")
+			new LevelMetaData_V4(8, LEVEL_TYPE_A, 5, 7, 1, "Location8", LEVEL_TYPE_A, "TEXT3008", "TEXT3108", 9, "8"),
+			new LevelMetaData_V4(9, LEVEL_TYPE_A, 5, 8, 1, "Location9", LEVEL_TYPE_A, "TEXT3009", "TEXT3109", 9, "9"),
+			new LevelMetaData_V4(10, LEVEL_TYPE_B, 6, 9, 1, "Location10", LEVEL_TYPE_B, "TEXT3010", "TEXT3110", 9, "10"),
+			new LevelMetaData_V4(11, LEVEL_TYPE_A, 7, 10, 1, "Location11", LEVEL_TYPE_A, "TEXT3011", "TEXT3111", 10, "11"),
+			new LevelMetaData_V4(12, LEVEL_TYPE_A, 8, 11, 1, "Location12", LEVEL_TYPE_A, "TEXT3012", "TEXT3112", 10, "12"),
+			new LevelMetaData_V4(13, LEVEL_TYPE_B, 9, 12, 1, "Location13", LEVEL_TYPE_B, "TEXT3013", "TEXT3113", 10, "13"),
+			new LevelMetaData_V4(14, LEVEL_TYPE_A, 10, 13, 1, "Location14", LEVEL_TYPE_A, "TEXT3014", "TEXT3114", 10, "14"),
+			new LevelMetaData_V4(15, LEVEL_TYPE_A, 11, 14, 2, "Location15", LEVEL_TYPE_A, "TEXT3015", "TEXT3115", 10, "15"),
+			new LevelMetaData_V4(16, LEVEL_TYPE_B, 12, 15, 2, "Location16", LEVEL_TYPE_B, "TEXT3016", "TEXT3116", 11, "16"),
+			new LevelMetaData_V4(17, LEVEL_TYPE_A, 13, 16, 2, "Location17", LEVEL_TYPE_A, "TEXT3017", "TEXT3117", 11, "17"),
+			new LevelMetaData_V4(18, LEVEL_TYPE_A, 14, 17, 2, "Location18", LEVEL_TYPE_A, "TEXT3018", "TEXT3118", 11, "18"),
+			new LevelMetaData_V4(19, LEVEL_TYPE_B, 15, 18, 2, "Location19", LEVEL_TYPE_B, "TEXT3019", "TEXT3119", 11, "19"),
+			new LevelMetaData_V4(20, LEVEL_TYPE_A, 16, 19, 2, "Location20", LEVEL_TYPE_A, "TEXT3020", "TEXT3120", 11, "20-")
 		};
 	}
 	
@@ -189,8 +199,8 @@ public class LevelGeneralLogicData_V4
 		return new LevelMetaData_V4[]
 		{
 			new LevelMetaData_V4(51, LEVEL_TYPE_CHALLENGE, 3, 5, 0, "Location51", LEVEL_TYPE_CHALLENGE, "TEXT3051", "TEXT3151", 9, "C1"),
-			new LevelMetaData_V4(52, LEVEL_TYPE_CHALLENGE, 7, 10, 0, "Location52", LEVEL_TYPE_CHALLENGE, "TEXT3052", "TEXT3152", 10, "C2"),
-			new LevelMetaData_V4(53, LEVEL_TYPE_CHALLENGE, 11, 15, 0, "Location53", LEVEL_TYPE_CHALLENGE, "TEXT3053", "TEXT3153", 11, "C3")
+			new LevelMetaData_V4(52, LEVEL_TYPE_CHALLENGE, 7, 10, 1, "Location52", LEVEL_TYPE_CHALLENGE, "TEXT3052", "TEXT3152", 10, "C2"),
+			new LevelMetaData_V4(53, LEVEL_TYPE_CHALLENGE, 11, 15, 2, "Location53", LEVEL_TYPE_CHALLENGE, "TEXT3053", "TEXT3153", 11, "C3")
 		};
 	}
 }

@@ -29,7 +29,7 @@ public class LevelLockButton : SimpleRectButtonBase
 	{		
 		if(PlayerGeneralLogic.GetEXPLevel() < _stageUnlockLevel)
 		{
-			
+			((MonoTheMapV4)(GameObject.Find("TheMapV4").GetComponent(typeof(MonoTheMapV4)))).ShowUnlockMapAreaTutorial(_stageUnlockLevel);
 		}
 	}
 	
@@ -48,6 +48,11 @@ public class LevelLockButton : SimpleRectButtonBase
 		{
 			base.Core();
 		}
+	}
+	
+	public virtual void Destory()
+	{
+		Object.Destroy(_buttonView);
 	}
 	
 	protected override void CalibrateRange()

@@ -28,6 +28,7 @@ public class MonoTheMapV4 : MonoBaseState
     private SocietyButton _societyButton;
     private SwitchStageButton_V4 _stageBackwardButton;
     private SwitchStageButton_V4 _stageForwardButton;
+    private LevelLockButton _stageLockButton;
     private MoveScrollerBase_V4 _scroller;
     private int _moveID;
     
@@ -172,6 +173,12 @@ public class MonoTheMapV4 : MonoBaseState
             _stageForwardButton = null;
         }
         
+        if(_stageLockButton != null)
+        {
+            _stageLockButton.Destory();
+            _stageLockButton = null;
+        }
+        
         if(_moreGameButton != null)
         {
             _moreGameButton.Destory();
@@ -230,6 +237,23 @@ public class MonoTheMapV4 : MonoBaseState
             }
         }
         
+        
+        // Arrows to the stages before and after this one. A next stage whose area the player's level
+        // has not opened yet shows a lock icon instead, which tells the level that opens it.
+        if(stage > 0)
+            ShowBackwardButton(stage);
+        if(stage + 1 < MapGeneralLogic_V4.STAGE_RANGE.Length)
+        {
+            if(PlayerGeneralLogic.GetEXPLevel() >= LevelGeneralLogicData_V4.STAGE_UNLOCK_LEVEL[stage + 1])
+                ShowForwardButton(stage);
+            else
+            {
+                GameObject lockObj = Instantiate(Resources.Load(LevelGeneralLogicData_V4.LOCK_ICON)) as GameObject;
+                lockObj.transform.localScale = LevelLockButton.LEVEL_BTN_ON_MAP_LOCAL_SCALE;
+                lockObj.transform.parent = _mapView.transform;
+                _stageLockButton = new LevelLockButton(lockObj, LevelGeneralLogicData_V4.STAGE_UNLOCK_LEVEL[stage + 1]);
+            }
+        }
         
         // The audio manager is rebuilt on every stage switch. Start relies on Awake having built
         // it through SwitchStage.
@@ -472,6 +496,17 @@ public class MonoTheMapV4 : MonoBaseState
             // Same re-test as for the backward button, since SwitchStage also clears this field.
             if(_stageForwardButton != null)
                 _stageForwardButton.UpdateEffect();
+        }
+        
+        if(_stageLockButton != null)
+        {
+            if(freezeButton)
+                _stageLockButton.UnSetActive();
+            else if(_levelDialog == null)
+            {
+                _stageLockButton.SetActive();
+                _stageLockButton.Core();
+            }
         }
         
         if(_moreGameButton != null)

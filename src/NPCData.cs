@@ -478,9 +478,9 @@ public class NPCData
     [NonSerialized]
     public static string ELITE_ICON_RESOURCES_PATH = "Effect/Elite/Elite";
     [NonSerialized]
-    public static Vector3[] ELITE_ICON_RECT_POSTION = new Vector3[10]
+    public static Vector3[] ELITE_ICON_RECT_POSTION = new Vector3[11]
         {
-	new Vector3(0f,0f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,320f,0f)
+	new Vector3(0f,0f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,240f,0f),new Vector3(0f,320f,0f),new Vector3(0f,320f,0f)
         };
     /// <summary>
     /// Nine offsets laid out in three rows of three, 50 units apart on both axes.
@@ -568,28 +568,28 @@ public class NPCData
     public static float DIE_RETREAT_TIME = 0.127f;
 
     [NonSerialized]
-    public static Vector2[] HIT_POSITION_LEFT_RIGHT = new Vector2[10]
+    public static Vector2[] HIT_POSITION_LEFT_RIGHT = new Vector2[11]
         {
-	new Vector2(0f,0f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f)
+	new Vector2(0f,0f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f),new Vector2(-10f,20f)
         };
     [NonSerialized]
-    public static Vector2[] HIT_POSITION_TOP_BOTTOM = new Vector2[10]
+    public static Vector2[] HIT_POSITION_TOP_BOTTOM = new Vector2[11]
         {
-	new Vector2(0f,0f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f)
+	new Vector2(0f,0f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f)
         };
 
     [NonSerialized]
     public static float SHOOT_BLOOD_WITH_DROP_BLOOD_MAX_NUM = 2.4f;
 
     [NonSerialized]
-    public static Vector2[] DIE_POSITION_LEFT_RIGHT = new Vector2[10]
+    public static Vector2[] DIE_POSITION_LEFT_RIGHT = new Vector2[11]
         {
-	new Vector2(0f,0f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f)
+	new Vector2(0f,0f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f),new Vector2(60f,80f)
         };
     [NonSerialized]
-    public static Vector2[] DIE_POSITION_TOP_BOTTOM = new Vector2[10]
+    public static Vector2[] DIE_POSITION_TOP_BOTTOM = new Vector2[11]
         {
-	new Vector2(0f,0f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f)
+	new Vector2(0f,0f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f),new Vector2(70f,120f)
         };
 
     [NonSerialized]

@@ -48,6 +48,12 @@ public partial class NPC_40 : BaseNPC
 		_HP = new XPer(HP_MAX_VALUE * HP_RATIO);
 		_SHILD_HP = new XPer(SHILD_HP_MAX_VALUE * HP_RATIO);
 
+		// The effect a hit on the shield shows; it rides on the NPC, hidden until then, and
+		// Destory removes it.
+		_shieldEffectView = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("NPC/NPC_40_ShieldEffect"));
+		_shieldEffectView.transform.parent = _npcTransform;
+		_shieldEffectView.transform.localScale = Vector3.zero;
+
 		Init(skipBorn);
 	}
 

@@ -159,10 +159,10 @@ public class ProgressJobTests : IDisposable
 		Assert.True(normal[6].IsLocked());
 		Assert.True(MapGeneralLogic_V4.GetChallengeLevelList()[0].IsNew());
 		Assert.True(MapGeneralLogic_V4.GetChallengeLevelList()[1].IsLocked());
-		// challenges show on the map only from the player's level that unlocks them
-		Assert.Equal(LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM, MapGeneralLogic_V4.GetLevelListInStage().Count);
+		// the first stage's challenge shows on the map only from the player's level that unlocks it
+		Assert.Equal(7, MapGeneralLogic_V4.GetLevelListInStage().Count);
 		Game.Store.SetInt("EXP_Level", PlayerGeneralLogicData.UNLOCK_CHALLENGE_LEVEL_LEVEL);
-		Assert.Equal(LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM + LevelGeneralLogicData_V4.CHALLENGE_LEVEL_NUM, MapGeneralLogic_V4.GetLevelListInStage().Count);
+		Assert.Equal(8, MapGeneralLogic_V4.GetLevelListInStage().Count);
 	}
 
 	[Fact]

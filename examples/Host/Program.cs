@@ -1,6 +1,6 @@
 // The start: the engine's part and no more. Sets the screen, points the game's server at this
 // machine, registers each scene of SceneGeneralLogicData with its root script, loads the entry
-// scene and steps frames for the seconds given (default 10), then sends quit.
+// scene and steps frames in real time for the seconds given (default 10), then sends quit.
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -63,7 +63,12 @@ public static class Program
 		Setup();
 		EngineHost.SceneLoaded += name => Console.WriteLine("[host] scene loaded: " + name);
 		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
-		EngineHost.RunSeconds(seconds);
+		// frames run in real time, as on the phone: the game's network sessions time out by frame time
+		for (int frame = 0; frame < seconds / EngineHost.DeltaTime; frame++)
+		{
+			EngineHost.Step();
+			System.Threading.Thread.Sleep((int)(EngineHost.DeltaTime * 1000));
+		}
 		EngineHost.Quit();
 		Console.WriteLine("[host] quit after " + seconds + " s");
 	}

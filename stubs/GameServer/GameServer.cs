@@ -27,6 +27,9 @@ public static class GameServer
 	const byte FN_ADD_FRIEND_REQ = 1, FN_NEW_FRIEND = 2, FN_AWARD_INVITATION = 3, FN_AWARD_INVITATION_R = 4;
 	const byte RF_AGREE_FRIEND = 1, RF_DISAGREE_FRIEND = 2, RF_CONFIRM = 3;
 	const byte USER_TAKE_FREE_COIN = 1, USER_USE_INVITE_CODE = 3;
+	// the legacy network's servers named by the server list (connection tester, NAT facilitator, master
+	// server, proxy): on this machine, at the ports the in-process legacy network and the game use
+	static readonly int[] LOBBY_SERVER_PORTS = { 10737, 50005, 23466, 9002 };
 
 	class Account
 	{
@@ -84,8 +87,7 @@ public static class GameServer
 		Thread.Sleep(Timeout.Infinite);
 	}
 
-	/// <summary>Listens on 127.0.0.1 with empty memory; port 0 picks a free one below 32768 (the game
-	/// reads a port as a short). Answers the bound port.</summary>
+	/// <summary>Listens on 127.0.0.1 with empty memory; port 0 picks a free one. Answers the bound port.</summary>
 	public static int Start(int port)
 	{
 		Stop();
@@ -94,21 +96,9 @@ public static class GameServer
 			s_byUid.Clear(); s_byUuid.Clear(); s_notifications.Clear(); s_exchangeKeys.Clear(); s_spFlags.Clear();
 			s_nextUid = FIRST_UID; s_nextNotificationId = 1; s_fixedTime = 0; EventsReceived = 0;
 		}
-		for (int tries = 0; ; tries++)
-		{
-			int p = port != 0 ? port : s_random.Next(20000, 32768);
-			try
-			{
-				s_listener = new TcpListener(IPAddress.Loopback, p);
-				s_listener.Start();
-				s_port = p;
-				break;
-			}
-			catch (SocketException)
-			{
-				if (port != 0 || tries > 50) throw;
-			}
-		}
+		s_listener = new TcpListener(IPAddress.Loopback, port);
+		s_listener.Start();
+		s_port = ((IPEndPoint)s_listener.LocalEndpoint).Port;
 		TcpListener listener = s_listener;
 		s_acceptThread = new Thread(() => AcceptLoop(listener)) { IsBackground = true, Name = "GameServer" };
 		s_acceptThread.Start();
@@ -295,12 +285,15 @@ public static class GameServer
 		Account me = ByUid(uid);
 
 		if (cmd == CommandType.CMD_GET_CONNSVRINFO)
-			return Reply(cmd, uid, ws => { ws.Serialize((byte)1); ws.Serialize((byte)1); ws.Serialize(LoopbackAsInt()); ws.Serialize((short)s_port); });
+			return Reply(cmd, uid, ws => { ws.Serialize((byte)1); ws.Serialize((byte)1); ws.Serialize(LoopbackAsInt()); ws.Serialize(unchecked((short)s_port)); });
 		if (cmd == CommandType.CMD_D_SVRLIST_REQ)
 			return Reply(CommandType.CMD_D_SVRLIST_RSP, uid, ws =>
 			{
-				ws.Serialize((byte)4);
-				for (byte type = 1; type <= 4; type++) { ws.Serialize(type); ws.Serialize(LoopbackAsInt()); ws.Serialize((short)s_port); }
+				ws.Serialize((byte)LOBBY_SERVER_PORTS.Length);
+				for (int i = 0; i < LOBBY_SERVER_PORTS.Length; i++)
+				{
+					ws.Serialize((byte)(i + 1)); ws.Serialize(LoopbackAsInt()); ws.Serialize(unchecked((short)LOBBY_SERVER_PORTS[i]));
+				}
 			});
 		if (cmd == CommandType.CMD_KEEP_LIVE)
 		{

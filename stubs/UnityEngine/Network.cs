@@ -51,7 +51,7 @@ namespace UnityEngine
 		public static void SetSendingEnabled(int group, bool enabled)
 		{
 			if (enabled)
-				Peer.disabledGroups.Remove(group);
+				Peer.EnableGroup(group);
 			else
 				Peer.disabledGroups.Add(group);
 		}

@@ -252,8 +252,30 @@ namespace UnityEngine
 			EngineHost.SendMessageToAll(method, args);
 		}
 
+		// What was sent in a group whose sending is off goes out when the group is enabled again.
+		private readonly List<KeyValuePair<int, Action>> held = new List<KeyValuePair<int, Action>>();
+
+		internal void SendOrHold(int group, Action send)
+		{
+			if (disabledGroups.Contains(group))
+				held.Add(new KeyValuePair<int, Action>(group, send));
+			else
+				send();
+		}
+
+		internal void EnableGroup(int group)
+		{
+			disabledGroups.Remove(group);
+			List<KeyValuePair<int, Action>> go = held.FindAll(h => h.Key == group);
+			held.RemoveAll(h => h.Key == group);
+			foreach (KeyValuePair<int, Action> h in go)
+				if (type == NetworkPeerType.Server || type == NetworkPeerType.Client)
+					h.Value();
+		}
+
 		internal void ResetConnectionState()
 		{
+			held.Clear();
 			type = NetworkPeerType.Disconnected;
 			playerIndex = 0;
 			port = localPort;
@@ -418,7 +440,8 @@ namespace UnityEngine
 			if (!connected && !toSelf)
 				Debug.LogError("Can't send RPC function since no connection was started");
 			NetworkMessageInfo info = MakeInfo(me, view);
-			if (connected && !me.disabledGroups.Contains(group))
+			if (connected)
+			me.SendOrHold(group, delegate
 			{
 				foreach (NetworkPeer t in targets)
 					DeliverRpc(t, id, view, name, args, info);
@@ -433,7 +456,7 @@ namespace UnityEngine
 						deliver = t => DeliverRpc(t, id, view, name, args, info)
 					});
 				}
-			}
+			});
 			if (toSelf)
 				view.InvokeRpc(name, args, info);
 		}
@@ -459,8 +482,7 @@ namespace UnityEngine
 				Debug.LogError("RPC call failed because the target player " + target + " is not connected");
 				return;
 			}
-			if (!me.disabledGroups.Contains(view.group))
-				DeliverRpc(t, view.viewID, view, name, args, info);
+			me.SendOrHold(view.group, delegate { DeliverRpc(t, view.viewID, view, name, args, info); });
 		}
 
 		private static NetworkMessageInfo MakeInfo(NetworkPeer sender, NetworkView view)
@@ -535,13 +557,13 @@ namespace UnityEngine
 					EngineHost.SendMessageTo(rgo, "OnNetworkInstantiate", rinfo);
 				}
 			});
-			if (!me.disabledGroups.Contains(group))
+			me.SendOrHold(group, delegate
 			{
 				foreach (NetworkPeer p in me.SessionMembers())
 					if (p != me)
 						deliver(p);
 				me.SessionServer.buffer.Add(new BufferedCall { senderPeer = me, viewID = firstId, group = group, deliver = deliver });
-			}
+			});
 			return clone;
 		}
 

@@ -1,0 +1,452 @@
+// Issue 5: the game's network jobs against the game-server stand-in (stubs/GameServer), started by
+// each test on a free loopback port; then the packet layouts and the error paths.
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class NetworkJobTests : IDisposable
+{
+	const BindingFlags STATIC = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
+	readonly int _port;
+
+	// names and tags the scenes used here don't hold, so the game's "is it there" checks see none
+	static readonly string[] ABSENT = { "LobbyNetworkManager", "InviteFriend" };
+	static readonly string[] ABSENT_TAGS = { "ChargeStaminaDialog", "ChargeDialog", "SetupDialog", "LevelUpDialog", "LevelDialogFrame", "DailyAwardDialog", "DailyBonusDialog" };
+
+	public NetworkJobTests()
+	{
+		_port = GameServer.Start(0);
+		EngineHost.NamesWithoutPlaceholder.UnionWith(ABSENT);
+		EngineHost.TagsWithoutPlaceholder.UnionWith(ABSENT_TAGS);
+	}
+
+	public void Dispose()
+	{
+		GameServer.Stop();
+		ForgetProcess();
+		EngineHost.NamesWithoutPlaceholder.ExceptWith(ABSENT);
+		EngineHost.TagsWithoutPlaceholder.ExceptWith(ABSENT_TAGS);
+	}
+
+	// a launch of the game's process (keepPrefs: the same install) with its server at the stand-in
+	void Boot(bool keepPrefs = false)
+	{
+		Game.NewProcess(keepPrefs);
+		ForgetProcess();
+		NetworkConstants.SERVER_PORT = _port;
+		GeneralLogicManager.InitAll();
+		typeof(FriendGeneralLogic).GetField("networkMgr", STATIC).SetValue(null, MonoNetworkManager.GetInstance());
+	}
+
+	// what a new process would not carry over: the user id cache, the in-memory server flag, the alerts
+	static void ForgetProcess()
+	{
+		typeof(PlayerGeneralLogic).GetField("_UID_CACHE", STATIC).SetValue(null, PlayerGeneralLogicData.NULL_USER_ID);
+		SPGeneralLogic.SetFreeLimitContentVersion(0);
+		AlertDialogManager.TestReset();
+	}
+
+	// a launch that has registered
+	int BootRegistered()
+	{
+		Boot();
+		Run(new RegisterSession());
+		FriendGeneralLogic.Init();
+		return PlayerGeneralLogic.GetUserID();
+	}
+
+	// another player's device: the game's own packets on a connection of its own
+	BaseNormalPacket Other(BaseNormalPacket request, bool reply = true)
+	{
+		using (TcpClient c = new TcpClient("127.0.0.1", _port))
+		{
+			NetworkOperation.SendPack(c.GetStream(), request);
+			if (!reply) { Thread.Sleep(50); return null; }
+			byte[] buf = new byte[NetworkConstants.MAX_PACKET_SIZE + 1];
+			int n = 0;
+			do n += c.GetStream().Read(buf, n, buf.Length - n); while (n < 4 || n < ProtocolHead.GetLen(buf));
+			return NetworkOperation.UnPack(buf);
+		}
+	}
+
+	const string OTHER = "other-device";
+
+	int RegisterOther()
+	{
+		return Other(new RegisterWritePacket(OTHER)).GetUID();
+	}
+
+	static MonoFriendTab OpenFriends()
+	{
+		EngineHost.LoadScene(SceneGeneralLogicData.FRIEND_MENU);
+		EngineHost.Step(2);
+		Idle();
+		return (MonoFriendTab)GameObject.Find("FriendTab").GetComponent(typeof(MonoFriendTab));
+	}
+
+	// until the sessions a scene started on its own are done
+	static void Idle()
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			Pump(() => Net.CanUse());
+			EngineHost.Step(10);
+		}
+	}
+
+	static string Text(string path)
+	{
+		return ((TextMesh)GameObject.Find(path).GetComponent(typeof(TextMesh))).text;
+	}
+
+	// steps frames (the sessions run on their own threads meanwhile) until done, within a bound
+	static void Pump(Func<bool> done, int frames = 900)
+	{
+		for (int i = 0; i < frames && !done(); i++)
+		{
+			Thread.Sleep(3);
+			EngineHost.Step();
+		}
+		Assert.True(done(), "timed out");
+	}
+
+	static MonoNetworkManager Net { get { return MonoNetworkManager.GetInstance(); } }
+
+	// runs a session through the manager to its end; answers its final status
+	static int Run(BaseSession session)
+	{
+		Pump(() => Net.CanUse());
+		Net.AddNextSession(session);
+		Pump(() => Net.GetCurrentSession() == null);
+		return session.GetStatus();
+	}
+
+	// the title screen of a launch, until its network part is done
+	static void RunTitle()
+	{
+		EngineHost.LoadScene(SceneGeneralLogicData.INDEX_MENU);
+		Pump(() => Application.loadedLevelName != SceneGeneralLogicData.INDEX_MENU || AlertDialogManager.Open.Count > 0);
+	}
+
+	[Fact]
+	public void ConnectionServerComesFromTheDispatcherAndTheBankTestsItWithKeepLive()
+	{
+		Boot();
+		Assert.False(Net.CanUse());
+		Pump(() => Net.CanUse());
+		Assert.Equal("127.0.0.1", Net.GetServerAddress());
+		Assert.Equal(_port, Net.GetServerPort());
+		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
+		EngineHost.Step(2);
+		MonoStoreTab store = (MonoStoreTab)GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab));
+		store.GetBankTab().TestConnectionToIAPServer();
+		Pump(() => Net.GetCurrentSession() == null);
+		Assert.NotEqual(LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.IAP_VERIFICATION_UNAVAILABLE_TEXT_ID), Text("IAPStatusText"));
+		// the lobby's server list names the legacy network's servers
+		MasterServer.port = 0;
+		Assert.Equal(NetworkConstants.STOPING_SESSION_STATUS, Run(new GetDSvrListSession()));
+		Assert.Equal("127.0.0.1", MasterServer.ipAddress);
+		Assert.Equal(23466, MasterServer.port);
+	}
+
+	[Fact]
+	public void TitleScreenRegistersAndTheUserIdIsKept()
+	{
+		Boot();
+		RunTitle();
+		int uid = PlayerGeneralLogic.GetUserID();
+		Assert.NotEqual(PlayerGeneralLogicData.NULL_USER_ID, uid);
+		Boot(keepPrefs: true);
+		Assert.Equal(uid, PlayerGeneralLogic.GetUserID());
+		// a reinstall on the same device gets the same id back
+		Boot();
+		RunTitle();
+		Assert.Equal(uid, PlayerGeneralLogic.GetUserID());
+	}
+
+	[Fact]
+	public void CloudSaveUploadsProgressAndTheChoiceDecidesWhetherItComesBack()
+	{
+		Boot();
+		RunTitle();                                       // registers; nothing on the server yet: synced
+		Assert.True(PlayerGeneralLogic.GetDataSynced());
+		PlayerGeneralLogic.IncreaseHardCoinNum(77);
+		int coins = PlayerGeneralLogic.GetHardCoinNum();
+		Boot(keepPrefs: true);
+		RunTitle();                                       // synced: uploads
+		Pump(() => GameObject.Find("SaveDataStatus(Clone)") != null || GameObject.Find("SaveDataStatus") != null);
+
+		Boot();                                           // reinstall: the server copy is offered
+		RunTitle();
+		Assert.Single(AlertDialogManager.Open);
+		AlertDialogManager.PressButton(0);                // not overwrite...
+		EngineHost.Step(2);
+		AlertDialogManager.PressButton(1);                // ...keep the local progress
+		EngineHost.Step(2);
+		Assert.True(PlayerGeneralLogic.GetDataSynced());
+		Assert.NotEqual(coins, PlayerGeneralLogic.GetHardCoinNum());
+
+		Boot();
+		RunTitle();
+		AlertDialogManager.PressButton(1);                // overwrite
+		EngineHost.Step(2);
+		Assert.Equal(coins, PlayerGeneralLogic.GetHardCoinNum());
+	}
+
+	[Fact]
+	public void ServerFlagsReachTheTitleScreenAndAStatusSetIsAnsweredBack()
+	{
+		Boot();
+		GameServer.SetSPFlag(SPGeneralLogic.RESTRICT_CONTENT, GlobalVars.GetGameVersionShort());
+		GameServer.SetSPFlag(SPGeneralLogic.FREE_LIMIT_CONTENT, GlobalVars.GetGameVersionShort());
+		Assert.False(SPGeneralLogic.IsRestrictContentOn());
+		RunTitle();
+		Assert.True(SPGeneralLogic.IsRestrictContentOn());
+		Assert.True(SPGeneralLogic.IsFreeLimitContentOn());
+	}
+
+	[Fact]
+	public void ReturningPlayerIsRewardedOnceAndTheServerRemembersIt()
+	{
+		int uid = BootRegistered();
+		GameServer.SetSPFlag(SPGeneralLogic.REWARD_LAST_UID, (short)uid);   // registered before the cut
+		int coins = PlayerGeneralLogic.GetHardCoinNum();
+		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		Pump(() => AlertDialogManager.Open.Count > 0);
+		AlertDialogManager.PressButton(0);
+		Pump(() => PlayerGeneralLogic.GetHardCoinNum() == coins + SPGeneralLogic.FREE_COIN_NUM);
+		Idle();                                                              // UserSetStatusSession sent
+		Assert.True(SPGeneralLogic.IsFreeCoinTaken());
+
+		BootRegistered();                                                    // a reinstall: the server says taken
+		Assert.False(SPGeneralLogic.IsFreeCoinTaken());
+		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		Pump(() => SPGeneralLogic.IsFreeCoinTaken());
+		Idle();
+		Assert.Empty(AlertDialogManager.Alerts);
+	}
+
+	[Fact]
+	public void FriendsOpenFromTheMapARequestIsAcceptedShownAndDeleted()
+	{
+		int uid = BootRegistered();
+		string other = RegisterOther().ToString();
+		Other(new ModifyNicknameWritePacket(OTHER, "Rival"));
+		Other(new UpdateAvatarPacket(OTHER, GeneralLogicManager.SerializeAvatar()), false);
+		Assert.Equal(FriendGeneralLogic.ADD_FRIEND_SUCCESS, ((AddFriendReadPacket)Other(new AddFriendWritePacket(OTHER, uid))).GetRetCode());
+
+		// the map's friend button: black list checked, level and figure pushed, then the friends scene
+		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		EngineHost.Step(2);
+		Idle();
+		new FriendButton(GameObject.Find("FriendButton").transform).OnActiveHandler();
+		Pump(() => Application.loadedLevelName == SceneGeneralLogicData.FRIEND_MENU);
+		MonoFriendTab tab = OpenFriends();
+
+		((GameObject)Resources.Load("Menus/Friend/NotificationScroller")).AddComponent(typeof(MonoNotificationScroller));   // as the prefab holds it
+		tab.StartCoroutine(FriendGeneralLogic.QueryNotificationList(FriendGeneralLogic.NOTI_LIST));   // the requests tab
+		Pump(() => FriendGeneralLogic.GetNotificationListLength() == 1);
+		NotificationItem request = FriendGeneralLogic.GetNotificationList()[0];
+		Assert.Equal("Rival", request.GetSender());
+		string accept = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.ACCEPT_FRIEND_TEXT_ID);
+		Pump(() => UnityEngine.Object.FindObjectOfType(typeof(MonoNotificationScroller)) != null);
+		EngineHost.Step(1);
+		Assert.Equal(accept, Text("NotificationFrame" + request.GetID() + "/AgreeButtonText"));       // its frame, with accept and ignore
+		tab.StartCoroutine(FriendGeneralLogic.AnswerAddFriend(request.GetID().ToString(), true));       // accept
+		Pump(() => FriendGeneralLogic.GetFriendListChanged() == FriendGeneralLogic.HAS_NEW);
+		tab.StartCoroutine(FriendGeneralLogic.QueryNotificationList(FriendGeneralLogic.FRIEND_LIST));  // the list tab
+		Pump(() => FriendGeneralLogic.IsFriend(other));
+
+		tab.StartCoroutine(FriendGeneralLogic.QueryPlayerMetaData(other));                              // his figure
+		Pump(() => FriendGeneralLogic.GetPlayerMetaData() != null);
+
+		tab.StartCoroutine(FriendGeneralLogic.DeleteFriend(other));
+		Pump(() => !FriendGeneralLogic.IsFriend(other));
+	}
+
+	[Fact]
+	public void AddFriendSendsARequestAndAnUnknownAnswerIsRefused()
+	{
+		BootRegistered();
+		int other = RegisterOther();
+		MonoFriendTab tab = OpenFriends();
+		tab.StartCoroutine(FriendGeneralLogic.AddFriend(other.ToString()));
+		Pump(() => Text("AddFriendByID/InfoText") == LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SEND_SUCCESS_TEXT_ID));
+
+		tab.StartCoroutine(FriendGeneralLogic.AnswerAddFriend("999", true));
+		Pump(() => AlertDialogManager.Alerts.Count > 0);
+		Assert.Equal(LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.ANSWER_FAIL_TEXT_ID), AlertDialogManager.Alerts[0].message);
+	}
+
+	[Fact]
+	public void NicknameChangeIsAcceptedAndKeptForTheNextLaunch()
+	{
+		BootRegistered();
+		MonoFriendTab tab = OpenFriends();
+		tab.StartCoroutine(FriendGeneralLogic.SetNickName("Hero"));
+		Pump(() => FriendGeneralLogic.GetNickName() == "Hero");
+		Boot(keepPrefs: true);
+		Assert.Equal("Hero", FriendGeneralLogic.GetNickName());
+	}
+
+	[Fact]
+	public void InvitationCodeIsAcceptedOnceAndItsAwardClaimed()
+	{
+		BootRegistered();
+		int other = RegisterOther();
+		MonoFriendTab tab = OpenFriends();
+		tab.StartCoroutine(FriendGeneralLogic.GetHasInvite());             // the add-friend tab asks first
+		Pump(() => GameObject.Find("InviteFriend") != null);
+		Transform addButton = GameObject.Find("InviteFriend").transform.Find("AddButton");
+		Assert.NotEqual(Vector3.zero, addButton.localScale);
+		tab.StartCoroutine(FriendGeneralLogic.InviteFriend(ParseUID2EncodedID.parse_10_34(other, true)));
+		Pump(() => addButton.localScale == Vector3.zero);
+
+		tab.StartCoroutine(FriendGeneralLogic.QueryNotificationList(FriendGeneralLogic.NOTI_LIST));
+		Pump(() => FriendGeneralLogic.GetNotificationListLength() == 1);
+		NotificationItem award = FriendGeneralLogic.GetNotificationList()[0];
+		Assert.Equal(QueryNotificationListReadPacket.FN_AWARD_INVITATION, award.GetNotificationType());
+		int coins = PlayerGeneralLogic.GetHardCoinNum();
+		tab.StartCoroutine(FriendGeneralLogic.AnswerInviteAward(award.GetID().ToString()));
+		Pump(() => PlayerGeneralLogic.GetHardCoinNum() == coins + award.GetInviteAward());
+		Assert.True(award.GetInviteAward() > 0);
+
+		// a second code is refused: the server knows this player was invited
+		Assert.Equal(FriendGeneralLogic.INVITE_FAIL, ((InviteReadPacket)Other(new InviteWritePacket(GlobalVars.GetUUID(), ParseUID2EncodedID.parse_10_34(other, true)))).GetRetCode());
+	}
+
+	[Fact]
+	public void ExchangeCodeFromTheLongPressAddsCoinsOnceAndAnotherCodeNothing()
+	{
+		BootRegistered();
+		PlayerGeneralLogic.SetPassStoreTutorial();
+		string key = GameServer.IssueExchangeKey(500);                      // 500 soft coins
+		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		GameObject setup = GameObject.Find("SetupUpButton");
+		setup.GetComponent(typeof(MonoSetupButton));
+		setup.transform.position = new Vector3(0, 250, 0);
+		EngineHost.Step(2);
+		Idle();
+		int soft = PlayerGeneralLogic.GetSoftCoinNum();
+		EngineHost.TouchBegin(0, new Vector2(0.5f * Screen.width, (0.5f + 250f / GlobalVars.GetScreenHeight()) * Screen.height));
+		EngineHost.Step(170);                                                // held 5 s: the keyboard opens
+		TouchScreenKeyboard.HostType(key, false);                          // typed, then Done
+		EngineHost.Step(1);
+		TouchScreenKeyboard.HostType(key);
+		EngineHost.TouchEnd(0);
+		Pump(() => PlayerGeneralLogic.GetSoftCoinNum() == soft + 500);
+
+		Assert.Equal(NetworkConstants.STOPING_SESSION_STATUS, Run(new ExchangeKeySession(key)));   // used up
+		Run(new ExchangeKeySession("NEVERISSUED"));
+		Assert.Equal(soft + 500, PlayerGeneralLogic.GetSoftCoinNum());
+	}
+
+	[Fact]
+	public void PurchaseReceiptIsNeverValidSoNoCoinsAreAdded()
+	{
+		BootRegistered();
+		int coins = PlayerGeneralLogic.GetHardCoinNum();
+		StoreKitGeneralLogic.AddReceipt(new string('R', 1500), 1);           // a purchase StoreKit reported
+		Pump(() => Net.CanUse());
+		StoreKitGeneralLogic.CheckFakePay();
+		Assert.IsType<IAPVerifySession>(Net.GetCurrentSession());
+		Pump(() => Net.GetCurrentSession() == null);
+		Assert.Null(StoreKitGeneralLogic.GetReceipt());
+		Assert.Equal(coins, PlayerGeneralLogic.GetHardCoinNum());
+	}
+
+	[Fact]
+	public void TelemetryIsSentAndTheCacheEmptied()
+	{
+		BootRegistered();
+		DataCollectManager.AddEvent(DCEvent.GenerateEnterGameEvent());
+		int waiting = Game.Store.GetInt("DC_EVENT_WAIT_NUM");
+		Assert.True(waiting > 0);
+		Net.StartCoroutine(DataCollectManager.SendEvents());
+		Pump(() => Game.Store.GetInt("DC_EVENT_WAIT_NUM") == 0 && GameServer.EventsReceived == waiting);
+		Assert.Empty(PlayerPrefsX.GetIntArray("DC_EVENT_CACHE"));
+	}
+
+	[Fact]
+	public void ServerTimeFeedsTheDailyAwardAndTheDailyMission()
+	{
+		const int T = 1400000000;
+		GameServer.SetTime(T);
+		Boot();
+		Game.Store.SetInt("EXP_Level", DailyAwardGeneralLogicData.UNLOCK_LEVEL);
+		RunTitle();
+		string expected = DateTime.SpecifyKind(new DateTime(1970, 1, 1).AddSeconds(T), DateTimeKind.Utc).ToLocalTime().ToString();
+		Pump(() => Game.Store.GetString("ServerTime") == expected);
+
+		Assert.Equal(NetworkConstants.STOPING_SESSION_STATUS, Run(new SyncTimeSession()));   // the lobby's
+		bool shown = PvPGeneralLogic.PVP_SHOW_DAILY_BONUS;
+		PvPGeneralLogic.PVP_SHOW_DAILY_BONUS = true;
+		Game.Store.SetInt("DailyMissionStartTime", 0);
+		PvPGeneralLogic.IsDailyMissionFinishedAll();
+		PvPGeneralLogic.PVP_SHOW_DAILY_BONUS = shown;
+		Assert.Equal(T, Game.Store.GetInt("DailyMissionStartTime"));
+	}
+
+	[Fact]
+	public void ASessionWithoutAnswerTimesOutInErrorAndTheNextStillRuns()
+	{
+		Boot();
+		Pump(() => Net.CanUse());
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);         // accepts, never answers
+		silent.Start();
+		try
+		{
+			Net.SetServerAddressPort("127.0.0.1", ((IPEndPoint)silent.LocalEndpoint).Port);
+			Assert.Equal(NetworkConstants.ERROR_SESSION_STATUS, Run(new RegisterSession()));
+			Assert.Equal(PlayerGeneralLogicData.NULL_USER_ID, PlayerGeneralLogic.GetUserID());
+		}
+		finally { silent.Stop(); }
+		Net.SetServerAddressPort("127.0.0.1", _port);
+		Assert.Equal(NetworkConstants.STOPING_SESSION_STATUS, Run(new RegisterSession()));
+		Assert.NotEqual(PlayerGeneralLogicData.NULL_USER_ID, PlayerGeneralLogic.GetUserID());
+	}
+
+	[Fact]
+	public void PacketsAreWrittenAndReadInTheGamesLayout()
+	{
+		Game.NewProcess();
+		PlayerGeneralLogic.SetUserID(0x01020304);
+		byte[] raw = NetworkOperation.SendPackToLocal(new SaveDataWritePacket("uuid-1", "data"));
+		PlayerGeneralLogic.SetUserID(PlayerGeneralLogicData.NULL_USER_ID);
+		// header: length, command, version, uid... in network byte order
+		Assert.Equal(38 + 50 + 2 + 4 + 32, raw.Length);
+		Assert.Equal(new byte[] { 0, 0, 0, (byte)raw.Length, 0, 21, 0, 1, 0, 0, 0, 0, 1, 2, 3, 4 }, Slice(raw, 0, 16));
+		// a fixed string: its bytes then zeros to its size; a variable one: a 2-byte length then its bytes
+		Assert.Equal("uuid-1\0", System.Text.Encoding.UTF8.GetString(raw, 38, 7));
+		Assert.Equal(new byte[] { 0, 4, (byte)'d', (byte)'a', (byte)'t', (byte)'a' }, Slice(raw, 88, 6));
+		Assert.Equal(EncryptedPlayerPrefs.Md5("uuid=uuid-1&uid=16909060&bin=data"), System.Text.Encoding.UTF8.GetString(raw, 94, 32));
+
+		// a reply as the server sends it: the save time (machine order) ahead of the data, then the sign
+		byte[] reply = new byte[38 + 2 + 8 + 2 + 32];
+		reply[3] = (byte)reply.Length; reply[5] = 24;
+		reply[39] = 10;
+		BitConverter.GetBytes(86400UL).CopyTo(reply, 40);
+		reply[48] = (byte)'h'; reply[49] = (byte)'i';
+		reply[50] = (byte)'s';
+		GetDataReadPacket read = (GetDataReadPacket)NetworkOperation.UnPack(reply);
+		Assert.Equal("hi", read.GetUserData());
+		Assert.Equal("1970-01-02", read.GetSavedTime());
+		Assert.Equal("s", read.GetSign());
+
+		// a count over its bound is refused
+		byte[] list = new byte[39];
+		list[3] = 39; list[5] = 6; list[38] = 9;
+		Assert.Null(NetworkOperation.UnPack(list));
+	}
+
+	static byte[] Slice(byte[] a, int at, int n)
+	{
+		byte[] r = new byte[n];
+		Array.Copy(a, at, r, 0, n);
+		return r;
+	}
+}
