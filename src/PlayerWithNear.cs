@@ -141,7 +141,7 @@ public class PlayerWithNear : BasePlayerState
 		if(_shootFreezeTimeLeft>0)
 			_shootFreezeTimeLeft-=Time.deltaTime;
 		
-		if(MonoBasicLevel.levelManager.IsStart())
+		if(!MonoBasicLevel.levelManager.IsStart())
 		{
 			UpdateShoot();
 		}

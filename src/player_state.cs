@@ -89,7 +89,7 @@ public class PlayerWithSpray : BasePlayerState {
 		if(MonoBasicLevel.levelManager.IsPause()) {
 			return;
 		}
-		if(MonoBasicLevel.levelManager.IsStart()) {
+		if(!MonoBasicLevel.levelManager.IsStart()) {
 			// UpdateShoot must run before UpdateAnimation, so that a shot taken this frame is seen
 			// by the animation in the same frame.
 			UpdateShoot();
@@ -378,7 +378,7 @@ public class PlayerWithThrow : BasePlayerState {
 		if(MonoBasicLevel.levelManager.IsPause()) {
 			return;
 		}
-		if(MonoBasicLevel.levelManager.IsStart()) {
+		if(!MonoBasicLevel.levelManager.IsStart()) {
 			UpdateShoot();
 		}
 		UpdateAnimation();

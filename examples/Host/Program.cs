@@ -32,7 +32,7 @@ public static class Program
 		"LoadingWheel", "LoadingWheel(Clone)", "SinaWeibo", "The91Plugin", "ToLevelTutorial", "ToChallengeLevelTutorial", "ToPvPTutorial",
 		"UnlockMapTutorial", "TutorialArrow", "WeaponScroller", "WeaponSlotTabs", "PossiveScroller", "PossiveSlotTabs", "CostumeScroller",
 		"BankScroller", "MultiPlayerGameLobbyManager", "MultiPlayerRoomManager", "MultiPlayerCreateRoomManager", "InRoomNetworkManager",
-		"LobbyNetworkManager", "StoreTab", "BasicLevel" };
+		"LobbyNetworkManager", "StoreTab", "BasicLevel", "SaveMeButton" };
 
 	// everything the start does before it loads the entry scene
 	public static void Setup()
@@ -41,6 +41,8 @@ public static class Program
 		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
 		EngineHost.TagsWithoutPlaceholder.UnionWith(TAGS_MADE_BY_GAME);
 		EngineHost.NamesWithoutPlaceholder.UnionWith(NAMES_MADE_BY_GAME);
+		// the scripts the prefabs hold that the game looks up on its own clones
+		EngineHost.RegisterPrefab("InLevelUI/SaveMeButton", typeof(MonoSaveMeButton));
 		RegisterScenes();
 	}
 
