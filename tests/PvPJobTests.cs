@@ -8,7 +8,7 @@ using Xunit;
 
 public class PvPJobTests : IDisposable
 {
-	// the frames the lobby makes for these tests' rooms
+	// the frames the lobby makes for these tests' rooms, and the revive prompt
 	static readonly string[] GAME_MADE = { "RoomFrame888", "RoomFrame999" };
 
 	const int MY_ID = 1001;
@@ -160,7 +160,13 @@ public class PvPJobTests : IDisposable
 	public void RoomExchangesProfilesAndGoStartsThePvPLevelOnBothPeers()
 	{
 		var got = new List<NetworkPeerEvent>();
-		NetworkPeer other = Remote(got);
+		PlayToLevel(got, Remote(got));
+	}
+
+	// Job 4: the room, the profiles, Go; the host's level runs and its match manager reaches the other
+	// player (the Instantiate event it got, whose view id the other answers on).
+	static NetworkPeerEvent PlayToLevel(List<NetworkPeerEvent> got, NetworkPeer other)
+	{
 		CreateRoom();
 		Join(other);
 		EngineHost.Step(5);
@@ -183,7 +189,9 @@ public class PvPJobTests : IDisposable
 		// the host's level runs as PvP, and its match manager (made while sending was off) reaches the other peer
 		Assert.Equal(SceneGeneralLogicData.GAME_LEVEL_SCENE, Application.loadedLevelName);
 		Assert.True(MonoBasicLevel.levelManager.IsPvPLevel());
-		Assert.NotNull(got.Find(e => e.kind == NetworkPeerEventKind.Instantiate && e.name == "MultiplayerManager"));
+		NetworkPeerEvent manager = got.Find(e => e.kind == NetworkPeerEventKind.Instantiate && e.name == "MultiplayerManager");
+		Assert.NotNull(manager);
+		return manager;
 	}
 
 	[Fact]
@@ -242,5 +250,83 @@ public class PvPJobTests : IDisposable
 		EngineHost.Step(3);
 		Assert.Equal(second.player, PvPGeneralLogic.GetRemoteNetworkPlayer());
 		Assert.NotNull(Got(got, "SetupRemotePlayerForLevelClient"));
+	}
+
+	// Job 5 up to the match's first playing frames: the other player's match manager reaches the host
+	// (its copy here stands for the prefab while it is delivered, then goes: only the host's side runs
+	// scripts), the host tells it to start, it answers. Returns its manager's view id (the state it sends).
+	static NetworkViewID StartMatch(List<NetworkPeerEvent> got, NetworkPeer other, NetworkView view)
+	{
+		// the room's match seed, and with it the level the host's design builds
+		UnityEngine.Random.InitState(7);
+		view.viewID = PlayToLevel(got, other).viewID;
+		GameObject copy;
+		using (NetworkPeer.Use(other))
+			copy = Network.Instantiate(Resources.Load("Network/MultiplayerManager"), Vector3.zero, Quaternion.identity, 0) as GameObject;
+		copy.GetComponent(typeof(MonoNetworkGameManager));
+		NetworkViewID state = copy.networkView.viewID;
+		EngineHost.Step(1);
+		UnityEngine.Object.Destroy(copy);
+		EngineHost.Step(3);
+		Assert.NotNull(Got(got, "RemoteLevelStartClient"));
+		Assert.True(MonoBasicLevel.levelManager.IsWaitRemote());
+		using (NetworkPeer.Use(other)) view.RPC("RemoteLevelStartServer", RPCMode.Others);
+		EngineHost.RunSeconds(4);
+		Assert.True(MonoBasicLevel.levelManager.IsRun());
+		return state;
+	}
+
+	[Fact]
+	public void MatchRunsOnTheOtherPlayersStateAndRpcsAndEndsBackInTheLobby()
+	{
+		// the last match was won
+		Game.Store.SetInt("Win", 1);
+		var got = new List<NetworkPeerEvent>();
+		NetworkPeer other = Remote(got);
+		NetworkView view = new GameObject("OtherManager").AddComponent(typeof(NetworkView)) as NetworkView;
+		NetworkViewID state = StartMatch(got, other, view);
+		// the host's level design made an NPC, and the other player got it
+		BaseNPC npc = MonoBasicLevel.levelManager.GetNPCManager().GetAllNPCs()[0];
+		Assert.Contains(got, e => e.name == "CreateNPCRemote" && (int)e.args[6] == npc.GetRuntimeID());
+		// the other player stands left of the NPC (its state: x, z, ammo, hp) and fires facing right
+		Vector3 at = npc.GetPosition();
+		other.SendState(state, at.x - 150f, at.z, 30, 30, 30, 100f);
+		EngineHost.Step(2);
+		BasicPlayer remote = MonoBasicLevel.levelManager.GetRemotePlayer();
+		Assert.Equal(at.x - 150f, remote.GetPosition().x, 0);
+		Assert.Null(Got(got, "NotifyBeHit"));
+		using (NetworkPeer.Use(other)) view.RPC("ButtonEvent", RPCMode.Others, 1, GlobalVars.BUTTON_DOWN, false);
+		EngineHost.Step(10);
+		Assert.False(remote.IsFaceLeft());
+		Assert.Contains(got, e => e.name == "NotifyBeHit" && (int)e.args[2] == remote.GetRuntimeID());
+		// the other player dies; the match is lost once the host's player has died too and let its revive pass
+		other.SendState(state, at.x - 150f, at.z, 30, 30, 30, 0f);
+		using (NetworkPeer.Use(other))
+		{
+			view.RPC("PlayerDie", RPCMode.Others);
+			view.RPC("NotifySkipRevive", RPCMode.Others);
+		}
+		for (int i = 0; i < 120 && !MonoBasicLevel.levelManager.IsEnd(); i++) EngineHost.RunSeconds(1);
+		Assert.Equal(new object[] { false, "" }, Got(got, "NotifyLevelToEnd").args);
+		Assert.False(PvPGeneralLogic.GetWin());
+		EngineHost.RunSeconds(2);
+		Tap(GameObject.Find("LevelEndDialog(Clone)/ContinueButton/DialogButtonUp").transform);
+		StepWithServer(60);
+		Assert.Equal(SceneGeneralLogicData.MULTI_PLAYER_GAME_LOBBY, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void OpponentLeavingMidMatchEndsItAsALoss()
+	{
+		Game.Store.SetInt("Win", 1);
+		var got = new List<NetworkPeerEvent>();
+		NetworkPeer other = Remote(got);
+		StartMatch(got, other, new GameObject("OtherManager").AddComponent(typeof(NetworkView)) as NetworkView);
+		using (NetworkPeer.Use(other)) Network.Disconnect();
+		EngineHost.Step(3);
+		// the host's manager ends the level as lost and stops the network traffic
+		Assert.True(MonoBasicLevel.levelManager.IsEnd());
+		Assert.False(PvPGeneralLogic.GetWin());
+		Assert.False(Network.isMessageQueueRunning);
 	}
 }

@@ -599,6 +599,20 @@ namespace UnityEngine
 
 		// ---- state synchronisation (OnSerializeNetworkView) ----
 
+		/// <summary>
+		/// For a peer with a Receiver (a test's remote player, which runs no scripts): sends the values its
+		/// observed script would write for its view id, read by that view's copy on each other member.
+		/// </summary>
+		public void SendState(NetworkViewID id, params object[] values)
+		{
+			foreach (NetworkPeer reader in SessionMembers())
+			{
+				NetworkView rv = reader == this || reader.Receiver != null ? null : NetworkView.Find(id, reader);
+				if (rv != null && rv.peer == reader)
+					CallSerialize(reader, rv, new BitStream(false, new List<object>(values)), MakeInfo(this, rv));
+			}
+		}
+
 		internal static void SynchronizeState()
 		{
 			foreach (NetworkPeer s in all.ToArray())
