@@ -11,6 +11,7 @@ public static class Program
 	// scene constant (without its _IPAD/_IPHONE_5 suffix) -> root object name and script
 	static readonly object[,] SCENES = {
 		{ "GAME_ENTRY_SCENE", "GameEntry", typeof(MonoGameEntry) },
+		{ "GAME_ENTRY_SCENE", "StoreKitEventListener", typeof(MonoStoreKitEventListener) },
 		{ "INDEX_MENU", "TheIndex", typeof(MonoTheIndex) },
 		{ "LOADING_MENU", "TheLoading", typeof(MonoTheLoading) },
 		{ "MAP_MENU", "TheMapV4", typeof(MonoTheMapV4) },

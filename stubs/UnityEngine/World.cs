@@ -26,18 +26,31 @@ namespace UnityEngine
 
 		static readonly Dictionary<string, List<GameObject>> s_byName = new Dictionary<string, List<GameObject>>();
 
+		// The game's network sessions call in from their worker threads (as on the phone): the object
+		// lists and the name index are changed and read under a lock on Live.
 		internal static void AddLive(GameObject go)
 		{
-			go._inScene = true;
-			Live.Add(go);
-			IndexName(go, go._goName);
+			lock (Live)
+			{
+				go._inScene = true;
+				Live.Add(go);
+				IndexName(go, go._goName);
+			}
+		}
+
+		static GameObject[] LiveArray()
+		{
+			lock (Live) return Live.ToArray();
 		}
 
 		static void RemoveLive(GameObject go)
 		{
-			go._inScene = false;
-			Live.Remove(go);
-			UnindexName(go, go._goName);
+			lock (Live)
+			{
+				go._inScene = false;
+				Live.Remove(go);
+				UnindexName(go, go._goName);
+			}
 		}
 
 		static void IndexName(GameObject go, string name)
@@ -66,9 +79,12 @@ namespace UnityEngine
 		/// <summary>Keeps the name index of live objects right when one is renamed.</summary>
 		internal static void Renamed(GameObject go, string oldName, string newName)
 		{
-			if (!go._inScene) return;
-			UnindexName(go, oldName);
-			IndexName(go, newName);
+			lock (Live)
+			{
+				if (!go._inScene) return;
+				UnindexName(go, oldName);
+				IndexName(go, newName);
+			}
 		}
 
 		internal static void TrackAsset(Object o)
@@ -310,7 +326,7 @@ namespace UnityEngine
 			if (!mb._registered)
 			{
 				mb._registered = true;
-				s_behaviours.Add(mb);
+				lock (s_behaviours) s_behaviours.Add(mb);
 			}
 			CallLifecycle(mb, "Awake");
 			if (mb._enabled && !mb._destroyed) CallLifecycle(mb, "OnEnable");
@@ -341,7 +357,7 @@ namespace UnityEngine
 
 		internal static void SendMessageToAll(string method, object[] args)
 		{
-			foreach (GameObject go in Live.ToArray())
+			foreach (GameObject go in LiveArray())
 				if (!go._destroyed && go._inScene) SendMessageTo(go, method, args);
 		}
 
@@ -391,7 +407,7 @@ namespace UnityEngine
 				s_inFrame = false;
 			}
 			ProcessLoads();
-			s_behaviours.RemoveAll(mb => mb._destroyed);
+			lock (s_behaviours) s_behaviours.RemoveAll(mb => mb._destroyed);
 			CoroutineRunner.Compact();
 			Input.EndFrame();
 		}
@@ -474,7 +490,11 @@ namespace UnityEngine
 			string[] segs = path.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 			if (segs.Length == 0) return null;
 			List<GameObject> named;
-			if (!s_byName.TryGetValue(segs[segs.Length - 1], out named)) return null;
+			lock (Live)
+			{
+				if (!s_byName.TryGetValue(segs[segs.Length - 1], out named)) return null;
+				named = new List<GameObject>(named);
+			}
 			for (int i = 0; i < named.Count; i++)
 			{
 				GameObject go = named[i];
@@ -494,9 +514,8 @@ namespace UnityEngine
 
 		internal static GameObject FindLiveByTag(string tag)
 		{
-			for (int i = 0; i < Live.Count; i++)
+			foreach (GameObject go in LiveArray())
 			{
-				GameObject go = Live[i];
 				if (!go._destroyed && go._tag == tag) return go;
 			}
 			return null;
@@ -530,7 +549,7 @@ namespace UnityEngine
 		internal static List<Object> FindLiveObjectsOfType(Type type)
 		{
 			List<Object> found = new List<Object>();
-			foreach (GameObject go in Live)
+			foreach (GameObject go in LiveArray())
 			{
 				if (go._destroyed) continue;
 				if (type.IsInstanceOfType(go)) found.Add(go);
@@ -808,7 +827,7 @@ namespace UnityEngine
 				for (int pass = 0; pass < 3; pass++)
 				{
 					bool any = false;
-					foreach (GameObject go in Live.ToArray())
+					foreach (GameObject go in LiveArray())
 						if (!go._destroyed && go._transform._parent == null && !go._dontDestroy) { DestroyNow(go); any = true; }
 					if (!any) break;
 				}
@@ -925,7 +944,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			foreach (GameObject go in Live.ToArray()) MarkTreeDestroyed(go);
+			foreach (GameObject go in LiveArray()) MarkTreeDestroyed(go);
 			foreach (Object o in s_resources.Values)
 			{
 				GameObject go = o as GameObject;

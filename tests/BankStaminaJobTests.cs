@@ -1,0 +1,305 @@
+// Issue 4 jobs 4 and 5: the bank (StoreKit products, unpaid purchases, the server's receipt check)
+// from the store scene, and stamina (spent, refilled with hard coins, regained, refunded) from the map.
+using System;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class BankStaminaJobTests : IDisposable
+{
+	int _port;
+
+	public void Dispose()
+	{
+		Unlisten();
+		if (_port != 0) GameServer.Stop();
+	}
+
+	// the engine's reset drops objects without OnDisable: a new process's StoreKit has no listeners
+	static void Unlisten()
+	{
+		foreach (FieldInfo f in typeof(StoreKitManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+	}
+
+	// the App Store build on the server stand-in, with the StoreKit listener the first scene holds
+	void BootBank(bool keepPrefs = false)
+	{
+		GlobalVars.BUILD_BRANCH = GlobalVars.BUILD_APPSTORE;
+		StoreKitBinding.TestReset();
+		AlertDialogManager.TestReset();
+		if (_port == 0) _port = GameServer.Start(0);
+		Unlisten();
+		Game.NewProcess(keepPrefs);
+		typeof(PlayerGeneralLogic).GetField("_UID_CACHE", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, PlayerGeneralLogicData.NULL_USER_ID);
+		NetworkConstants.SERVER_PORT = _port;
+		GeneralLogicManager.InitAll();
+		BankBuyButton.UnSetIAPPurchasing();
+		GameObject go = new GameObject("StoreKitEventListener");
+		UnityEngine.Object.DontDestroyOnLoad(go);
+		go.AddComponent(typeof(MonoStoreKitEventListener));
+		Pump(() => MonoNetworkManager.GetInstance().CanUse());
+	}
+
+	// steps frames until done; while a session's thread runs (its callbacks touch the scene from
+	// there) it only waits, so no frame runs beside them
+	static void Pump(Func<bool> done)
+	{
+		for (int i = 0; i < 900 && !done(); i++)
+		{
+			Thread.Sleep(3);
+			BaseSession s = MonoNetworkManager.GetInstance().GetCurrentSession();
+			if (s == null || s.GetStatus() != NetworkConstants.PENDING_SESSION_STATUS) EngineHost.Step();
+		}
+		Assert.True(done(), "timed out");
+	}
+
+	// no purchase under way and no session left to end
+	static bool Idle()
+	{
+		return !BankBuyButton.IsIAPPurchasing() && MonoNetworkManager.GetInstance().GetCurrentSession() == null;
+	}
+
+	static GameObject Prefab(string path) { return (GameObject)Resources.Load(path); }
+
+	// a prefab's script with its inspector fields pointing at other prefabs (field, path, field, path...)
+	static void Holds(string path, Type script, params string[] fields)
+	{
+		Component c = Prefab(path).GetComponent(script) ?? Prefab(path).AddComponent(script);
+		for (int i = 0; i < fields.Length; i += 2)
+			script.GetField(fields[i]).SetValue(c, Prefab(fields[i + 1]));
+	}
+
+	// the store scene (its first tab, the weapons, laid out), its bank tab placed, the bank's prefabs
+	static Transform OpenStore()
+	{
+		PlayerGeneralLogic.SetPassStoreTutorial();
+		Holds("Menus/Store/Scrollers/WeaponScroller", typeof(MonoWeaponScroller), "weaponButtonView", "Menus/Store/WeaponFrame",
+			"weaponDialogView", "Menus/Store/WeaponDialog", "weaponUpgradeDialogView", "Menus/Store/WeaponUpgradeDialog", "weaponSlotTabs", "Menus/Store/WeaponSlotTabs");
+		Holds("Menus/Store/WeaponSlotTabs", typeof(MonoWeaponSlotTabs), "weaponSlotView", "Menus/Store/WeaponSlot");
+		Holds("Menus/Store/Scrollers/BankScroller", typeof(MonoBankScroller), "bankButtonView", "Menus/Store/BankFrame", "bankDialogView", "Menus/Store/BankDialog");
+		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
+		Transform store = GameObject.Find("StoreTab").transform;
+		// the tabs side by side along the top, as the scene has them
+		string[] tabs = { "WeaponTab/WeaponTabUp", "PossiveTab/PossiveTabUp", "CostumeTab/CostumeTabUp", "BankTab/BankTabUp" };
+		for (int i = 0; i < tabs.Length; i++)
+			store.Find(tabs[i]).localPosition = new Vector3(-360 + 120 * i, 270, 0);
+		store.Find("PossiveTab/PossiveTabLock").localPosition = new Vector3(-240, 270, 0);
+		EngineHost.Step(3);
+		return store;
+	}
+
+	// a tap where the HUD camera (one unit a pixel, centred) shows the transform
+	static void Tap(Transform t)
+	{
+		float gw = GlobalVars.GetScreenWidth(), gh = GlobalVars.GetScreenHeight();
+		EngineHost.Tap(new Vector2((gw / 2 + t.position.x) / gw * Screen.width, (gh / 2 + t.position.y) / gh * Screen.height));
+		EngineHost.Step(3);
+	}
+
+	static string Text(Transform t) { return ((TextMesh)t.GetComponent(typeof(TextMesh))).text; }
+
+	static string TextByID(int id) { return LocalizationGeneralLogicData.GetTextByID(id); }
+
+	// the bank opened from its tab: products asked of StoreKit once the server answered KeepLive
+	static Transform OpenBank()
+	{
+		Transform tab = OpenStore().Find("BankTab/BankTabUp");
+		Pump(() => MonoNetworkManager.GetInstance().CanUse());
+		Tap(tab);
+		Pump(() => GameObject.Find("BankScroller") != null && Idle());
+		return GameObject.Find("BankScroller").transform;
+	}
+
+	static Transform Buy()
+	{
+		return GameObject.Find("BankDialog(Clone)").transform.Find("BuyButton/DialogButtonUp");
+	}
+
+	[Fact]
+	public void Job4_BankListsStoreKitProductsAPurchaseStaysUnpaidAndThePaidReceiptIsRefusedByTheServer()
+	{
+		BootBank();
+		int hard = PlayerGeneralLogic.GetHardCoinNum();
+		Transform frame = OpenBank().Find("BankFrame(Clone)");
+		Assert.Equal("$0.99", Text(frame.Find("PriceText")));
+
+		Tap(frame.Find("BG"));
+		Tap(Buy());
+		Pump(Idle);
+		Assert.Equal(BankGeneralLogicData.PRODUCT_ID_APPSTORE[0], Assert.Single(StoreKitBinding.PurchaseRequests).Key);
+		Assert.Empty(AlertDialogManager.Alerts);
+
+		StoreKitBinding.TestPayNext(new string('R', 1500));
+		Tap(Buy());
+		Pump(Idle);
+		Assert.Equal(TextByID(CommonMenuUIData.IAP_SERVER_VERIFY_FAILED_MESSAGE_TEXT), Assert.Single(AlertDialogManager.Alerts).message);
+		Assert.Null(StoreKitGeneralLogic.GetReceipt());
+		GeneralLogicManager.SaveAll();
+		Game.Launch(keepPrefs: true);
+		Assert.Equal(hard, PlayerGeneralLogic.GetHardCoinNum());
+	}
+
+	[Fact]
+	public void AForgedReceiptNeverReachesTheServerAndAPurchaseEndedAwayFromTheBankIsCheckedOnTheNextVisit()
+	{
+		BootBank();
+		int hard = PlayerGeneralLogic.GetHardCoinNum(), soft = PlayerGeneralLogic.GetSoftCoinNum();
+		Tap(OpenBank().Find("BankFrame(Clone)/BG"));
+		// too short for a store receipt: the game's own check turns it away
+		StoreKitBinding.TestPayNext();
+		Tap(Buy());
+		Pump(Idle);
+		Assert.Equal(TextByID(CommonMenuUIData.IAP_LOCAL_VERIFY_FAILED_MESSAGE_TEXT), Assert.Single(AlertDialogManager.Alerts).message);
+		Assert.Null(StoreKitGeneralLogic.GetReceipt());
+
+		// the store finishes a purchase nothing waits for: the receipt is kept for its pack
+		StoreKitBinding.TestPayNext(new string('S', 1500));
+		StoreKitBinding.purchaseProduct(BankGeneralLogicData.PRODUCT_ID_APPSTORE[5], 1);
+		EngineHost.Step(2);
+		Assert.Equal(new string('S', 1500), StoreKitGeneralLogic.GetReceipt());
+		Assert.EndsWith("6", Game.Store.GetString("receipt"));
+		// the next launch's bank sends it to the server, whose answer (invalid) drops it quietly
+		GeneralLogicManager.SaveAll();
+		BootBank(keepPrefs: true);
+		OpenBank();
+		Assert.Null(StoreKitGeneralLogic.GetReceipt());
+		Assert.Empty(AlertDialogManager.Alerts);
+		Assert.Equal(hard, PlayerGeneralLogic.GetHardCoinNum());
+		Assert.Equal(soft, PlayerGeneralLogic.GetSoftCoinNum());
+	}
+
+	// ---- stamina, on the map ----
+
+	// a player past the first-run store hint, with no level-up pending
+	static void Player(int level, int stamina)
+	{
+		Game.Launch();
+		typeof(MonoTheMapV4).GetField("FIRST_TIME", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		PlayerGeneralLogic.SetPassStoreTutorial();
+		PlayerGeneralLogic.UnSetJustLevelUp();
+		Game.Store.SetInt("EXP_Level", level);
+		Game.Store.SetInt("Stamina", stamina);
+	}
+
+	// the map scene with the stamina widget its scene holds, and the charge dialog's prefab laid out
+	static Transform OpenMap()
+	{
+		EngineHost.RegisterPrefab(CommonMenuUIData.CHARGE_STAMINA_POP_UP_RESOURCE_PATH, typeof(MonoChargeStaminaDialog));
+		Transform dialog = Prefab(CommonMenuUIData.CHARGE_STAMINA_POP_UP_RESOURCE_PATH).transform;
+		dialog.Find("ChargeButton1").localPosition = new Vector3(-130, -100, 0);
+		dialog.Find("ChargeButton2").localPosition = new Vector3(130, -100, 0);
+		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		Transform ui = GameObject.Find("StaminaUI_V2").transform;
+		ui.position = new Vector3(0, -250, 0);
+		ui.GetComponent(typeof(MonoStaminaUI));
+		EngineHost.Step(90);
+		return ui;
+	}
+
+	static Transform ChargeButton(int n)
+	{
+		return GameObject.Find("ChargeStaminaDialog").transform.Find("ChargeButton" + n + "/DialogButtonUp");
+	}
+
+	[Fact]
+	public void Job5_TheStaminaButtonOpensTheRefillWhichTakesHardCoinsAndPassesTheStaminaHint()
+	{
+		Player(2, 1);
+		Game.Store.SetInt("Hard_Coin_Num", 20);
+		Transform ui = OpenMap();
+		Assert.NotNull(GameObject.Find("TutorialArrow"));
+		Tap(ui.Find("BG"));
+		Assert.Null(GameObject.Find("TutorialArrow"));
+		Tap(ChargeButton(2));
+		Assert.Null(GameObject.Find("ChargeStaminaDialog"));
+		int max = PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2];
+		Assert.Equal(max + "/" + max, Text(ui.Find("StaminaText")));
+
+		GeneralLogicManager.SaveAll();
+		Game.Launch(keepPrefs: true);
+		Assert.Equal(max, PlayerGeneralLogic.GetStamina());
+		Assert.Equal(20 - PlayerGeneralLogicData.STAMINIA_COST_NUM_2, PlayerGeneralLogic.GetHardCoinNum());
+		Assert.True(PlayerGeneralLogic.GetPassStaminaTutorial());
+	}
+
+	[Fact]
+	public void TheFirstRefillsAreFreeThenCostCoinsAndWithTooFewCoinsOrFullStaminaNothingIsTaken()
+	{
+		Player(2, 0);
+		PlayerGeneralLogic.SetPassStaminaTutorial();
+		Game.Store.SetInt("Hard_Coin_Num", PlayerGeneralLogicData.STAMINIA_COST_NUM_1);
+		Transform ui = OpenMap();
+		for (int i = 0; i < 2; i++)
+		{
+			Tap(ui.Find("BG"));
+			Tap(ChargeButton(1));
+		}
+		Assert.Equal(0, PlayerGeneralLogic.GetStaminaFreeTimeLeft());
+		Assert.Equal(PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2], PlayerGeneralLogic.GetStamina());
+		Assert.Equal(PlayerGeneralLogicData.STAMINIA_COST_NUM_1, PlayerGeneralLogic.GetHardCoinNum());
+
+		// full: the dialog stays and takes nothing
+		Tap(ui.Find("BG"));
+		Tap(ChargeButton(1));
+		Assert.NotNull(GameObject.Find("ChargeStaminaDialog"));
+		Assert.Equal(PlayerGeneralLogicData.STAMINIA_COST_NUM_1, PlayerGeneralLogic.GetHardCoinNum());
+
+		PlayerGeneralLogic.UseStamina(3);
+		Tap(ChargeButton(1));
+		Assert.Equal(0, PlayerGeneralLogic.GetHardCoinNum());
+		Assert.Equal(PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2], PlayerGeneralLogic.GetStamina());
+
+		// no coins left: the charge dialog that leads to the bank, stamina unchanged
+		PlayerGeneralLogic.UseStamina(3);
+		Tap(ui.Find("BG"));
+		Tap(ChargeButton(2));
+		Assert.NotNull(GameObject.Find("ChargeDialog"));
+		Assert.Equal(PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2] - 3, PlayerGeneralLogic.GetStamina());
+	}
+
+	[Fact]
+	public void StaminaComesBackOnePointForEachWholeChargeTimeUpToTheLevelsMaximum()
+	{
+		Player(2, 1);
+		PlayerGeneralLogic.SetPassStaminaTutorial();
+		int t = PlayerGeneralLogicData.STAMINA_CHARGE_TIME;
+		Game.Store.SetString("Last_Stamina_Time", DateTime.Now.AddSeconds(-(t - 5)).ToString());
+		Transform ui = OpenMap();
+		Assert.Equal(1, PlayerGeneralLogic.GetStamina());
+
+		Game.Store.SetString("Last_Stamina_Time", DateTime.Now.AddSeconds(-(2 * t + 5)).ToString());
+		EngineHost.Step(2);
+		Assert.Equal("3/" + PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2], Text(ui.Find("StaminaText")));
+
+		Game.Store.SetString("Last_Stamina_Time", DateTime.Now.AddSeconds(-100 * t).ToString());
+		EngineHost.Step(1);
+		Assert.Equal(PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2], PlayerGeneralLogic.GetStamina());
+		// a spend from full starts the clock anew
+		PlayerGeneralLogic.UseStamina(2);
+		EngineHost.Step(1);
+		Assert.Equal(PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2] - 2, PlayerGeneralLogic.GetStamina());
+	}
+
+	[Fact]
+	public void TheMapRefundsAStartedLevelsStaminaOnceUnlessTheLevelWasFinished()
+	{
+		Player(2, 10);
+		PlayerGeneralLogic.SetPassStaminaTutorial();
+		// what the level dialog's accept leaves: stamina spent, its cost stored with the level
+		Assert.True(PlayerGeneralLogic.UseStamina(2));
+		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(1, LevelGeneralLogicData_V4.LEVEL_TYPE_TUTORIAL, 2);
+		OpenMap();
+		Assert.Equal(10, PlayerGeneralLogic.GetStamina());
+		OpenMap();
+		Assert.Equal(10, PlayerGeneralLogic.GetStamina());
+
+		Assert.True(PlayerGeneralLogic.UseStamina(2));
+		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(1, LevelGeneralLogicData_V4.LEVEL_TYPE_TUTORIAL, 2);
+		LevelGeneralLogic_V4.SetLevelCompleted();
+		OpenMap();
+		Assert.Equal(8, PlayerGeneralLogic.GetStamina());
+		Assert.Equal(0, LevelGeneralLogic_V4.GetStaminaCost());
+	}
+}
