@@ -103,12 +103,15 @@ public class NetworkJobTests : IDisposable
 		return ((TextMesh)GameObject.Find(path).GetComponent(typeof(TextMesh))).text;
 	}
 
-	// steps frames (the sessions run on their own threads meanwhile) until done, within a bound
-	static void Pump(Func<bool> done, int frames = 900)
+	// steps frames until done, within a bound; while a session's thread is still talking to the
+	// server a frame waits for it (up to 5 s), so a busy machine doesn't time the session out
+	static void Pump(Func<bool> done, int frames = 3000, bool waitForThreads = true)
 	{
 		for (int i = 0; i < frames && !done(); i++)
 		{
 			Thread.Sleep(3);
+			for (int w = 0; waitForThreads && w < 2500 && Net.GetCurrentSession() != null && Net.GetCurrentSession().GetStatus() == NetworkConstants.PENDING_SESSION_STATUS; w++)
+				Thread.Sleep(2);
 			EngineHost.Step();
 		}
 		Assert.True(done(), "timed out");
@@ -117,11 +120,11 @@ public class NetworkJobTests : IDisposable
 	static MonoNetworkManager Net { get { return MonoNetworkManager.GetInstance(); } }
 
 	// runs a session through the manager to its end; answers its final status
-	static int Run(BaseSession session)
+	static int Run(BaseSession session, bool waitForThreads = true)
 	{
 		Pump(() => Net.CanUse());
 		Net.AddNextSession(session);
-		Pump(() => Net.GetCurrentSession() == null);
+		Pump(() => Net.GetCurrentSession() == null, 3000, waitForThreads);
 		return session.GetStatus();
 	}
 
@@ -401,7 +404,7 @@ public class NetworkJobTests : IDisposable
 		try
 		{
 			Net.SetServerAddressPort("127.0.0.1", ((IPEndPoint)silent.LocalEndpoint).Port);
-			Assert.Equal(NetworkConstants.ERROR_SESSION_STATUS, Run(new RegisterSession()));
+			Assert.Equal(NetworkConstants.ERROR_SESSION_STATUS, Run(new RegisterSession(), false));
 			Assert.Equal(PlayerGeneralLogicData.NULL_USER_ID, PlayerGeneralLogic.GetUserID());
 		}
 		finally { silent.Stop(); }

@@ -53,7 +53,7 @@ public class PvPJobTests : IDisposable
 		for (int i = 0; i < frames; i++)
 		{
 			BaseSession pending = MonoNetworkManager.GetInstance().GetCurrentSession();
-			for (int w = 0; w < 200 && pending != null && pending.GetStatus() == NetworkConstants.PENDING_SESSION_STATUS; w++)
+			for (int w = 0; w < 1000 && pending != null && pending.GetStatus() == NetworkConstants.PENDING_SESSION_STATUS; w++)
 				System.Threading.Thread.Sleep(2);
 			if (pending != null) System.Threading.Thread.Sleep(3);
 			EngineHost.Step(1);

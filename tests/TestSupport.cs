@@ -35,6 +35,13 @@ public static class Game
 			_prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
 			Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", _prefsFile);
 		}
+		// the last process's network session ends before this one starts
+		foreach (MonoNetworkManager manager in UnityEngine.Object.FindObjectsOfType(typeof(MonoNetworkManager)))
+		{
+			System.Threading.Thread thread = (System.Threading.Thread)typeof(MonoNetworkManager).GetField("_connThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
+			if (thread != null && !thread.Join(5000))
+				thread.Abort();
+		}
 		EngineHost.Reset();
 		NetworkPeer.ResetAll();
 		PlayerPrefs.Reload();
