@@ -61,42 +61,6 @@ public class BankStaminaJobTests : IDisposable
 		return !BankBuyButton.IsIAPPurchasing() && MonoNetworkManager.GetInstance().GetCurrentSession() == null;
 	}
 
-	static GameObject Prefab(string path) { return (GameObject)Resources.Load(path); }
-
-	// a prefab's script with its inspector fields pointing at other prefabs (field, path, field, path...)
-	static void Holds(string path, Type script, params string[] fields)
-	{
-		Component c = Prefab(path).GetComponent(script) ?? Prefab(path).AddComponent(script);
-		for (int i = 0; i < fields.Length; i += 2)
-			script.GetField(fields[i]).SetValue(c, Prefab(fields[i + 1]));
-	}
-
-	// the store scene (its first tab, the weapons, laid out), its bank tab placed, the bank's prefabs
-	static Transform OpenStore()
-	{
-		PlayerGeneralLogic.SetPassStoreTutorial();
-		Holds("Menus/Store/Scrollers/WeaponScroller", typeof(MonoWeaponScroller), "weaponButtonView", "Menus/Store/WeaponFrame",
-			"weaponDialogView", "Menus/Store/WeaponDialog", "weaponUpgradeDialogView", "Menus/Store/WeaponUpgradeDialog", "weaponSlotTabs", "Menus/Store/WeaponSlotTabs");
-		Holds("Menus/Store/WeaponSlotTabs", typeof(MonoWeaponSlotTabs), "weaponSlotView", "Menus/Store/WeaponSlot");
-		Holds("Menus/Store/Scrollers/BankScroller", typeof(MonoBankScroller), "bankButtonView", "Menus/Store/BankFrame", "bankDialogView", "Menus/Store/BankDialog");
-		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
-		Transform store = GameObject.Find("StoreTab").transform;
-		// the tabs side by side along the top, as the scene has them
-		string[] tabs = { "WeaponTab/WeaponTabUp", "PossiveTab/PossiveTabUp", "CostumeTab/CostumeTabUp", "BankTab/BankTabUp" };
-		for (int i = 0; i < tabs.Length; i++)
-			store.Find(tabs[i]).localPosition = new Vector3(-360 + 120 * i, 270, 0);
-		store.Find("PossiveTab/PossiveTabLock").localPosition = new Vector3(-240, 270, 0);
-		EngineHost.Step(3);
-		return store;
-	}
-
-	// a tap where the HUD camera (one unit a pixel, centred) shows the transform
-	static void Tap(Transform t)
-	{
-		float gw = GlobalVars.GetScreenWidth(), gh = GlobalVars.GetScreenHeight();
-		EngineHost.Tap(new Vector2((gw / 2 + t.position.x) / gw * Screen.width, (gh / 2 + t.position.y) / gh * Screen.height));
-		EngineHost.Step(3);
-	}
 
 	static string Text(Transform t) { return ((TextMesh)t.GetComponent(typeof(TextMesh))).text; }
 
@@ -105,9 +69,9 @@ public class BankStaminaJobTests : IDisposable
 	// the bank opened from its tab: products asked of StoreKit once the server answered KeepLive
 	static Transform OpenBank()
 	{
-		Transform tab = OpenStore().Find("BankTab/BankTabUp");
+		Transform tab = StoreJobTests.OpenStore().Find("BankTab/BankTabUp");
 		Pump(() => MonoNetworkManager.GetInstance().CanUse());
-		Tap(tab);
+		StoreJobTests.Tap(tab);
 		Pump(() => GameObject.Find("BankScroller") != null && Idle());
 		return GameObject.Find("BankScroller").transform;
 	}
@@ -125,14 +89,14 @@ public class BankStaminaJobTests : IDisposable
 		Transform frame = OpenBank().Find("BankFrame(Clone)");
 		Assert.Equal("$0.99", Text(frame.Find("PriceText")));
 
-		Tap(frame.Find("BG"));
-		Tap(Buy());
+		StoreJobTests.Tap(frame.Find("BG"));
+		StoreJobTests.Tap(Buy());
 		Pump(Idle);
 		Assert.Equal(BankGeneralLogicData.PRODUCT_ID_APPSTORE[0], Assert.Single(StoreKitBinding.PurchaseRequests).Key);
 		Assert.Empty(AlertDialogManager.Alerts);
 
 		StoreKitBinding.TestPayNext(new string('R', 1500));
-		Tap(Buy());
+		StoreJobTests.Tap(Buy());
 		Pump(Idle);
 		Assert.Equal(TextByID(CommonMenuUIData.IAP_SERVER_VERIFY_FAILED_MESSAGE_TEXT), Assert.Single(AlertDialogManager.Alerts).message);
 		Assert.Null(StoreKitGeneralLogic.GetReceipt());
@@ -146,10 +110,10 @@ public class BankStaminaJobTests : IDisposable
 	{
 		BootBank();
 		int hard = PlayerGeneralLogic.GetHardCoinNum(), soft = PlayerGeneralLogic.GetSoftCoinNum();
-		Tap(OpenBank().Find("BankFrame(Clone)/BG"));
+		StoreJobTests.Tap(OpenBank().Find("BankFrame(Clone)/BG"));
 		// too short for a store receipt: the game's own check turns it away
 		StoreKitBinding.TestPayNext();
-		Tap(Buy());
+		StoreJobTests.Tap(Buy());
 		Pump(Idle);
 		Assert.Equal(TextByID(CommonMenuUIData.IAP_LOCAL_VERIFY_FAILED_MESSAGE_TEXT), Assert.Single(AlertDialogManager.Alerts).message);
 		Assert.Null(StoreKitGeneralLogic.GetReceipt());
@@ -187,7 +151,7 @@ public class BankStaminaJobTests : IDisposable
 	static Transform OpenMap()
 	{
 		EngineHost.RegisterPrefab(CommonMenuUIData.CHARGE_STAMINA_POP_UP_RESOURCE_PATH, typeof(MonoChargeStaminaDialog));
-		Transform dialog = Prefab(CommonMenuUIData.CHARGE_STAMINA_POP_UP_RESOURCE_PATH).transform;
+		Transform dialog = StoreJobTests.Prefab(CommonMenuUIData.CHARGE_STAMINA_POP_UP_RESOURCE_PATH).transform;
 		dialog.Find("ChargeButton1").localPosition = new Vector3(-130, -100, 0);
 		dialog.Find("ChargeButton2").localPosition = new Vector3(130, -100, 0);
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
@@ -210,9 +174,9 @@ public class BankStaminaJobTests : IDisposable
 		Game.Store.SetInt("Hard_Coin_Num", 20);
 		Transform ui = OpenMap();
 		Assert.NotNull(GameObject.Find("TutorialArrow"));
-		Tap(ui.Find("BG"));
+		StoreJobTests.Tap(ui.Find("BG"));
 		Assert.Null(GameObject.Find("TutorialArrow"));
-		Tap(ChargeButton(2));
+		StoreJobTests.Tap(ChargeButton(2));
 		Assert.Null(GameObject.Find("ChargeStaminaDialog"));
 		int max = PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2];
 		Assert.Equal(max + "/" + max, Text(ui.Find("StaminaText")));
@@ -233,28 +197,28 @@ public class BankStaminaJobTests : IDisposable
 		Transform ui = OpenMap();
 		for (int i = 0; i < 2; i++)
 		{
-			Tap(ui.Find("BG"));
-			Tap(ChargeButton(1));
+			StoreJobTests.Tap(ui.Find("BG"));
+			StoreJobTests.Tap(ChargeButton(1));
 		}
 		Assert.Equal(0, PlayerGeneralLogic.GetStaminaFreeTimeLeft());
 		Assert.Equal(PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2], PlayerGeneralLogic.GetStamina());
 		Assert.Equal(PlayerGeneralLogicData.STAMINIA_COST_NUM_1, PlayerGeneralLogic.GetHardCoinNum());
 
 		// full: the dialog stays and takes nothing
-		Tap(ui.Find("BG"));
-		Tap(ChargeButton(1));
+		StoreJobTests.Tap(ui.Find("BG"));
+		StoreJobTests.Tap(ChargeButton(1));
 		Assert.NotNull(GameObject.Find("ChargeStaminaDialog"));
 		Assert.Equal(PlayerGeneralLogicData.STAMINIA_COST_NUM_1, PlayerGeneralLogic.GetHardCoinNum());
 
 		PlayerGeneralLogic.UseStamina(3);
-		Tap(ChargeButton(1));
+		StoreJobTests.Tap(ChargeButton(1));
 		Assert.Equal(0, PlayerGeneralLogic.GetHardCoinNum());
 		Assert.Equal(PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2], PlayerGeneralLogic.GetStamina());
 
 		// no coins left: the charge dialog that leads to the bank, stamina unchanged
 		PlayerGeneralLogic.UseStamina(3);
-		Tap(ui.Find("BG"));
-		Tap(ChargeButton(2));
+		StoreJobTests.Tap(ui.Find("BG"));
+		StoreJobTests.Tap(ChargeButton(2));
 		Assert.NotNull(GameObject.Find("ChargeDialog"));
 		Assert.Equal(PlayerGeneralLogicData.STAMINA_MAX_VALUE_FOR_EACH_LEVEL[2] - 3, PlayerGeneralLogic.GetStamina());
 	}

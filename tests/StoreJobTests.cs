@@ -6,10 +6,10 @@ using Xunit;
 
 public class StoreJobTests
 {
-	static GameObject Prefab(string path) { return (GameObject)Resources.Load(path); }
+	internal static GameObject Prefab(string path) { return (GameObject)Resources.Load(path); }
 
 	// a prefab's script with its inspector fields pointing at other prefabs (field, path, field, path...)
-	static void Holds(string path, Type script, params string[] fields)
+	internal static void Holds(string path, Type script, params string[] fields)
 	{
 		GameObject go = Prefab(path);
 		if (go.GetComponent(script) == null) go.AddComponent(script);
@@ -24,7 +24,7 @@ public class StoreJobTests
 	}
 
 	// the store scene with its prefabs laid out, entered after the store tutorial
-	static Transform OpenStore()
+	internal static Transform OpenStore()
 	{
 		PlayerGeneralLogic.SetPassStoreTutorial();
 		Holds("Menus/Store/Scrollers/WeaponScroller", typeof(MonoWeaponScroller), "weaponButtonView", "Menus/Store/WeaponFrame",
@@ -34,6 +34,7 @@ public class StoreJobTests
 			"possiveDialogView", "Menus/Store/PossiveDialog", "possiveUpgradeDialogView", "Menus/Store/PossiveUpgradeDialog", "possiveSlotTabs", "Menus/Store/PossiveSlotTabs");
 		Holds("Menus/Store/PossiveSlotTabs", typeof(MonoPossiveSlotTabs), "possiveSlotView", "Menus/Store/PossiveSlot");
 		Holds("Menus/Store/Scrollers/CostumeScroller", typeof(MonoCostumeScroller), "costumeButtonView", "Menus/Store/CostumeFrame", "costumeDialogView", "Menus/Store/CostumeDialog");
+		Holds("Menus/Store/Scrollers/BankScroller", typeof(MonoBankScroller), "bankButtonView", "Menus/Store/BankFrame", "bankDialogView", "Menus/Store/BankDialog");
 		foreach (string dialog in new[] { "WeaponDialog", "PossiveDialog", "CostumeDialog" })
 		{
 			Transform d = Prefab("Menus/Store/" + dialog).transform;
@@ -59,7 +60,7 @@ public class StoreJobTests
 	}
 
 	// a tap where the HUD camera (orthographic, one unit a pixel, centred) shows the transform
-	static void Tap(Transform t)
+	internal static void Tap(Transform t)
 	{
 		float gw = GlobalVars.GetScreenWidth(), gh = GlobalVars.GetScreenHeight();
 		EngineHost.Tap(new Vector2((gw / 2 + t.position.x) / gw * Screen.width, (gh / 2 + t.position.y) / gh * Screen.height));
