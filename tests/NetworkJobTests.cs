@@ -104,13 +104,13 @@ public class NetworkJobTests : IDisposable
 	}
 
 	// steps frames until done, within a bound; while a session's thread is still talking to the
-	// server a frame waits for it (up to 5 s), so a busy machine doesn't time the session out
-	static void Pump(Func<bool> done, int frames = 3000, bool waitForThreads = true)
+	// server a frame waits for it (up to 1 s), so a busy machine doesn't time the session out
+	static void Pump(Func<bool> done, int frames = 900, bool waitForThreads = true)
 	{
 		for (int i = 0; i < frames && !done(); i++)
 		{
 			Thread.Sleep(3);
-			for (int w = 0; waitForThreads && w < 2500 && Net.GetCurrentSession() != null && Net.GetCurrentSession().GetStatus() == NetworkConstants.PENDING_SESSION_STATUS; w++)
+			for (int w = 0; waitForThreads && w < 500 && Net.GetCurrentSession() != null && Net.GetCurrentSession().GetStatus() == NetworkConstants.PENDING_SESSION_STATUS; w++)
 				Thread.Sleep(2);
 			EngineHost.Step();
 		}
@@ -124,7 +124,7 @@ public class NetworkJobTests : IDisposable
 	{
 		Pump(() => Net.CanUse());
 		Net.AddNextSession(session);
-		Pump(() => Net.GetCurrentSession() == null, 3000, waitForThreads);
+		Pump(() => Net.GetCurrentSession() == null, 900, waitForThreads);
 		return session.GetStatus();
 	}
 
