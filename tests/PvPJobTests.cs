@@ -329,4 +329,23 @@ public class PvPJobTests : IDisposable
 		Assert.False(PvPGeneralLogic.GetWin());
 		Assert.False(Network.isMessageQueueRunning);
 	}
+
+	[Fact]
+	public void MapPvPButtonOpensTheLobbyOnlyFromItsUnlockLevel()
+	{
+		Game.Store.SetInt("EXP_Level", PvPGeneralLogic.PVP_UNLOCK_EXP_LEVEL - 1);
+		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		// the map's scene holds the button's script
+		MonoPvPButton mono = (MonoPvPButton)GameObject.Find("PvPButton").GetComponent(typeof(MonoPvPButton));
+		StepWithServer(3);
+		PvPButton button = mono.GetPvPButton();
+		button.OnActiveHandler();
+		StepWithServer(3);
+		Assert.Equal(SceneGeneralLogicData.MAP_MENU, Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("UnlockMapTutorial"));
+		Game.Store.SetInt("EXP_Level", PvPGeneralLogic.PVP_UNLOCK_EXP_LEVEL);
+		button.OnActiveHandler();
+		StepWithServer(3);
+		Assert.Equal(SceneGeneralLogicData.MULTI_PLAYER_GAME_LOBBY, Application.loadedLevelName);
+	}
 }
