@@ -51,6 +51,17 @@ public class LevelDesignEndless : BaseLevelDesignExt {
     protected override void OnScriptFinished() {
         // Raise difficulty before restarting, so the next loop's spawns use the new hard level.
         this._hardLvl += 1;
+        // Each cleared round leaves one pickup that offers three of the five buffs, drawn at random.
+        List<int> types = new List<int> { InfiniteBuffMeta.HP_BUFF_TYPE, InfiniteBuffMeta.AMMO_BUFF_TYPE,
+            InfiniteBuffMeta.ATK_BUFF_TYPE, InfiniteBuffMeta.LIFE_BUFF_TYPE, InfiniteBuffMeta.STORE_BUFF_TYPE };
+        List<InfiniteBuffMeta> buffList = new List<InfiniteBuffMeta>();
+        while (buffList.Count < 3) {
+            int type = types[UnityEngine.Random.Range(0, types.Count)];
+            types.Remove(type);
+            buffList.Add(new InfiniteBuffMeta(type, type == InfiniteBuffMeta.LIFE_BUFF_TYPE ? 1 : 0.2f));
+        }
+        CreateInfinite(StaticObjectData.INFINITE_01_TYPE, GetRandomXByPositionType(POS_X_TYPE_MIDDLE),
+            (GetLevelLowerZ() + GetLevelUpperZ()) / 2, buffList);
         StartMachine0WithScript(SCRIPT_START);
     }
 

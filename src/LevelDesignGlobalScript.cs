@@ -61,6 +61,8 @@ public class LevelDesignGlobalScript : MonoBehaviour {
                         } else {
                             if (ltype == LevelGeneralLogicData_V4.LEVEL_TYPE_CHALLENGE) {
                                 ld = new LevelDesignChallenge1(levelID, hardLvl);
+                            } else if (ltype == LevelGeneralLogicData_V4.LEVEL_TYPE_INFINITE) {
+                                ld = new LevelDesignEndless(levelID, hardLvl);
                             } else {
                                 // Any level type not handled above stops the build with an
                                 // exception.

@@ -6,13 +6,15 @@ using System;
 /// that level n is NORMAL_LEVEL_LIST[n - 1]; each one opens when its parent level (the one before
 /// it) is completed. Level 1 is the tutorial. The last normal level repeats: each round played
 /// advances its progress, switches it between types A and B and raises its hard level every two
-/// rounds, for LAST_NORMAL_LEVEL_DEPTH rounds. Challenge levels have IDs from CHALLENGE_LEVEL_INDEX[0]
-/// on, one after another; challenge i opens when normal level CHALLENGE_LEVEL_UNLOCK_LEVEL_ID[i] is
-/// completed, shows from player level PlayerGeneralLogicData.UNLOCK_CHALLENGE_LEVEL_LEVEL, and runs
-/// CHALLENGE_LEVEL_DEPTH_LIST[i] steps at hard level step + CHALLENGE_LEVEL_OFFSET[i]. The map shows
-/// three stages, each an area of its own: normal levels 1 to 7 with the first challenge on stage 0,
-/// 8 to 14 with the second on stage 1, 15 to 20 with the third on stage 2. A stage's area opens when
-/// the player's level reaches STAGE_UNLOCK_LEVEL of that stage. PvP matches are played as level
+/// rounds, for LAST_NORMAL_LEVEL_DEPTH rounds. The list ends with level NORMAL_LEVEL_NUM + 1, the
+/// endless level, which the last normal level opens and which is never completed. Challenge levels
+/// have IDs from CHALLENGE_LEVEL_INDEX[0] on, one after another; challenge i opens when normal level
+/// CHALLENGE_LEVEL_UNLOCK_LEVEL_ID[i] is completed, shows from player level
+/// PlayerGeneralLogicData.UNLOCK_CHALLENGE_LEVEL_LEVEL, and runs CHALLENGE_LEVEL_DEPTH_LIST[i] steps
+/// at hard level step + CHALLENGE_LEVEL_OFFSET[i]. The map shows three stages, each an area of its
+/// own: normal levels 1 to 7 with the first challenge on stage 0, 8 to 14 with the second on stage 1,
+/// 15 to 21 with the third on stage 2. A stage's area opens when the player's level reaches
+/// STAGE_UNLOCK_LEVEL of that stage. PvP matches are played as level
 /// PVP_LEVEL_ID, an ID no table level uses.
 ///
 /// Icon types are numbered like the level types, so a level's icon follows its type.
@@ -116,7 +118,7 @@ public class LevelGeneralLogicData_V4
 		NORMAL_LEVEL_LIST = NewNormalLevelList();
 		CHALLENGE_LEVEL_LIST = NewChallengeLevelList();
 		
-		if (NORMAL_LEVEL_LIST.Length != NORMAL_LEVEL_NUM
+		if (NORMAL_LEVEL_LIST.Length != NORMAL_LEVEL_NUM + 1
 			|| CHALLENGE_LEVEL_LIST.Length != CHALLENGE_LEVEL_NUM
 			|| CHALLENGE_LEVEL_INDEX.Length != CHALLENGE_LEVEL_NUM
 			|| CHALLENGE_LEVEL_UNLOCK_LEVEL_ID.Length != CHALLENGE_LEVEL_NUM
@@ -124,7 +126,7 @@ public class LevelGeneralLogicData_V4
 			|| CHALLENGE_LEVEL_OFFSET.Length != CHALLENGE_LEVEL_NUM
 			|| STAGE_UNLOCK_LEVEL.Length != MapGeneralLogic_V4.STAGE_RANGE.Length)
 			throw new Exception(MoleExceptions.INVALID_STATE_EXCEPTION);
-		for (int i = 0; i < NORMAL_LEVEL_NUM; i++)
+		for (int i = 0; i < NORMAL_LEVEL_LIST.Length; i++)
 			if (NORMAL_LEVEL_LIST[i].GetLevelID() != i + 1)
 				throw new Exception(MoleExceptions.INVALID_STATE_EXCEPTION);
 		for (int i = 0; i < CHALLENGE_LEVEL_NUM; i++)
@@ -186,7 +188,8 @@ public class LevelGeneralLogicData_V4
 			new LevelMetaData_V4(17, LEVEL_TYPE_A, 13, 16, 2, "Location17", LEVEL_TYPE_A, "TEXT3017", "TEXT3117", 11, "17"),
 			new LevelMetaData_V4(18, LEVEL_TYPE_A, 14, 17, 2, "Location18", LEVEL_TYPE_A, "TEXT3018", "TEXT3118", 11, "18"),
 			new LevelMetaData_V4(19, LEVEL_TYPE_B, 15, 18, 2, "Location19", LEVEL_TYPE_B, "TEXT3019", "TEXT3119", 11, "19"),
-			new LevelMetaData_V4(20, LEVEL_TYPE_A, 16, 19, 2, "Location20", LEVEL_TYPE_A, "TEXT3020", "TEXT3120", 11, "20-")
+			new LevelMetaData_V4(20, LEVEL_TYPE_A, 16, 19, 2, "Location20", LEVEL_TYPE_A, "TEXT3020", "TEXT3120", 11, "20-"),
+			new LevelMetaData_V4(21, LEVEL_TYPE_INFINITE, 10, 20, 2, "Location21", LEVEL_TYPE_INFINITE, "TEXT3021", "TEXT3121", 6, "E")
 		};
 	}
 	

@@ -166,9 +166,9 @@ public class LevelGeneralLogic_V4{
 	}
 	
 	public static void StoreBreakResumeToLevel(){
-		// Resuming always restarts level ID 1 with the current type and zero stamina, which also
-		// clears completion.
-		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(1, LevelGeneralLogic_V4.GetLevelType(), 0);
+		// Resuming restarts the current level with its type and zero stamina, which also clears
+		// completion.
+		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(LevelGeneralLogic_V4.GetLevelID(), LevelGeneralLogic_V4.GetLevelType(), 0);
 		SceneGeneralLogic.SetNextScene(SceneGeneralLogicData.GAME_LEVEL_SCENE);
 		// Picks the loading scene for the screen mode. Anything other than iPad or iPhone 5 uses
 		// the default.

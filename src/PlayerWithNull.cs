@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty weapon slot: it reports zero ammo and ignores refills.
+/// Empty weapon slot: it reports zero ammo and ignores refills and endless-mode buffs.
 /// </summary>
 [System.Serializable]
 public class PlayerWithNull : BasePlayerState
@@ -26,6 +26,11 @@ public class PlayerWithNull : BasePlayerState
 	}
 
 	public override void IncreaseAmmoByRatio (float ratio)
+	{
+		;
+	}
+
+	public override void SetInfiniteBuff (float ammoBuff, float atkBuff)
 	{
 		;
 	}

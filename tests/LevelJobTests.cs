@@ -497,4 +497,104 @@ public class LevelJobTests
 			Assert.Equal(NPC_01_Data.GET_ATTACK_VALUE(hard), hp - Level.GetPlayer().GetHP(), 3);
 		}
 	}
+
+	// a round's elites, struck down as they come, then the pickup the round leaves, walked over: its
+	// dialog holds the level
+	static MonoInfiniteDialog ClearARoundAndPickUp()
+	{
+		int hard = Level.GetNPCHardLevel();
+		PlayUntil(() =>
+		{
+			if (UnityEngine.Object.FindObjectsOfType(typeof(MonoInfiniteDialog)).Length > 0) return true;
+			if (!Level.GetStaticObjectManager().GetAllGoods().Exists(good => good is BaseInfinite))
+				foreach (BaseNPC npc in Level.GetNPCManager().GetAllNPCs())
+					if (npc.IsAttackable()) npc.BeHit(false, 1e6f, Level.GetPlayer());
+			return false;
+		}, 3000);
+		EngineHost.Step();
+		Assert.Equal(hard + 1, Level.GetNPCHardLevel());
+		Assert.True(Level.IsPause());
+		return (MonoInfiniteDialog)GameObject.Find("InfiniteDialog").GetComponent(typeof(MonoInfiniteDialog));
+	}
+
+	static Transform BuffButton(MonoInfiniteDialog dialog, Predicate<int> type)
+	{
+		foreach (InfiniteButton button in Field<List<InfiniteButton>>(dialog, "_buttonList"))
+			if (type(Field<InfiniteBuffMeta>(button, "_buffMeta").GetBuffType())) return ButtonUp(button);
+		return null;
+	}
+
+	[Fact]
+	public void EndlessLevelGivesABuffOrAStoreBreakEachRoundAndItsEndPaysAndSavesTheHighScore()
+	{
+		// chosen on the last stage's map once the last normal level is won
+		Game.Launch();
+		PlayerGeneralLogic.SetPassInLevelTutorial();
+		PlayerGeneralLogic.SetPassStoreTutorial();
+		PlayerGeneralLogic.SetPassPossiveTutorial();
+		PlayerGeneralLogic.SetPassToLevelTutorial();
+		PlayerGeneralLogic.SetPassToChallengeLevelTutorial();
+		PlayerGeneralLogic.UnSetJustLevelUp();
+		StoreJobTests.LayOutStorePrefabs();
+		Game.Store.SetInt("EXP_Level", LevelGeneralLogicData_V4.STAGE_UNLOCK_LEVEL[2]);
+		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM, LevelGeneralLogicData_V4.LEVEL_TYPE_A, 0);
+		LevelGeneralLogic_V4.SetLevelCompleted();
+		MapGeneralLogic_V4.SetInStage(2);
+		// this run's daily offer was already shown
+		typeof(MonoTheMapV4).GetField("FIRST_TIME", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		ProgressJobTests.OpenMap();
+		// the newly opened level's icon grows in first; the stage's other icons are moved aside
+		EngineHost.Step(120);
+		foreach (Transform icon in GameObject.Find("Map_V4").transform)
+			if (icon.name.EndsWith("IconOnMap(Clone)") && !icon.name.StartsWith("Infinite")) icon.position += new Vector3(300, 0, 0);
+		ProgressJobTests.TapWorld(GameObject.Find("InfiniteIconOnMap(Clone)/BtnUp").transform.position);
+		Assert.NotNull(GameObject.FindWithTag("LevelDialogFrame"));
+		Assert.Equal(LocalizationGeneralLogicData.GetTextByID(3021), ((TextMesh)GameObject.Find("LevelDialogFrame(Clone)/LevelTitleText").GetComponent(typeof(TextMesh))).text);
+		Scenes.Clear();
+		EngineHost.SceneLoaded -= Scenes.Add;
+		EngineHost.SceneLoaded += Scenes.Add;
+		ProgressJobTests.TapUI(GameObject.Find("LevelDialogFrame(Clone)/AcceptButton/DialogButtonUp").transform.position);
+		for (int i = 0; i < 300 && !(Scenes.Contains(SceneGeneralLogicData.GAME_LEVEL_SCENE) && Level.IsRun()); i++) EngineHost.Step();
+		Assert.IsType<LevelDesignEndless>(Level.GetLevelDesign());
+		BasicPlayer p = Level.GetPlayer();
+		float buffs;
+		// an ammo or attack buff reaches every slot, the empty ones too
+		Predicate<int> ammoOrAttack = type => type == InfiniteBuffMeta.AMMO_BUFF_TYPE || type == InfiniteBuffMeta.ATK_BUFF_TYPE;
+		MonoInfiniteDialog dialog = ClearARoundAndPickUp();
+		for (; BuffButton(dialog, ammoOrAttack) == null; dialog = ClearARoundAndPickUp())
+			Tap(BuffButton(dialog, type => type != InfiniteBuffMeta.STORE_BUFF_TYPE));
+		buffs = p.BUFF_HP_RATIO + p.BUFF_AMMO_RATIO + p.BUFF_ATK_RATIO + p.BUFF_LIFE_COUNT;
+		Tap(BuffButton(dialog, ammoOrAttack));
+		Assert.True(Level.IsRun());
+		Assert.Null(GameObject.Find("InfiniteDialog"));
+		Assert.True(p.BUFF_HP_RATIO + p.BUFF_AMMO_RATIO + p.BUFF_ATK_RATIO + p.BUFF_LIFE_COUNT > buffs);
+
+		// rounds go on until a pickup offers the store; the break keeps the buffs and the gains
+		while (BuffButton(dialog = ClearARoundAndPickUp(), type => type == InfiniteBuffMeta.STORE_BUFF_TYPE) == null)
+			Tap(BuffButton(dialog, type => true));
+		buffs = p.BUFF_HP_RATIO + p.BUFF_AMMO_RATIO + p.BUFF_ATK_RATIO + p.BUFF_LIFE_COUNT;
+		int exp = Level.GetLevelScorer().GetGainedEXP();
+		Tap(BuffButton(dialog, type => type == InfiniteBuffMeta.STORE_BUFF_TYPE));
+		for (int i = 0; i < 300 && !Scenes.Contains(SceneGeneralLogicData.STORE_MENU); i++) EngineHost.Step();
+		EngineHost.Step(5);
+		Tap(GameObject.Find("MapButton").transform.Find("MapButtonUp"));
+		for (int i = 0; i < 300 && !(Scenes[Scenes.Count - 1] == SceneGeneralLogicData.GAME_LEVEL_SCENE && Level.IsRun()); i++) EngineHost.Step();
+		Assert.Equal(new[] { SceneGeneralLogicData.LOADING_MENU, SceneGeneralLogicData.GAME_LEVEL_SCENE, SceneGeneralLogicData.LOADING_MENU,
+			SceneGeneralLogicData.STORE_MENU, SceneGeneralLogicData.LOADING_MENU, SceneGeneralLogicData.GAME_LEVEL_SCENE }, Scenes.ToArray());
+		Assert.IsType<LevelDesignEndless>(Level.GetLevelDesign());
+		p = Level.GetPlayer();
+		Assert.Equal(buffs, p.BUFF_HP_RATIO + p.BUFF_AMMO_RATIO + p.BUFF_ATK_RATIO + p.BUFF_LIFE_COUNT, 3);
+		Assert.Equal(exp, Level.GetLevelScorer().GetGainedEXP());
+
+		// its end is never a loss: the gains are cut, the pass reward is paid, and the score is the best
+		int coins = PlayerGeneralLogic.GetSoftCoinNum();
+		Level.GetLevelScorer().SetScore(exp, 200);
+		Level.LevelToEnd(false);
+		Assert.False(LevelGeneralLogic_V4.GetLevelCompleted());
+		Assert.Equal(coins + (int)(200 * PlayerGeneralLogicData.LEVEL_FAILED_PUNISH_RATIO_INFINITE) + Level.GetLevelDesign().GetPassLevelRewardSoftCoin(),
+			PlayerGeneralLogic.GetSoftCoinNum());
+		int score = Level.GetLevelDesign().GetChallengeScore();
+		Game.Launch(keepPrefs: true);
+		Assert.Equal(score, LevelGeneralLogic_V4.GetInfiniteChallengeLevelHighScore());
+	}
 }

@@ -67,7 +67,7 @@ public class ProgressJobTests : IDisposable
 
 	// The map scene with the widgets its scene holds: the HUD buttons' scripts at the screen's
 	// corners (the scene places them there), the level dialog prefab of its inspector field.
-	static MonoTheMapV4 OpenMap()
+	internal static MonoTheMapV4 OpenMap()
 	{
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
 		MonoTheMapV4 map = GameObject.Find("TheMapV4").GetComponent<MonoTheMapV4>();
@@ -90,7 +90,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	// A tap where the map's camera shows this world point (map icons).
-	static void TapWorld(Vector3 world)
+	internal static void TapWorld(Vector3 world)
 	{
 		Vector3 p = GameObject.Find("BasicCamera").GetComponent<Camera>().WorldToScreenPoint(world);
 		EngineHost.Tap(new Vector2(p.x, p.y));
@@ -98,7 +98,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	// A tap on a menu button placed in the game's centred virtual screen units.
-	static void TapUI(Vector3 pos)
+	internal static void TapUI(Vector3 pos)
 	{
 		EngineHost.Tap(new Vector2((0.5f + pos.x / GlobalVars.GetScreenWidth()) * Screen.width, (0.5f + pos.y / GlobalVars.GetScreenHeight()) * Screen.height));
 		Step(3);

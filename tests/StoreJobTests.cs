@@ -27,6 +27,21 @@ public class StoreJobTests
 	internal static Transform OpenStore()
 	{
 		PlayerGeneralLogic.SetPassStoreTutorial();
+		LayOutStorePrefabs();
+		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
+		GameObject.Find("MapButton").transform.position = new Vector3(380, 270, 0);
+		Transform store = GameObject.Find("StoreTab").transform;
+		Place(store, "WeaponTab/WeaponTabUp", -360, 270);
+		Place(store, "PossiveTab/PossiveTabUp", -240, 270);
+		Place(store, "PossiveTab/PossiveTabLock", -240, 270);
+		Place(store, "CostumeTab/CostumeTabUp", -120, 270);
+		Place(store, "BankTab/BankTabUp", 0, 270);
+		EngineHost.Step(3);
+		return store;
+	}
+
+	internal static void LayOutStorePrefabs()
+	{
 		Holds("Menus/Store/Scrollers/WeaponScroller", typeof(MonoWeaponScroller), "weaponButtonView", "Menus/Store/WeaponFrame",
 			"weaponDialogView", "Menus/Store/WeaponDialog", "weaponUpgradeDialogView", "Menus/Store/WeaponUpgradeDialog", "weaponSlotTabs", "Menus/Store/WeaponSlotTabs");
 		Holds("Menus/Store/WeaponSlotTabs", typeof(MonoWeaponSlotTabs), "weaponSlotView", "Menus/Store/WeaponSlot");
@@ -48,15 +63,6 @@ public class StoreJobTests
 			Place(Prefab("Menus/Store/" + dialog).transform, "SoftOkButton", -130, -150);
 			Place(Prefab("Menus/Store/" + dialog).transform, "HardOkButton", 130, -150);
 		}
-		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
-		Transform store = GameObject.Find("StoreTab").transform;
-		Place(store, "WeaponTab/WeaponTabUp", -360, 270);
-		Place(store, "PossiveTab/PossiveTabUp", -240, 270);
-		Place(store, "PossiveTab/PossiveTabLock", -240, 270);
-		Place(store, "CostumeTab/CostumeTabUp", -120, 270);
-		Place(store, "BankTab/BankTabUp", 0, 270);
-		EngineHost.Step(3);
-		return store;
 	}
 
 	// a tap where the HUD camera (orthographic, one unit a pixel, centred) shows the transform

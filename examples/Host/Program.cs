@@ -16,6 +16,7 @@ public static class Program
 		{ "LOADING_MENU", "TheLoading", typeof(MonoTheLoading) },
 		{ "MAP_MENU", "TheMapV4", typeof(MonoTheMapV4) },
 		{ "STORE_MENU", "StoreTab", typeof(MonoStoreTab) },
+		{ "STORE_MENU", "MapButton", typeof(MonoMapButton) },
 		{ "FRIEND_MENU", "FriendTab", typeof(MonoFriendTab) },
 		{ "ACHIEVE_MENU", "AchieveUIManager", typeof(MonoAchieveUIManager) },
 		{ "GAME_LEVEL_SCENE", "BasicLevel", typeof(MonoBasicLevel) },
@@ -33,7 +34,7 @@ public static class Program
 		"LoadingWheel", "LoadingWheel(Clone)", "SinaWeibo", "The91Plugin", "ToLevelTutorial", "ToChallengeLevelTutorial", "ToPvPTutorial",
 		"UnlockMapTutorial", "TutorialArrow", "WeaponScroller", "WeaponSlotTabs", "PossiveScroller", "PossiveSlotTabs", "CostumeScroller",
 		"BankScroller", "MultiPlayerGameLobbyManager", "MultiPlayerRoomManager", "MultiPlayerCreateRoomManager", "InRoomNetworkManager",
-		"LobbyNetworkManager", "StoreTab", "BasicLevel", "SaveMeButton" };
+		"LobbyNetworkManager", "StoreTab", "BasicLevel", "SaveMeButton", "InfiniteDialog" };
 
 	// everything the start does before it loads the entry scene
 	public static void Setup()
@@ -44,6 +45,7 @@ public static class Program
 		EngineHost.NamesWithoutPlaceholder.UnionWith(NAMES_MADE_BY_GAME);
 		// the scripts the prefabs hold that the game looks up on its own clones
 		EngineHost.RegisterPrefab("InLevelUI/SaveMeButton", typeof(MonoSaveMeButton));
+		EngineHost.RegisterPrefab("InLevelUI/Infinite/InfiniteDialog", typeof(MonoInfiniteDialog));
 		RegisterScenes();
 	}
 
