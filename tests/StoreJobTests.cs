@@ -130,6 +130,10 @@ public class StoreJobTests
 		Tap(Slot("WeaponSlotTabs", 1));
 		Tap(In("WeaponDialog", "UpgradeButton"));
 		Tap(In("WeaponUpgradeDialog", "SoftOkButton"));
+		// the map button leaves the store for the map
+		Tap(GameObject.Find("MapButton").transform.Find("MapButtonUp"));
+		EngineHost.Step(5);
+		Assert.Equal(SceneGeneralLogicData.MAP_MENU, Application.loadedLevelName);
 
 		Relaunch();
 		Assert.Equal(WeaponGeneralLogicData.EQUIPED_AT_1, WeaponGeneralLogic.GetWeaponStateList()[gun]);
