@@ -42,7 +42,7 @@ public static class Vector3Extensions
 	/// </summary>
 	public static Vector3 HasChangedX(this Vector3 v, float x)
 	{
-		return new Vector3(x, v.y, v.z);
+		return v.SetX(x);
 	}
 
 	/// <summary>
@@ -50,6 +50,6 @@ public static class Vector3Extensions
 	/// </summary>
 	public static Vector3 HasChangedZ(this Vector3 v, float z)
 	{
-		return new Vector3(v.x, v.y, z);
+		return v.SetZ(z);
 	}
 }

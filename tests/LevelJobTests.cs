@@ -511,11 +511,12 @@ public class LevelJobTests
 					if (npc.IsAttackable()) npc.BeHit(false, 1e6f, Level.GetPlayer());
 			return false;
 		}, 3000);
-		EngineHost.Step();
 		Assert.Equal(hard + 1, Level.GetNPCHardLevel());
 		Assert.True(Level.IsPause());
 		return (MonoInfiniteDialog)GameObject.Find("InfiniteDialog").GetComponent(typeof(MonoInfiniteDialog));
 	}
+
+	static float Buffs(BasicPlayer p) { return p.BUFF_HP_RATIO + p.BUFF_AMMO_RATIO + p.BUFF_ATK_RATIO + p.BUFF_LIFE_COUNT; }
 
 	static Transform BuffButton(MonoInfiniteDialog dialog, Predicate<int> type)
 	{
@@ -557,22 +558,21 @@ public class LevelJobTests
 		for (int i = 0; i < 300 && !(Scenes.Contains(SceneGeneralLogicData.GAME_LEVEL_SCENE) && Level.IsRun()); i++) EngineHost.Step();
 		Assert.IsType<LevelDesignEndless>(Level.GetLevelDesign());
 		BasicPlayer p = Level.GetPlayer();
-		float buffs;
 		// an ammo or attack buff reaches every slot, the empty ones too
 		Predicate<int> ammoOrAttack = type => type == InfiniteBuffMeta.AMMO_BUFF_TYPE || type == InfiniteBuffMeta.ATK_BUFF_TYPE;
 		MonoInfiniteDialog dialog = ClearARoundAndPickUp();
 		for (; BuffButton(dialog, ammoOrAttack) == null; dialog = ClearARoundAndPickUp())
 			Tap(BuffButton(dialog, type => type != InfiniteBuffMeta.STORE_BUFF_TYPE));
-		buffs = p.BUFF_HP_RATIO + p.BUFF_AMMO_RATIO + p.BUFF_ATK_RATIO + p.BUFF_LIFE_COUNT;
+		float buffs = Buffs(p);
 		Tap(BuffButton(dialog, ammoOrAttack));
 		Assert.True(Level.IsRun());
 		Assert.Null(GameObject.Find("InfiniteDialog"));
-		Assert.True(p.BUFF_HP_RATIO + p.BUFF_AMMO_RATIO + p.BUFF_ATK_RATIO + p.BUFF_LIFE_COUNT > buffs);
+		Assert.True(Buffs(p) > buffs);
 
 		// rounds go on until a pickup offers the store; the break keeps the buffs and the gains
 		while (BuffButton(dialog = ClearARoundAndPickUp(), type => type == InfiniteBuffMeta.STORE_BUFF_TYPE) == null)
 			Tap(BuffButton(dialog, type => true));
-		buffs = p.BUFF_HP_RATIO + p.BUFF_AMMO_RATIO + p.BUFF_ATK_RATIO + p.BUFF_LIFE_COUNT;
+		buffs = Buffs(p);
 		int exp = Level.GetLevelScorer().GetGainedEXP();
 		Tap(BuffButton(dialog, type => type == InfiniteBuffMeta.STORE_BUFF_TYPE));
 		for (int i = 0; i < 300 && !Scenes.Contains(SceneGeneralLogicData.STORE_MENU); i++) EngineHost.Step();
@@ -583,7 +583,7 @@ public class LevelJobTests
 			SceneGeneralLogicData.STORE_MENU, SceneGeneralLogicData.LOADING_MENU, SceneGeneralLogicData.GAME_LEVEL_SCENE }, Scenes.ToArray());
 		Assert.IsType<LevelDesignEndless>(Level.GetLevelDesign());
 		p = Level.GetPlayer();
-		Assert.Equal(buffs, p.BUFF_HP_RATIO + p.BUFF_AMMO_RATIO + p.BUFF_ATK_RATIO + p.BUFF_LIFE_COUNT, 3);
+		Assert.Equal(buffs, Buffs(p), 3);
 		Assert.Equal(exp, Level.GetLevelScorer().GetGainedEXP());
 
 		// its end is never a loss: the gains are cut, the pass reward is paid, and the score is the best
