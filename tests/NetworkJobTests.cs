@@ -153,7 +153,7 @@ public class NetworkJobTests : IDisposable
 		MasterServer.port = 0;
 		Assert.Equal(NetworkConstants.STOPING_SESSION_STATUS, Run(new GetDSvrListSession()));
 		Assert.Equal("127.0.0.1", MasterServer.ipAddress);
-		Assert.Equal(23466, MasterServer.port);
+		Assert.Equal(GameServer.MasterServerPort, MasterServer.port);
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
-// Issue 7, jobs 39-44: the PvP lobby, rooms and match on the stand-in's legacy networking. The game's
-// scenes run for one peer (NetworkPeer.Current); the test plays the other player as a second
-// NetworkPeer whose Receiver collects what the game sends it, and answers as that peer.
+// Jobs 39-44: the PvP lobby, rooms and match on the stand-in's legacy networking (loopback TCP, the
+// master server kept by the server stand-in). The game's scenes run for one peer (NetworkPeer.Current);
+// most tests play the other player as a second NetworkPeer whose Receiver collects what the game sends
+// it, and answer as that peer; one plays it as a second process (tests/PvPPlayer).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,6 +18,11 @@ public class PvPJobTests : IDisposable
 	{
 		Game.NewProcess();
 		NetworkConstants.SERVER_PORT = GameServer.Start(0);
+		MasterServer.port = GameServer.MasterServerPort;
+		MonoLobbyNetworkManager.GAME_SERVER_PORT = FreePort();
+		// the scripts the two network prefabs hold, until the start registers them
+		EngineHost.RegisterPrefab("Menus/Lobby/inRoomNetworkManager", typeof(MonoInRoomNetworkManager));
+		EngineHost.RegisterPrefab("Network/MultiplayerManager", typeof(MonoNetworkGameManager));
 		GeneralLogicManager.InitAll();
 		PlayerGeneralLogic.SetUserID(MY_ID);
 		EngineHost.SetScreenSize(960, 640);
@@ -30,6 +36,7 @@ public class PvPJobTests : IDisposable
 
 	public void Dispose()
 	{
+		NetworkPeer.ResetAll();
 		GameServer.Stop();
 		// statics a new process would not carry over
 		PlayerGeneralLogic.SetUserID(PlayerGeneralLogicData.NULL_USER_ID);
@@ -60,11 +67,30 @@ public class PvPJobTests : IDisposable
 		}
 	}
 
+	static int FreePort()
+	{
+		var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	// Steps frames until done (each frame reads what reached this process's peers), at most 10 s.
+	static void Until(Func<bool> done)
+	{
+		for (int i = 0; i < 5000 && !done(); i++)
+		{
+			System.Threading.Thread.Sleep(2);
+			EngineHost.Step(1);
+		}
+		Assert.True(done());
+	}
+
 	// The other player: a peer of this process that keeps what reaches it.
 	static NetworkPeer Remote(List<NetworkPeerEvent> got)
 	{
 		NetworkPeer p = NetworkPeer.Create("remote");
-		p.ipAddress = "127.0.0.2";
 		p.Receiver = got.Add;
 		return p;
 	}
@@ -80,7 +106,7 @@ public class PvPJobTests : IDisposable
 		NetworkPeer h = Remote(got);
 		using (NetworkPeer.Use(h))
 		{
-			Assert.Equal(NetworkConnectionError.NoError, Network.InitializeServer(1, MonoLobbyNetworkManager.GAME_SERVER_PORT));
+			Assert.Equal(NetworkConnectionError.NoError, Network.InitializeServer(1, FreePort()));
 			MasterServer.RegisterHost(MonoLobbyNetworkManager.GAME_TYPE, id, stage);
 		}
 		return h;
@@ -121,7 +147,7 @@ public class PvPJobTests : IDisposable
 			HostData[] rooms = MasterServer.PollHostList();
 			Assert.Single(rooms);
 			Network.Connect(rooms[0]);
-			EngineHost.Step(5);
+			Until(() => p.isClient);
 			return rooms[0];
 		}
 	}
@@ -219,11 +245,11 @@ public class PvPJobTests : IDisposable
 	{
 		var got = new List<NetworkPeerEvent>();
 		LevelMetaData_V4 locked = MapGeneralLogic_V4.GetNormalLevelList()[9];
-		NetworkPeer high = Host("888", new MultiplayerStageData(locked.GetLevelType(), locked.GetHardLevel(), locked.GetLevelID(), "", false).Serialize(), got);
-		high.ipAddress = "127.0.0.3";
+		Host("888", new MultiplayerStageData(locked.GetLevelType(), locked.GetHardLevel(), locked.GetLevelID(), "", false).Serialize(), got);
 		NetworkPeer full = Host("999", StageOfLevel2(false), got);
-		full.ipAddress = "127.0.0.4";
-		using (NetworkPeer.Use(Remote(got))) Network.Connect("127.0.0.4", MonoLobbyNetworkManager.GAME_SERVER_PORT);
+		NetworkPeer joiner = Remote(got);
+		using (NetworkPeer.Use(joiner)) Network.Connect("127.0.0.1", full.port);
+		Until(() => joiner.isClient);
 		NetworkPeer open = Host("777", StageOfLevel2(false), got);
 		EnterLobby();
 		Assert.Null(GameObject.Find("RoomFrame888"));
@@ -253,8 +279,8 @@ public class PvPJobTests : IDisposable
 	}
 
 	// Job 5 up to the match's first playing frames: the other player's match manager reaches the host
-	// (its copy here stands for the prefab while it is delivered, then goes: only the host's side runs
-	// scripts), the host tells it to start, it answers. Returns its manager's view id (the state it sends).
+	// (the other's own copy is a blank object with its view: only the host's side runs scripts), the
+	// host tells it to start, it answers. Returns its manager's view id (the state it sends).
 	static NetworkViewID StartMatch(List<NetworkPeerEvent> got, NetworkPeer other, NetworkView view)
 	{
 		// the room's match seed, and with it the level the host's design builds
@@ -263,7 +289,6 @@ public class PvPJobTests : IDisposable
 		GameObject copy;
 		using (NetworkPeer.Use(other))
 			copy = Network.Instantiate(Resources.Load("Network/MultiplayerManager"), Vector3.zero, Quaternion.identity, 0) as GameObject;
-		copy.GetComponent(typeof(MonoNetworkGameManager));
 		NetworkViewID state = copy.networkView.viewID;
 		EngineHost.Step(1);
 		UnityEngine.Object.Destroy(copy);
@@ -291,7 +316,7 @@ public class PvPJobTests : IDisposable
 		// the other player stands left of the NPC (its state: x, z, ammo, hp) and fires facing right
 		Vector3 at = npc.GetPosition();
 		other.SendState(state, at.x - 150f, at.z, 30, 30, 30, 100f);
-		EngineHost.Step(2);
+		EngineHost.Step(3);
 		BasicPlayer remote = MonoBasicLevel.levelManager.GetRemotePlayer();
 		Assert.Equal(at.x - 150f, remote.GetPosition().x, 0);
 		Assert.Null(Got(got, "NotifyBeHit"));

@@ -8,8 +8,11 @@
 // exchange key it never issued is refused. Its answer to the connection-server query points at itself.
 // Start: GameServer.exe [port] [--key VALUE]... (port 5001 by default; each --key issues and prints an
 // exchange key worth VALUE, read by the game as type = VALUE>>30 (0 soft, 1 hard coins), amount = the rest).
+// It also keeps the legacy network's master server list (the game's rooms) on a second loopback port,
+// named by its server-list answer (see the master server part below and the engine's MasterServer.cs).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -28,8 +31,8 @@ public static class GameServer
 	const byte RF_AGREE_FRIEND = 1, RF_DISAGREE_FRIEND = 2, RF_CONFIRM = 3;
 	const byte USER_TAKE_FREE_COIN = 1, USER_USE_INVITE_CODE = 3;
 	// the legacy network's servers named by the server list (connection tester, NAT facilitator, master
-	// server, proxy): on this machine, at the ports the in-process legacy network and the game use
-	static readonly int[] LOBBY_SERVER_PORTS = { 10737, 50005, 23466, 9002 };
+	// server, proxy): on this machine; the master server is this program's own (0 here: its port)
+	static readonly int[] LOBBY_SERVER_PORTS = { 10737, 50005, 0, 9002 };
 
 	class Account
 	{
@@ -102,6 +105,7 @@ public static class GameServer
 		TcpListener listener = s_listener;
 		s_acceptThread = new Thread(() => AcceptLoop(listener)) { IsBackground = true, Name = "GameServer" };
 		s_acceptThread.Start();
+		StartMasterServer();
 		return s_port;
 	}
 
@@ -116,6 +120,7 @@ public static class GameServer
 			s_clients.Clear();
 		}
 		s_acceptThread.Join(2000);
+		StopMasterServer();
 	}
 
 	/// <summary>Issues a one-use exchange key worth value (type = value>>30: 0 soft, 1 hard coins).</summary>
@@ -292,7 +297,7 @@ public static class GameServer
 				ws.Serialize((byte)LOBBY_SERVER_PORTS.Length);
 				for (int i = 0; i < LOBBY_SERVER_PORTS.Length; i++)
 				{
-					ws.Serialize((byte)(i + 1)); ws.Serialize(LoopbackAsInt()); ws.Serialize(unchecked((short)LOBBY_SERVER_PORTS[i]));
+					ws.Serialize((byte)(i + 1)); ws.Serialize(LoopbackAsInt()); ws.Serialize(unchecked((short)(LOBBY_SERVER_PORTS[i] != 0 ? LOBBY_SERVER_PORTS[i] : MasterServerPort)));
 				}
 			});
 		if (cmd == CommandType.CMD_KEEP_LIVE)
@@ -538,6 +543,109 @@ public static class GameServer
 			return Reply(CommandType.CMD_VERIFY_INVITATION_CODE_RSP, uid, ws => ws.Serialize(ret));
 		}
 		return null;
+	}
+
+	// ---- the master server: the legacy network's list of game hosts (requests as MasterServer.cs writes them) ----
+
+	class HostEntry
+	{
+		public string Type, Name, Comment, Guid;
+		public int Port, Limit, Connected;
+		public bool UseNat;
+	}
+
+	static readonly List<HostEntry> s_hosts = new List<HostEntry>();
+	static TcpListener s_masterListener;
+
+	/// <summary>The master server's port on 127.0.0.1 (a free one, named by the server-list answer).</summary>
+	public static int MasterServerPort { get; private set; }
+
+	static void StartMasterServer()
+	{
+		lock (s_hosts) s_hosts.Clear();
+		s_masterListener = new TcpListener(IPAddress.Loopback, 0);
+		s_masterListener.Start();
+		MasterServerPort = ((IPEndPoint)s_masterListener.LocalEndpoint).Port;
+		TcpListener listener = s_masterListener;
+		new Thread(() =>
+		{
+			while (true)
+			{
+				TcpClient client;
+				try { client = listener.AcceptTcpClient(); }
+				catch (Exception) { return; }
+				lock (s_clients) s_clients.Add(client);
+				new Thread(() => ServeMaster(client)) { IsBackground = true }.Start();
+			}
+		}) { IsBackground = true, Name = "MasterServer" }.Start();
+	}
+
+	static void StopMasterServer()
+	{
+		if (s_masterListener != null) s_masterListener.Stop();
+		s_masterListener = null;
+	}
+
+	// A host's registration lasts while its connection does: a host that is gone leaves the list.
+	static void ServeMaster(TcpClient client)
+	{
+		HostEntry mine = null;
+		try
+		{
+			BinaryReader r = new BinaryReader(client.GetStream());
+			BinaryWriter w = new BinaryWriter(client.GetStream());
+			while (true)
+			{
+				byte request = r.ReadByte();
+				if (request == 1)
+				{
+					HostEntry h = new HostEntry { Type = r.ReadString(), Name = r.ReadString(), Comment = r.ReadString(), Port = r.ReadInt32(), Limit = r.ReadInt32(), Connected = r.ReadInt32(), UseNat = r.ReadBoolean(), Guid = r.ReadString() };
+					UnityEngine.MasterServerEvent result = UnityEngine.MasterServerEvent.RegistrationSucceeded;
+					if (h.Type.Length == 0) result = UnityEngine.MasterServerEvent.RegistrationFailedGameType;
+					else if (h.Name.Length == 0) result = UnityEngine.MasterServerEvent.RegistrationFailedGameName;
+					lock (s_hosts)
+					{
+						s_hosts.Remove(mine);
+						mine = result == UnityEngine.MasterServerEvent.RegistrationSucceeded ? h : null;
+						if (mine != null) s_hosts.Add(mine);
+					}
+					w.Write((byte)1); w.Write((byte)result);
+				}
+				else if (request == 2)
+				{
+					int connected = r.ReadInt32();
+					lock (s_hosts) if (mine != null) mine.Connected = connected;
+				}
+				else if (request == 3)
+				{
+					lock (s_hosts) s_hosts.Remove(mine);
+					mine = null;
+					w.Write((byte)1);
+				}
+				else if (request == 4)
+				{
+					string type = r.ReadString();
+					List<HostEntry> list;
+					lock (s_hosts) list = s_hosts.FindAll(h => h.Type == type);
+					w.Write((byte)1); w.Write(list.Count);
+					foreach (HostEntry h in list)
+					{
+						w.Write(h.Type); w.Write(h.Name); w.Write(h.Comment); w.Write(IPAddress.Loopback.ToString());
+						w.Write(h.Port); w.Write(h.Connected); w.Write(h.Limit); w.Write(h.UseNat); w.Write(h.Guid);
+					}
+				}
+				else
+					break;
+				w.Flush();
+			}
+		}
+		catch (Exception) { }
+		finally
+		{
+			lock (s_hosts) s_hosts.Remove(mine);
+			client.Close();
+			lock (s_clients) s_clients.Remove(client);
+		}
 	}
 
 	static void Notify(int to, int from, byte type, int ext1, string ext2)

@@ -1,5 +1,6 @@
 // Stand-in for the device facts of Unity's iOS player: iPhone.generation (iPhoneGeneration),
-// iPhoneSettings.systemVersion and SystemInfo.deviceUniqueIdentifier. They are fixed plain values.
+// iPhoneSettings.systemVersion and SystemInfo.deviceUniqueIdentifier. They are fixed plain values; the
+// device id can be set by the environment variable DEVICE_UNIQUE_ID (a second player on this machine).
 namespace UnityEngine
 {
 	public enum iPhoneGeneration
@@ -35,6 +36,15 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get { return "0000000000000000000000000000000000000001"; } }
+		public const string ID_VARIABLE = "DEVICE_UNIQUE_ID";
+
+		public static string deviceUniqueIdentifier
+		{
+			get
+			{
+				string id = System.Environment.GetEnvironmentVariable(ID_VARIABLE);
+				return string.IsNullOrEmpty(id) ? "0000000000000000000000000000000000000001" : id;
+			}
+		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's legacy static Network class. Every member acts on NetworkPeer.Current (the one
-// peer of a game run, or the peer a test selected), see NetworkPeer.cs. Proxy, connection-tester and
-// NAT facilitator addresses are plain settings here: nothing ever contacts them.
+// peer of a game run, or the peer a test selected), see NetworkPeer.cs: peers listen and connect over
+// TCP on 127.0.0.1. Proxy, connection-tester and NAT facilitator addresses are plain settings here:
+// nothing ever contacts them.
 using System;
 using System.Collections.Generic;
 
@@ -27,12 +28,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				NetworkPeer p = Peer;
-				if (p.type == NetworkPeerType.Server)
-					return p.clients.ConvertAll(c => c.player).ToArray();
-				if (p.type == NetworkPeerType.Client)
-					return new NetworkPlayer[] { p.server.player };
-				return new NetworkPlayer[0];
+				return Peer.Connections().ToArray();
 			}
 		}
 
@@ -68,12 +64,12 @@ namespace UnityEngine
 
 		public static NetworkConnectionError Connect(string IP, int remotePort)
 		{
-			return Peer.Connect(IP, remotePort, string.Empty);
+			return Peer.Connect(IP, remotePort, string.Empty, null);
 		}
 
 		public static NetworkConnectionError Connect(string IP, int remotePort, string password)
 		{
-			return Peer.Connect(IP, remotePort, password);
+			return Peer.Connect(IP, remotePort, password, null);
 		}
 
 		public static NetworkConnectionError Connect(HostData hostData)
@@ -85,7 +81,7 @@ namespace UnityEngine
 		{
 			if (hostData == null || hostData.ip == null || hostData.ip.Length == 0)
 				return NetworkConnectionError.EmptyConnectTarget;
-			return Peer.Connect(hostData.ip[0], hostData.port, password);
+			return Peer.Connect(hostData.ip[0], hostData.port, password, hostData.guid);
 		}
 
 		public static void Disconnect()
@@ -105,12 +101,12 @@ namespace UnityEngine
 
 		public static void RemoveRPCs(NetworkPlayer playerToRemove)
 		{
-			Peer.RemoveBuffered(c => c.senderPeer.playerIndex == playerToRemove.index);
+			Peer.RemoveBuffered(c => c.senderIndex == playerToRemove.index);
 		}
 
 		public static void RemoveRPCs(NetworkViewID viewID)
 		{
-			Peer.RemoveBuffered(c => c.viewID.id == viewID.id);
+			Peer.RemoveBuffered(c => c.viewID == viewID);
 		}
 
 		public static void RemoveRPCsInGroup(int group)

@@ -1,13 +1,20 @@
-// Stand-in for the network layer under Unity's legacy networking, kept in this one process: each
-// NetworkPeer holds what Unity keeps per running player (server or client state, connections,
-// buffered RPCs, the message queue), and the static Network/MasterServer/NetworkView API acts on
-// NetworkPeer.Current. Nothing here opens a socket. A game run has one peer; a test may create more
-// (NetworkPeer.Create), switch NetworkPeer.Current between them and connect them to each other.
-// Incoming messages wait in the receiving peer's queue until the next frame (a hidden pump object
-// delivers them) or until a test calls NetworkPeer.ProcessMessages().
+// Stand-in for the network layer under Unity's legacy networking: each NetworkPeer holds what Unity
+// keeps per running player (server or client state, connections, buffered RPCs, the message queue),
+// and the static Network/MasterServer/NetworkView API acts on NetworkPeer.Current. Peers meet over
+// TCP on 127.0.0.1 only, whether they run in one process or in two: a server peer listens on the port
+// given to Network.InitializeServer, Network.Connect opens a connection to it, and connections,
+// RPCs, network instantiations (by the prefab's Resources path), state (OnSerializeNetworkView) and
+// disconnections travel as frames on it; clients reach each other through the server, which relays
+// and keeps the buffered calls, as Unity's does. A game run has one peer; a test may create more
+// (NetworkPeer.Create) and switch NetworkPeer.Current between them. What arrives waits in the
+// receiving peer's queue until the next frame (a hidden pump object reads and delivers it) or until
+// a test calls NetworkPeer.ProcessMessages().
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 
 namespace UnityEngine
 {
@@ -40,8 +47,6 @@ namespace UnityEngine
 
 		/// <summary>A label for logs and tests.</summary>
 		public string name;
-		/// <summary>The address this peer reports for itself and answers to (loopback by default).</summary>
-		public string ipAddress = "127.0.0.1";
 		/// <summary>
 		/// When set, every message, RPC and network instantiation delivered to this peer goes here
 		/// instead of to the scripts (a test's stand-in for a remote player).
@@ -49,13 +54,14 @@ namespace UnityEngine
 		public Action<NetworkPeerEvent> Receiver;
 
 		public NetworkPeerType peerType { get { return type; } }
-		public NetworkPlayer player { get { return new NetworkPlayer(playerIndex, this); } }
+		public NetworkPlayer player { get { return PlayerAt(playerIndex); } }
 		public bool isServer { get { return type == NetworkPeerType.Server; } }
 		public bool isClient { get { return type == NetworkPeerType.Client; } }
+		/// <summary>The port this peer listens on (server) or connects from (client).</summary>
+		public int port { get { return localPort; } }
 
 		private static readonly List<NetworkPeer> all = new List<NetworkPeer>();
 		private static NetworkPeer current;
-		private static int peerCounter;
 
 		/// <summary>The peer the static Network API acts for. Created on first use.</summary>
 		public static NetworkPeer Current
@@ -73,10 +79,7 @@ namespace UnityEngine
 		{
 			NetworkPeer p = new NetworkPeer();
 			p.name = name;
-			peerCounter++;
-			p.localPort = 50000 + peerCounter;
-			p.port = p.localPort;
-			p.guid = (0x5EED0000 + peerCounter).ToString("x16");
+			p.guid = Guid.NewGuid().ToString("N").Substring(0, 16);
 			all.Add(p);
 			return p;
 		}
@@ -97,12 +100,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Delivers every message that waits in a running queue (one pass: what the deliveries send
-		/// waits for the next pass). Returns whether anything was delivered. The pump calls this
-		/// every frame.
+		/// Reads what reached each peer of this process, then delivers what waits in a running queue
+		/// (one pass: what the deliveries send waits for the next pass). Returns whether anything was
+		/// delivered. The pump calls this every frame.
 		/// </summary>
 		public static bool ProcessMessages()
 		{
+			foreach (NetworkPeer p in all.ToArray())
+				p.Poll();
 			bool any = false;
 			foreach (NetworkPeer p in all.ToArray())
 			{
@@ -125,13 +130,16 @@ namespace UnityEngine
 			return any;
 		}
 
-		/// <summary>Forgets every peer, session, registered host and view id (for tests).</summary>
+		/// <summary>Closes every peer's sockets and forgets the peers, host lists and view ids (for tests).</summary>
 		public static void ResetAll()
 		{
+			foreach (NetworkPeer p in all)
+			{
+				p.CloseAll();
+				MasterServer.CloseLink(p);
+			}
 			all.Clear();
 			current = null;
-			peerCounter = 0;
-			MasterServer.ResetRegistrations();
 			NetworkView.ResetRegistry();
 		}
 
@@ -144,11 +152,8 @@ namespace UnityEngine
 
 		internal NetworkPeerType type = NetworkPeerType.Disconnected;
 		internal int playerIndex;
-		internal int port;
 		internal int localPort;
 		internal string guid;
-		internal NetworkPeer server;
-		internal readonly List<NetworkPeer> clients = new List<NetworkPeer>();
 		internal int maxConnections;
 		internal string incomingPassword = string.Empty;
 		internal bool useNat;
@@ -158,36 +163,47 @@ namespace UnityEngine
 		internal HostData[] hostList = new HostData[0];
 		internal readonly List<BufferedCall> buffer = new List<BufferedCall>();
 		private readonly List<Action> inbox = new List<Action>();
+		private TcpListener listener;
+		// the server's connections to its clients, or a client's one connection to its server
+		private readonly List<Link> links = new List<Link>();
+		// set while this peer is registered with the master server (see MasterServer.cs)
+		internal TcpClient masterLink;
+		internal BinaryReader masterIn;
+		internal BinaryWriter masterOut;
+		internal bool registered;
+		private int connectAttempt;
 
 		internal sealed class BufferedCall
 		{
-			public NetworkPeer senderPeer;
+			public int senderIndex;
 			public NetworkViewID viewID;
 			public int group;
-			public Action<NetworkPeer> deliver;
+			public byte[] frame;
 		}
 
-		internal static IEnumerable<NetworkPeer> AllPeers { get { return all; } }
-
-		/// <summary>The server of this peer's session (itself when it is the server), or null.</summary>
-		internal NetworkPeer SessionServer
+		/// <summary>One TCP connection: to a client (its player index once welcomed) or to the server (index 0).</summary>
+		private sealed class Link
 		{
-			get
-			{
-				if (type == NetworkPeerType.Server) return this;
-				if (type == NetworkPeerType.Client) return server;
-				return null;
-			}
+			public TcpClient tcp;
+			public MemoryStream received = new MemoryStream();
+			public int index = -1;
+			public string guid;
+			public int port;
+			public bool welcomed;
 		}
 
-		internal List<NetworkPeer> SessionMembers()
+		// frame kinds
+		private const byte HELLO = 1, WELCOME = 2, REFUSE = 3, RPC = 4, INSTANTIATE = 5, STATE = 6, BYE = 7;
+
+		internal int ConnectedClients { get { return links.FindAll(l => l.welcomed).Count; } }
+
+		/// <summary>The player with this index as this peer knows it (itself, its server or one of its clients).</summary>
+		internal NetworkPlayer PlayerAt(int index)
 		{
-			List<NetworkPeer> list = new List<NetworkPeer>();
-			NetworkPeer s = SessionServer;
-			if (s == null) return list;
-			list.Add(s);
-			list.AddRange(s.clients);
-			return list;
+			if (index == playerIndex)
+				return new NetworkPlayer(index, guid, localPort);
+			Link l = links.Find(x => x.welcomed && x.index == index);
+			return l != null ? new NetworkPlayer(index, l.guid, l.port) : new NetworkPlayer(index, null, 0);
 		}
 
 		internal void Enqueue(Action action)
@@ -275,15 +291,202 @@ namespace UnityEngine
 
 		internal void ResetConnectionState()
 		{
+			CloseAll();
 			held.Clear();
 			type = NetworkPeerType.Disconnected;
 			playerIndex = 0;
-			port = localPort;
-			server = null;
-			clients.Clear();
+			localPort = 0;
 			buffer.Clear();
 			nextClientIndex = 1;
 			incomingPassword = string.Empty;
+		}
+
+		private void CloseAll()
+		{
+			foreach (Link l in links)
+				Close(l);
+			links.Clear();
+			if (listener != null)
+				listener.Stop();
+			listener = null;
+		}
+
+		// ---- the wire: frames of [length][kind][body] ----
+
+		private static byte[] Frame(byte kind, Action<BinaryWriter> body)
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			w.Write(0);
+			w.Write(kind);
+			body(w);
+			w.Flush();
+			byte[] frame = ms.ToArray();
+			BitConverter.GetBytes(frame.Length - 4).CopyTo(frame, 0);
+			return frame;
+		}
+
+		private void Send(Link l, byte[] frame)
+		{
+			try
+			{
+				l.tcp.GetStream().Write(frame, 0, frame.Length);
+			}
+			catch (Exception)
+			{
+				// a broken connection is found and reported by the next Poll
+			}
+		}
+
+		private static void Close(Link l)
+		{
+			try
+			{
+				// what is still unread goes first, so the other side gets the last frames sent
+				Socket s = l.tcp.Client;
+				byte[] scrap = new byte[4096];
+				while (s.Available > 0)
+					s.Receive(scrap);
+				s.Shutdown(SocketShutdown.Both);
+			}
+			catch (Exception)
+			{
+			}
+			l.tcp.Close();
+		}
+
+		/// <summary>Accepts waiting connections and reads what arrived on each; every whole frame is queued.</summary>
+		private void Poll()
+		{
+			if (listener != null)
+			{
+				while (listener.Pending())
+				{
+					TcpClient tcp = listener.AcceptTcpClient();
+					tcp.NoDelay = true;
+					links.Add(new Link { tcp = tcp, port = ((IPEndPoint)tcp.Client.RemoteEndPoint).Port });
+				}
+			}
+			byte[] chunk = new byte[65536];
+			foreach (Link l in links.ToArray())
+			{
+				bool closed = false;
+				try
+				{
+					Socket s = l.tcp.Client;
+					while (s.Available > 0)
+						l.received.Write(chunk, 0, s.Receive(chunk));
+					closed = s.Poll(0, SelectMode.SelectRead) && s.Available == 0;
+				}
+				catch (Exception)
+				{
+					closed = true;
+				}
+				byte[] data = l.received.ToArray();
+				int at = 0;
+				while (data.Length - at >= 4)
+				{
+					int length = BitConverter.ToInt32(data, at);
+					if (data.Length - at - 4 < length)
+						break;
+					byte[] body = new byte[length];
+					Array.Copy(data, at + 4, body, 0, length);
+					at += 4 + length;
+					Link from = l;
+					Enqueue(delegate { Handle(from, body); });
+				}
+				l.received = new MemoryStream();
+				l.received.Write(data, at, data.Length - at);
+				if (closed)
+				{
+					Link gone = l;
+					Close(l);
+					Enqueue(delegate { Lost(gone); });
+				}
+			}
+		}
+
+		private void Handle(Link l, byte[] body)
+		{
+			if (!links.Contains(l))
+				return;
+			BinaryReader r = new BinaryReader(new MemoryStream(body));
+			byte kind = r.ReadByte();
+			if (kind == HELLO)
+				Welcome(l, r.ReadString(), r.ReadString(), r.ReadString());
+			else if (kind == WELCOME)
+			{
+				type = NetworkPeerType.Client;
+				playerIndex = r.ReadInt32();
+				l.index = 0;
+				l.guid = r.ReadString();
+				l.welcomed = true;
+				DeliverMessage("OnConnectedToServer", new object[0]);
+			}
+			else if (kind == REFUSE)
+			{
+				NetworkConnectionError error = (NetworkConnectionError)r.ReadInt32();
+				ResetConnectionState();
+				DeliverMessage("OnFailedToConnect", new object[] { error });
+			}
+			else if (kind == BYE)
+				Lost(l, (NetworkDisconnection)r.ReadInt32());
+			else if (l.welcomed)
+				Receive(l, kind, body, r);
+		}
+
+		/// <summary>The server's answer to a client's HELLO: refused as Unity refuses, or welcomed with the buffered calls.</summary>
+		private void Welcome(Link l, string password, string clientGuid, string wantedGuid)
+		{
+			NetworkConnectionError error = NetworkConnectionError.NoError;
+			if (type != NetworkPeerType.Server || (wantedGuid.Length > 0 && wantedGuid != guid))
+				error = NetworkConnectionError.ConnectionFailed;
+			else if (ConnectedClients >= maxConnections)
+				error = NetworkConnectionError.TooManyConnectedPlayers;
+			else if (incomingPassword.Length > 0 && incomingPassword != password)
+				error = NetworkConnectionError.InvalidPassword;
+			if (error != NetworkConnectionError.NoError)
+			{
+				Send(l, Frame(REFUSE, w => w.Write((int)error)));
+				Close(l);
+				links.Remove(l);
+				return;
+			}
+			l.index = nextClientIndex++;
+			l.guid = clientGuid;
+			l.welcomed = true;
+			Send(l, Frame(WELCOME, w => { w.Write(l.index); w.Write(guid); }));
+			foreach (BufferedCall call in buffer)
+				Send(l, call.frame);
+			MasterServer.ReportPlayers(this);
+			DeliverMessage("OnPlayerConnected", new object[] { PlayerAt(l.index) });
+		}
+
+		/// <summary>A connection ended: by a BYE frame (mode as sent) or by the socket closing.</summary>
+		private void Lost(Link l, NetworkDisconnection mode = NetworkDisconnection.LostConnection)
+		{
+			if (!links.Contains(l))
+				return;
+			if (type == NetworkPeerType.Server)
+			{
+				NetworkPlayer gone = PlayerAt(l.index);
+				Close(l);
+				links.Remove(l);
+				if (!l.welcomed)
+					return;
+				MasterServer.ReportPlayers(this);
+				DeliverMessage("OnPlayerDisconnected", new object[] { gone });
+			}
+			else if (type == NetworkPeerType.Connecting)
+			{
+				ResetConnectionState();
+				DeliverMessage("OnFailedToConnect", new object[] { NetworkConnectionError.ConnectionFailed });
+			}
+			else if (type == NetworkPeerType.Client)
+			{
+				ResetConnectionState();
+				DeliverMessage("OnDisconnectedFromServer", new object[] { mode });
+			}
 		}
 
 		// ---- connection handling (called by Network) ----
@@ -294,98 +497,97 @@ namespace UnityEngine
 				return NetworkConnectionError.AlreadyConnectedToServer;
 			if (connections < 0 || listenPort < 0 || listenPort > 65535)
 				return NetworkConnectionError.IncorrectParameters;
-			foreach (NetworkPeer p in all)
-			{
-				if (p != this && p.type == NetworkPeerType.Server && p.port == listenPort && p.ipAddress == ipAddress)
-					return NetworkConnectionError.CreateSocketOrThreadFailure;
-			}
 			ResetConnectionState();
+			TcpListener l = new TcpListener(IPAddress.Loopback, listenPort);
+			try
+			{
+				l.Start();
+			}
+			catch (SocketException)
+			{
+				return NetworkConnectionError.CreateSocketOrThreadFailure;
+			}
+			listener = l;
 			type = NetworkPeerType.Server;
-			port = listenPort;
+			localPort = ((IPEndPoint)l.LocalEndpoint).Port;
 			maxConnections = connections;
 			useNat = nat;
 			PostMessage("OnServerInitialized", player);
 			return NetworkConnectionError.NoError;
 		}
 
-		internal NetworkConnectionError Connect(string ip, int remotePort, string password)
+		/// <summary>Connects to the server peer listening at ip:remotePort (a loopback address); wantedGuid, when given, must be that server's.</summary>
+		internal NetworkConnectionError Connect(string ip, int remotePort, string password, string wantedGuid)
 		{
 			if (type == NetworkPeerType.Server || type == NetworkPeerType.Client || type == NetworkPeerType.Connecting)
 				return NetworkConnectionError.AlreadyConnectedToServer;
 			if (string.IsNullOrEmpty(ip))
 				return NetworkConnectionError.EmptyConnectTarget;
+			ResetConnectionState();
 			type = NetworkPeerType.Connecting;
-			int attempt = ++connectAttempt;
-			Enqueue(delegate { CompleteConnect(attempt, ip, remotePort, password ?? string.Empty); });
+			NetworkPump.Ensure();
+			TcpClient tcp = ConnectLoopback(ip, remotePort);
+			if (tcp == null)
+			{
+				// nothing listens there: the attempt fails on the next frame, as Unity's does
+				int attempt = ++connectAttempt;
+				Enqueue(delegate
+				{
+					if (type != NetworkPeerType.Connecting || attempt != connectAttempt)
+						return;
+					ResetConnectionState();
+					DeliverMessage("OnFailedToConnect", new object[] { NetworkConnectionError.ConnectionFailed });
+				});
+				return NetworkConnectionError.NoError;
+			}
+			Link l = new Link { tcp = tcp, port = remotePort };
+			links.Add(l);
+			localPort = ((IPEndPoint)tcp.Client.LocalEndPoint).Port;
+			Send(l, Frame(HELLO, w => { w.Write(password ?? string.Empty); w.Write(guid); w.Write(wantedGuid ?? string.Empty); }));
 			return NetworkConnectionError.NoError;
 		}
 
-		private int connectAttempt;
-
-		private void CompleteConnect(int attempt, string ip, int remotePort, string password)
+		/// <summary>A TCP connection to ip:port when ip is this machine's loopback and something listens there; else null.</summary>
+		internal static TcpClient ConnectLoopback(string ip, int port)
 		{
-			if (type != NetworkPeerType.Connecting || attempt != connectAttempt)
-				return;
-			NetworkPeer target = null;
-			foreach (NetworkPeer p in all)
+			IPAddress address;
+			if (ip == "localhost")
+				address = IPAddress.Loopback;
+			else if (!IPAddress.TryParse(ip, out address) || !IPAddress.IsLoopback(address))
+				return null;
+			if (port <= 0 || port > 65535)
+				return null;
+			TcpClient tcp = new TcpClient(AddressFamily.InterNetwork);
+			try
 			{
-				if (p != this && p.type == NetworkPeerType.Server && p.port == remotePort && AnswersTo(p, ip))
-				{
-					target = p;
-					break;
-				}
+				tcp.NoDelay = true;
+				tcp.Connect(address, port);
+				return tcp;
 			}
-			NetworkConnectionError error = NetworkConnectionError.NoError;
-			if (target == null)
-				error = NetworkConnectionError.ConnectionFailed;
-			else if (target.clients.Count >= target.maxConnections)
-				error = NetworkConnectionError.TooManyConnectedPlayers;
-			else if (target.incomingPassword.Length > 0 && target.incomingPassword != password)
-				error = NetworkConnectionError.InvalidPassword;
-			if (error != NetworkConnectionError.NoError)
+			catch (SocketException)
 			{
-				type = NetworkPeerType.Disconnected;
-				DeliverMessage("OnFailedToConnect", new object[] { error });
-				return;
+				tcp.Close();
+				return null;
 			}
-			type = NetworkPeerType.Client;
-			server = target;
-			playerIndex = target.nextClientIndex++;
-			target.clients.Add(this);
-			DeliverMessage("OnConnectedToServer", new object[0]);
-			target.PostMessage("OnPlayerConnected", player);
-			foreach (BufferedCall call in target.buffer.ToArray())
-			{
-				if (call.senderPeer != this)
-					call.deliver(this);
-			}
-		}
-
-		private static bool AnswersTo(NetworkPeer p, string ip)
-		{
-			return ip == p.ipAddress || ip == "127.0.0.1" || ip == "localhost";
 		}
 
 		internal void Disconnect()
 		{
 			if (type == NetworkPeerType.Server)
 			{
-				foreach (NetworkPeer c in clients.ToArray())
-				{
-					c.ResetConnectionState();
-					c.PostMessage("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
-				}
-				MasterServer.RemoveRegistration(this);
+				byte[] bye = Frame(BYE, w => w.Write((int)NetworkDisconnection.Disconnected));
+				foreach (Link l in links)
+					if (l.welcomed)
+						Send(l, bye);
+				MasterServer.Unregister(this);
 				ResetConnectionState();
 				PostMessage("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
 			}
 			else if (type == NetworkPeerType.Client)
 			{
-				NetworkPeer s = server;
-				NetworkPlayer me = player;
-				s.clients.Remove(this);
+				foreach (Link l in links)
+					Send(l, Frame(BYE, w => w.Write((int)NetworkDisconnection.Disconnected)));
 				ResetConnectionState();
-				s.PostMessage("OnPlayerDisconnected", me);
 				PostMessage("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
 			}
 			else if (type == NetworkPeerType.Connecting)
@@ -398,23 +600,67 @@ namespace UnityEngine
 		{
 			if (type != NetworkPeerType.Server)
 				return;
-			NetworkPeer c = clients.Find(x => x.playerIndex == target.index);
-			if (c == null)
+			Link l = links.Find(x => x.welcomed && x.index == target.index);
+			if (l == null)
 				return;
-			clients.Remove(c);
-			c.ResetConnectionState();
-			c.PostMessage("OnDisconnectedFromServer", sendDisconnectionNotification ? NetworkDisconnection.Disconnected : NetworkDisconnection.LostConnection);
-			PostMessage("OnPlayerDisconnected", target);
+			NetworkPlayer gone = PlayerAt(l.index);
+			NetworkDisconnection mode = sendDisconnectionNotification ? NetworkDisconnection.Disconnected : NetworkDisconnection.LostConnection;
+			Send(l, Frame(BYE, w => w.Write((int)mode)));
+			Close(l);
+			links.Remove(l);
+			MasterServer.ReportPlayers(this);
+			PostMessage("OnPlayerDisconnected", gone);
 		}
 
 		internal void RemoveBuffered(Predicate<BufferedCall> match)
 		{
-			NetworkPeer s = SessionServer;
-			if (s != null)
-				s.buffer.RemoveAll(match);
+			// only the server keeps buffered calls
+			buffer.RemoveAll(match);
 		}
 
-		// ---- RPC and instantiation ----
+		internal List<NetworkPlayer> Connections()
+		{
+			List<NetworkPlayer> list = new List<NetworkPlayer>();
+			foreach (Link l in links)
+				if (l.welcomed)
+					list.Add(PlayerAt(l.index));
+			return list;
+		}
+
+		// ---- RPC, instantiation and state: sending ----
+
+		/// <summary>Sends a frame this peer made to its session: a client to its server, the server to every client but except.</summary>
+		private void Broadcast(byte[] frame, Link except)
+		{
+			foreach (Link l in links)
+				if (l.welcomed && l != except)
+					Send(l, frame);
+		}
+
+		private static byte[] RpcFrame(int sender, int mode, int target, NetworkViewID id, int group, string name, object[] args)
+		{
+			foreach (object a in args)
+			{
+				if (!CanWrite(a))
+				{
+					Debug.LogError("RPC call failed because the argument " + a + " of '" + name + "' is of a type the network can't send");
+					return null;
+				}
+			}
+			return Frame(RPC, w =>
+			{
+				w.Write(sender);
+				w.Write(mode);
+				w.Write(target);
+				w.Write(id.id);
+				w.Write(id.ownerPlayer.index);
+				w.Write(group);
+				w.Write(name);
+				w.Write(args.Length);
+				foreach (object a in args)
+					WriteValue(w, a);
+			});
+		}
 
 		internal static void SendRpc(NetworkView view, string name, RPCMode mode, object[] args)
 		{
@@ -425,38 +671,22 @@ namespace UnityEngine
 			bool connected = me.type == NetworkPeerType.Server || me.type == NetworkPeerType.Client;
 			bool toSelf = mode == RPCMode.All || mode == RPCMode.AllBuffered || (mode == RPCMode.Server && me.type == NetworkPeerType.Server);
 			bool buffered = mode == RPCMode.AllBuffered || mode == RPCMode.OthersBuffered;
-			List<NetworkPeer> targets = new List<NetworkPeer>();
-			if (mode == RPCMode.Server)
-			{
-				if (me.type == NetworkPeerType.Client)
-					targets.Add(me.server);
-			}
-			else if (connected)
-			{
-				foreach (NetworkPeer p in me.SessionMembers())
-					if (p != me)
-						targets.Add(p);
-			}
 			if (!connected && !toSelf)
 				Debug.LogError("Can't send RPC function since no connection was started");
 			NetworkMessageInfo info = MakeInfo(me, view);
-			if (connected)
-			me.SendOrHold(group, delegate
+			if (connected && !(mode == RPCMode.Server && me.type == NetworkPeerType.Server))
 			{
-				foreach (NetworkPeer t in targets)
-					DeliverRpc(t, id, view, name, args, info);
-				if (buffered)
+				byte[] frame = RpcFrame(me.playerIndex, (int)mode, -1, id, group, name, args);
+				if (frame != null)
 				{
-					NetworkPeer s = me.SessionServer;
-					s.buffer.Add(new BufferedCall
+					me.SendOrHold(group, delegate
 					{
-						senderPeer = me,
-						viewID = id,
-						group = group,
-						deliver = t => DeliverRpc(t, id, view, name, args, info)
+						me.Broadcast(frame, null);
+						if (buffered && me.type == NetworkPeerType.Server)
+							me.buffer.Add(new BufferedCall { senderIndex = me.playerIndex, viewID = id, group = group, frame = frame });
 					});
 				}
-			});
+			}
 			if (toSelf)
 				view.InvokeRpc(name, args, info);
 		}
@@ -470,44 +700,25 @@ namespace UnityEngine
 				Debug.LogError("Can't send RPC function since no connection was started");
 				return;
 			}
-			NetworkMessageInfo info = MakeInfo(me, view);
 			if (target.index == me.playerIndex)
 			{
-				view.InvokeRpc(name, args, info);
+				view.InvokeRpc(name, args, MakeInfo(me, view));
 				return;
 			}
-			NetworkPeer t = me.SessionMembers().Find(p => p.playerIndex == target.index);
-			if (t == null)
+			Link l = me.type == NetworkPeerType.Client ? me.links.Find(x => x.welcomed) : me.links.Find(x => x.welcomed && x.index == target.index);
+			if (l == null)
 			{
 				Debug.LogError("RPC call failed because the target player " + target + " is not connected");
 				return;
 			}
-			me.SendOrHold(view.group, delegate { DeliverRpc(t, view.viewID, view, name, args, info); });
+			byte[] frame = RpcFrame(me.playerIndex, -1, target.index, view.viewID, view.group, name, args);
+			if (frame != null)
+				me.SendOrHold(view.group, delegate { me.Send(l, frame); });
 		}
 
 		private static NetworkMessageInfo MakeInfo(NetworkPeer sender, NetworkView view)
 		{
 			return new NetworkMessageInfo { senderPlayer = sender.player, time = Time.realtimeSinceStartup, view = view };
-		}
-
-		private static void DeliverRpc(NetworkPeer target, NetworkViewID id, NetworkView senderView, string name, object[] args, NetworkMessageInfo info)
-		{
-			target.Enqueue(delegate
-			{
-				if (target.Receiver != null)
-				{
-					target.Receiver(new NetworkPeerEvent { kind = NetworkPeerEventKind.Rpc, name = name, args = args, viewID = id, sender = info.senderPlayer });
-					return;
-				}
-				NetworkView v = NetworkView.Find(id, target);
-				if (v == null)
-				{
-					Debug.Log("Could't invoke RPC function '" + name + "' because the networkView '" + id + "' doesn't exist");
-					return;
-				}
-				info.view = v;
-				v.InvokeRpc(name, args, info);
-			});
 		}
 
 		internal static Object NetworkInstantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
@@ -523,48 +734,64 @@ namespace UnityEngine
 				Debug.LogError("The prefab you want to instantiate is null.");
 				return null;
 			}
-			GameObject prefabObject = prefab as GameObject;
-			if (prefabObject == null && prefab is Component)
-				prefabObject = ((Component)prefab).gameObject;
-			// Network.Instantiate needs a NetworkView on the prefab; a prefab that stands in blank is given one.
-			if (prefabObject != null && prefabObject.GetComponent(typeof(NetworkView)) == null)
-				prefabObject.AddComponent(typeof(NetworkView));
-
+			string path = Resources.PathOf(prefab);
+			if (path == null)
+			{
+				Debug.LogError("Network.Instantiate needs a prefab loaded from Resources: " + prefab.name);
+				return null;
+			}
+			WithNetworkView(prefab);
 			List<NetworkViewID> ids = new List<NetworkViewID>();
-			Object clone = CloneWithIds(prefab, position, rotation, me, null, ids);
+			Object clone;
+			if (me.Receiver != null)
+			{
+				// a test's remote player runs no scripts: its own copy is a blank object with the prefab's view
+				GameObject blank = new GameObject(prefab.name);
+				NetworkView.BeginAssign(me, null, ids);
+				try
+				{
+					NetworkViewID touch = ((NetworkView)blank.AddComponent(typeof(NetworkView))).viewID;
+				}
+				finally
+				{
+					NetworkView.EndAssign();
+				}
+				clone = blank;
+			}
+			else
+				clone = CloneWithIds(prefab, position, rotation, me, null, ids);
 			GameObject go = GameObjectOf(clone);
 			NetworkMessageInfo info = new NetworkMessageInfo { senderPlayer = me.player, time = Time.realtimeSinceStartup, view = go != null ? go.GetComponent(typeof(NetworkView)) as NetworkView : null };
 			if (go != null)
 				EngineHost.SendMessageTo(go, "OnNetworkInstantiate", info);
 
 			NetworkViewID firstId = ids.Count > 0 ? ids[0] : NetworkViewID.unassigned;
-			Action<NetworkPeer> deliver = t => t.Enqueue(delegate
+			byte[] frame = Frame(INSTANTIATE, w =>
 			{
-				if (t.Receiver != null)
-				{
-					t.Receiver(new NetworkPeerEvent { kind = NetworkPeerEventKind.Instantiate, name = prefab != null ? prefab.name : null, args = new object[] { position, rotation, group }, viewID = firstId, sender = info.senderPlayer });
-					return;
-				}
-				// The remote copy comes from the same prefab; the local copy stands for it while it lives
-				// (it carries the scripts the prefab holds).
-				Object source = (clone != null) ? clone : prefab;
-				Object remote = CloneWithIds(source, position, rotation, t, new Queue<NetworkViewID>(ids), null);
-				GameObject rgo = GameObjectOf(remote);
-				if (rgo != null)
-				{
-					NetworkMessageInfo rinfo = info;
-					rinfo.view = rgo.GetComponent(typeof(NetworkView)) as NetworkView;
-					EngineHost.SendMessageTo(rgo, "OnNetworkInstantiate", rinfo);
-				}
+				w.Write(me.playerIndex);
+				w.Write(group);
+				w.Write(path);
+				WriteValue(w, position);
+				WriteValue(w, rotation);
+				w.Write(ids.Count);
+				foreach (NetworkViewID id in ids)
+					WriteValue(w, id);
 			});
 			me.SendOrHold(group, delegate
 			{
-				foreach (NetworkPeer p in me.SessionMembers())
-					if (p != me)
-						deliver(p);
-				me.SessionServer.buffer.Add(new BufferedCall { senderPeer = me, viewID = firstId, group = group, deliver = deliver });
+				me.Broadcast(frame, null);
+				if (me.type == NetworkPeerType.Server)
+					me.buffer.Add(new BufferedCall { senderIndex = me.playerIndex, viewID = firstId, group = group, frame = frame });
 			});
 			return clone;
+		}
+
+		// Network.Instantiate needs a NetworkView on the prefab; a prefab that stands in blank is given one.
+		private static void WithNetworkView(Object prefab)
+		{
+			GameObject prefabObject = GameObjectOf(prefab);
+			if (prefabObject != null && prefabObject.GetComponent(typeof(NetworkView)) == null)
+				prefabObject.AddComponent(typeof(NetworkView));
 		}
 
 		private static GameObject GameObjectOf(Object o)
@@ -597,7 +824,167 @@ namespace UnityEngine
 			}
 		}
 
+		// ---- RPC, instantiation and state: receiving (as this peer, from its queue) ----
+
+		private void Receive(Link from, byte kind, byte[] body, BinaryReader r)
+		{
+			// what a client sent the server reaches the other clients as the client's own frame
+			int sender = r.ReadInt32();
+			if (type == NetworkPeerType.Server)
+				sender = from.index;
+			if (kind == RPC)
+			{
+				int mode = r.ReadInt32();
+				int target = r.ReadInt32();
+				NetworkViewID id = new NetworkViewID(r.ReadInt32(), PlayerAt(r.ReadInt32()));
+				int group = r.ReadInt32();
+				string method = r.ReadString();
+				object[] args = new object[r.ReadInt32()];
+				for (int i = 0; i < args.Length; i++)
+					args[i] = ReadValue(r);
+				bool toMe = true;
+				if (type == NetworkPeerType.Server)
+				{
+					if (target > 0)
+					{
+						Link to = links.Find(x => x.welcomed && x.index == target);
+						if (to != null)
+							Send(to, WithLength(body));
+						toMe = false;
+					}
+					else if (target < 0 && mode != (int)RPCMode.Server)
+					{
+						Broadcast(WithLength(body), from);
+						if (mode == (int)RPCMode.AllBuffered || mode == (int)RPCMode.OthersBuffered)
+							buffer.Add(new BufferedCall { senderIndex = sender, viewID = id, group = group, frame = WithLength(body) });
+					}
+				}
+				if (toMe)
+					DeliverRpc(id, method, args, PlayerAt(sender));
+			}
+			else if (kind == INSTANTIATE)
+			{
+				int group = r.ReadInt32();
+				string path = r.ReadString();
+				Vector3 position = (Vector3)ReadValue(r);
+				Quaternion rotation = (Quaternion)ReadValue(r);
+				Queue<NetworkViewID> ids = new Queue<NetworkViewID>();
+				for (int n = r.ReadInt32(); n > 0; n--)
+					ids.Enqueue((NetworkViewID)ReadValue(r));
+				NetworkViewID firstId = ids.Count > 0 ? ids.Peek() : NetworkViewID.unassigned;
+				if (type == NetworkPeerType.Server)
+				{
+					Broadcast(WithLength(body), from);
+					buffer.Add(new BufferedCall { senderIndex = sender, viewID = firstId, group = group, frame = WithLength(body) });
+				}
+				DeliverInstantiate(path, position, rotation, group, ids, firstId, PlayerAt(sender));
+			}
+			else if (kind == STATE)
+			{
+				NetworkViewID id = new NetworkViewID(r.ReadInt32(), PlayerAt(r.ReadInt32()));
+				List<object> values = new List<object>();
+				for (int n = r.ReadInt32(); n > 0; n--)
+					values.Add(ReadValue(r));
+				if (type == NetworkPeerType.Server)
+					Broadcast(WithLength(body), from);
+				NetworkView rv = Receiver != null ? null : NetworkView.Find(id, this);
+				if (rv != null)
+				{
+					NetworkMessageInfo info = new NetworkMessageInfo { senderPlayer = PlayerAt(sender), time = Time.realtimeSinceStartup, view = rv };
+					CallSerialize(this, rv, new BitStream(false, values), info);
+				}
+			}
+		}
+
+		private static byte[] WithLength(byte[] body)
+		{
+			byte[] frame = new byte[body.Length + 4];
+			BitConverter.GetBytes(body.Length).CopyTo(frame, 0);
+			body.CopyTo(frame, 4);
+			return frame;
+		}
+
+		private void DeliverRpc(NetworkViewID id, string method, object[] args, NetworkPlayer sender)
+		{
+			if (Receiver != null)
+			{
+				Receiver(new NetworkPeerEvent { kind = NetworkPeerEventKind.Rpc, name = method, args = args, viewID = id, sender = sender });
+				return;
+			}
+			NetworkView v = NetworkView.Find(id, this);
+			if (v == null)
+			{
+				Debug.Log("Could't invoke RPC function '" + method + "' because the networkView '" + id + "' doesn't exist");
+				return;
+			}
+			v.InvokeRpc(method, args, new NetworkMessageInfo { senderPlayer = sender, time = Time.realtimeSinceStartup, view = v });
+		}
+
+		private void DeliverInstantiate(string path, Vector3 position, Quaternion rotation, int group, Queue<NetworkViewID> ids, NetworkViewID firstId, NetworkPlayer sender)
+		{
+			Object prefab = Resources.Load(path);
+			if (Receiver != null)
+			{
+				Receiver(new NetworkPeerEvent { kind = NetworkPeerEventKind.Instantiate, name = prefab != null ? prefab.name : path, args = new object[] { position, rotation, group }, viewID = firstId, sender = sender });
+				return;
+			}
+			WithNetworkView(prefab);
+			GameObject go = GameObjectOf(CloneWithIds(prefab, position, rotation, this, ids, null));
+			if (go != null)
+				EngineHost.SendMessageTo(go, "OnNetworkInstantiate", new NetworkMessageInfo { senderPlayer = sender, time = Time.realtimeSinceStartup, view = go.GetComponent(typeof(NetworkView)) as NetworkView });
+		}
+
+		// RPC arguments and state values: the types Unity's legacy network sends
+		private static bool CanWrite(object a)
+		{
+			return a is int || a is float || a is bool || a is string || a is Vector3 || a is Quaternion || a is NetworkViewID || a is NetworkPlayer;
+		}
+
+		private static void WriteValue(BinaryWriter w, object a)
+		{
+			if (a is int) { w.Write('i'); w.Write((int)a); }
+			else if (a is float) { w.Write('f'); w.Write((float)a); }
+			else if (a is bool) { w.Write('b'); w.Write((bool)a); }
+			else if (a is string) { w.Write('s'); w.Write((string)a); }
+			else if (a is Vector3) { Vector3 v = (Vector3)a; w.Write('v'); w.Write(v.x); w.Write(v.y); w.Write(v.z); }
+			else if (a is Quaternion) { Quaternion q = (Quaternion)a; w.Write('q'); w.Write(q.x); w.Write(q.y); w.Write(q.z); w.Write(q.w); }
+			else if (a is NetworkViewID) { NetworkViewID id = (NetworkViewID)a; w.Write('n'); w.Write(id.id); w.Write(id.ownerPlayer.index); }
+			else if (a is NetworkPlayer) { w.Write('p'); w.Write(((NetworkPlayer)a).index); }
+			else throw new ArgumentException("The network can't send " + a);
+		}
+
+		private object ReadValue(BinaryReader r)
+		{
+			switch (r.ReadChar())
+			{
+				case 'i': return r.ReadInt32();
+				case 'f': return r.ReadSingle();
+				case 'b': return r.ReadBoolean();
+				case 's': return r.ReadString();
+				case 'v': return new Vector3(r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
+				case 'q': return new Quaternion(r.ReadSingle(), r.ReadSingle(), r.ReadSingle(), r.ReadSingle());
+				case 'n': return new NetworkViewID(r.ReadInt32(), PlayerAt(r.ReadInt32()));
+				default: return PlayerAt(r.ReadInt32());
+			}
+		}
+
 		// ---- state synchronisation (OnSerializeNetworkView) ----
+
+		private void SendStateFrame(NetworkViewID id, List<object> values)
+		{
+			foreach (object v in values)
+				if (!CanWrite(v))
+					return;
+			Broadcast(Frame(STATE, w =>
+			{
+				w.Write(playerIndex);
+				w.Write(id.id);
+				w.Write(id.ownerPlayer.index);
+				w.Write(values.Count);
+				foreach (object v in values)
+					WriteValue(w, v);
+			}), null);
+		}
 
 		/// <summary>
 		/// For a peer with a Receiver (a test's remote player, which runs no scripts): sends the values its
@@ -605,43 +992,23 @@ namespace UnityEngine
 		/// </summary>
 		public void SendState(NetworkViewID id, params object[] values)
 		{
-			foreach (NetworkPeer reader in SessionMembers())
-			{
-				NetworkView rv = reader == this || reader.Receiver != null ? null : NetworkView.Find(id, reader);
-				if (rv != null && rv.peer == reader)
-					CallSerialize(reader, rv, new BitStream(false, new List<object>(values)), MakeInfo(this, rv));
-			}
+			SendStateFrame(id, new List<object>(values));
 		}
 
+		/// <summary>Each connected peer of this process writes the state of the views it owns and sends it to its session.</summary>
 		internal static void SynchronizeState()
 		{
-			foreach (NetworkPeer s in all.ToArray())
+			foreach (NetworkPeer writer in all.ToArray())
 			{
-				if (s.type != NetworkPeerType.Server || s.clients.Count == 0)
+				if (writer.Receiver != null || writer.ConnectedClients == 0 || (writer.type != NetworkPeerType.Server && writer.type != NetworkPeerType.Client))
 					continue;
-				List<NetworkPeer> members = s.SessionMembers();
 				foreach (NetworkView view in NetworkView.LiveViews())
 				{
-					NetworkPeer writer = view.peer;
-					if (writer == null || !members.Contains(writer))
-						continue;
-					if (view.viewID.ownerPlayer.index != writer.playerIndex || writer.disabledGroups.Contains(view.group))
+					if (view.peer != writer || view.viewID.ownerPlayer.index != writer.playerIndex || writer.disabledGroups.Contains(view.group))
 						continue;
 					List<object> values = new List<object>();
-					NetworkMessageInfo info = MakeInfo(writer, view);
-					if (!CallSerialize(writer, view, new BitStream(true, values), info))
-						continue;
-					foreach (NetworkPeer reader in members)
-					{
-						if (reader == writer || !reader.queueRunning || reader.Receiver != null)
-							continue;
-						NetworkView rv = NetworkView.Find(view.viewID, reader);
-						if (rv == null)
-							continue;
-						NetworkMessageInfo rinfo = info;
-						rinfo.view = rv;
-						CallSerialize(reader, rv, new BitStream(false, values), rinfo);
-					}
+					if (CallSerialize(writer, view, new BitStream(true, values), MakeInfo(writer, view)))
+						writer.SendStateFrame(view.viewID, values);
 				}
 			}
 		}

@@ -1,7 +1,7 @@
 // Stand-in for the value types and enums of Unity's legacy networking (UnityEngine.Network era):
 // RPCMode, NetworkConnectionError, NetworkDisconnection, NetworkPeerType, MasterServerEvent,
 // ConnectionTesterStatus, the [RPC] attribute, NetworkPlayer, NetworkViewID, NetworkMessageInfo and
-// BitStream. The peers they describe live in this process (see NetworkPeer.cs).
+// BitStream. The peers they describe meet over loopback TCP (see NetworkPeer.cs).
 using System;
 using System.Collections.Generic;
 
@@ -79,24 +79,27 @@ namespace UnityEngine
 
 	/// <summary>
 	/// One player of a session: index 0 is the server (and a peer that is not connected), clients
-	/// get 1, 2, ... in the order they connect. Compared by index, as Unity does.
+	/// get 1, 2, ... in the order they connect. Compared by index, as Unity does. Every peer listens
+	/// and connects on 127.0.0.1.
 	/// </summary>
 	public struct NetworkPlayer
 	{
 		internal int index;
-		internal NetworkPeer peer;
+		internal string guidText;
+		internal int portNumber;
 
-		internal NetworkPlayer(int index, NetworkPeer peer)
+		internal NetworkPlayer(int index, string guid, int port)
 		{
 			this.index = index;
-			this.peer = peer;
+			this.guidText = guid;
+			this.portNumber = port;
 		}
 
-		public string ipAddress { get { return peer != null ? peer.ipAddress : string.Empty; } }
-		public int port { get { return peer != null ? peer.port : 0; } }
-		public string externalIP { get { return peer != null ? peer.ipAddress : string.Empty; } }
-		public int externalPort { get { return peer != null ? peer.port : 0; } }
-		public string guid { get { return peer != null ? peer.guid : string.Empty; } }
+		public string ipAddress { get { return guidText != null ? "127.0.0.1" : string.Empty; } }
+		public int port { get { return portNumber; } }
+		public string externalIP { get { return ipAddress; } }
+		public int externalPort { get { return portNumber; } }
+		public string guid { get { return guidText ?? string.Empty; } }
 
 		public static bool operator ==(NetworkPlayer a, NetworkPlayer b) { return a.index == b.index; }
 		public static bool operator !=(NetworkPlayer a, NetworkPlayer b) { return a.index != b.index; }
@@ -105,7 +108,10 @@ namespace UnityEngine
 		public override string ToString() { return index.ToString(); }
 	}
 
-	/// <summary>Network-wide id of a NetworkView: a number unique in this process and the player that allocated it.</summary>
+	/// <summary>
+	/// Network-wide id of a NetworkView: a number counted in the allocating process and the player
+	/// that allocated it (the pair is unique across the session's processes).
+	/// </summary>
 	public struct NetworkViewID
 	{
 		internal int id;
@@ -121,10 +127,10 @@ namespace UnityEngine
 		public bool isMine { get { return id != 0 && ownerPlayer == Network.player; } }
 		public NetworkPlayer owner { get { return ownerPlayer; } }
 
-		public static bool operator ==(NetworkViewID a, NetworkViewID b) { return a.id == b.id; }
-		public static bool operator !=(NetworkViewID a, NetworkViewID b) { return a.id != b.id; }
-		public override bool Equals(object other) { return other is NetworkViewID && ((NetworkViewID)other).id == id; }
-		public override int GetHashCode() { return id; }
+		public static bool operator ==(NetworkViewID a, NetworkViewID b) { return a.id == b.id && a.ownerPlayer.index == b.ownerPlayer.index; }
+		public static bool operator !=(NetworkViewID a, NetworkViewID b) { return !(a == b); }
+		public override bool Equals(object other) { return other is NetworkViewID && (NetworkViewID)other == this; }
+		public override int GetHashCode() { return id * 31 + ownerPlayer.index; }
 		public override string ToString() { return "ViewID " + ownerPlayer.index + " " + id; }
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in for Unity's legacy NetworkView component: a network id for its GameObject, RPC calls to
 // the [RPC] methods of the scripts on that object for the peers an RPCMode names, and the observed
-// script whose OnSerializeNetworkView carries state (see NetworkPeer.cs for the peers).
+// script whose OnSerializeNetworkView carries state (see NetworkPeer.cs for the peers and how the
+// calls travel between them).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -134,7 +135,7 @@ namespace UnityEngine
 			NetworkView any = null;
 			foreach (NetworkView v in LiveViews())
 			{
-				if (v._viewID.id != id.id)
+				if (v._viewID != id)
 					continue;
 				if (v.peer == target)
 					return v;

@@ -3,6 +3,7 @@
 // asset of that name: a placeholder prefab GameObject (outside the scene until Instantiate'd), or a
 // blank object of the asked type (Texture2D, AudioClip, Font...); an untyped load of a name ending in
 // Material answers a blank Material, and one from a folder named Font... a blank Font. Each path is made once.
+// The path of each prefab handed out is kept: Network.Instantiate names the prefab to other peers by it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,10 +49,23 @@ namespace UnityEngine
 			if (type == typeof(Object) && IsInFontFolder(path))
 				return World.BlankAsset(path, typeof(Font));
 			if (type == typeof(Object) || type == typeof(GameObject))
-				return World.PrefabPlaceholder(path);
+			{
+				GameObject prefab = World.PrefabPlaceholder(path);
+				s_prefabPaths[prefab.GetInstanceID()] = path;
+				return prefab;
+			}
 			if (typeof(Component).IsAssignableFrom(type))
 				return World.PrefabPlaceholder(path).GetComponent(type);
 			return World.BlankAsset(path, type);
+		}
+
+		// the Resources path of each prefab handed out: Network.Instantiate names the prefab to the other peers by it
+		static readonly Dictionary<int, string> s_prefabPaths = new Dictionary<int, string>();
+
+		internal static string PathOf(Object prefab)
+		{
+			string path;
+			return s_prefabPaths.TryGetValue(prefab.GetInstanceID(), out path) ? path : null;
 		}
 
 		/// <summary>An untyped load can't tell what asset the path held; a name ending in Material is taken for a material, one in a folder named Font... for a font, anything else for a prefab.</summary>
