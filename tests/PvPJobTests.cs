@@ -4,6 +4,8 @@
 // it, and answer as that peer; one plays it as a second process (tests/PvPPlayer).
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -62,7 +64,7 @@ public class PvPJobTests : IDisposable
 			BaseSession pending = MonoNetworkManager.GetInstance().GetCurrentSession();
 			for (int w = 0; w < 1000 && pending != null && pending.GetStatus() == NetworkConstants.PENDING_SESSION_STATUS; w++)
 				System.Threading.Thread.Sleep(2);
-			if (pending != null) System.Threading.Thread.Sleep(3);
+			System.Threading.Thread.Sleep(pending != null ? 3 : 1);
 			EngineHost.Step(1);
 		}
 	}
@@ -76,14 +78,12 @@ public class PvPJobTests : IDisposable
 		return port;
 	}
 
-	// Steps frames until done (each frame reads what reached this process's peers), at most 10 s.
-	static void Until(Func<bool> done)
+	// Steps frames until done (each frame reads what reached this process's peers), for at most the seconds given.
+	static void Until(Func<bool> done, int seconds = 10)
 	{
-		for (int i = 0; i < 5000 && !done(); i++)
-		{
-			System.Threading.Thread.Sleep(2);
-			EngineHost.Step(1);
-		}
+		DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+		while (!done() && DateTime.UtcNow < end)
+			StepWithServer(1);
 		Assert.True(done());
 	}
 
@@ -353,6 +353,63 @@ public class PvPJobTests : IDisposable
 		Assert.True(MonoBasicLevel.levelManager.IsEnd());
 		Assert.False(PvPGeneralLogic.GetWin());
 		Assert.False(Network.isMessageQueueRunning);
+	}
+
+	// Jobs 41-44 between two copies of the game: this process hosts (lobby, Create, the room, Go, the
+	// match), the second player is its own process (tests/PvPPlayer) with its own PlayerPrefs file and
+	// device id, and both see the match end as lost and leave it for the lobby.
+	[Fact]
+	public void TwoProcessesMeetInTheLobbyPlayAMatchAndBothLeave()
+	{
+		// the second player's install: this progress past the level tutorial, without a user id (its game registers)
+		string otherPrefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+		PlayerGeneralLogic.SetUserID(PlayerGeneralLogicData.NULL_USER_ID);
+		PlayerGeneralLogic.SetPassInLevelTutorial();
+		MapGeneralLogic_V4.SaveLevelList();
+		GeneralLogicManager.SaveAll();
+		PlayerPrefs.Save();
+		File.Copy(Environment.GetEnvironmentVariable(PlayerPrefs.FILE_VARIABLE), otherPrefs);
+		PlayerGeneralLogic.SetUserID(MY_ID);
+		CreateRoom();
+		int before = PvPGeneralLogic.GetRemotePlayerID();
+		var start = new ProcessStartInfo("mono", "PvPPlayer.exe " + NetworkConstants.SERVER_PORT + " " + MY_ID + " 100")
+		{
+			WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+			UseShellExecute = false,
+			RedirectStandardOutput = true
+		};
+		start.EnvironmentVariables[PlayerPrefs.FILE_VARIABLE] = otherPrefs;
+		start.EnvironmentVariables[SystemInfo.ID_VARIABLE] = "0000000000000000000000000000000000000002";
+		var output = new System.Text.StringBuilder();
+		using (Process other = Process.Start(start))
+		{
+			other.OutputDataReceived += (o, e) => { lock (output) output.AppendLine(e.Data); };
+			other.BeginOutputReadLine();
+			try
+			{
+				// the other player joins and its profile arrives: a second user of the server stand-in
+				Until(() => PvPGeneralLogic.GetRemotePlayerID() != before, 60);
+				Assert.NotEqual(MY_ID, PvPGeneralLogic.GetRemotePlayerID());
+				EngineHost.Step(3);
+				Tap(GameObject.Find("MultiPlayerRoomManager").transform.Find("GoButton"));
+				Until(() => MonoBasicLevel.levelManager != null && MonoBasicLevel.levelManager.IsEnd(), 60);
+				Assert.False(PvPGeneralLogic.GetWin());
+				EngineHost.RunSeconds(2);
+				Tap(GameObject.Find("LevelEndDialog(Clone)/ContinueButton/DialogButtonUp").transform);
+				Until(() => Application.loadedLevelName == SceneGeneralLogicData.MULTI_PLAYER_GAME_LOBBY && other.HasExited, 30);
+				other.WaitForExit();
+				string said;
+				lock (output) said = output.ToString();
+				Assert.True(other.ExitCode == 0, said);
+				Assert.Contains("win False", said);
+			}
+			finally
+			{
+				if (!other.HasExited) other.Kill();
+				File.Delete(otherPrefs);
+				lock (output) Console.WriteLine(output);
+			}
+		}
 	}
 
 	[Fact]
