@@ -240,6 +240,27 @@ public class PvPJobTests : IDisposable
 		Assert.Equal(-1, MapGeneralLogic_V4.GetPVPLevelSelect());
 	}
 
+	// Job 3's failure: the host is gone before the tap on its room. The connect fails, the game alerts
+	// and goes back to the map, and the room has left the master server's list.
+	[Fact]
+	public void JoiningARoomWhoseHostIsGoneAlertsAndLeavesForTheMap()
+	{
+		AlertDialogManager.TestReset();
+		NetworkPeer host = Host("777", StageOfLevel2(false), new List<NetworkPeerEvent>());
+		EnterLobby();
+		Transform frame = GameObject.Find("RoomFrame777").transform.Find("BG");
+		using (NetworkPeer.Use(host)) Network.Disconnect();
+		Tap(frame, false);
+		EngineHost.Step(5);
+		Assert.Equal(LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.NETWORK_SERVER_CONNECTION_FAILED_TEXT_ID), AlertDialogManager.Alerts[0].message);
+		Assert.Equal(SceneGeneralLogicData.MAP_MENU, Application.loadedLevelName);
+		using (NetworkPeer.Use(Remote(new List<NetworkPeerEvent>())))
+		{
+			MasterServer.RequestHostList(MonoLobbyNetworkManager.GAME_TYPE);
+			Assert.Empty(MasterServer.PollHostList());
+		}
+	}
+
 	[Fact]
 	public void FullRoomsAndRoomsAboveThePlayersLevelAreLeftOutAndQuickJoinTakesTheOpenOne()
 	{
