@@ -192,6 +192,8 @@ namespace UnityEngine
 			public bool welcomed;
 		}
 
+		private static readonly byte[] chunk = new byte[65536];
+
 		// frame kinds
 		private const byte HELLO = 1, WELCOME = 2, REFUSE = 3, RPC = 4, INSTANTIATE = 5, STATE = 6, BYE = 7;
 
@@ -367,7 +369,6 @@ namespace UnityEngine
 					links.Add(new Link { tcp = tcp, port = ((IPEndPoint)tcp.Client.RemoteEndPoint).Port });
 				}
 			}
-			byte[] chunk = new byte[65536];
 			foreach (Link l in links.ToArray())
 			{
 				bool closed = false;
