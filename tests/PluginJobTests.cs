@@ -178,10 +178,18 @@ public class PluginJobTests : IDisposable
 	}
 
 	[Fact]
-	public void RecallNotificationIsScheduledAtEightAndMovesOnWhenItFired()
+	public void MapRegistersForPushesAndRecallNotificationIsScheduledAtEightAndMovesOnWhenItFired()
 	{
 		Start();
 		Assert.Equal(RemoteNotificationType.Alert | RemoteNotificationType.Badge | RemoteNotificationType.Sound, NotificationServices.enabledRemoteNotificationTypes);
+		// the launch registers; the map asks for the token and registers it with the push provider, once a launch
+		Assert.Empty(EngineHost.RequestedUrls);
+		PlayerGeneralLogic.SetUserID(4242);
+		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		string request = Assert.Single(EngineHost.RequestedUrls);
+		Assert.Contains("&devicetoken=" + BitConverter.ToString(NotificationServices.deviceToken).Replace("-", "") + "&", request);
+		Assert.Contains("&clientid=4242&", request);
 		LocalNotification recall = Assert.Single(NotificationServices.scheduledLocalNotifications);
 		Assert.Equal(DateTime.Now.Date.AddDays(1).AddHours(20), recall.fireDate);
 		Assert.Equal(1, recall.userInfo["TypeID"]);

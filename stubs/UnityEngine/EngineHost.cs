@@ -16,6 +16,7 @@ namespace UnityEngine
 
 		/// <summary>URLs the game asked to open (Application.OpenURL), oldest first.</summary>
 		public static readonly List<string> OpenedUrls = new List<string>();
+		public static readonly List<string> RequestedUrls = new List<string>(); // URLs the game asked for with new WWW(url), oldest first
 
 		/// <summary>Tags for which GameObject.FindWithTag answers null (not a placeholder) when no live object has the tag.</summary>
 		public static readonly HashSet<string> TagsWithoutPlaceholder = new HashSet<string>();
@@ -113,6 +114,7 @@ namespace UnityEngine
 			Input.Clear();
 			Time.ResetClock();
 			OpenedUrls.Clear();
+			RequestedUrls.Clear();
 			QuitRequested = false;
 			s_deltaTime = DEFAULT_DELTA_TIME;
 			Screen.s_width = Screen.DEFAULT_WIDTH;

@@ -1,10 +1,13 @@
 // Stand-in for Unity's iOS NotificationServices, LocalNotification and RemoteNotificationType: local
 // notifications are kept in lists (scheduled, and received: those presented now or whose fire date
-// has passed); remote registration keeps the requested types but never gets a device token (there is
-// no push service here), so deviceToken and registrationError stay null.
+// has passed); remote registration keeps the requested types and gives the device token, as a phone
+// does once registered: 32 bytes derived from SystemInfo.deviceUniqueIdentifier (SHA-256), the same for
+// the same device on every launch; none before registering. registrationError stays null.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -36,14 +39,26 @@ namespace UnityEngine
 		private static readonly List<LocalNotification> received = new List<LocalNotification>();
 		private static readonly List<object> remoteReceived = new List<object>();
 		private static RemoteNotificationType enabledTypes = RemoteNotificationType.None;
+		private static bool registered;
 
 		public static void RegisterForRemoteNotificationTypes(RemoteNotificationType notificationTypes)
 		{
 			enabledTypes = notificationTypes;
+			registered = true;
 		}
 
 		public static RemoteNotificationType enabledRemoteNotificationTypes { get { return enabledTypes; } }
-		public static byte[] deviceToken { get { return null; } }
+
+		public static byte[] deviceToken
+		{
+			get
+			{
+				if (!registered) return null;
+				using (SHA256 sha = SHA256.Create())
+					return sha.ComputeHash(Encoding.UTF8.GetBytes(SystemInfo.deviceUniqueIdentifier));
+			}
+		}
+
 		public static string registrationError { get { return null; } }
 
 		public static void ScheduleLocalNotification(LocalNotification notification)
@@ -102,13 +117,14 @@ namespace UnityEngine
 			remoteReceived.Clear();
 		}
 
-		/// <summary>Host/test hook: forgets every notification and the registered types.</summary>
+		/// <summary>Host/test hook: forgets every notification and the registration.</summary>
 		public static void HostReset()
 		{
 			scheduled.Clear();
 			received.Clear();
 			remoteReceived.Clear();
 			enabledTypes = RemoteNotificationType.None;
+			registered = false;
 		}
 
 		private static void FireDue()

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.WWW: done at once. A file:// URL is read from disk (its texture takes the
 // PNG's size); nothing is fetched from the network: any other URL ends with an error and a blank texture.
+// Each URL asked for is kept in EngineHost.RequestedUrls.
 using System;
 using System.IO;
 
@@ -15,6 +16,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			_url = url;
+			EngineHost.RequestedUrls.Add(url);
 			if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 			{
 				string path = Uri.UnescapeDataString(url.Substring("file://".Length));
