@@ -70,15 +70,15 @@ public class BaseSession {
 		int packlen = -1;//default status
 		while(true)
 		{
-			if (_stream.DataAvailable)
+			int read = _stream.Read(buffer, recvlen, buffer.Length - recvlen);
+			if (read <= 0)
+				throw new Exception("Connection closed by the server");
+			recvlen += read;
+			if (packlen < 0 && recvlen >= ProtocolHead.ENU_PACKET_SIZE_OFFSET + sizeof(int))
 			{
-				recvlen += _stream.Read(buffer, recvlen, buffer.Length - recvlen);
-				if (packlen < 0 && recvlen >= ProtocolHead.ENU_PACKET_SIZE_OFFSET + sizeof(int))
-				{
-					packlen = ProtocolHead.GetLen(buffer);
-					if (packlen < 0 || packlen > buffer.Length)
-						throw new Exception("Invalid packet length: " + packlen);
-				}
+				packlen = ProtocolHead.GetLen(buffer);
+				if (packlen < 0 || packlen > buffer.Length)
+					throw new Exception("Invalid packet length: " + packlen);
 			}
 			if( (packlen != -1) && (packlen <= recvlen) )
 			{

@@ -11,7 +11,7 @@ using Xunit;
 public class NetworkJobTests : IDisposable
 {
 	const BindingFlags STATIC = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
-	readonly int _port;
+	int _port;
 
 	// names and tags the scenes used here don't hold, so the game's "is it there" checks see none
 	static readonly string[] ABSENT = { "LobbyNetworkManager", "InviteFriend" };
@@ -71,6 +71,17 @@ public class NetworkJobTests : IDisposable
 			do n += c.GetStream().Read(buf, n, buf.Length - n); while (n < 4 || n < ProtocolHead.GetLen(buf));
 			return NetworkOperation.UnPack(buf);
 		}
+	}
+
+	// the server restarted as a user starts it, with these arguments; answers what it printed
+	string StartServer(params string[] args)
+	{
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter printed = new System.IO.StringWriter();
+		Console.SetOut(printed);
+		try { _port = GameServer.Start(args); }
+		finally { Console.SetOut(console); }
+		return printed.ToString();
 	}
 
 	const string OTHER = "other-device";
@@ -203,9 +214,9 @@ public class NetworkJobTests : IDisposable
 	[Fact]
 	public void ServerFlagsReachTheTitleScreenAndAStatusSetIsAnsweredBack()
 	{
+		string version = GlobalVars.GetGameVersionShort().ToString();
+		StartServer("0", "--sp", "1", version, "--sp", "2", version);   // RESTRICT_CONTENT, FREE_LIMIT_CONTENT
 		Boot();
-		GameServer.SetSPFlag(SPGeneralLogic.RESTRICT_CONTENT, GlobalVars.GetGameVersionShort());
-		GameServer.SetSPFlag(SPGeneralLogic.FREE_LIMIT_CONTENT, GlobalVars.GetGameVersionShort());
 		Assert.False(SPGeneralLogic.IsRestrictContentOn());
 		RunTitle();
 		Assert.True(SPGeneralLogic.IsRestrictContentOn());
@@ -325,9 +336,9 @@ public class NetworkJobTests : IDisposable
 	[Fact]
 	public void ExchangeCodeFromTheLongPressAddsCoinsOnceAndAnotherCodeNothing()
 	{
+		string key = System.Text.RegularExpressions.Regex.Match(StartServer("0", "--key", "500"), "exchange key (\\w+)").Groups[1].Value;   // 500 soft coins
 		BootRegistered();
 		PlayerGeneralLogic.SetPassStoreTutorial();
-		string key = GameServer.IssueExchangeKey(500);                      // 500 soft coins
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
 		GameObject setup = GameObject.Find("SetupUpButton");
 		setup.GetComponent(typeof(MonoSetupButton));

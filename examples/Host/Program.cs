@@ -66,6 +66,8 @@ public static class Program
 	{
 		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 10f;
 		Setup();
+		if (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") != null)
+			NetworkConstants.SERVER_PORT = int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"));
 		EngineHost.SceneLoaded += name => Console.WriteLine("[host] scene loaded: " + name);
 		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
 		// frames run in real time, as on the phone: the game's network sessions time out by frame time
@@ -76,5 +78,6 @@ public static class Program
 		}
 		EngineHost.Quit();
 		Console.WriteLine("[host] quit after " + seconds + " s");
+		Environment.Exit(0);   // the player's process ends on quit, whatever session thread still runs
 	}
 }

@@ -6,12 +6,15 @@
 // notifications, invitation codes, user status flags, SP flags, the server time, the exchange keys it
 // issued and the telemetry it received. A purchase receipt is never valid (billing answers unpaid); an
 // exchange key it never issued is refused. Its answer to the connection-server query points at itself.
-// Start: GameServer.exe [port] [--key VALUE]... (port 5001 by default; each --key issues and prints an
-// exchange key worth VALUE, read by the game as type = VALUE>>30 (0 soft, 1 hard coins), amount = the rest).
+// Start: GameServer.exe [port] [--key VALUE] [--sp TYPE VALUE] [--time SECONDS] [--ban UID MESSAGE]...
+// (port 5001 by default; each option does what the in-process call of the same name does, on the new
+// memory: --key issues and prints an exchange key worth VALUE, read by the game as type = VALUE>>30
+// (0 soft, 1 hard coins), amount = the rest). It prints one line for each request it reads.
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 
@@ -61,11 +64,13 @@ public static class GameServer
 	static readonly List<Notification> s_notifications = new List<Notification>();
 	static readonly Dictionary<string, int> s_exchangeKeys = new Dictionary<string, int>();
 	static readonly Dictionary<int, short> s_spFlags = new Dictionary<int, short>();
+	static readonly Dictionary<int, string> s_bans = new Dictionary<int, string>();
 	static readonly List<TcpClient> s_clients = new List<TcpClient>();
 	static readonly System.Random s_random = new System.Random();
 	static int s_nextUid = FIRST_UID;
 	static long s_nextNotificationId = 1;
 	static long s_fixedTime;
+	static string s_logNote;
 	static TcpListener s_listener;
 	static Thread s_acceptThread;
 	static int s_port;
@@ -75,16 +80,30 @@ public static class GameServer
 
 	public static void Main(string[] args)
 	{
-		int port = DEFAULT_PORT;
-		for (int i = 0; i < args.Length; i++)
+		Console.WriteLine("game server stand-in on 127.0.0.1:" + Start(args) + " (Ctrl+C stops)");
+		Thread.Sleep(Timeout.Infinite);
+	}
+
+	/// <summary>Starts as the command line says: the port first (5001 if none), then the settings, each
+	/// applied to the new memory as its in-process call does; prints each key issued. Answers the bound port.</summary>
+	public static int Start(string[] args)
+	{
+		int first = args.Length > 0 && !args[0].StartsWith("--") ? 1 : 0;
+		int port = Start(first == 1 ? int.Parse(args[0]) : DEFAULT_PORT);
+		for (int i = first; i < args.Length; i++)
 		{
 			if (args[i] == "--key" && i + 1 < args.Length)
 				Console.WriteLine("exchange key " + IssueExchangeKey(int.Parse(args[++i])));
+			else if (args[i] == "--sp" && i + 2 < args.Length)
+				SetSPFlag(int.Parse(args[++i]), short.Parse(args[++i]));
+			else if (args[i] == "--time" && i + 1 < args.Length)
+				SetTime(long.Parse(args[++i]));
+			else if (args[i] == "--ban" && i + 2 < args.Length)
+				Ban(int.Parse(args[++i]), args[++i]);
 			else
-				port = int.Parse(args[i]);
+				throw new ArgumentException("usage: GameServer.exe [port] [--key VALUE] [--sp TYPE VALUE] [--time SECONDS] [--ban UID MESSAGE]...");
 		}
-		Console.WriteLine("game server stand-in on 127.0.0.1:" + Start(port) + " (Ctrl+C stops)");
-		Thread.Sleep(Timeout.Infinite);
+		return port;
 	}
 
 	/// <summary>Listens on 127.0.0.1 with empty memory; port 0 picks a free one. Answers the bound port.</summary>
@@ -93,7 +112,7 @@ public static class GameServer
 		Stop();
 		lock (s_lock)
 		{
-			s_byUid.Clear(); s_byUuid.Clear(); s_notifications.Clear(); s_exchangeKeys.Clear(); s_spFlags.Clear();
+			s_byUid.Clear(); s_byUuid.Clear(); s_notifications.Clear(); s_exchangeKeys.Clear(); s_spFlags.Clear(); s_bans.Clear();
 			s_nextUid = FIRST_UID; s_nextNotificationId = 1; s_fixedTime = 0; EventsReceived = 0;
 		}
 		s_listener = new TcpListener(IPAddress.Loopback, port);
@@ -138,10 +157,15 @@ public static class GameServer
 		lock (s_lock) s_spFlags[type] = value;
 	}
 
-	/// <summary>Puts a registered user on the black list with this message (null takes him off).</summary>
+	/// <summary>Puts a user on the black list with this message (null takes him off); a user id not
+	/// registered yet is on it once it registers.</summary>
 	public static void Ban(int uid, string message)
 	{
-		lock (s_lock) ByUid(uid).BanMessage = message;
+		lock (s_lock)
+		{
+			s_bans[uid] = message;
+			if (ByUid(uid) != null) ByUid(uid).BanMessage = message;
+		}
 	}
 
 	/// <summary>Fixes the server clock (seconds since 1970, UTC); 0 goes back to the real clock.</summary>
@@ -181,7 +205,12 @@ public static class GameServer
 				if (len < HEAD_SIZE || len > NetworkConstants.MAX_PACKET_SIZE || !ReadFully(stream, buf, 4, len - 4))
 					break;
 				byte[] reply;
-				lock (s_lock) reply = Handle(buf, len);
+				lock (s_lock)
+				{
+					s_logNote = string.Empty;
+					reply = Handle(buf, len);
+					Console.WriteLine("[server] " + CommandName(ProtocolHead.GetCmd(buf)) + " uid " + ProtocolHead.GetUID(reply ?? buf) + s_logNote);
+				}
 				if (reply != null) stream.Write(reply, 0, reply.Length);
 			}
 		}
@@ -203,6 +232,13 @@ public static class GameServer
 			count -= n;
 		}
 		return true;
+	}
+
+	static string CommandName(short cmd)
+	{
+		foreach (FieldInfo f in typeof(CommandType).GetFields())
+			if ((short)f.GetValue(null) == cmd) return f.Name;
+		return "command " + cmd;
 	}
 
 	// ---- packets: the request read with the game's ReadStream, the reply written with its WriteStream ----
@@ -311,6 +347,7 @@ public static class GameServer
 				a = new Account { Uid = s_nextUid++, Uuid = uuid };
 				s_byUid[a.Uid] = a;
 				s_byUuid[uuid] = a;
+				s_bans.TryGetValue(a.Uid, out a.BanMessage);
 			}
 			return Reply(CommandType.CMD_REGISTER_RSP, a.Uid, null);
 		}
@@ -402,7 +439,9 @@ public static class GameServer
 		}
 		if (cmd == CommandType.CMD_COMMIT_UAE)
 		{
-			EventsReceived += rs.Serialize((short)0);
+			short events = rs.Serialize((short)0);
+			EventsReceived += events;
+			s_logNote = ", " + events + " events";
 			return null;
 		}
 		if (cmd == CommandType.CMD_COMMIT_RANK_WEIGHT)
