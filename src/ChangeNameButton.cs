@@ -79,6 +79,39 @@ public class ChangeNameButton : SimpleRectButtonBase
 		);
 		
 	}
+	
+	public override void Core ()
+	{
+		base.Core();
+		
+		// While the dialog is open: its text area, the keyboard and its buttons.
+		if (_changeNameDialog != null)
+		{
+			if (Input.touchCount != 0 && _keyboard == null)
+			{
+				// Touch y is measured from the bottom, the ratio's y from the top.
+				Touch touch = Input.GetTouch(Input.touchCount - 1);
+				float touchX = touch.position.x / Screen.width;
+				float touchY = touch.position.y / Screen.height;
+				
+				if (touchX >= _textRatio.x && touchX <= _textRatio.z && touchY <= 1 - _textRatio.y && touchY >= 1 - _textRatio.w)
+				{
+					_keyboard = TouchScreenKeyboard.Open(_newName, TouchScreenKeyboardType.Default, false, false, false, false);
+				}
+			}
+			
+			if (_keyboard != null && _keyboard.done)
+			{
+				SetReturnName(_keyboard.text);
+				_keyboard = null;
+			}
+			
+			CommonMenuUIData.SetupStoreFrameTitleBackTextDirectly(_changeNameDialog.transform.Find("InputText"), _newName);
+			
+			_comfirmButton.Core();
+			_cancelButton.Core();
+		}
+	}
 
 	public override void OnActiveHandler ()
 	{	

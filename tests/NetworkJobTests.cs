@@ -288,9 +288,22 @@ public class NetworkJobTests : IDisposable
 	[Fact]
 	public void NicknameChangeIsAcceptedAndKeptForTheNextLaunch()
 	{
+		void Tap(int x, int y) { EngineHost.Tap(new Vector2(x, y)); EngineHost.Step(3); }
 		BootRegistered();
-		MonoFriendTab tab = OpenFriends();
-		tab.StartCoroutine(FriendGeneralLogic.SetNickName("Hero"));
+		((GameObject)Resources.Load("Menus/Friend/FriendScroller")).AddComponent(typeof(MonoFriendScroller));   // as the prefab holds it
+		((GameObject)Resources.Load("Menus/Friend/ChangeNameButton")).transform.position = new Vector3(-200, -200, 0);   // clear of the tabs, as the prefab places it
+		((GameObject)Resources.Load("Menus/Friend/ChangeNameDialog")).transform.Find("CancelButton").position = new Vector3(0, -200, 0);   // apart from SubmitButton, as the prefab places it
+		OpenFriends();                                    // the list opens on the player's own profile
+		Tap(230, 90);                                     // the change-name button opens the dialog
+		Assert.True(FriendGeneralLogic._freazeButton);
+		Tap(480, 300);                                    // confirm with no name: the dialog closes without a server call
+		Pump(() => !FriendGeneralLogic._freazeButton);
+		Tap(230, 90);
+		Tap(600, 350);                                    // the text area opens the keyboard
+		TouchScreenKeyboard.HostType("Hero");
+		EngineHost.Step();
+		Assert.Equal("Hero", Text("ChangeNameDialog/InputText"));
+		Tap(480, 300);                                    // confirm
 		Pump(() => FriendGeneralLogic.GetNickName() == "Hero");
 		Boot(keepPrefs: true);
 		Assert.Equal("Hero", FriendGeneralLogic.GetNickName());
