@@ -87,14 +87,23 @@ public class ChangeNameButton : SimpleRectButtonBase
 		// While the dialog is open: its text area, the keyboard and its buttons.
 		if (_changeNameDialog != null)
 		{
-			if (Input.touchCount != 0 && _keyboard == null)
+			if (Input.touchCount != 0)
 			{
 				// Touch y is measured from the bottom, the ratio's y from the top.
 				Touch touch = Input.GetTouch(Input.touchCount - 1);
 				float touchX = touch.position.x / Screen.width;
 				float touchY = touch.position.y / Screen.height;
 				
-				if (touchX >= _textRatio.x && touchX <= _textRatio.z && touchY <= 1 - _textRatio.y && touchY >= 1 - _textRatio.w)
+				if (touchX > _textRatio.z || touchX < _textRatio.x || touchY > 1 - _textRatio.y || touchY < 1 - _textRatio.w)
+				{
+					// A touch outside the text area drops the keyboard and what was typed in it.
+					if (_keyboard != null)
+					{
+						_keyboard.active = false;
+						_keyboard = null;
+					}
+				}
+				else if (_keyboard == null)
 				{
 					_keyboard = TouchScreenKeyboard.Open(_newName, TouchScreenKeyboardType.Default, false, false, false, false);
 				}
