@@ -11,7 +11,7 @@ using Xunit;
 public class NetworkJobTests : IDisposable
 {
 	const BindingFlags STATIC = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
-	readonly int _port;
+	int _port;
 
 	// names and tags the scenes used here don't hold, so the game's "is it there" checks see none
 	static readonly string[] ABSENT = { "LobbyNetworkManager", "InviteFriend" };
@@ -71,6 +71,17 @@ public class NetworkJobTests : IDisposable
 			do n += c.GetStream().Read(buf, n, buf.Length - n); while (n < 4 || n < ProtocolHead.GetLen(buf));
 			return NetworkOperation.UnPack(buf);
 		}
+	}
+
+	// the server restarted as a user starts it, with these arguments; answers what it printed
+	string StartServer(params string[] args)
+	{
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter printed = new System.IO.StringWriter();
+		Console.SetOut(printed);
+		try { _port = GameServer.Start(args); }
+		finally { Console.SetOut(console); }
+		return printed.ToString();
 	}
 
 	const string OTHER = "other-device";
@@ -203,9 +214,9 @@ public class NetworkJobTests : IDisposable
 	[Fact]
 	public void ServerFlagsReachTheTitleScreenAndAStatusSetIsAnsweredBack()
 	{
+		string version = GlobalVars.GetGameVersionShort().ToString();
+		StartServer("0", "--sp", "1", version, "--sp", "2", version);   // RESTRICT_CONTENT, FREE_LIMIT_CONTENT
 		Boot();
-		GameServer.SetSPFlag(SPGeneralLogic.RESTRICT_CONTENT, GlobalVars.GetGameVersionShort());
-		GameServer.SetSPFlag(SPGeneralLogic.FREE_LIMIT_CONTENT, GlobalVars.GetGameVersionShort());
 		Assert.False(SPGeneralLogic.IsRestrictContentOn());
 		RunTitle();
 		Assert.True(SPGeneralLogic.IsRestrictContentOn());
@@ -288,9 +299,22 @@ public class NetworkJobTests : IDisposable
 	[Fact]
 	public void NicknameChangeIsAcceptedAndKeptForTheNextLaunch()
 	{
+		void Tap(int x, int y) { EngineHost.Tap(new Vector2(x, y)); EngineHost.Step(3); }
 		BootRegistered();
-		MonoFriendTab tab = OpenFriends();
-		tab.StartCoroutine(FriendGeneralLogic.SetNickName("Hero"));
+		((GameObject)Resources.Load("Menus/Friend/FriendScroller")).AddComponent(typeof(MonoFriendScroller));   // as the prefab holds it
+		((GameObject)Resources.Load("Menus/Friend/ChangeNameButton")).transform.position = new Vector3(-200, -200, 0);   // clear of the tabs, as the prefab places it
+		((GameObject)Resources.Load("Menus/Friend/ChangeNameDialog")).transform.Find("CancelButton").position = new Vector3(0, -200, 0);   // apart from SubmitButton, as the prefab places it
+		OpenFriends();                                    // the list opens on the player's own profile
+		Tap(230, 90);                                     // the change-name button opens the dialog
+		Assert.True(FriendGeneralLogic._freazeButton);
+		Tap(480, 300);                                    // confirm with no name: the dialog closes without a server call
+		Pump(() => !FriendGeneralLogic._freazeButton);
+		Tap(230, 90);
+		Tap(600, 350);                                    // the text area opens the keyboard
+		TouchScreenKeyboard.HostType("Hero");
+		EngineHost.Step();
+		Assert.Equal("Hero", Text("ChangeNameDialog/InputText"));
+		Tap(480, 300);                                    // confirm
 		Pump(() => FriendGeneralLogic.GetNickName() == "Hero");
 		Boot(keepPrefs: true);
 		Assert.Equal("Hero", FriendGeneralLogic.GetNickName());
@@ -325,9 +349,9 @@ public class NetworkJobTests : IDisposable
 	[Fact]
 	public void ExchangeCodeFromTheLongPressAddsCoinsOnceAndAnotherCodeNothing()
 	{
+		string key = System.Text.RegularExpressions.Regex.Match(StartServer("0", "--key", "500"), "exchange key (\\w+)").Groups[1].Value;   // 500 soft coins
 		BootRegistered();
 		PlayerGeneralLogic.SetPassStoreTutorial();
-		string key = GameServer.IssueExchangeKey(500);                      // 500 soft coins
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
 		GameObject setup = GameObject.Find("SetupUpButton");
 		setup.GetComponent(typeof(MonoSetupButton));
