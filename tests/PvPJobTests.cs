@@ -393,12 +393,13 @@ public class PvPJobTests : IDisposable
 		PlayerGeneralLogic.SetUserID(MY_ID);
 		CreateRoom();
 		int before = PvPGeneralLogic.GetRemotePlayerID();
-		var start = new ProcessStartInfo("mono", "PvPPlayer.exe " + NetworkConstants.SERVER_PORT + " " + MY_ID + " 100")
+		var start = new ProcessStartInfo("mono", "PvPPlayer.exe " + MY_ID + " 100")
 		{
 			WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
 			UseShellExecute = false,
 			RedirectStandardOutput = true
 		};
+		start.EnvironmentVariables["GAME_SERVER_PORT"] = NetworkConstants.SERVER_PORT.ToString();
 		start.EnvironmentVariables[PlayerPrefs.FILE_VARIABLE] = otherPrefs;
 		start.EnvironmentVariables[SystemInfo.ID_VARIABLE] = "0000000000000000000000000000000000000002";
 		var output = new System.Text.StringBuilder();

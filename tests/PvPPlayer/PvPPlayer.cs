@@ -2,7 +2,8 @@
 // Program.Setup(), the entry scene, frames) with its own PlayerPrefs file and device id (environment),
 // then plays the joining side: the map's PvP button, the given host's room in the lobby, the room, the
 // match to its end, the end dialog's continue back to the lobby, and the lobby's back button to the map.
-// Usage: PvPPlayer.exe <server port> <host's room name> <seconds allowed>. Prints each step; exit 0 when done.
+// Usage: PvPPlayer.exe <host's room name> <seconds allowed>, with the start's settings in the environment
+// (GAME_SERVER_PORT, PLAYERPREFS_FILE, DEVICE_UNIQUE_ID). Prints each step; exit 0 when done.
 using System;
 using UnityEngine;
 
@@ -13,9 +14,9 @@ public static class PvPPlayer
 	public static int Main(string[] args)
 	{
 		Program.Setup();
-		NetworkConstants.SERVER_PORT = int.Parse(args[0]);
-		string room = "RoomFrame" + args[1];
-		s_deadline = DateTime.UtcNow.AddSeconds(int.Parse(args[2]));
+		NetworkConstants.SERVER_PORT = int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"));
+		string room = "RoomFrame" + args[0];
+		s_deadline = DateTime.UtcNow.AddSeconds(int.Parse(args[1]));
 		// the lobby makes the room's frame itself
 		EngineHost.NamesWithoutPlaceholder.Add(room);
 		// the scripts the two network prefabs hold, until the start registers them
@@ -40,6 +41,7 @@ public static class PvPPlayer
 		StepUntil("the map", () => Application.loadedLevelName == SceneGeneralLogicData.MAP_MENU);
 		EngineHost.Quit();
 		Console.WriteLine("[player] done");
+		Environment.Exit(0);
 		return 0;
 	}
 
