@@ -588,7 +588,7 @@ public static class GameServer
 
 	class HostEntry
 	{
-		public string Type, Name, Comment, Guid;
+		public string Type, Name, Comment, Guid, Ip;
 		public int Port, Limit, Connected;
 		public bool UseNat;
 	}
@@ -639,6 +639,8 @@ public static class GameServer
 				if (request == 1)
 				{
 					HostEntry h = new HostEntry { Type = r.ReadString(), Name = r.ReadString(), Comment = r.ReadString(), Port = r.ReadInt32(), Limit = r.ReadInt32(), Connected = r.ReadInt32(), UseNat = r.ReadBoolean(), Guid = r.ReadString() };
+					// the host's address as this server sees it
+					h.Ip = ((IPEndPoint)client.Client.RemoteEndPoint).Address.ToString();
 					UnityEngine.MasterServerEvent result = UnityEngine.MasterServerEvent.RegistrationSucceeded;
 					if (h.Type.Length == 0) result = UnityEngine.MasterServerEvent.RegistrationFailedGameType;
 					else if (h.Name.Length == 0) result = UnityEngine.MasterServerEvent.RegistrationFailedGameName;
@@ -669,7 +671,7 @@ public static class GameServer
 					w.Write((byte)1); w.Write(list.Count);
 					foreach (HostEntry h in list)
 					{
-						w.Write(h.Type); w.Write(h.Name); w.Write(h.Comment); w.Write(IPAddress.Loopback.ToString());
+						w.Write(h.Type); w.Write(h.Name); w.Write(h.Comment); w.Write(h.Ip);
 						w.Write(h.Port); w.Write(h.Connected); w.Write(h.Limit); w.Write(h.UseNat); w.Write(h.Guid);
 					}
 				}

@@ -190,6 +190,7 @@ namespace UnityEngine
 			public string guid;
 			public int port;
 			public bool welcomed;
+			public bool closed;
 		}
 
 		private static readonly byte[] chunk = new byte[65536];
@@ -344,7 +345,8 @@ namespace UnityEngine
 		{
 			try
 			{
-				// what is still unread goes first, so the other side gets the last frames sent
+				// unread data is dropped first, so the socket ends with a FIN, not a reset, and the other
+				// side still reads the last frames sent
 				Socket s = l.tcp.Client;
 				byte[] scrap = new byte[4096];
 				while (s.Available > 0)
@@ -355,6 +357,7 @@ namespace UnityEngine
 			{
 			}
 			l.tcp.Close();
+			l.closed = true;
 		}
 
 		/// <summary>Accepts waiting connections and reads what arrived on each; every whole frame is queued.</summary>
@@ -371,6 +374,8 @@ namespace UnityEngine
 			}
 			foreach (Link l in links.ToArray())
 			{
+				if (l.closed)
+					continue;
 				bool closed = false;
 				try
 				{
