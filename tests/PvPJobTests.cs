@@ -403,6 +403,7 @@ public class PvPJobTests : IDisposable
 		start.EnvironmentVariables[PlayerPrefs.FILE_VARIABLE] = otherPrefs;
 		start.EnvironmentVariables[SystemInfo.ID_VARIABLE] = "0000000000000000000000000000000000000002";
 		var output = new System.Text.StringBuilder();
+		bool played = false;
 		using (Process other = Process.Start(start))
 		{
 			other.OutputDataReceived += (o, e) => { lock (output) output.AppendLine(e.Data); };
@@ -414,7 +415,8 @@ public class PvPJobTests : IDisposable
 				Assert.NotEqual(MY_ID, PvPGeneralLogic.GetRemotePlayerID());
 				EngineHost.Step(3);
 				Tap(GameObject.Find("MultiPlayerRoomManager").transform.Find("GoButton"));
-				Until(() => MonoBasicLevel.levelManager != null && MonoBasicLevel.levelManager.IsEnd(), 60);
+				LevelManager last = MonoBasicLevel.levelManager;
+				Until(() => MonoBasicLevel.levelManager != null && MonoBasicLevel.levelManager != last && MonoBasicLevel.levelManager.IsEnd(), 60);
 				Assert.False(PvPGeneralLogic.GetWin());
 				EngineHost.RunSeconds(2);
 				Tap(GameObject.Find("LevelEndDialog(Clone)/ContinueButton/DialogButtonUp").transform);
@@ -424,12 +426,14 @@ public class PvPJobTests : IDisposable
 				lock (output) said = output.ToString();
 				Assert.True(other.ExitCode == 0, said);
 				Assert.Contains("win False", said);
+				played = true;
 			}
 			finally
 			{
 				if (!other.HasExited) other.Kill();
 				File.Delete(otherPrefs);
-				lock (output) Console.WriteLine(output);
+				// what the other player printed, when the test fails
+				if (!played) lock (output) Console.WriteLine(output);
 			}
 		}
 	}
