@@ -388,7 +388,7 @@ namespace UnityEngine
 				{
 					closed = true;
 				}
-				byte[] data = l.received.ToArray();
+				byte[] data = l.received.Length >= 4 ? l.received.ToArray() : new byte[0];
 				int at = 0;
 				while (data.Length - at >= 4)
 				{
@@ -401,8 +401,11 @@ namespace UnityEngine
 					Link from = l;
 					Enqueue(delegate { Handle(from, body); });
 				}
-				l.received = new MemoryStream();
-				l.received.Write(data, at, data.Length - at);
+				if (at > 0)
+				{
+					l.received = new MemoryStream();
+					l.received.Write(data, at, data.Length - at);
+				}
 				if (closed)
 				{
 					Link gone = l;
