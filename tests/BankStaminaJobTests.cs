@@ -23,7 +23,7 @@ public class BankStaminaJobTests : IDisposable
 			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 	}
 
-	// the App Store build on the server stand-in, with the StoreKit listener the first scene holds
+	// the App Store build on the server stand-in, started from the entry scene (which holds the StoreKit listener)
 	void BootBank(bool keepPrefs = false)
 	{
 		GlobalVars.BUILD_BRANCH = GlobalVars.BUILD_APPSTORE;
@@ -34,11 +34,8 @@ public class BankStaminaJobTests : IDisposable
 		Game.NewProcess(keepPrefs);
 		typeof(PlayerGeneralLogic).GetField("_UID_CACHE", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, PlayerGeneralLogicData.NULL_USER_ID);
 		NetworkConstants.SERVER_PORT = _port;
-		GeneralLogicManager.InitAll();
+		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
 		BankBuyButton.UnSetIAPPurchasing();
-		GameObject go = new GameObject("StoreKitEventListener");
-		UnityEngine.Object.DontDestroyOnLoad(go);
-		go.AddComponent(typeof(MonoStoreKitEventListener));
 		Pump(() => MonoNetworkManager.GetInstance().CanUse());
 	}
 
@@ -150,14 +147,12 @@ public class BankStaminaJobTests : IDisposable
 	// the map scene with the stamina widget its scene holds, and the charge dialog's prefab laid out
 	static Transform OpenMap()
 	{
-		EngineHost.RegisterPrefab(CommonMenuUIData.CHARGE_STAMINA_POP_UP_RESOURCE_PATH, typeof(MonoChargeStaminaDialog));
 		Transform dialog = StoreJobTests.Prefab(CommonMenuUIData.CHARGE_STAMINA_POP_UP_RESOURCE_PATH).transform;
 		dialog.Find("ChargeButton1").localPosition = new Vector3(-130, -100, 0);
 		dialog.Find("ChargeButton2").localPosition = new Vector3(130, -100, 0);
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
 		Transform ui = GameObject.Find("StaminaUI_V2").transform;
 		ui.position = new Vector3(0, -250, 0);
-		ui.GetComponent(typeof(MonoStaminaUI));
 		EngineHost.Step(90);
 		return ui;
 	}

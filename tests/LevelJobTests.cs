@@ -536,7 +536,7 @@ public class LevelJobTests
 		PlayerGeneralLogic.SetPassToLevelTutorial();
 		PlayerGeneralLogic.SetPassToChallengeLevelTutorial();
 		PlayerGeneralLogic.UnSetJustLevelUp();
-		StoreJobTests.LayOutStorePrefabs();
+		StoreJobTests.PlaceStoreButtons();
 		Game.Store.SetInt("EXP_Level", LevelGeneralLogicData_V4.STAGE_UNLOCK_LEVEL[2]);
 		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM, LevelGeneralLogicData_V4.LEVEL_TYPE_A, 0);
 		LevelGeneralLogic_V4.SetLevelCompleted();

@@ -250,7 +250,6 @@ public class NetworkJobTests : IDisposable
 		Pump(() => Application.loadedLevelName == SceneGeneralLogicData.FRIEND_MENU);
 		MonoFriendTab tab = OpenFriends();
 
-		((GameObject)Resources.Load("Menus/Friend/NotificationScroller")).AddComponent(typeof(MonoNotificationScroller));   // as the prefab holds it
 		tab.StartCoroutine(FriendGeneralLogic.QueryNotificationList(FriendGeneralLogic.NOTI_LIST));   // the requests tab
 		Pump(() => FriendGeneralLogic.GetNotificationListLength() == 1);
 		NotificationItem request = FriendGeneralLogic.GetNotificationList()[0];

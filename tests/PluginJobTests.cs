@@ -25,12 +25,6 @@ public class PluginJobTests : IDisposable
 		GlobalVars.DEBUG_BUILD = false;
 	}
 
-	// the prefab at path holds this script, as the asset does
-	static void Prefab(string path, Type script)
-	{
-		((GameObject)Resources.Load(path)).AddComponent(script);
-	}
-
 	static void StepUntil(Func<bool> done, int frames = 300)
 	{
 		for (int i = 0; i < frames && !done(); i++) EngineHost.Step();
@@ -59,7 +53,6 @@ public class PluginJobTests : IDisposable
 		Assert.True(FriendGeneralLogic.has_photo);
 		Assert.True(File.Exists(FriendGeneralLogic.PIC_PATH_IOS));
 
-		Prefab("Menus/Loading/WeiboDialog", typeof(MonoWeiboDialog));
 		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.SUCCESS);
 		SceneGeneralLogic.SetNextScene(SceneGeneralLogicData.MAP_MENU);
 		EngineHost.LoadScene(SceneGeneralLogicData.LOADING_MENU);
@@ -165,7 +158,6 @@ public class PluginJobTests : IDisposable
 	public void FreeCoinGiftIsGivenOnce()
 	{
 		Start();
-		Prefab(CommonMenuUIData.FREE_COIN_DIALOG_RESOURCES_PATH, typeof(MonoFreeCoinDialog));
 		for (int i = 0; i < 2; i++)
 		{
 			UnityEngine.Object.Instantiate(Resources.Load(CommonMenuUIData.FREE_COIN_DIALOG_RESOURCES_PATH)).name = "FreeCoinDialog";
@@ -205,7 +197,6 @@ public class PluginJobTests : IDisposable
 	public void The91BuildLogsInAndItsPurchasesStayUnpaid()
 	{
 		Start(GlobalVars.BUILD_91);
-		Prefab("91Plugins/The91Plugin", typeof(MonoThe91Plugin));
 		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
 		StepUntil(() => Application.loadedLevelName == SceneGeneralLogicData.INDEX_MENU, 20);
 		Assert.Equal(MonoThe91Plugin.APP_ID_91, Bonjour.AppId);
@@ -262,7 +253,8 @@ public class PluginJobTests : IDisposable
 	{
 		Start();
 		GlobalVars.DEBUG_BUILD = true;
-		new GameObject("Debugger").AddComponent(typeof(UIDebugger));
+		// the loading scene's debugger, while the scene waits on the network
+		EngineHost.LoadScene(SceneGeneralLogicData.LOADING_MENU);
 		int hard = PlayerGeneralLogic.GetHardCoinNum(), soft = PlayerGeneralLogic.GetSoftCoinNum();
 		foreach (string code in new[] { "Hc 50", "Sc 7", "Nope 1" })
 		{

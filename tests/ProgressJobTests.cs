@@ -65,28 +65,24 @@ public class ProgressJobTests : IDisposable
 		return GameObject.Find(path).GetComponent<TextMesh>().text;
 	}
 
-	// The map scene with the widgets its scene holds: the HUD buttons' scripts at the screen's
-	// corners (the scene places them there), the level dialog prefab of its inspector field.
+	// The map scene as the start lays it out, its HUD buttons at the screen's corners (the scene
+	// places them there).
 	internal static MonoTheMapV4 OpenMap()
 	{
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
 		MonoTheMapV4 map = GameObject.Find("TheMapV4").GetComponent<MonoTheMapV4>();
-		map.levelDialogView = (GameObject)Resources.Load("Map/LevelDialogFrame");
-		Corner("StoreButton", typeof(MonoStoreButton), -400, 250);
-		Corner("PvPButton", typeof(MonoPvPButton), 400, 250);
-		Corner("AchieveButton", typeof(MonoAchieveButton), -400, -250);
-		Corner("FriendButton", typeof(MonoFriendButton), 400, -250);
-		Corner("SetupUpButton", typeof(MonoSetupButton), 0, 250);
-		GameObject.Find("StaminaUI_V2").GetComponent<MonoStaminaUI>();
+		Corner("StoreButton", -400, 250);
+		Corner("PvPButton", 400, 250);
+		Corner("AchieveButton", -400, -250);
+		Corner("FriendButton", 400, -250);
+		Corner("SetupUpButton", 0, 250);
 		Step(90);
 		return map;
 	}
 
-	static void Corner(string name, Type script, float x, float y)
+	static void Corner(string name, float x, float y)
 	{
-		GameObject go = GameObject.Find(name);
-		go.GetComponent(script);
-		go.transform.position = new Vector3(x, y, 0);
+		GameObject.Find(name).transform.position = new Vector3(x, y, 0);
 	}
 
 	// A tap where the map's camera shows this world point (map icons).
@@ -234,10 +230,11 @@ public class ProgressJobTests : IDisposable
 		Assert.NotEqual(0, weapon);
 		Vector3 buy = GameObject.Find("DailyBonusDialog/OkButton/DialogButtonUp").transform.position;
 		EngineHost.Tap(new Vector2((0.5f + buy.x / GlobalVars.GetScreenWidth()) * Screen.width, (0.5f + buy.y / GlobalVars.GetScreenHeight()) * Screen.height));
-		Step(4, check: false);
+		Step(4);
 		Assert.Contains(SceneGeneralLogicData.STORE_MENU, _loaded);
-		Assert.Equal(CommonMenuUIData.WEAPON_ICON_TYPE, PlayerGeneralLogic.GetUnlockTypeID());
-		Assert.Equal(weapon, Relaunched().GetInt("UnLock_Object_ID"));
+		// the store opens that weapon's dialog at once and the offer is used up
+		Assert.NotNull(GameObject.Find("WeaponDialog(Clone)"));
+		Assert.Equal(0, Relaunched().GetInt("UnLock_Object_ID"));
 	}
 
 	[Fact]

@@ -261,9 +261,12 @@ public class PvPJobTests : IDisposable
 		UnityEngine.Random.InitState(7);
 		view.viewID = PlayToLevel(got, other).viewID;
 		GameObject copy;
+		// the other player's own copy wakes in its own process: the static controller it makes there isn't this one's
+		System.Reflection.FieldInfo controller = typeof(MonoNetworkGameManager).GetField("_netplayerController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		object mine = controller.GetValue(null);
 		using (NetworkPeer.Use(other))
 			copy = Network.Instantiate(Resources.Load("Network/MultiplayerManager"), Vector3.zero, Quaternion.identity, 0) as GameObject;
-		copy.GetComponent(typeof(MonoNetworkGameManager));
+		controller.SetValue(null, mine);
 		NetworkViewID state = copy.networkView.viewID;
 		EngineHost.Step(1);
 		UnityEngine.Object.Destroy(copy);

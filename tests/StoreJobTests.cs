@@ -8,26 +8,17 @@ public class StoreJobTests
 {
 	internal static GameObject Prefab(string path) { return (GameObject)Resources.Load(path); }
 
-	// a prefab's script with its inspector fields pointing at other prefabs (field, path, field, path...)
-	internal static void Holds(string path, Type script, params string[] fields)
-	{
-		GameObject go = Prefab(path);
-		if (go.GetComponent(script) == null) go.AddComponent(script);
-		for (int i = 0; i < fields.Length; i += 2)
-			script.GetField(fields[i]).SetValue(go.GetComponent(script), Prefab(fields[i + 1]));
-	}
-
 	// where the prefab or the scene puts a child
 	static void Place(Transform root, string child, float x, float y)
 	{
 		root.Find(child).localPosition = new Vector3(x, y, 0);
 	}
 
-	// the store scene with its prefabs laid out, entered after the store tutorial
+	// the store scene with its prefabs' buttons placed, entered after the store tutorial
 	internal static Transform OpenStore()
 	{
 		PlayerGeneralLogic.SetPassStoreTutorial();
-		LayOutStorePrefabs();
+		PlaceStoreButtons();
 		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
 		GameObject.Find("MapButton").transform.position = new Vector3(380, 270, 0);
 		Transform store = GameObject.Find("StoreTab").transform;
@@ -40,16 +31,9 @@ public class StoreJobTests
 		return store;
 	}
 
-	internal static void LayOutStorePrefabs()
+	// where the dialog prefabs put their buttons
+	internal static void PlaceStoreButtons()
 	{
-		Holds("Menus/Store/Scrollers/WeaponScroller", typeof(MonoWeaponScroller), "weaponButtonView", "Menus/Store/WeaponFrame",
-			"weaponDialogView", "Menus/Store/WeaponDialog", "weaponUpgradeDialogView", "Menus/Store/WeaponUpgradeDialog", "weaponSlotTabs", "Menus/Store/WeaponSlotTabs");
-		Holds("Menus/Store/WeaponSlotTabs", typeof(MonoWeaponSlotTabs), "weaponSlotView", "Menus/Store/WeaponSlot");
-		Holds("Menus/Store/Scrollers/PossiveScroller", typeof(MonoPossiveScroller), "possiveButtonView", "Menus/Store/PossiveFrame",
-			"possiveDialogView", "Menus/Store/PossiveDialog", "possiveUpgradeDialogView", "Menus/Store/PossiveUpgradeDialog", "possiveSlotTabs", "Menus/Store/PossiveSlotTabs");
-		Holds("Menus/Store/PossiveSlotTabs", typeof(MonoPossiveSlotTabs), "possiveSlotView", "Menus/Store/PossiveSlot");
-		Holds("Menus/Store/Scrollers/CostumeScroller", typeof(MonoCostumeScroller), "costumeButtonView", "Menus/Store/CostumeFrame", "costumeDialogView", "Menus/Store/CostumeDialog");
-		Holds("Menus/Store/Scrollers/BankScroller", typeof(MonoBankScroller), "bankButtonView", "Menus/Store/BankFrame", "bankDialogView", "Menus/Store/BankDialog");
 		foreach (string dialog in new[] { "WeaponDialog", "PossiveDialog", "CostumeDialog" })
 		{
 			Transform d = Prefab("Menus/Store/" + dialog).transform;

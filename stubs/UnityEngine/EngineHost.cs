@@ -59,6 +59,13 @@ namespace UnityEngine
 			World.RegisterPrefab(path, scripts ?? new Type[0]);
 		}
 
+		/// <summary>An inspector field of a script that scenes and prefabs point at a prefab: each copy of the script
+		/// a registered scene or prefab holds gets the prefab at that Resources path in the field.</summary>
+		public static void BindField(Type script, string field, string prefabPath)
+		{
+			World.BindField(script, field, prefabPath);
+		}
+
 		/// <summary>Same as Application.LoadLevel: at once between frames, at the end of the frame during one.</summary>
 		public static void LoadScene(string sceneName)
 		{
@@ -104,8 +111,8 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
-		/// <summary>For tests: drops every object (DontDestroyOnLoad ones too, without calling scripts), the scene
-		/// and prefab tables, loaded assets, touches, coroutines and pending work; time back to 0; screen and DeltaTime to their
+		/// <summary>For tests: drops every object (DontDestroyOnLoad ones too, without calling scripts), the scene,
+		/// prefab and field tables, loaded assets, touches, coroutines and pending work; time back to 0; screen and DeltaTime to their
 		/// defaults. PlayerPrefs, DataFolder, TagsWithoutPlaceholder and NamesWithoutPlaceholder are kept.</summary>
 		public static void Reset()
 		{

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.GameObject: a named, tagged node of the object tree holding its
 // components (a Transform first). Scene objects the code only looks up (GameObject.Find /
 // FindWithTag) are answered with blank placeholders of that name, made once and found again;
-// a placeholder adds a component asked of it on the first ask (see World.CanAutoAdd).
+// a placeholder adds an engine component asked of it on the first ask (see World.CanAutoAdd),
+// never one of the game's scripts: those it holds only where the host registered them.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +15,7 @@ namespace UnityEngine
 		internal string _goName;
 		internal string _tag = "Untagged";
 		internal int _layer;
-		/// <summary>Stands for an object of a scene or prefab that isn't here: components asked of it are added blank.</summary>
+		/// <summary>Stands for an object of a scene or prefab that isn't here: engine components asked of it are added blank.</summary>
 		internal bool _placeholder;
 		/// <summary>Part of the running world (false for prefab assets from Resources.Load and destroyed objects).</summary>
 		internal bool _inScene;
@@ -205,13 +206,13 @@ namespace UnityEngine
 		// ---- lookup ----
 
 		/// <summary>Finds a live object by name or path "A/B"; answers a placeholder of that name when none is there
-		/// (unless the host listed the name in EngineHost.NamesWithoutPlaceholder).</summary>
+		/// (unless the host listed the name in EngineHost.NamesWithoutPlaceholder or registered a scene object so named).</summary>
 		public static GameObject Find(string name)
 		{
 			if (name == null) throw new ArgumentNullException("name");
 			GameObject found = World.FindLiveByPath(name);
 			if (found != null) return found;
-			if (EngineHost.NamesWithoutPlaceholder.Contains(name)) return null;
+			if (EngineHost.NamesWithoutPlaceholder.Contains(name) || World.IsSceneObjectName(name)) return null;
 			return World.MakePlaceholderPath(name);
 		}
 

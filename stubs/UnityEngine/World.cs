@@ -110,9 +110,14 @@ namespace UnityEngine
 
 		// ---- components ----
 
+		const string GAME_ASSEMBLY = "Assembly-CSharp";
+
+		/// <summary>An engine component a placeholder adds on the first ask; never one of the game's scripts
+		/// (Assembly-CSharp): a scene or prefab holds those only where the host registered them.</summary>
 		internal static bool CanAutoAdd(Type type)
 		{
 			return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface
+				&& type.Assembly.GetName().Name != GAME_ASSEMBLY
 				&& !type.ContainsGenericParameters
 				&& type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour)
 				&& type != typeof(Transform);
@@ -728,8 +733,14 @@ namespace UnityEngine
 		/// <summary>Puts a tree into the world and wakes its scripts (all objects are in before the first Awake).</summary>
 		internal static void Activate(GameObject root)
 		{
+			Activate(new List<GameObject> { root });
+		}
+
+		/// <summary>Puts trees into the world and wakes their scripts (all objects are in before the first Awake).</summary>
+		static void Activate(List<GameObject> roots)
+		{
 			List<GameObject> tree = new List<GameObject>();
-			CollectTree(root, tree);
+			foreach (GameObject root in roots) CollectTree(root, tree);
 			foreach (GameObject go in tree)
 				if (!go._inScene) AddLive(go);
 			foreach (GameObject go in tree)
@@ -781,6 +792,15 @@ namespace UnityEngine
 				s_sceneOrder.Add(sceneName);
 			}
 			if (rootObjectName != null) roots.Add(new SceneRoot { Name = rootObjectName, Scripts = scripts });
+			if (rootObjectName != null) s_sceneObjectNames.Add(rootObjectName);
+		}
+
+		static readonly HashSet<string> s_sceneObjectNames = new HashSet<string>();
+
+		/// <summary>Whether a registered scene holds an object of that name (so it is there only while its scene is).</summary>
+		internal static bool IsSceneObjectName(string name)
+		{
+			return s_sceneObjectNames.Contains(name);
 		}
 
 		internal static string SceneNameAt(int index)
@@ -842,10 +862,10 @@ namespace UnityEngine
 				{
 					GameObject go = new GameObject(r.Name, false);
 					go._placeholder = true;
-					foreach (Type t in r.Scripts) AddComponent(go, t);
+					foreach (Type t in r.Scripts) BindFields(AddComponent(go, t));
 					made.Add(go);
 				}
-				foreach (GameObject go in made) Activate(go);
+				Activate(made);
 			}
 			else
 			{
@@ -899,14 +919,36 @@ namespace UnityEngine
 			GameObject go = new GameObject(name, false);
 			go._placeholder = true;
 			go._tag = name;
+			s_resources[key] = go;
 			Type[] scripts;
 			if (s_prefabScripts.TryGetValue(path, out scripts))
-				foreach (Type t in scripts) go.AddComponent(t);
-			s_resources[key] = go;
+				foreach (Type t in scripts) BindFields(go.AddComponent(t));
 			return go;
 		}
 
 		static readonly Dictionary<string, Type[]> s_prefabScripts = new Dictionary<string, Type[]>();
+		static readonly Dictionary<Type, List<KeyValuePair<FieldInfo, string>>> s_fieldPrefabs = new Dictionary<Type, List<KeyValuePair<FieldInfo, string>>>();
+
+		internal static void BindField(Type script, string field, string prefabPath)
+		{
+			FieldInfo f = script.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f == null) throw new ArgumentException(script + " has no field " + field);
+			List<KeyValuePair<FieldInfo, string>> list;
+			if (!s_fieldPrefabs.TryGetValue(script, out list))
+			{
+				list = new List<KeyValuePair<FieldInfo, string>>();
+				s_fieldPrefabs[script] = list;
+			}
+			list.Add(new KeyValuePair<FieldInfo, string>(f, prefabPath.Replace('\\', '/').Trim('/')));
+		}
+
+		/// <summary>Points the inspector fields bound for the script's class at their prefabs.</summary>
+		static void BindFields(Component c)
+		{
+			List<KeyValuePair<FieldInfo, string>> list;
+			if (c == null || !s_fieldPrefabs.TryGetValue(c.GetType(), out list)) return;
+			foreach (KeyValuePair<FieldInfo, string> kv in list) kv.Key.SetValue(c, PrefabPlaceholder(kv.Value));
+		}
 
 		internal static void RegisterPrefab(string path, Type[] scripts)
 		{
@@ -962,7 +1004,9 @@ namespace UnityEngine
 			s_processingLoads = false;
 			s_scenes.Clear();
 			s_sceneOrder.Clear();
+			s_sceneObjectNames.Clear();
 			s_prefabScripts.Clear();
+			s_fieldPrefabs.Clear();
 			LoadedLevelName = string.Empty;
 			LoadedLevel = -1;
 		}
