@@ -253,7 +253,8 @@ public class PluginJobTests : IDisposable
 	{
 		Start();
 		GlobalVars.DEBUG_BUILD = true;
-		// the loading scene's debugger, while the scene waits on the network
+		// the loading scene's debugger, on the way to the map
+		SceneGeneralLogic.SetNextScene(SceneGeneralLogicData.MAP_MENU);
 		EngineHost.LoadScene(SceneGeneralLogicData.LOADING_MENU);
 		int hard = PlayerGeneralLogic.GetHardCoinNum(), soft = PlayerGeneralLogic.GetSoftCoinNum();
 		foreach (string code in new[] { "Hc 50", "Sc 7", "Nope 1" })

@@ -15,10 +15,12 @@ namespace System.Runtime.CompilerServices
 
 public static class Game
 {
-	// before any test: no run reaches the server name the game holds, nor writes prefs in the work tree
+	// before any test: no run reaches the server name the game holds, nor writes prefs in the work tree;
+	// the start's scenes and prefabs are there from the first moment, as the start sets them up first
 	[System.Runtime.CompilerServices.ModuleInitializer]
 	internal static void Init()
 	{
+		Program.Setup();
 		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
 		NetworkConstants.SERVER_PORT = 1;
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "prefs-tests.txt"));

@@ -121,7 +121,7 @@ public static class Program
 		"LoadingWheel", "LoadingWheel(Clone)", "SinaWeibo", "The91Plugin", "ToLevelTutorial", "ToChallengeLevelTutorial", "ToPvPTutorial",
 		"UnlockMapTutorial", "TutorialArrow", "WeaponScroller", "WeaponSlotTabs", "PossiveScroller", "PossiveSlotTabs", "CostumeScroller",
 		"BankScroller", "MultiPlayerCreateRoomManager", "InRoomNetworkManager", "LobbyNetworkManager", "SaveMeButton", "InfiniteDialog",
-		"NetworkManager", "ImmobPlugin", "DianruPlugin", "DomobPlugin" };
+		"NetworkManager", "ImmobPlugin", "DianruPlugin", "DomobPlugin", "FriendScroller", "NotificationScroller", "DailyMissionDialog" };
 
 	// everything the start does before it loads the entry scene
 	public static void Setup()
