@@ -30,6 +30,7 @@ public static class Program
 		{ "MAP_MENU", "OnlyFriendButton", typeof(MonoOnlyFriendButton) },
 		{ "STORE_MENU", "StoreTab", typeof(MonoStoreTab) },
 		{ "STORE_MENU", "MapButton", typeof(MonoMapButton) },
+		{ "STORE_MENU", "PlayerFigure", typeof(MonoPlayerFigure) },
 		{ "FRIEND_MENU", "FriendTab", typeof(MonoFriendTab) },
 		{ "FRIEND_MENU", "FriendMapButton", typeof(MonoFriendToMapButton) },
 		{ "ACHIEVE_MENU", "AchieveUIManager", typeof(MonoAchieveUIManager) },
@@ -115,7 +116,8 @@ public static class Program
 	// them (nor for the scene objects above while their scene isn't loaded).
 	public static readonly string[] TAGS_MADE_BY_GAME = { "ChargeDialog", "ChargeIAPDialog", "ChargeStaminaDialog",
 		"SetupDialog", "LevelUpDialog", "LevelDialogFrame", "DailyAwardDialog", "DailyBonusDialog", "DailyMissionDialog", "FreeCoinDialog",
-		"NetworkManager" };
+		"NetworkManager", "WeaponScroller", "WeaponSlotTabs", "PossiveScroller", "PossiveSlotTabs", "BankScroller", "IAPStatusText", "LoadingWheel",
+		"LevelPauseDialog", "LevelEndDialog", "LevelChargeDialog" };
 	public static readonly string[] NAMES_MADE_BY_GAME = { "ChargeDialog", "ChargeStaminaDialog", "SetupDialog", "LevelUpDialog",
 		"DailyAwardDialog", "DailyBonusDialog", "FreeCoinDialog", "ChargeIAPDialog", "FriendRequireDialog", "WeiboDialog",
 		"LoadingWheel", "LoadingWheel(Clone)", "SinaWeibo", "The91Plugin", "ToLevelTutorial", "ToChallengeLevelTutorial", "ToPvPTutorial",
