@@ -329,7 +329,6 @@ public class NetworkJobTests : IDisposable
 		string key = GameServer.IssueExchangeKey(500);                      // 500 soft coins
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
 		GameObject setup = GameObject.Find("SetupUpButton");
-		setup.GetComponent(typeof(MonoSetupButton));
 		setup.transform.position = new Vector3(0, 250, 0);
 		EngineHost.Step(2);
 		Idle();

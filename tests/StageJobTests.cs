@@ -20,12 +20,8 @@ public class StageJobTests
 		typeof(MonoTheMapV4).GetField("FIRST_TIME", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
 		string[] hud = { "StoreButton", "PvPButton", "AchieveButton", "FriendButton" };
-		Type[] scripts = { typeof(MonoStoreButton), typeof(MonoPvPButton), typeof(MonoAchieveButton), typeof(MonoFriendButton) };
 		for (int i = 0; i < hud.Length; i++)
-		{
-			GameObject.Find(hud[i]).GetComponent(scripts[i]);
 			GameObject.Find(hud[i]).transform.position = new Vector3(i % 2 == 0 ? -400 : 400, i < 2 ? 250 : -250, 0);
-		}
 		Step(90);
 	}
 
