@@ -112,8 +112,9 @@ public static class Program
 	};
 
 	// Objects the game makes itself (dialogs, plug-in receivers, managers, from their prefabs) and then
-	// looks up to see whether they exist: no scene holds them, so the engine answers no placeholder for
-	// them (nor for the scene objects above while their scene isn't loaded).
+	// looks up to see whether they exist, and MultiPlayerCreateRoomManager, whose scene no name loads: no
+	// scene holds them, so the engine answers no placeholder for them (nor for the scene objects above
+	// while their scene isn't loaded).
 	public static readonly string[] TAGS_MADE_BY_GAME = { "ChargeDialog", "ChargeIAPDialog", "ChargeStaminaDialog",
 		"SetupDialog", "LevelUpDialog", "LevelDialogFrame", "DailyAwardDialog", "DailyBonusDialog", "DailyMissionDialog", "FreeCoinDialog",
 		"NetworkManager", "WeaponScroller", "WeaponSlotTabs", "PossiveScroller", "PossiveSlotTabs", "BankScroller", "IAPStatusText", "LoadingWheel",

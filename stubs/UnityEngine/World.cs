@@ -791,8 +791,9 @@ namespace UnityEngine
 				s_scenes[sceneName] = roots;
 				s_sceneOrder.Add(sceneName);
 			}
-			if (rootObjectName != null) roots.Add(new SceneRoot { Name = rootObjectName, Scripts = scripts });
-			if (rootObjectName != null) s_sceneObjectNames.Add(rootObjectName);
+			if (rootObjectName == null) return;
+			roots.Add(new SceneRoot { Name = rootObjectName, Scripts = scripts });
+			s_sceneObjectNames.Add(rootObjectName);
 		}
 
 		static readonly HashSet<string> s_sceneObjectNames = new HashSet<string>();
