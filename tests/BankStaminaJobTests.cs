@@ -23,7 +23,8 @@ public class BankStaminaJobTests : IDisposable
 			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 	}
 
-	// the App Store build on the server stand-in, started from the entry scene (which holds the StoreKit listener)
+	// the App Store build on the server stand-in, started from the entry scene (which holds the StoreKit
+	// listener); the store is opened next, before the entry scene's first frame moves on
 	void BootBank(bool keepPrefs = false)
 	{
 		GlobalVars.BUILD_BRANCH = GlobalVars.BUILD_APPSTORE;
@@ -36,7 +37,6 @@ public class BankStaminaJobTests : IDisposable
 		NetworkConstants.SERVER_PORT = _port;
 		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
 		BankBuyButton.UnSetIAPPurchasing();
-		Pump(() => MonoNetworkManager.GetInstance().CanUse());
 	}
 
 	// steps frames until done; while a session's thread runs (its callbacks touch the scene from
@@ -66,10 +66,8 @@ public class BankStaminaJobTests : IDisposable
 	// the bank opened from its tab: products asked of StoreKit once the server answered KeepLive
 	static Transform OpenBank()
 	{
-		Transform tab = StoreJobTests.OpenStore().Find("BankTab/BankTabUp");
-		Pump(() => MonoNetworkManager.GetInstance().CanUse());
-		StoreJobTests.Tap(tab);
-		Pump(() => GameObject.Find("BankScroller") != null && Idle());
+		Transform tab = StoreJobTests.OpenStore(() => Pump(() => MonoNetworkManager.GetInstance().CanUse())).Find("BankTab/BankTabUp");
+		StoreJobTests.Tap(tab, () => Pump(() => GameObject.Find("BankScroller") != null && Idle()));
 		return GameObject.Find("BankScroller").transform;
 	}
 

@@ -14,8 +14,9 @@ public class StoreJobTests
 		root.Find(child).localPosition = new Vector3(x, y, 0);
 	}
 
-	// the store scene with its prefabs' buttons placed, entered after the store tutorial
-	internal static Transform OpenStore()
+	// the store scene with its prefabs' buttons placed, entered after the store tutorial; its first
+	// frames stepped by settle (default three), as those of a tap below
+	internal static Transform OpenStore(Action settle = null)
 	{
 		PlayerGeneralLogic.SetPassStoreTutorial();
 		PlaceStoreButtons();
@@ -27,7 +28,7 @@ public class StoreJobTests
 		Place(store, "PossiveTab/PossiveTabLock", -240, 270);
 		Place(store, "CostumeTab/CostumeTabUp", -120, 270);
 		Place(store, "BankTab/BankTabUp", 0, 270);
-		EngineHost.Step(3);
+		(settle ?? (() => EngineHost.Step(3)))();
 		return store;
 	}
 
@@ -50,11 +51,11 @@ public class StoreJobTests
 	}
 
 	// a tap where the HUD camera (orthographic, one unit a pixel, centred) shows the transform
-	internal static void Tap(Transform t)
+	internal static void Tap(Transform t, Action settle = null)
 	{
 		float gw = GlobalVars.GetScreenWidth(), gh = GlobalVars.GetScreenHeight();
 		EngineHost.Tap(new Vector2((gw / 2 + t.position.x) / gw * Screen.width, (gh / 2 + t.position.y) / gh * Screen.height));
-		EngineHost.Step(3);
+		(settle ?? (() => EngineHost.Step(3)))();
 	}
 
 	// a finger drawn across the screen, then time for the scroller to settle
