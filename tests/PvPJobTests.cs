@@ -22,9 +22,6 @@ public class PvPJobTests : IDisposable
 		NetworkConstants.SERVER_PORT = GameServer.Start(0);
 		MasterServer.port = GameServer.MasterServerPort;
 		MonoLobbyNetworkManager.GAME_SERVER_PORT = FreePort();
-		// the scripts the two network prefabs hold, until the start registers them
-		EngineHost.RegisterPrefab("Menus/Lobby/inRoomNetworkManager", typeof(MonoInRoomNetworkManager));
-		EngineHost.RegisterPrefab("Network/MultiplayerManager", typeof(MonoNetworkGameManager));
 		GeneralLogicManager.InitAll();
 		PlayerGeneralLogic.SetUserID(MY_ID);
 		EngineHost.SetScreenSize(960, 640);

@@ -19,9 +19,6 @@ public static class PvPPlayer
 		s_deadline = DateTime.UtcNow.AddSeconds(int.Parse(args[1]));
 		// the lobby makes the room's frame itself
 		EngineHost.NamesWithoutPlaceholder.Add(room);
-		// the scripts the two network prefabs hold, until the start registers them
-		EngineHost.RegisterPrefab("Menus/Lobby/inRoomNetworkManager", typeof(MonoInRoomNetworkManager));
-		EngineHost.RegisterPrefab("Network/MultiplayerManager", typeof(MonoNetworkGameManager));
 		EngineHost.SceneLoaded += name => Console.WriteLine("[player] scene loaded: " + name);
 		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
 		StepUntil("the map", () => Application.loadedLevelName == SceneGeneralLogicData.MAP_MENU);
