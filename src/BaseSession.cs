@@ -117,7 +117,7 @@ public class MonoNetworkManager : MonoBehaviour {
 						DataCollectManager.HandleCache ();
 				}
 				/*移到下一个*/
-				if (null == _currentSession && null != _nextSession) {
+				if (null == _currentSession && null != _nextSession && null == _connThread) {
 						StartSession (_nextSession);
 						_nextSession = null;
 				}
@@ -130,12 +130,12 @@ public class MonoNetworkManager : MonoBehaviour {
 
 		public virtual bool CanUse ()
 		{
-				return _currentSession == null && _connectable;
+				return _currentSession == null && _connThread == null && _connectable;
 		}
 
 		public virtual void AddNextSession (BaseSession aSession)
 		{
-				if (null == _currentSession) {
+				if (null == _currentSession && null == _connThread) {
 						StartSession (aSession);
 				} else {
 						_nextSession = aSession;

@@ -435,6 +435,27 @@ public class NetworkJobTests : IDisposable
 		Assert.NotEqual(PlayerGeneralLogicData.NULL_USER_ID, PlayerGeneralLogic.GetUserID());
 	}
 
+	// a session whose thread goes on a moment after its answer is handled, as a thread does before it ends
+	sealed class LingeringSession : BaseSession
+	{
+		public bool ran;
+		public LingeringSession() : base(0) { }
+		public override void Run() { ran = true; _status = NetworkConstants.STOPING_SESSION_STATUS; Thread.Sleep(300); }
+	}
+
+	[Fact]
+	public void ASessionQueuedWhileTheLastSessionsThreadEndsIsNotDropped()
+	{
+		Boot();
+		Pump(() => Net.CanUse());
+		LingeringSession first = new LingeringSession(), next = new LingeringSession();
+		Net.AddNextSession(first);
+		Pump(() => Net.GetCurrentSession() == null, 900, false);             // handled, its thread still ending
+		Assert.False(Net.CanUse());
+		Net.AddNextSession(next);
+		Pump(() => next.ran, 900, false);
+	}
+
 	[Fact]
 	public void PacketsAreWrittenAndReadInTheGamesLayout()
 	{
