@@ -131,6 +131,8 @@ public static class Program
 	{
 		EngineHost.SetScreenSize(960, 640);
 		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
+		if (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") != null)
+			NetworkConstants.SERVER_PORT = int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"));
 		EngineHost.TagsWithoutPlaceholder.UnionWith(TAGS_MADE_BY_GAME);
 		EngineHost.NamesWithoutPlaceholder.UnionWith(NAMES_MADE_BY_GAME);
 		for (int i = 0; i < FIELDS.GetLength(0); i++)
@@ -157,8 +159,6 @@ public static class Program
 	{
 		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 10f;
 		Setup();
-		if (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") != null)
-			NetworkConstants.SERVER_PORT = int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"));
 		EngineHost.SceneLoaded += name => Console.WriteLine("[host] scene loaded: " + name);
 		EngineHost.LoadScene(SceneGeneralLogicData.GAME_ENTRY_SCENE);
 		// frames run in real time, as on the phone: the game's network sessions time out by frame time

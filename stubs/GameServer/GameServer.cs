@@ -122,7 +122,7 @@ public static class GameServer
 		s_listener.Start();
 		s_port = ((IPEndPoint)s_listener.LocalEndpoint).Port;
 		TcpListener listener = s_listener;
-		s_acceptThread = new Thread(() => AcceptLoop(listener)) { IsBackground = true, Name = "GameServer" };
+		s_acceptThread = new Thread(() => AcceptLoop(listener, Serve)) { IsBackground = true, Name = "GameServer" };
 		s_acceptThread.Start();
 		StartMasterServer();
 		return s_port;
@@ -186,7 +186,7 @@ public static class GameServer
 
 	// ---- connections ----
 
-	static void AcceptLoop(TcpListener listener)
+	static void AcceptLoop(TcpListener listener, Action<TcpClient> serve)
 	{
 		while (true)
 		{
@@ -194,7 +194,7 @@ public static class GameServer
 			try { client = listener.AcceptTcpClient(); }
 			catch (Exception) { return; }
 			lock (s_clients) s_clients.Add(client);
-			new Thread(() => Serve(client)) { IsBackground = true }.Start();
+			new Thread(() => serve(client)) { IsBackground = true }.Start();
 		}
 	}
 
@@ -606,17 +606,7 @@ public static class GameServer
 		s_masterListener.Start();
 		MasterServerPort = ((IPEndPoint)s_masterListener.LocalEndpoint).Port;
 		TcpListener listener = s_masterListener;
-		new Thread(() =>
-		{
-			while (true)
-			{
-				TcpClient client;
-				try { client = listener.AcceptTcpClient(); }
-				catch (Exception) { return; }
-				lock (s_clients) s_clients.Add(client);
-				new Thread(() => ServeMaster(client)) { IsBackground = true }.Start();
-			}
-		}) { IsBackground = true, Name = "MasterServer" }.Start();
+		new Thread(() => AcceptLoop(listener, ServeMaster)) { IsBackground = true, Name = "MasterServer" }.Start();
 	}
 
 	static void StopMasterServer()

@@ -14,7 +14,6 @@ public static class PvPPlayer
 	public static int Main(string[] args)
 	{
 		Program.Setup();
-		NetworkConstants.SERVER_PORT = int.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"));
 		string room = "RoomFrame" + args[0];
 		s_deadline = DateTime.UtcNow.AddSeconds(int.Parse(args[1]));
 		// the lobby makes the room's frame itself
