@@ -14,7 +14,7 @@ public class NetworkJobTests : IDisposable
 	int _port;
 
 	// names and tags the scenes used here don't hold, so the game's "is it there" checks see none
-	static readonly string[] ABSENT = { "LobbyNetworkManager", "InviteFriend" };
+	static readonly string[] ABSENT = { "LobbyNetworkManager" };
 	static readonly string[] ABSENT_TAGS = { "ChargeStaminaDialog", "ChargeDialog", "SetupDialog", "LevelUpDialog", "LevelDialogFrame", "DailyAwardDialog", "DailyBonusDialog" };
 
 	public NetworkJobTests()
@@ -159,7 +159,8 @@ public class NetworkJobTests : IDisposable
 		MonoStoreTab store = (MonoStoreTab)GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab));
 		store.GetBankTab().TestConnectionToIAPServer();
 		Pump(() => Net.GetCurrentSession() == null);
-		Assert.NotEqual(LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.IAP_VERIFICATION_UNAVAILABLE_TEXT_ID), Text("IAPStatusText"));
+		GameObject status = GameObject.Find("IAPStatusText");   // gone once the products come
+		Assert.True(status == null || Text("IAPStatusText") != LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.IAP_VERIFICATION_UNAVAILABLE_TEXT_ID));
 		// the lobby's server list names the legacy network's servers
 		MasterServer.port = 0;
 		Assert.Equal(NetworkConstants.STOPING_SESSION_STATUS, Run(new GetDSvrListSession()));
@@ -287,12 +288,27 @@ public class NetworkJobTests : IDisposable
 		BootRegistered();
 		int other = RegisterOther();
 		MonoFriendTab tab = OpenFriends();
+		tab.StartCoroutine(FriendGeneralLogic.GetHasInvite());             // the add-friend tab builds its panels first
+		Pump(() => GameObject.Find("AddFriendByID") != null);
 		tab.StartCoroutine(FriendGeneralLogic.AddFriend(other.ToString()));
 		Pump(() => Text("AddFriendByID/InfoText") == LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SEND_SUCCESS_TEXT_ID));
 
 		tab.StartCoroutine(FriendGeneralLogic.AnswerAddFriend("999", true));
 		Pump(() => AlertDialogManager.Alerts.Count > 0);
 		Assert.Equal(LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.ANSWER_FAIL_TEXT_ID), AlertDialogManager.Alerts[0].message);
+	}
+
+	[Fact]
+	public void AddFriendTabFindsItsPanelsOnlyOnceItHasBuiltThem()
+	{
+		BootRegistered();
+		MonoFriendTab tab = OpenFriends();                // on the list tab; the add-friend tab's Core runs each frame too
+		Assert.Null(GameObject.Find("AddFriendByID"));
+		tab.transform.Find("AddFriendTab/AddFriendTabUp").position = new Vector3(300, 250, 0);   // apart from the other tabs
+		EngineHost.Tap(new Vector2(780, 570));           // the add-friend tab: the wheel shows until it has built its panels
+		EngineHost.Step(3);
+		Pump(() => !LoadingWheel.IsShow());
+		Assert.Single(Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "AddFriendByID"));
 	}
 
 	[Fact]

@@ -111,10 +111,10 @@ public static class Program
 		{ typeof(MonoBankScroller), "freeBankDialogView", "Menus/Store/FreeBankDialog" },
 	};
 
-	// Objects the game makes itself (dialogs, plug-in receivers, managers, from their prefabs) and then
-	// looks up to see whether they exist, and MultiPlayerCreateRoomManager, whose scene no name loads: no
-	// scene holds them, so the engine answers no placeholder for them (nor for the scene objects above
-	// while their scene isn't loaded).
+	// Objects the game makes itself (dialogs, panels, texts, music, plug-in receivers, managers, from their
+	// prefabs; a path below one too, else its lookup makes a blank one) and then looks up to see whether
+	// they exist, and MultiPlayerCreateRoomManager, whose scene no name loads: no scene holds them, so the
+	// engine answers no placeholder for them (nor for the scene objects above while their scene isn't loaded).
 	public static readonly string[] TAGS_MADE_BY_GAME = { "ChargeDialog", "ChargeIAPDialog", "ChargeStaminaDialog",
 		"SetupDialog", "LevelUpDialog", "LevelDialogFrame", "DailyAwardDialog", "DailyBonusDialog", "DailyMissionDialog", "FreeCoinDialog",
 		"NetworkManager", "WeaponScroller", "WeaponSlotTabs", "PossiveScroller", "PossiveSlotTabs", "BankScroller", "IAPStatusText", "LoadingWheel",
@@ -124,7 +124,11 @@ public static class Program
 		"LoadingWheel", "LoadingWheel(Clone)", "SinaWeibo", "The91Plugin", "ToLevelTutorial", "ToChallengeLevelTutorial", "ToPvPTutorial",
 		"UnlockMapTutorial", "TutorialArrow", "WeaponScroller", "WeaponSlotTabs", "PossiveScroller", "PossiveSlotTabs", "CostumeScroller",
 		"BankScroller", "MultiPlayerCreateRoomManager", "InRoomNetworkManager", "LobbyNetworkManager", "SaveMeButton", "InfiniteDialog",
-		"NetworkManager", "ImmobPlugin", "DianruPlugin", "DomobPlugin", "FriendScroller", "NotificationScroller", "DailyMissionDialog" };
+		"NetworkManager", "ImmobPlugin", "DianruPlugin", "DomobPlugin", "FriendScroller", "NotificationScroller", "DailyMissionDialog",
+		"AddFriendByID", "AddFriendByID/InfoText", "InviteFriend", "InviteCode", "ChangeNameDialog", "ChangeNameDialog/InfoText",
+		"ChangeNameButton", "DeleteFriendButton", "TouchFriendButton", "NotificationStatusText", "IAPStatusText",
+		"AddDespText", "AddDespFigureText", "AddDespSText", "AddDamageSText", "AddDespUpgradeText", "AddDespFigureUpgradeText",
+		"BGM_SHOP", "BGM_1", "BGM_2", "BGM_3", "BGM_1_BANG", "BGM_SONG_3" };
 
 	// everything the start does before it loads the entry scene
 	public static void Setup()
