@@ -281,20 +281,31 @@ public class PluginJobTests : IDisposable
 
 		EngineHost.LoadScene(SceneGeneralLogicData.DEBUG_REGIST_MENU);
 		EngineHost.Step();
-		DebugRegistPanelScript panel = (DebugRegistPanelScript)GameObject.Find("DebugRegistPanel").GetComponent(typeof(DebugRegistPanelScript));
-		TextMesh message = (TextMesh)panel.transform.Find("Message").GetComponent(typeof(TextMesh));
-		Action<string, string> set = (f, v) => typeof(DebugRegistPanelScript).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, v);
-		set("_emailText", "not-an-address");
+		TextMesh message = (TextMesh)GameObject.Find("DebugRegistPanel/Message").GetComponent(typeof(TextMesh));
+		// the panel's fields: normalized rects x 0.425, width 0.375, height 0.1, y from the top;
+		// a tap at a field's centre (Input y from the bottom) focuses it, then the keyboard types
+		Action<float, string> type = (top, text) =>
+		{
+			EngineHost.Tap(new Vector2((0.425f + 0.375f / 2) * Screen.width, (1f - top - 0.05f) * Screen.height));
+			EngineHost.Step();
+			TouchScreenKeyboard.HostType(text);
+			EngineHost.Step();
+		};
+		const float EMAIL = 0.25f, NAME = 0.375f, PASSWORD = 0.5f, RETYPE = 0.625f;
+		type(EMAIL, "not-an-address");
 		EngineHost.Step();
+		Assert.Equal(string.Empty, message.text); // not judged while its field has the focus
+		type(NAME, "ab");
 		Assert.Equal("Invalid E-mail\nAddress!", message.text);
-		set("_emailText", "me@mail.example.com"); set("_nameText", "ab");
-		EngineHost.Step();
+		type(EMAIL, "me@mail.example.com");
 		Assert.StartsWith("Name can only", message.text);
-		set("_nameText", "player_1"); set("_passwordText", "secret1"); set("_retypeText", "secret2");
-		EngineHost.Step();
+		type(NAME, "player_1"); type(PASSWORD, "secret1"); type(RETYPE, "secret2");
+		EngineHost.Tap(new Vector2(10, 10)); // outside every field: no focus
+		EngineHost.Step(2);
 		Assert.Equal("password not\nthe same!", message.text);
-		set("_retypeText", "secret1");
-		EngineHost.Step();
+		type(RETYPE, "secret1");
+		EngineHost.Tap(new Vector2(10, 10));
+		EngineHost.Step(2);
 		Assert.Equal(string.Empty, message.text);
 	}
 }

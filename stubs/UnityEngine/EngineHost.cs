@@ -1,7 +1,7 @@
 // The stand-in engine's own host API (no Unity counterpart): the start program and the tests use it
 // to register scenes, load one, step frames, feed touches, set the screen size, pause and quit.
 // One frame (Step): Time advances by DeltaTime; the touches fed are shown; pending Starts run, then
-// Update, the coroutines, LateUpdate; then the destroys due and the scene loads asked for.
+// Update, the coroutines, LateUpdate, OnGUI; then the destroys due and the scene loads asked for.
 using System;
 using System.Collections.Generic;
 

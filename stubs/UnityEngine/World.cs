@@ -405,6 +405,15 @@ namespace UnityEngine
 					if (mb._started && Runnable(mb)) CallLifecycle(mb, "LateUpdate");
 				}
 
+				GUI.BeginPass();
+				n = s_behaviours.Count;
+				for (int i = 0; i < n; i++)
+				{
+					MonoBehaviour mb = s_behaviours[i];
+					if (mb._started && Runnable(mb)) CallLifecycle(mb, "OnGUI");
+				}
+				GUI.EndPass();
+
 				ProcessDestroys();
 			}
 			finally
