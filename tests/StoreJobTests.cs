@@ -21,6 +21,14 @@ public class StoreJobTests
 		PlayerGeneralLogic.SetPassStoreTutorial();
 		PlaceStoreButtons();
 		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
+		Transform store = PlaceStore();
+		(settle ?? (() => EngineHost.Step(3)))();
+		return store;
+	}
+
+	// where the store scene puts its buttons, set before its first frame
+	static Transform PlaceStore()
+	{
 		GameObject.Find("MapButton").transform.position = new Vector3(380, 270, 0);
 		Transform store = GameObject.Find("StoreTab").transform;
 		Place(store, "WeaponTab/WeaponTabUp", -360, 270);
@@ -28,7 +36,6 @@ public class StoreJobTests
 		Place(store, "PossiveTab/PossiveTabLock", -240, 270);
 		Place(store, "CostumeTab/CostumeTabUp", -120, 270);
 		Place(store, "BankTab/BankTabUp", 0, 270);
-		(settle ?? (() => EngineHost.Step(3)))();
 		return store;
 	}
 
@@ -194,5 +201,33 @@ public class StoreJobTests
 		Assert.Equal(PossiveGeneralLogicData.EQUIPED_AT_2, PossiveGeneralLogic.GetPossiveStateList()[skill]);
 		Assert.Equal(1, PossiveGeneralLogic.GetPossiveGradeList()[skill]);
 		Assert.Equal(hard, PlayerGeneralLogic.GetHardCoinNum());
+	}
+
+	[Fact]
+	public void PassiveTutorialIsFollowedByTapsFromTheMapToItsEndAndBackToTheMap()
+	{
+		Game.Launch();
+		PlayerGeneralLogic.SetPassStoreTutorial();
+		PlayerGeneralLogic.UnSetJustLevelUp();
+		Game.Store.SetInt("EXP_Level", PlayerGeneralLogicData.UNLOCK_POSSIVE_SKILL_LEVEL);
+		PlaceStoreButtons();
+		ProgressJobTests.OpenMap();
+		Tap(GameObject.Find("StoreButton").transform.Find("StoreButtonUp"), () =>
+		{
+			for (int i = 0; i < 300 && Application.loadedLevelName != SceneGeneralLogicData.STORE_MENU; i++) EngineHost.Step();
+			PlaceStore();
+			EngineHost.Step(3);
+		});
+		// the arrow leads to the passive tab, then to the skill the tutorial buys and equips
+		Tap(GameObject.Find("StoreTab").transform.Find("PossiveTab/PossiveTabUp"));
+		Tap(Frame("PossiveScroller", Array.IndexOf(PossiveGeneralLogicData.POSSIVE_ORDER_IN_STORE, PossiveGeneralLogicData.POSSIVE_UTC)));
+		Tap(In("PossiveDialog", "SoftBuyButton"));
+		Tap(In("PossiveDialog", "EquipButton"));
+		Tap(Slot("PossiveSlotTabs", 1));
+		Assert.True(PlayerGeneralLogic.GetPassPossiveTutorial());
+		Assert.Equal(PossiveGeneralLogicData.EQUIPED_AT_1, PossiveGeneralLogic.GetPossiveStateList()[PossiveGeneralLogicData.POSSIVE_UTC]);
+		Tap(GameObject.Find("MapButton").transform.Find("MapButtonUp"));
+		EngineHost.Step(5);
+		Assert.Equal(SceneGeneralLogicData.MAP_MENU, Application.loadedLevelName);
 	}
 }
