@@ -232,8 +232,9 @@ public class PluginJobTests : IDisposable
 		Assert.Equal(string.Empty, Game.Store.GetString("cooOrderSerialList"));
 		Assert.Equal(hard, PlayerGeneralLogic.GetHardCoinNum());
 
-		new The91Button(GameObject.Find("91Button").transform).OnActiveHandler();
-		EngineHost.Step(2);
+		// the bank tab of this build shows the 91 button
+		StoreJobTests.Tap(StoreJobTests.OpenStore().Find("BankTab/BankTabUp"));
+		StoreJobTests.Tap(GameObject.Find("91Button").transform.Find("91ButtonUp"));
 		Assert.Contains("The91Plugin.kNdCPLeavePlatformNotification()", NativeCallbacks.Sent);
 	}
 

@@ -126,7 +126,7 @@ public static class Program
 		"BankScroller", "MultiPlayerCreateRoomManager", "InRoomNetworkManager", "LobbyNetworkManager", "SaveMeButton", "InfiniteDialog",
 		"NetworkManager", "ImmobPlugin", "DianruPlugin", "DomobPlugin", "FriendScroller", "NotificationScroller", "DailyMissionDialog",
 		"AddFriendByID", "AddFriendByID/InfoText", "InviteFriend", "InviteCode", "ChangeNameDialog", "ChangeNameDialog/InfoText",
-		"ChangeNameButton", "DeleteFriendButton", "TouchFriendButton", "NotificationStatusText", "IAPStatusText",
+		"ChangeNameButton", "DeleteFriendButton", "TouchFriendButton", "NotificationStatusText", "IAPStatusText", "91Button",
 		"AddDespText", "AddDespFigureText", "AddDespSText", "AddDamageSText", "AddDespUpgradeText", "AddDespFigureUpgradeText",
 		"BGM_SHOP", "BGM_1", "BGM_2", "BGM_3", "BGM_1_BANG", "BGM_SONG_3" };
 
