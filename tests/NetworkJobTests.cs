@@ -159,8 +159,7 @@ public class NetworkJobTests : IDisposable
 		MonoStoreTab store = (MonoStoreTab)GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab));
 		store.GetBankTab().TestConnectionToIAPServer();
 		Pump(() => Net.GetCurrentSession() == null);
-		GameObject status = GameObject.Find("IAPStatusText");   // gone once the products come
-		Assert.True(status == null || Text("IAPStatusText") != LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.IAP_VERIFICATION_UNAVAILABLE_TEXT_ID));
+		Assert.NotEqual(LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.IAP_VERIFICATION_UNAVAILABLE_TEXT_ID), Text("IAPStatusText"));
 		// the lobby's server list names the legacy network's servers
 		MasterServer.port = 0;
 		Assert.Equal(NetworkConstants.STOPING_SESSION_STATUS, Run(new GetDSvrListSession()));

@@ -45,6 +45,9 @@ public static class Game
 				thread.Abort();
 		}
 		EngineHost.Reset();
+		// a new process holds none of the last one's subscriptions to the plug-ins' static events
+		foreach (FieldInfo e in typeof(StoreKitManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+			if (typeof(Delegate).IsAssignableFrom(e.FieldType)) e.SetValue(null, null);
 		NetworkPeer.ResetAll();
 		PlayerPrefs.Reload();
 		typeof(LanraRaGameData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
