@@ -13,23 +13,15 @@ public class NetworkJobTests : IDisposable
 	const BindingFlags STATIC = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static;
 	int _port;
 
-	// names and tags the scenes used here don't hold, so the game's "is it there" checks see none
-	static readonly string[] ABSENT = { "LobbyNetworkManager" };
-	static readonly string[] ABSENT_TAGS = { "ChargeStaminaDialog", "ChargeDialog", "SetupDialog", "LevelUpDialog", "LevelDialogFrame", "DailyAwardDialog", "DailyBonusDialog" };
-
 	public NetworkJobTests()
 	{
 		_port = GameServer.Start(0);
-		EngineHost.NamesWithoutPlaceholder.UnionWith(ABSENT);
-		EngineHost.TagsWithoutPlaceholder.UnionWith(ABSENT_TAGS);
 	}
 
 	public void Dispose()
 	{
 		GameServer.Stop();
 		ForgetProcess();
-		EngineHost.NamesWithoutPlaceholder.ExceptWith(ABSENT);
-		EngineHost.TagsWithoutPlaceholder.ExceptWith(ABSENT_TAGS);
 	}
 
 	// a launch of the game's process (keepPrefs: the same install) with its server at the stand-in
