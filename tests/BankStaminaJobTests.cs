@@ -12,15 +12,7 @@ public class BankStaminaJobTests : IDisposable
 
 	public void Dispose()
 	{
-		Unlisten();
 		if (_port != 0) GameServer.Stop();
-	}
-
-	// the engine's reset drops objects without OnDisable: a new process's StoreKit has no listeners
-	static void Unlisten()
-	{
-		foreach (FieldInfo f in typeof(StoreKitManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
-			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 	}
 
 	// the App Store build on the server stand-in, started from the entry scene (which holds the StoreKit
@@ -31,7 +23,6 @@ public class BankStaminaJobTests : IDisposable
 		StoreKitBinding.TestReset();
 		AlertDialogManager.TestReset();
 		if (_port == 0) _port = GameServer.Start(0);
-		Unlisten();
 		Game.NewProcess(keepPrefs);
 		typeof(PlayerGeneralLogic).GetField("_UID_CACHE", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, PlayerGeneralLogicData.NULL_USER_ID);
 		NetworkConstants.SERVER_PORT = _port;

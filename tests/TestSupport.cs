@@ -45,7 +45,7 @@ public static class Game
 				thread.Abort();
 		}
 		EngineHost.Reset();
-		// a new process holds none of the last one's subscriptions to the plug-ins' static events
+		// the engine's reset drops objects without OnDisable: a new process's StoreKit has no listeners
 		foreach (FieldInfo e in typeof(StoreKitManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
 			if (typeof(Delegate).IsAssignableFrom(e.FieldType)) e.SetValue(null, null);
 		NetworkPeer.ResetAll();
