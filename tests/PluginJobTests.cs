@@ -5,35 +5,61 @@ using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class PluginJobTests : IDisposable
 {
-	static void Start(int branch = 3)
+	int _port;
+
+	// server: the game's server at a stand-in of the test's own (stopped by Dispose)
+	void Start(int branch = 3, bool server = false)
 	{
 		GlobalVars.BUILD_BRANCH = branch;
 		NotificationServices.HostReset();
 		SinaWeibo.TestReset(); Bonjour.TestReset(); AlertDialogManager.TestReset(); NativeCallbacks.Reset();
 		ImmobManager.TestReset(); DianruManager.TestReset(); DomobManager.TestReset(); WebviewManager.Shown.Clear();
-		Game.Launch();
+		Game.NewProcess();
+		if (server) NetworkConstants.SERVER_PORT = _port = GameServer.Start(0);
+		// a new process caches no user id, and its friend logic holds its own network manager
+		typeof(PlayerGeneralLogic).GetField("_UID_CACHE", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, PlayerGeneralLogicData.NULL_USER_ID);
+		GeneralLogicManager.InitAll();
+		typeof(FriendGeneralLogic).GetField("networkMgr", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, MonoNetworkManager.GetInstance());
+	}
+
+	// another player's device: the game's own packets on a connection of its own
+	BaseNormalPacket Other(BaseNormalPacket request, bool reply = true)
+	{
+		using (System.Net.Sockets.TcpClient c = new System.Net.Sockets.TcpClient("127.0.0.1", _port))
+		{
+			NetworkOperation.SendPack(c.GetStream(), request);
+			if (!reply) { Thread.Sleep(50); return null; }
+			byte[] buf = new byte[NetworkConstants.MAX_PACKET_SIZE + 1];
+			int n = 0;
+			do n += c.GetStream().Read(buf, n, buf.Length - n); while (n < 4 || n < ProtocolHead.GetLen(buf));
+			return NetworkOperation.UnPack(buf);
+		}
 	}
 
 	public void Dispose()
 	{
 		GlobalVars.BUILD_BRANCH = GlobalVars.BUILD_APPSTORE;
 		GlobalVars.DEBUG_BUILD = false;
+		if (_port != 0) GameServer.Stop();
 	}
 
-	static void StepUntil(Func<bool> done, int frames = 300)
+	// steps until done, within a bound; until a session's thread has ended it (talking to the test's server) a frame waits for it
+	void StepUntil(Func<bool> done, int frames = 300)
 	{
-		for (int i = 0; i < frames && !done(); i++) EngineHost.Step();
+		for (int i = 0; i < frames && !done(); i++)
+		{
+			MonoNetworkManager net = (MonoNetworkManager)UnityEngine.Object.FindObjectOfType(typeof(MonoNetworkManager));
+			for (int w = 0; w < 500 && _port != 0 && net.GetCurrentSession() != null && net.GetCurrentSession().GetStatus() < NetworkConstants.STOPING_SESSION_STATUS; w++)
+				Thread.Sleep(2);
+			EngineHost.Step();
+		}
 		Assert.True(done());
-	}
-
-	static T Field<T>(object o, string name)
-	{
-		return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 	}
 
 	static void TapCenter()
@@ -49,7 +75,7 @@ public class PluginJobTests : IDisposable
 		EngineHost.LoadScene(SceneGeneralLogicData.GAME_LEVEL_SCENE);
 		EngineHost.Step(5);
 		File.Delete(FriendGeneralLogic.PIC_PATH_IOS);
-		new SnapShootButton(GameObject.Find("Up").transform, GameObject.Find("Down").transform).OnActiveHandler();
+		StoreJobTests.Tap(GameObject.Find("InLevelSnapShoot(Clone)/ButtonUp").transform);
 		Assert.True(FriendGeneralLogic.has_photo);
 		Assert.True(File.Exists(FriendGeneralLogic.PIC_PATH_IOS));
 
@@ -69,10 +95,17 @@ public class PluginJobTests : IDisposable
 	}
 
 	[Fact]
-	public void TextShareCarriesTheInviteCodeAndTheSuccessAlert()
+	public void TextShareCarriesTheInviteCodeRetriesAfterAuthorisationAndAnswersOnceASuccess()
 	{
-		Start();
-		new ShareTextButton(GameObject.Find("WeiboButton").transform).OnActiveHandler();
+		Start(server: true);
+		// the friends scene's add-friend tab (apart from the other tabs, as the scene places it) builds the invite-code panel
+		EngineHost.LoadScene(SceneGeneralLogicData.FRIEND_MENU);
+		GameObject.Find("FriendTab").transform.Find("AddFriendTab/AddFriendTabUp").position = new Vector3(300, 250, 0);
+		EngineHost.Step(2);
+		StoreJobTests.Tap(GameObject.Find("FriendTab").transform.Find("AddFriendTab/AddFriendTabUp"));
+		StepUntil(() => GameObject.Find("InviteFriend") != null && !LoadingWheel.IsShow());
+		Transform share = GameObject.Find("InviteCode").transform.Find("WeiboButton");
+		StoreJobTests.Tap(share, () => EngineHost.Step(2));
 		Assert.True(LoadingWheel.IsShow());
 		EngineHost.Step(2);
 		Assert.Single(SinaWeibo.SharedTexts);
@@ -81,19 +114,13 @@ public class PluginJobTests : IDisposable
 		Assert.False(LoadingWheel.IsShow());
 		// the default answer: the service can't be reached; nothing is claimed
 		Assert.Empty(AlertDialogManager.Alerts);
-	}
 
-	[Fact]
-	public void ShareRetriesAfterAuthorisationAndAnswersOnceASuccess()
-	{
-		Start();
+		// refused until authorised: authorised, then shared again, and the success alert once
 		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.AUTHORIZE_FAILTURE);
 		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.SUCCESS);
-		new GameObject("InviteCode");
-		FriendGeneralLogic.ShareText();
-		EngineHost.Step(4);
+		StoreJobTests.Tap(share, () => EngineHost.Step(6));
 		Assert.Equal(1, SinaWeibo.AuthorizeCount);
-		Assert.Equal(2, SinaWeibo.SharedTexts.Count);
+		Assert.Equal(3, SinaWeibo.SharedTexts.Count);
 		Assert.Single(AlertDialogManager.Alerts);
 		Assert.False(LoadingWheel.IsShow());
 	}
@@ -103,12 +130,23 @@ public class PluginJobTests : IDisposable
 	{
 		Start();
 		SPGeneralLogic.SetRestrictContentVersion(GlobalVars.GetGameVersionShort());
-		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
-		EngineHost.Step(5);
-		MonoTheMapV4 map = (MonoTheMapV4)GameObject.Find("TheMapV4").GetComponent(typeof(MonoTheMapV4));
-		Field<MoreGameButton>(map, "_moreGameButton").OnActiveHandler();
-		Field<SocietyButton>(map, "_societyButton").OnActiveHandler();
-		new RankButton(GameObject.Find("RankButton").transform).OnActiveHandler();
+		// the last stage's map once its last normal level is won: its endless level opens
+		PlayerGeneralLogic.SetPassStoreTutorial();
+		PlayerGeneralLogic.UnSetJustLevelUp();
+		Game.Store.SetInt("EXP_Level", LevelGeneralLogicData_V4.STAGE_UNLOCK_LEVEL[2]);
+		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM, LevelGeneralLogicData_V4.LEVEL_TYPE_A, 0);
+		LevelGeneralLogic_V4.SetLevelCompleted();
+		MapGeneralLogic_V4.SetInStage(2);
+		typeof(MonoTheMapV4).GetField("FIRST_TIME", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		// where the icon prefabs put their buttons, apart from the stage's level icons, and the dialog its rank button
+		StoreJobTests.Prefab(LevelGeneralLogicData_V4.MORE_GAME_ICON_ON_MAP_RESOURCE_PATH).transform.Find("BtnUp").localPosition = new Vector3(-3, 0, 0);
+		StoreJobTests.Prefab(LevelGeneralLogicData_V4.SOCIETY_ICON_ON_MAP_RESOURCE_PATH).transform.Find("BtnUp").localPosition = new Vector3(3, 0, 0);
+		StoreJobTests.Prefab("Map/LevelIcons/InfiniteIconOnMap").transform.Find("BtnUp").localPosition = new Vector3(0, -2.5f, 0);
+		StoreJobTests.Prefab("Map/LevelDialogFrame").transform.Find("RankButton").localPosition = new Vector3(0, -150, 0);
+		ProgressJobTests.OpenMap();
+		foreach (string icon in new[] { "MoreGameIcon", "SocietyIcon", "InfiniteIconOnMap(Clone)" })
+			ProgressJobTests.TapWorld(GameObject.Find(icon + "/BtnUp").transform.position);
+		ProgressJobTests.TapUI(GameObject.Find("LevelDialogFrame(Clone)/RankButton/DialogButtonUp").transform.position);
 
 		string uid = PlayerGeneralLogic.GetUserID().ToString();
 		Assert.Equal(new[] { MapGeneralLogic_V4.MOREGAMES_VIEW, MapGeneralLogic_V4.SOCIETY_VIEW, MapGeneralLogic_V4.LEADERBOARD_VIEW },
@@ -129,27 +167,34 @@ public class PluginJobTests : IDisposable
 	[Fact]
 	public void OfferWallPointsBecomeHardCoinsOnce()
 	{
-		Start();
+		Start(GlobalVars.BUILD_FREE);
 		SPGeneralLogic.SetRestrictContentVersion(GlobalVars.GetGameVersionShort());
-		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
-		EngineHost.Step(5);
 		ImmobManager.Points = 30; DianruManager.Points = 20; DomobManager.Points = 5;
-		new FreeBankDialog(GameObject.Find("FreeBankDialog"));
-		EngineHost.Step(4);
+		// where the free bank dialog's prefab puts its buttons
+		Transform prefab = StoreJobTests.Prefab("Menus/Store/FreeBankDialog").transform;
+		prefab.Find("BuyButton").localPosition = new Vector3(0, -150, 0);
+		for (int i = 1; i <= 3; i++) prefab.Find("BoxButton" + i).localPosition = new Vector3(180 * i - 360, 0, 0);
+		// the free build's bank: its first frame is the free pack, whose dialog takes the walls' points
+		StoreJobTests.Tap(StoreJobTests.OpenStore().Find("BankTab/BankTabUp"));
+		Transform free = GameObject.Find("BankScroller/BankFrame(Clone)/BG").transform;
+		StoreJobTests.Tap(free);
+		EngineHost.Step(2);
 		Assert.Equal(55, BankGeneralLogic.GetFreeHardCoinNumber());
-		new FreeBankDialog(GameObject.Find("FreeBankDialog"));
-		EngineHost.Step(4);
+		EngineHost.Tap(new Vector2(480, 470));   // in the dialog, off its buttons: it closes
+		EngineHost.Step(3);
+		StoreJobTests.Tap(free);
+		EngineHost.Step(2);
 		Assert.Equal(55, BankGeneralLogic.GetFreeHardCoinNumber());
 
-		new BoxButton(GameObject.Find("Box").transform, GlobalVars.IMMOB_ID).OnActiveHandler();
-		new BoxButton(GameObject.Find("Box").transform, GlobalVars.DIANRU_ID).OnActiveHandler();
-		EngineHost.Step(3);
+		Transform dialog = GameObject.Find("FreeBankDialog(Clone)").transform;
+		StoreJobTests.Tap(dialog.Find("BoxButton" + GlobalVars.IMMOB_ID + "/DialogButtonUp"));
+		StoreJobTests.Tap(dialog.Find("BoxButton" + GlobalVars.DIANRU_ID + "/DialogButtonUp"));
 		Assert.Contains(MonoImmobPlugin.AdWall, ImmobManager.DisplayedViews);
 		Assert.True(DianruManager.WallShowing);
 
 		int hard = PlayerGeneralLogic.GetHardCoinNum();
-		new FreeBankButton(GameObject.Find("Buy").transform).OnActiveHandler();
-		new FreeBankButton(GameObject.Find("Buy").transform).OnActiveHandler();
+		StoreJobTests.Tap(dialog.Find("BuyButton/DialogButtonUp"));
+		StoreJobTests.Tap(dialog.Find("BuyButton/DialogButtonUp"));
 		Assert.Equal(hard + 55, PlayerGeneralLogic.GetHardCoinNum());
 		Assert.Equal(0, BankGeneralLogic.GetFreeHardCoinNumber());
 	}
@@ -212,16 +257,19 @@ public class PluginJobTests : IDisposable
 		Assert.Equal(RemoteNotificationType.None, NotificationServices.enabledRemoteNotificationTypes);
 		Assert.Single(NotificationServices.scheduledLocalNotifications);
 
+		// the bank tab of this build: its first pack's dialog, its buy button clear of the 91 button (as the prefab places it)
 		int hard = PlayerGeneralLogic.GetHardCoinNum();
-		BankBuyButton buy = new BankBuyButton(GameObject.Find("Buy").transform, 1);
-		buy.OnActiveHandler();
-		EngineHost.Step(2);
+		StoreJobTests.Prefab("Menus/Store/BankDialog").transform.Find("BuyButton").localPosition = new Vector3(130, -150, 0);
+		StoreJobTests.Tap(StoreJobTests.OpenStore().Find("BankTab/BankTabUp"));
+		StoreJobTests.Tap(GameObject.Find("BankScroller/BankFrame(Clone)/BG").transform);
+		Transform buy = GameObject.Find("BankDialog(Clone)/BuyButton/DialogButtonUp").transform;
+		StoreJobTests.Tap(buy);
 		Assert.Empty(Bonjour.PayRequests);
 		Assert.False(MonoThe91Plugin.LOGINING);
 
 		Bonjour.TestLogin();
-		buy.OnActiveHandler();
-		EngineHost.Step(3);
+		StoreJobTests.Tap(buy);
+		EngineHost.Step(2);
 		Assert.Single(Bonjour.PayRequests);
 		Assert.Equal(string.Empty, Game.Store.GetString("cooOrderSerialList"));
 
@@ -233,7 +281,6 @@ public class PluginJobTests : IDisposable
 		Assert.Equal(hard, PlayerGeneralLogic.GetHardCoinNum());
 
 		// the bank tab of this build shows the 91 button
-		StoreJobTests.Tap(StoreJobTests.OpenStore().Find("BankTab/BankTabUp"));
 		StoreJobTests.Tap(GameObject.Find("91Button").transform.Find("91ButtonUp"));
 		Assert.Contains("The91Plugin.kNdCPLeavePlatformNotification()", NativeCallbacks.Sent);
 	}
@@ -241,7 +288,7 @@ public class PluginJobTests : IDisposable
 	[Fact]
 	public void AlertButtonsReachTheCallbackTheGameSet()
 	{
-		Start();
+		Start(server: true);
 		int hard = PlayerGeneralLogic.GetHardCoinNum();
 		SPGeneralLogic.HandleSPSetup(SPGeneralLogic.REWARD_LAST_UID, PlayerGeneralLogic.GetUserID());
 		Assert.True(AlertDialogManager.PressButton(0));
@@ -250,8 +297,29 @@ public class PluginJobTests : IDisposable
 		Assert.True(SPGeneralLogic.IsFreeCoinTaken());
 		Assert.Null(GameObject.FindObjectOfType(typeof(MonoAlertDialogPlugin)));
 
+		// a friend: the title registers this player, another asks, and the request is accepted (as NetworkJobTests does)
+		EngineHost.LoadScene(SceneGeneralLogicData.INDEX_MENU);
+		StepUntil(() => PlayerGeneralLogic.GetUserID() != PlayerGeneralLogicData.NULL_USER_ID);
+		string other = Other(new RegisterWritePacket("other-device")).GetUID().ToString();
+		Other(new UpdateAvatarPacket("other-device", GeneralLogicManager.SerializeAvatar()), false);
+		Other(new AddFriendWritePacket("other-device", PlayerGeneralLogic.GetUserID()));
+		EngineHost.LoadScene(SceneGeneralLogicData.FRIEND_MENU);
+		EngineHost.Step(2);
+		MonoFriendTab tab = (MonoFriendTab)GameObject.Find("FriendTab").GetComponent(typeof(MonoFriendTab));
+		tab.StartCoroutine(FriendGeneralLogic.QueryNotificationList(FriendGeneralLogic.NOTI_LIST));
+		StepUntil(() => FriendGeneralLogic.GetNotificationListLength() == 1);
+		tab.StartCoroutine(FriendGeneralLogic.AnswerAddFriend(FriendGeneralLogic.GetNotificationList()[0].GetID().ToString(), true));
+		StepUntil(() => FriendGeneralLogic.GetFriendListChanged() == FriendGeneralLogic.HAS_NEW);
+
+		// the friends scene's list shows him; selected, he has a delete button (apart from the figure, as its prefab places it)
+		StoreJobTests.Prefab("Menus/Friend/DeleteFriendButton").transform.Find("DeleteFriendButtonUp").localPosition = new Vector3(300, -200, 0);
+		EngineHost.LoadScene(SceneGeneralLogicData.FRIEND_MENU);
+		StepUntil(() => FriendGeneralLogic.IsFriend(other) && !LoadingWheel.IsShow());
+		EngineHost.Step(2);
+		StoreJobTests.Tap(GameObject.Find("FriendFrame" + other + "/BG").transform);
+		StepUntil(() => GameObject.Find("DeleteFriendButton") != null && !LoadingWheel.IsShow());
 		// delete-friend confirmation: the cancel button (1) deletes nothing and closes the alert
-		new DeleteFriendButton(GameObject.Find("Del").transform, "7").OnActiveHandler();
+		StoreJobTests.Tap(GameObject.Find("DeleteFriendButton/DeleteFriendButtonUp").transform);
 		Assert.True(AlertDialogManager.PressButton(1));
 		EngineHost.Step(2);
 		Assert.Null(GameObject.FindObjectOfType(typeof(MonoAlertDialogPlugin)));
