@@ -23,6 +23,9 @@ public class PvPJobTests : IDisposable
 		MasterServer.port = GameServer.MasterServerPort;
 		MonoLobbyNetworkManager.GAME_SERVER_PORT = FreePort();
 		GeneralLogicManager.InitAll();
+		// its level-up was shown and its store tutorial passed (saved without a user id): the map's buttons take taps
+		PlayerGeneralLogic.UnSetJustLevelUp();
+		PlayerGeneralLogic.SetPassStoreTutorial();
 		PlayerGeneralLogic.SetUserID(MY_ID);
 		EngineHost.SetScreenSize(960, 640);
 		EngineHost.NamesWithoutPlaceholder.UnionWith(GAME_MADE);
@@ -130,8 +133,13 @@ public class PvPJobTests : IDisposable
 		EnterLobby();
 		Tap(GameObject.Find("MultiPlayerGameLobbyManager").transform.Find("CreateButton"));
 		Assert.Equal(SceneGeneralLogicData.MAP_MENU, Application.loadedLevelName);
-		// the map's button for level 2 (the map scene makes one per level)
-		new LevelButton_V4(GameObject.Find("LevelButton2"), Level2()).OnActiveHandler();
+		// where the scene and the prefab put the back, friends-only and next-stage buttons, clear of the level icons
+		GameObject.Find("LobbyToMapButton").transform.position = new Vector3(-380, 270, 0);
+		GameObject.Find("OnlyFriendButton").transform.position = new Vector3(380, 270, 0);
+		GameObject.Find("StageForwardButton(Clone)").transform.position = new Vector3(400, 0, 0);
+		EngineHost.Step(1);
+		// the button the map made for level 2, at the level's map point
+		Tap(GameObject.Find("Map_V4/Locations/" + Level2().GetLocation()).transform, false);
 		EngineHost.Step(10);
 	}
 
@@ -440,16 +448,12 @@ public class PvPJobTests : IDisposable
 	{
 		Game.Store.SetInt("EXP_Level", PvPGeneralLogic.PVP_UNLOCK_EXP_LEVEL - 1);
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
-		// the map's scene holds the button's script
-		MonoPvPButton mono = (MonoPvPButton)GameObject.Find("PvPButton").GetComponent(typeof(MonoPvPButton));
 		StepWithServer(3);
-		PvPButton button = mono.GetPvPButton();
-		button.OnActiveHandler();
-		StepWithServer(3);
+		Tap(GameObject.Find("PvPButton").transform);
 		Assert.Equal(SceneGeneralLogicData.MAP_MENU, Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("UnlockMapTutorial"));
 		Game.Store.SetInt("EXP_Level", PvPGeneralLogic.PVP_UNLOCK_EXP_LEVEL);
-		button.OnActiveHandler();
+		Tap(GameObject.Find("PvPButton").transform);
 		StepWithServer(3);
 		Assert.Equal(SceneGeneralLogicData.MULTI_PLAYER_GAME_LOBBY, Application.loadedLevelName);
 	}

@@ -1,6 +1,6 @@
 // The second player of the two-process PvP test: starts the game as the start does (examples/Host:
 // Program.Setup(), the entry scene, frames) with its own PlayerPrefs file and device id (environment),
-// then plays the joining side: the map's PvP button, the given host's room in the lobby, the room, the
+// then plays the joining side: the map's daily dialogs and PvP button, the given host's room in the lobby, the room, the
 // match to its end, the end dialog's continue back to the lobby, and the lobby's back button to the map.
 // Usage: PvPPlayer.exe <host's room name> <seconds allowed>, with the start's settings in the environment
 // (GAME_SERVER_PORT, PLAYERPREFS_FILE, DEVICE_UNIQUE_ID). Prints each step; exit 0 when done.
@@ -23,7 +23,18 @@ public static class PvPPlayer
 		StepUntil("the map", () => Application.loadedLevelName == SceneGeneralLogicData.MAP_MENU);
 		MonoPvPButton pvp = (MonoPvPButton)GameObject.Find("PvPButton").GetComponent(typeof(MonoPvPButton));
 		StepUntil("the PvP button", () => pvp.GetPvPButton() != null);
-		pvp.GetPvPButton().OnActiveHandler();
+		// the day's first visit: its award is taken (once the server's time is in) and its weapon offer
+		// closed by a touch beside the offer's button; then the PvP button
+		StepUntil("the lobby", () =>
+		{
+			if (GameObject.FindWithTag("DailyAwardDialog") != null)
+				Tap(GameObject.Find("DailyAwardDialog/OkButton/DialogButtonUp").transform, false);
+			else if (GameObject.FindWithTag("DailyBonusDialog") != null)
+				Tap(GameObject.Find("DailyBonusDialog").transform, false, 200, 150);
+			else
+				Tap(pvp.transform, true);
+			return Application.loadedLevelName == SceneGeneralLogicData.MULTI_PLAYER_GAME_LOBBY;
+		});
 		StepUntil("the room in the lobby", () => GameObject.Find(room) != null);
 		Tap(GameObject.Find(room).transform.Find("BG"), false);
 		StepUntil("the match", () => Application.loadedLevelName == SceneGeneralLogicData.GAME_LEVEL_SCENE && MonoBasicLevel.levelManager != null);
@@ -41,11 +52,11 @@ public static class PvPPlayer
 		return 0;
 	}
 
-	// A touch at the button's view (moved to a free spot of the screen first, unless a scroller places it).
-	static void Tap(Transform view, bool move)
+	// A touch at the button's view (moved to a free spot of the screen first, unless a scroller places it), or that far beside it.
+	static void Tap(Transform view, bool move, float dx = 0, float dy = 0)
 	{
 		if (move) view.position = new Vector3(300, -250, view.position.z);
-		EngineHost.Tap(new Vector2(480 + view.position.x, 320 + view.position.y));
+		EngineHost.Tap(new Vector2(480 + view.position.x + dx, 320 + view.position.y + dy));
 		Step(3);
 	}
 
