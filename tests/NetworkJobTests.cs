@@ -88,7 +88,32 @@ public class NetworkJobTests : IDisposable
 		EngineHost.LoadScene(SceneGeneralLogicData.FRIEND_MENU);
 		EngineHost.Step(2);
 		Idle();
-		return (MonoFriendTab)GameObject.Find("FriendTab").GetComponent(typeof(MonoFriendTab));
+		return PlaceFriends();
+	}
+
+	// the friends scene's tabs in their row and its map button in its corner, as the scene places them
+	static MonoFriendTab PlaceFriends()
+	{
+		Transform friends = GameObject.Find("FriendTab").transform;
+		string[] tabs = { "FriendListTab", "NotificationTab", "AddFriendTab" };
+		for (int i = 0; i < tabs.Length; i++)
+			friends.Find(tabs[i] + "/" + tabs[i] + "Up").position = new Vector3(180 + 120 * i, 250, 0);
+		GameObject.Find("FriendMapButton").transform.position = new Vector3(400, -250, 0);
+		return (MonoFriendTab)friends.GetComponent(typeof(MonoFriendTab));
+	}
+
+	static void TapTab(string tab)
+	{
+		StoreJobTests.Tap(GameObject.Find("FriendTab").transform.Find(tab + "/" + tab + "Up"));
+	}
+
+	// a field of the add-friend tab tapped where its touch box is (x as a fraction of the screen), typed into, done
+	static void TypeInto(float x, string text)
+	{
+		EngineHost.Tap(new Vector2(x * Screen.width, 0.65f * Screen.height));
+		EngineHost.Step(2);
+		TouchScreenKeyboard.HostType(text);
+		EngineHost.Step();
 	}
 
 	// until the sessions a scene started on its own are done
@@ -146,10 +171,7 @@ public class NetworkJobTests : IDisposable
 		Pump(() => Net.CanUse());
 		Assert.Equal("127.0.0.1", Net.GetServerAddress());
 		Assert.Equal(_port, Net.GetServerPort());
-		EngineHost.LoadScene(SceneGeneralLogicData.STORE_MENU);
-		EngineHost.Step(2);
-		MonoStoreTab store = (MonoStoreTab)GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab));
-		store.GetBankTab().TestConnectionToIAPServer();
+		StoreJobTests.Tap(StoreJobTests.OpenStore().Find("BankTab/BankTabUp"));   // the bank tab tests the connection
 		Pump(() => Net.GetCurrentSession() == null);
 		Assert.NotEqual(LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.IAP_VERIFICATION_UNAVAILABLE_TEXT_ID), Text("IAPStatusText"));
 		// the lobby's server list names the legacy network's servers
@@ -246,14 +268,18 @@ public class NetworkJobTests : IDisposable
 		Assert.Equal(FriendGeneralLogic.ADD_FRIEND_SUCCESS, ((AddFriendReadPacket)Other(new AddFriendWritePacket(OTHER, uid))).GetRetCode());
 
 		// the map's friend button: black list checked, level and figure pushed, then the friends scene
+		PlayerGeneralLogic.SetPassStoreTutorial();       // the store's tutorial holds the map's buttons till passed
+		StoreJobTests.Prefab("Menus/Friend/NotificationFrame").transform.Find("AgreeButtonUp").localPosition = new Vector3(250, 0, 0);   // apart from IgnoreButtonUp, as the prefab places it
 		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+		GameObject.Find("FriendButton").transform.position = new Vector3(400, -250, 0);   // in its corner, as the scene places it
 		EngineHost.Step(2);
 		Idle();
-		new FriendButton(GameObject.Find("FriendButton").transform).OnActiveHandler();
+		StoreJobTests.Tap(GameObject.Find("FriendButton").transform);
 		Pump(() => Application.loadedLevelName == SceneGeneralLogicData.FRIEND_MENU);
-		MonoFriendTab tab = OpenFriends();
+		Idle();
+		PlaceFriends();
 
-		tab.StartCoroutine(FriendGeneralLogic.QueryNotificationList(FriendGeneralLogic.NOTI_LIST));   // the requests tab
+		TapTab("NotificationTab");                         // the requests tab
 		Pump(() => FriendGeneralLogic.GetNotificationListLength() == 1);
 		NotificationItem request = FriendGeneralLogic.GetNotificationList()[0];
 		Assert.Equal("Rival", request.GetSender());
@@ -261,15 +287,18 @@ public class NetworkJobTests : IDisposable
 		Pump(() => UnityEngine.Object.FindObjectOfType(typeof(MonoNotificationScroller)) != null);
 		EngineHost.Step(1);
 		Assert.Equal(accept, Text("NotificationFrame" + request.GetID() + "/AgreeButtonText"));       // its frame, with accept and ignore
-		tab.StartCoroutine(FriendGeneralLogic.AnswerAddFriend(request.GetID().ToString(), true));       // accept
+		StoreJobTests.Tap(GameObject.Find("NotificationFrame" + request.GetID()).transform.Find("AgreeButtonUp"));   // accept
 		Pump(() => FriendGeneralLogic.GetFriendListChanged() == FriendGeneralLogic.HAS_NEW);
-		tab.StartCoroutine(FriendGeneralLogic.QueryNotificationList(FriendGeneralLogic.FRIEND_LIST));  // the list tab
-		Pump(() => FriendGeneralLogic.IsFriend(other));
+		TapTab("FriendListTab");                            // the list tab
+		Pump(() => FriendGeneralLogic.IsFriend(other) && GameObject.Find("FriendScroller") != null);
+		EngineHost.Step(1);
 
-		tab.StartCoroutine(FriendGeneralLogic.QueryPlayerMetaData(other));                              // his figure
-		Pump(() => FriendGeneralLogic.GetPlayerMetaData() != null);
+		StoreJobTests.Tap(GameObject.Find("FriendFrame" + other).transform.Find("BG"));              // his figure
+		Pump(() => GameObject.Find("DeleteFriendButton") != null);
+		Assert.NotNull(FriendGeneralLogic.GetPlayerMetaData());
 
-		tab.StartCoroutine(FriendGeneralLogic.DeleteFriend(other));
+		StoreJobTests.Tap(GameObject.Find("DeleteFriendButton").transform.Find("DeleteFriendButtonUp"));
+		AlertDialogManager.PressButton(0);               // confirm
 		Pump(() => !FriendGeneralLogic.IsFriend(other));
 	}
 
@@ -279,12 +308,13 @@ public class NetworkJobTests : IDisposable
 		BootRegistered();
 		int other = RegisterOther();
 		MonoFriendTab tab = OpenFriends();
-		tab.StartCoroutine(FriendGeneralLogic.GetHasInvite());             // the add-friend tab builds its panels first
-		Pump(() => GameObject.Find("AddFriendByID") != null);
-		tab.StartCoroutine(FriendGeneralLogic.AddFriend(other.ToString()));
+		TapTab("AddFriendTab");                           // it builds its panels first
+		Pump(() => !LoadingWheel.IsShow());
+		TypeInto(0.6f, other.ToString());                // the ID field
+		StoreJobTests.Tap(GameObject.Find("AddFriendByID").transform.Find("AddButton/AddButtonUp"));   // send
 		Pump(() => Text("AddFriendByID/InfoText") == LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SEND_SUCCESS_TEXT_ID));
 
-		tab.StartCoroutine(FriendGeneralLogic.AnswerAddFriend("999", true));
+		tab.StartCoroutine(FriendGeneralLogic.AnswerAddFriend("999", true));   // an id no frame shows: the server never listed it
 		Pump(() => AlertDialogManager.Alerts.Count > 0);
 		Assert.Equal(LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.ANSWER_FAIL_TEXT_ID), AlertDialogManager.Alerts[0].message);
 	}
@@ -293,11 +323,9 @@ public class NetworkJobTests : IDisposable
 	public void AddFriendTabFindsItsPanelsOnlyOnceItHasBuiltThem()
 	{
 		BootRegistered();
-		MonoFriendTab tab = OpenFriends();                // on the list tab; the add-friend tab's Core runs each frame too
+		OpenFriends();                                    // on the list tab; the add-friend tab's Core runs each frame too
 		Assert.Null(GameObject.Find("AddFriendByID"));
-		tab.transform.Find("AddFriendTab/AddFriendTabUp").position = new Vector3(300, 250, 0);   // apart from the other tabs
-		EngineHost.Tap(new Vector2(780, 570));           // the add-friend tab: the wheel shows until it has built its panels
-		EngineHost.Step(3);
+		TapTab("AddFriendTab");                           // the wheel shows until it has built its panels
 		Pump(() => !LoadingWheel.IsShow());
 		Assert.Single(Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(GameObject)), o => o.name == "AddFriendByID"));
 	}
@@ -310,7 +338,6 @@ public class NetworkJobTests : IDisposable
 		((GameObject)Resources.Load("Menus/Friend/ChangeNameButton")).transform.position = new Vector3(-200, -200, 0);   // clear of the tabs, as the prefab places it
 		((GameObject)Resources.Load("Menus/Friend/ChangeNameDialog")).transform.Find("CancelButton").position = new Vector3(0, -200, 0);   // apart from SubmitButton, as the prefab places it
 		OpenFriends();                                    // the list opens on the player's own profile
-		GameObject.Find("FriendMapButton").transform.position = new Vector3(-400, 250, 0);   // in its corner, as the scene places it
 		Tap(230, 90);                                     // the change-name button opens the dialog
 		Assert.True(FriendGeneralLogic._freazeButton);
 		Tap(480, 300);                                    // confirm with no name: the dialog closes without a server call
@@ -331,20 +358,23 @@ public class NetworkJobTests : IDisposable
 	{
 		BootRegistered();
 		int other = RegisterOther();
-		MonoFriendTab tab = OpenFriends();
-		tab.StartCoroutine(FriendGeneralLogic.GetHasInvite());             // the add-friend tab asks first
-		Pump(() => GameObject.Find("InviteFriend") != null);
+		Game.Store.SetInt("EXP_Level", FriendGeneralLogic.INVITE_UNLOCK_LEVEL);   // the code field opens from this level
+		OpenFriends();
+		TapTab("AddFriendTab");                           // it asks the server first
+		Pump(() => !LoadingWheel.IsShow());
 		Transform addButton = GameObject.Find("InviteFriend").transform.Find("AddButton");
 		Assert.NotEqual(Vector3.zero, addButton.localScale);
-		tab.StartCoroutine(FriendGeneralLogic.InviteFriend(ParseUID2EncodedID.parse_10_34(other, true)));
+		TypeInto(0.1f, ParseUID2EncodedID.parse_10_34(other, true));   // the code field
+		StoreJobTests.Tap(addButton.Find("AddButtonUp"));
 		Pump(() => addButton.localScale == Vector3.zero);
 
-		tab.StartCoroutine(FriendGeneralLogic.QueryNotificationList(FriendGeneralLogic.NOTI_LIST));
-		Pump(() => FriendGeneralLogic.GetNotificationListLength() == 1);
+		TapTab("NotificationTab");
+		Pump(() => FriendGeneralLogic.GetNotificationListLength() == 1 && !LoadingWheel.IsShow());
 		NotificationItem award = FriendGeneralLogic.GetNotificationList()[0];
 		Assert.Equal(QueryNotificationListReadPacket.FN_AWARD_INVITATION, award.GetNotificationType());
 		int coins = PlayerGeneralLogic.GetHardCoinNum();
-		tab.StartCoroutine(FriendGeneralLogic.AnswerInviteAward(award.GetID().ToString()));
+		EngineHost.Step(1);
+		StoreJobTests.Tap(GameObject.Find("NotificationFrame" + award.GetID()).transform.Find("AgreeButtonUp"));   // claim
 		Pump(() => PlayerGeneralLogic.GetHardCoinNum() == coins + award.GetInviteAward());
 		Assert.True(award.GetInviteAward() > 0);
 
