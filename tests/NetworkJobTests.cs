@@ -297,8 +297,14 @@ public class NetworkJobTests : IDisposable
 		Pump(() => GameObject.Find("DeleteFriendButton") != null);
 		Assert.NotNull(FriendGeneralLogic.GetPlayerMetaData());
 
+		// the delete button's alert: cancel (1) deletes nothing and closes it, confirm (0) deletes
 		StoreJobTests.Tap(GameObject.Find("DeleteFriendButton").transform.Find("DeleteFriendButtonUp"));
-		AlertDialogManager.PressButton(0);               // confirm
+		Assert.True(AlertDialogManager.PressButton(1));
+		EngineHost.Step(2);
+		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(MonoAlertDialogPlugin)));
+		Assert.True(FriendGeneralLogic.IsFriend(other));
+		StoreJobTests.Tap(GameObject.Find("DeleteFriendButton").transform.Find("DeleteFriendButtonUp"));
+		AlertDialogManager.PressButton(0);
 		Pump(() => !FriendGeneralLogic.IsFriend(other));
 	}
 

@@ -28,20 +28,6 @@ public class PluginJobTests : IDisposable
 		typeof(FriendGeneralLogic).GetField("networkMgr", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, MonoNetworkManager.GetInstance());
 	}
 
-	// another player's device: the game's own packets on a connection of its own
-	BaseNormalPacket Other(BaseNormalPacket request, bool reply = true)
-	{
-		using (System.Net.Sockets.TcpClient c = new System.Net.Sockets.TcpClient("127.0.0.1", _port))
-		{
-			NetworkOperation.SendPack(c.GetStream(), request);
-			if (!reply) { Thread.Sleep(50); return null; }
-			byte[] buf = new byte[NetworkConstants.MAX_PACKET_SIZE + 1];
-			int n = 0;
-			do n += c.GetStream().Read(buf, n, buf.Length - n); while (n < 4 || n < ProtocolHead.GetLen(buf));
-			return NetworkOperation.UnPack(buf);
-		}
-	}
-
 	public void Dispose()
 	{
 		GlobalVars.BUILD_BRANCH = GlobalVars.BUILD_APPSTORE;
@@ -288,40 +274,13 @@ public class PluginJobTests : IDisposable
 	[Fact]
 	public void AlertButtonsReachTheCallbackTheGameSet()
 	{
-		Start(server: true);
+		Start();
 		int hard = PlayerGeneralLogic.GetHardCoinNum();
 		SPGeneralLogic.HandleSPSetup(SPGeneralLogic.REWARD_LAST_UID, PlayerGeneralLogic.GetUserID());
 		Assert.True(AlertDialogManager.PressButton(0));
 		EngineHost.Step(2);
 		Assert.Equal(hard + SPGeneralLogic.FREE_COIN_NUM, PlayerGeneralLogic.GetHardCoinNum());
 		Assert.True(SPGeneralLogic.IsFreeCoinTaken());
-		Assert.Null(GameObject.FindObjectOfType(typeof(MonoAlertDialogPlugin)));
-
-		// a friend: the title registers this player, another asks, and the request is accepted (as NetworkJobTests does)
-		EngineHost.LoadScene(SceneGeneralLogicData.INDEX_MENU);
-		StepUntil(() => PlayerGeneralLogic.GetUserID() != PlayerGeneralLogicData.NULL_USER_ID);
-		string other = Other(new RegisterWritePacket("other-device")).GetUID().ToString();
-		Other(new UpdateAvatarPacket("other-device", GeneralLogicManager.SerializeAvatar()), false);
-		Other(new AddFriendWritePacket("other-device", PlayerGeneralLogic.GetUserID()));
-		EngineHost.LoadScene(SceneGeneralLogicData.FRIEND_MENU);
-		EngineHost.Step(2);
-		MonoFriendTab tab = (MonoFriendTab)GameObject.Find("FriendTab").GetComponent(typeof(MonoFriendTab));
-		tab.StartCoroutine(FriendGeneralLogic.QueryNotificationList(FriendGeneralLogic.NOTI_LIST));
-		StepUntil(() => FriendGeneralLogic.GetNotificationListLength() == 1);
-		tab.StartCoroutine(FriendGeneralLogic.AnswerAddFriend(FriendGeneralLogic.GetNotificationList()[0].GetID().ToString(), true));
-		StepUntil(() => FriendGeneralLogic.GetFriendListChanged() == FriendGeneralLogic.HAS_NEW);
-
-		// the friends scene's list shows him; selected, he has a delete button (apart from the figure, as its prefab places it)
-		StoreJobTests.Prefab("Menus/Friend/DeleteFriendButton").transform.Find("DeleteFriendButtonUp").localPosition = new Vector3(300, -200, 0);
-		EngineHost.LoadScene(SceneGeneralLogicData.FRIEND_MENU);
-		StepUntil(() => FriendGeneralLogic.IsFriend(other) && !LoadingWheel.IsShow());
-		EngineHost.Step(2);
-		StoreJobTests.Tap(GameObject.Find("FriendFrame" + other + "/BG").transform);
-		StepUntil(() => GameObject.Find("DeleteFriendButton") != null && !LoadingWheel.IsShow());
-		// delete-friend confirmation: the cancel button (1) deletes nothing and closes the alert
-		StoreJobTests.Tap(GameObject.Find("DeleteFriendButton/DeleteFriendButtonUp").transform);
-		Assert.True(AlertDialogManager.PressButton(1));
-		EngineHost.Step(2);
 		Assert.Null(GameObject.FindObjectOfType(typeof(MonoAlertDialogPlugin)));
 	}
 
