@@ -525,6 +525,16 @@ public class LevelJobTests
 		return null;
 	}
 
+	// the last stage's map is next, its last normal level won (this run's daily offer already shown)
+	internal static void LastNormalLevelWon()
+	{
+		Game.Store.SetInt("EXP_Level", LevelGeneralLogicData_V4.STAGE_UNLOCK_LEVEL[2]);
+		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM, LevelGeneralLogicData_V4.LEVEL_TYPE_A, 0);
+		LevelGeneralLogic_V4.SetLevelCompleted();
+		MapGeneralLogic_V4.SetInStage(2);
+		typeof(MonoTheMapV4).GetField("FIRST_TIME", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+	}
+
 	[Fact]
 	public void EndlessLevelGivesABuffOrAStoreBreakEachRoundAndItsEndPaysAndSavesTheHighScore()
 	{
@@ -537,12 +547,7 @@ public class LevelJobTests
 		PlayerGeneralLogic.SetPassToChallengeLevelTutorial();
 		PlayerGeneralLogic.UnSetJustLevelUp();
 		StoreJobTests.PlaceStoreButtons();
-		Game.Store.SetInt("EXP_Level", LevelGeneralLogicData_V4.STAGE_UNLOCK_LEVEL[2]);
-		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM, LevelGeneralLogicData_V4.LEVEL_TYPE_A, 0);
-		LevelGeneralLogic_V4.SetLevelCompleted();
-		MapGeneralLogic_V4.SetInStage(2);
-		// this run's daily offer was already shown
-		typeof(MonoTheMapV4).GetField("FIRST_TIME", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		LastNormalLevelWon();
 		ProgressJobTests.OpenMap();
 		// the newly opened level's icon grows in first; the stage's other icons are moved aside
 		EngineHost.Step(120);

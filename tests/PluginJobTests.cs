@@ -119,11 +119,7 @@ public class PluginJobTests : IDisposable
 		// the last stage's map once its last normal level is won: its endless level opens
 		PlayerGeneralLogic.SetPassStoreTutorial();
 		PlayerGeneralLogic.UnSetJustLevelUp();
-		Game.Store.SetInt("EXP_Level", LevelGeneralLogicData_V4.STAGE_UNLOCK_LEVEL[2]);
-		LevelGeneralLogic_V4.SetLevelIDAndTypeAndStamina(LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM, LevelGeneralLogicData_V4.LEVEL_TYPE_A, 0);
-		LevelGeneralLogic_V4.SetLevelCompleted();
-		MapGeneralLogic_V4.SetInStage(2);
-		typeof(MonoTheMapV4).GetField("FIRST_TIME", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		LevelJobTests.LastNormalLevelWon();
 		// where the icon prefabs put their buttons, apart from the stage's level icons, and the dialog its rank button
 		StoreJobTests.Prefab(LevelGeneralLogicData_V4.MORE_GAME_ICON_ON_MAP_RESOURCE_PATH).transform.Find("BtnUp").localPosition = new Vector3(-3, 0, 0);
 		StoreJobTests.Prefab(LevelGeneralLogicData_V4.SOCIETY_ICON_ON_MAP_RESOURCE_PATH).transform.Find("BtnUp").localPosition = new Vector3(3, 0, 0);
