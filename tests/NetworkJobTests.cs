@@ -360,6 +360,35 @@ public class NetworkJobTests : IDisposable
 	}
 
 	[Fact]
+	public void TextShareCarriesTheInviteCodeRetriesAfterAuthorisationAndAnswersOnceASuccess()
+	{
+		SinaWeibo.TestReset();
+		Boot();
+		OpenFriends();
+		TapTab("AddFriendTab");                           // it builds the invite-code panel
+		Pump(() => GameObject.Find("InviteFriend") != null && !LoadingWheel.IsShow());
+		Transform share = GameObject.Find("InviteCode").transform.Find("WeiboButton");
+		StoreJobTests.Tap(share, () => EngineHost.Step(2));
+		Assert.True(LoadingWheel.IsShow());
+		EngineHost.Step(2);
+		Assert.Single(SinaWeibo.SharedTexts);
+		Assert.Contains(FriendGeneralLogic.DOWNLOAD_WEBSITE, SinaWeibo.SharedTexts[0]);
+		Assert.Contains("邀请码" + FriendGeneralLogic.GetMyInvite(), SinaWeibo.SharedTexts[0]);
+		Assert.False(LoadingWheel.IsShow());
+		// the default answer: the service can't be reached; nothing is claimed
+		Assert.Empty(AlertDialogManager.Alerts);
+
+		// refused until authorised: authorised, then shared again, and the success alert once
+		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.AUTHORIZE_FAILTURE);
+		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.SUCCESS);
+		StoreJobTests.Tap(share, () => EngineHost.Step(6));
+		Assert.Equal(1, SinaWeibo.AuthorizeCount);
+		Assert.Equal(3, SinaWeibo.SharedTexts.Count);
+		Assert.Single(AlertDialogManager.Alerts);
+		Assert.False(LoadingWheel.IsShow());
+	}
+
+	[Fact]
 	public void InvitationCodeIsAcceptedOnceAndItsAwardClaimed()
 	{
 		BootRegistered();

@@ -5,46 +5,29 @@ using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class PluginJobTests : IDisposable
 {
-	int _port;
-
-	// server: the game's server at a stand-in of the test's own (stopped by Dispose)
-	void Start(int branch = 3, bool server = false)
+	static void Start(int branch = 3)
 	{
 		GlobalVars.BUILD_BRANCH = branch;
 		NotificationServices.HostReset();
 		SinaWeibo.TestReset(); Bonjour.TestReset(); AlertDialogManager.TestReset(); NativeCallbacks.Reset();
 		ImmobManager.TestReset(); DianruManager.TestReset(); DomobManager.TestReset(); WebviewManager.Shown.Clear();
-		Game.NewProcess();
-		if (server) NetworkConstants.SERVER_PORT = _port = GameServer.Start(0);
-		// a new process caches no user id, and its friend logic holds its own network manager
-		typeof(PlayerGeneralLogic).GetField("_UID_CACHE", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, PlayerGeneralLogicData.NULL_USER_ID);
-		GeneralLogicManager.InitAll();
-		typeof(FriendGeneralLogic).GetField("networkMgr", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, MonoNetworkManager.GetInstance());
+		Game.Launch();
 	}
 
 	public void Dispose()
 	{
 		GlobalVars.BUILD_BRANCH = GlobalVars.BUILD_APPSTORE;
 		GlobalVars.DEBUG_BUILD = false;
-		if (_port != 0) GameServer.Stop();
 	}
 
-	// steps until done, within a bound; until a session's thread has ended it (talking to the test's server) a frame waits for it
-	void StepUntil(Func<bool> done, int frames = 300)
+	static void StepUntil(Func<bool> done, int frames = 300)
 	{
-		for (int i = 0; i < frames && !done(); i++)
-		{
-			MonoNetworkManager net = (MonoNetworkManager)UnityEngine.Object.FindObjectOfType(typeof(MonoNetworkManager));
-			for (int w = 0; w < 500 && _port != 0 && net.GetCurrentSession() != null && net.GetCurrentSession().GetStatus() < NetworkConstants.STOPING_SESSION_STATUS; w++)
-				Thread.Sleep(2);
-			EngineHost.Step();
-		}
+		for (int i = 0; i < frames && !done(); i++) EngineHost.Step();
 		Assert.True(done());
 	}
 
@@ -78,37 +61,6 @@ public class PluginJobTests : IDisposable
 		Assert.Contains("ID是" + PlayerGeneralLogic.GetUserID(), SinaWeibo.SharedImages[0].Key);
 		StepUntil(() => Application.loadedLevelName == SceneGeneralLogicData.MAP_MENU);
 		Assert.False(FriendGeneralLogic.has_photo);
-	}
-
-	[Fact]
-	public void TextShareCarriesTheInviteCodeRetriesAfterAuthorisationAndAnswersOnceASuccess()
-	{
-		Start(server: true);
-		// the friends scene's add-friend tab (apart from the other tabs, as the scene places it) builds the invite-code panel
-		EngineHost.LoadScene(SceneGeneralLogicData.FRIEND_MENU);
-		GameObject.Find("FriendTab").transform.Find("AddFriendTab/AddFriendTabUp").position = new Vector3(300, 250, 0);
-		EngineHost.Step(2);
-		StoreJobTests.Tap(GameObject.Find("FriendTab").transform.Find("AddFriendTab/AddFriendTabUp"));
-		StepUntil(() => GameObject.Find("InviteFriend") != null && !LoadingWheel.IsShow());
-		Transform share = GameObject.Find("InviteCode").transform.Find("WeiboButton");
-		StoreJobTests.Tap(share, () => EngineHost.Step(2));
-		Assert.True(LoadingWheel.IsShow());
-		EngineHost.Step(2);
-		Assert.Single(SinaWeibo.SharedTexts);
-		Assert.Contains(FriendGeneralLogic.DOWNLOAD_WEBSITE, SinaWeibo.SharedTexts[0]);
-		Assert.Contains("邀请码" + FriendGeneralLogic.GetMyInvite(), SinaWeibo.SharedTexts[0]);
-		Assert.False(LoadingWheel.IsShow());
-		// the default answer: the service can't be reached; nothing is claimed
-		Assert.Empty(AlertDialogManager.Alerts);
-
-		// refused until authorised: authorised, then shared again, and the success alert once
-		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.AUTHORIZE_FAILTURE);
-		SinaWeibo.NextResults.Enqueue(UniShare.ReturnType.SUCCESS);
-		StoreJobTests.Tap(share, () => EngineHost.Step(6));
-		Assert.Equal(1, SinaWeibo.AuthorizeCount);
-		Assert.Equal(3, SinaWeibo.SharedTexts.Count);
-		Assert.Single(AlertDialogManager.Alerts);
-		Assert.False(LoadingWheel.IsShow());
 	}
 
 	[Fact]
