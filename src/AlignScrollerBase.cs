@@ -148,6 +148,7 @@ public class AlignScrollerBase
 					if(!_isMoving && _touchPointStartPosition != NULL_VECTOR2 &&
 						( Mathf.Abs(_touchPointCurrentPosition.x - _touchPointStartPosition.x) > MOVE_START_THRESHOLD)){
 							_isMoving = true;
+							_isScrolling = false;
 							_touchPointLastPosition = _touchPointCurrentPosition;
 					}
 					
@@ -166,6 +167,7 @@ public class AlignScrollerBase
 				//ドラッグしてたらやめる
 				if(_isMoving){
 					_isMoving = false;
+					_touchPointCurrentPosition = new Vector2(x,y);
 					HandleEndMove();
 				}
 				
