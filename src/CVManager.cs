@@ -412,10 +412,10 @@ public class CVManager {
 		for (int i = 0; i < _allSoundList.Count; ++i) {
 			for (int j = 0; j < _allSoundList[i].Count; ++j) {
 				// A paused source keeps its play position and a stopped or finished one is back at
-				// 0, so only the sources cut off by Pause are replayed. Each one goes through the
-				// same mute and mutex checks as a new sound.
-				if (_allSoundList[i][j].time != 0) {
-					PlaySoundByID(_allSoundList[i], j);
+				// 0, so only the sources cut off by Pause are replayed. _mutex still holds the
+				// remaining time of that line, so only the sound mute is checked here.
+				if (_allSoundList[i][j].time != 0 && !AudioGeneralLogic.IsSoundMute()) {
+					_allSoundList[i][j].Play();
 				}
 			}
 		}
