@@ -20,6 +20,9 @@ public class DataCollectManager
 
 	private static bool _sendSuccess;
 
+	private static int _sentNum;
+	private static int _sentLength;
+
 	public DataCollectManager()
 	{
 	}
@@ -89,7 +92,11 @@ public class DataCollectManager
 		}
 
 		if(networkMgr.CanUse())
+		{
+			_sentNum = waitNum;
+			_sentLength = intData.Length;
 			networkMgr.StartSession(new CommitUAESession(waitNum, byteData));
+		}
 
 		yield break;
 	}
@@ -119,8 +126,20 @@ public class DataCollectManager
 		//Handle cache
 		if(_sendSuccess)
 		{
-			LanraRaGameData.GetInstance().SetInt(EVENT_WAIT_NUM_KEY, 0);
-			LanraRaGameData.GetInstance().RemoveKey(EVENT_LOCAL_CACHE_KEY);
+			int waitNum = LanraRaGameData.GetInstance().GetInt(EVENT_WAIT_NUM_KEY);
+			int[] intData = PlayerPrefsX.GetIntArray(EVENT_LOCAL_CACHE_KEY);
+			if(waitNum <= _sentNum || intData.Length <= _sentLength)
+			{
+				LanraRaGameData.GetInstance().SetInt(EVENT_WAIT_NUM_KEY, 0);
+				LanraRaGameData.GetInstance().RemoveKey(EVENT_LOCAL_CACHE_KEY);
+			}
+			else
+			{
+				int[] restData = new int[intData.Length - _sentLength];
+				Array.Copy(intData, _sentLength, restData, 0, restData.Length);
+				PlayerPrefsX.SetIntArray(EVENT_LOCAL_CACHE_KEY, restData);
+				LanraRaGameData.GetInstance().SetInt(EVENT_WAIT_NUM_KEY, waitNum - _sentNum);
+			}
 			Save();
 		}
 		else
