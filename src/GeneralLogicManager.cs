@@ -227,14 +227,14 @@ public class GeneralLogicManager
 		
 		if(oldVer == 0)
 		{
-			// Version 0 data is first re-encrypted key by key under method 1. DeleteAll then
-			// clears the shared game data. Version 1 only gets the clear.
+			// Version 0 data is first re-encrypted key by key under method 1. It is then copied
+			// into the shared game data. Version 1 only gets the copy.
 			MigrationPlayerPrefsFrom0to1();
-			DeleteAll();
+			MigrationPlayerPrefsFrom1to2();
 		}
 		else if(oldVer == 1)
 		{
-			DeleteAll();
+			MigrationPlayerPrefsFrom1to2();
 		}
 		else
 		{

@@ -46,7 +46,7 @@ public class StartupTests
 	}
 
 	[Fact]
-	public void StoreWithoutVersionKeyIsReencryptedThenCleared()
+	public void StoreWithoutVersionKeyIsReencryptedThenMovedIntoTheGameData()
 	{
 		Game.NewProcess();
 		EncryptedPlayerPrefs.SetEncryptionMethod(0);
@@ -56,23 +56,25 @@ public class StartupTests
 		Game.Launch(keepPrefs: true);
 
 		Assert.Equal(GlobalVars.PLAYER_PREFS_VERSION, PlayerPrefs.GetInt(GeneralLogicManager.PLAYER_PREFS_VERSION_KEY));
-		EncryptedPlayerPrefs.SetEncryptionMethod(1);
-		Assert.Equal(7, EncryptedPlayerPrefs.GetInt("EXP_Level"));
+		Assert.Equal(7, PlayerGeneralLogic.GetEXPLevel());
 		Assert.NotEqual(99999, PlayerGeneralLogic.GetSoftCoinNum());
 	}
 
 	[Fact]
-	public void VersionOneStoreIsClearedAndAnUnknownVersionStopsStartUp()
+	public void VersionOneStoreIsMovedIntoTheGameDataAndAnUnknownVersionStopsStartUp()
 	{
 		Game.Launch();
 		int coins = PlayerGeneralLogic.GetSoftCoinNum();
 		PlayerGeneralLogic.IncreaseSoftCoinNum(500);
 		GeneralLogicManager.SaveAll();
 		PlayerPrefs.SetInt(GeneralLogicManager.PLAYER_PREFS_VERSION_KEY, 1);
+		EncryptedPlayerPrefs.SetEncryptionMethod(1);
 		EncryptedPlayerPrefs.SetInt("EXP_Level", 3);
+		EncryptedPlayerPrefs.SetInt("Soft_Coin_Num", coins + 7);
 		PlayerPrefs.Save();
 		Game.Launch(keepPrefs: true);
-		Assert.Equal(coins, PlayerGeneralLogic.GetSoftCoinNum());
+		Assert.Equal(coins + 7, PlayerGeneralLogic.GetSoftCoinNum());
+		Assert.Equal(3, PlayerGeneralLogic.GetEXPLevel());
 		Assert.Equal(GlobalVars.PLAYER_PREFS_VERSION, PlayerPrefs.GetInt(GeneralLogicManager.PLAYER_PREFS_VERSION_KEY));
 
 		PlayerPrefs.SetInt(GeneralLogicManager.PLAYER_PREFS_VERSION_KEY, 9);
