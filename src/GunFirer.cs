@@ -185,6 +185,9 @@ public class GunFirer {
 				coreFireType -= 1;
 			}
 		}
+		if (_coreFireTypeNum > 1){
+			_lastTimeCoreFireType = coreFireType;
+		}
 		// From here coreFireType is 1-based, hence the "- 1" on every index below.
 		coreFireType += 1;
 		
