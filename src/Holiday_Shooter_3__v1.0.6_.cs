@@ -85,7 +85,7 @@ public class NPC_80_Data
 		new Vector2(175.0f, 255.0f) / 256.0f};
 	public static int NPC_FLAP_FACE_ID = 10; // 面板的ID
 	public static float[] NPC_FLAP_FACE_SEQUENCE_TIME = new float[]{0.0f, 0.1f};
-	public static int[] NPC_FLAP_FACE_SEQUENCE_ID = new int[1];
+	public static int[] NPC_FLAP_FACE_SEQUENCE_ID = new int[]{0, 1};
 
 	public static float NPC_HIT_FACE_TIME = 1.0f; // NPC脸部状态的改变间隔
 	public static Vector2[] NPC_HIT_FACE_UV_LIST = new Vector2[]{new Vector2(1.0f, 86.0f) / 256.0f,
@@ -196,7 +196,7 @@ public class PlayerData
 	public static Vector2[] PLAYER_FLAP1_FACE_UV_LIST = new Vector2[8]; // UV数据
 	public static int PLAYER_FLAP1_FACE_ID = 29; // 面板的ID
 	public static float[] PLAYER_FLAP1_FACE_SEQUENCE_TIME = new float[]{0.0f, 0.1f};
-	public static int[] PLAYER_FLAP1_FACE_SEQUENCE_ID = new int[1];
+	public static int[] PLAYER_FLAP1_FACE_SEQUENCE_ID = new int[]{0, 1};
 
 	public static float PLAYER_FLAP2_FACE_TIME = 1.125f; // 玩家脸部状态的改变间隔
 	public static Vector2[] PLAYER_FLAP2_FACE_UV_LIST = new Vector2[20]; // UV数据
