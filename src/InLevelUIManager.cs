@@ -972,6 +972,7 @@ public class InLevelUIManager
 	public virtual void  SetTutorialDisplay(int textID)
 	{
 		// Any earlier pop-up is torn down first, so only one tutorial text exists at a time.
+		if (this._isChallengeDisplay) { this._displayRoundTimeLeft = -1; this.UpdateDisplayChallenge(); }
 		if (this._dialogBG != null) this.UnSetTutorialDisplay();
 		 
 		this._dialogBG = ((GameObject) UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("InLevelUI/Tutorial/TutorialBG"))).transform;
@@ -1001,15 +1002,18 @@ public class InLevelUIManager
 
 	public virtual void  UnSetTutorialDisplay()
 	{
+		if (this._displayTutorialText == null) return;
 		UnityEngine.Object.Destroy(this._dialogBG.gameObject);
 		UnityEngine.Object.Destroy(this._displayTutorialText.gameObject);
 		this._displayTutorialText = null;
+		this._dialogBG = null;
 	}
 
 	//-------------------------------------
 
 	private void  SetDisplayCommon()
 	{
+		if (this._displayTutorialText != null) this.UnSetTutorialDisplay();
 		this._isChallengeDisplay = true;
 		// This uses the same _dialogBG field as the tutorial pop-ups.
 		this._dialogBG = ((GameObject) UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("InLevelUI/ChallengeLevelUIBG"))).transform;
@@ -1147,7 +1151,7 @@ public class InLevelUIManager
 	{
 		// The countdown runs until it goes negative. At that point all banner objects are
 		// destroyed and the fields cleared, and Core stops calling this method because _dialogBG
-		// becomes null.
+		// becomes null and the banner is no longer marked active.
 		if (this._displayRoundTimeLeft >= 0)
 		{
 			this._displayRoundTimeLeft -= Time.deltaTime;
@@ -1182,6 +1186,7 @@ public class InLevelUIManager
 			this._challengeDisplayText2FadeFlasher = null;
 			this._challengeDisplayText1 = null;
 			this._challengeDisplayText2 = null;
+			this._isChallengeDisplay = false;
 		}
 	}
 

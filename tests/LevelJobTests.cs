@@ -396,6 +396,32 @@ public class LevelJobTests
 		Assert.Equal(coins + paid, PlayerGeneralLogic.GetSoftCoinNum());
 	}
 
+	[Fact]
+	public void AnAmmoHintAfterARoundBannerStaysAndOneOverABannerEndsIt()
+	{
+		StartLevel(LevelGeneralLogicData_V4.CHALLENGE_LEVEL_INDEX[0]);
+		InLevelUIManager ui = Level.GetInLevelUIManager();
+		string log = Logged(() =>
+		{
+			// round 1's three-second banner comes and goes, then the player runs low on ammo
+			PlayUntil(() => Field<bool>(ui, "_isChallengeDisplay"), 600);
+			EngineHost.RunSeconds(4);
+			ui.ShowAmmoHint();
+			EngineHost.Step(3);
+			Assert.NotNull(Field<TextMesh>(ui, "_displayTutorialText"));
+
+			// the next round's banner replaces the hint, and a hint over the banner ends it
+			ui.SetDisplayRound(2, 3);
+			Transform banner = Field<Transform>(ui, "_dialogBG");
+			ui.ShowAmmoHint();
+			EngineHost.Step(1);
+			Assert.True(banner == null);
+			Assert.False(Field<bool>(ui, "_isChallengeDisplay"));
+			EngineHost.RunSeconds(5);
+		});
+		Assert.DoesNotContain("Exception", log);
+	}
+
 	static void BuyAndEquipPassive(int possiveID, int slot)
 	{
 		PlayerGeneralLogic.IncreaseSoftCoinNum(1000000);
