@@ -51,9 +51,8 @@ public class IntCardStack
 	{
 		for(int i = _cList.Length - 1; i > 0; --i)
 		{
-			// The int Range excludes its upper bound, so slot i always swaps with a strictly lower
-			// index.
-			int j = Random.Range(0, i);
+			// The int Range excludes its upper bound, so i + 1 lets slot i also swap with itself.
+			int j = Random.Range(0, i + 1);
 			int tmp = _cList[i];
 			_cList[i] = _cList[j];
 			_cList[j] = tmp;
