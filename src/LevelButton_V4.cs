@@ -330,9 +330,9 @@ public class LevelButton_V4 : SimpleRectButtonBase
 	
 	public virtual void ShowTutorial()
 	{
-		// For a new level the arrow waits for the grow animation, through the callback
-		// UpdateEffect calls when it finishes.
-		if(_levelMeta.IsNew())
+		// For a new level still animating, the arrow waits for the grow animation, through the
+		// callback UpdateEffect calls when it finishes.
+		if(_levelMeta.IsNew() && (_aniWaitTimeLeft > 0 || _aniTimeLeft > 0))
 		{
 			_animationCallBack = new CallableAdapter(args => ToShowTutorial());
 		}
