@@ -443,6 +443,7 @@ public class MonoLobbyNetworkManager : MonoBehaviour {
 		if(result != NetworkConnectionError.NoError){
 			Network.Disconnect();
 			Debug.Log(result);
+			LoadingWheel.Hide();
 			callback.Call(new object[]{false});
 			yield break;
 		}
