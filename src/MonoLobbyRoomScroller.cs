@@ -288,6 +288,7 @@
       }
 
       UpdateHostData(hostDataList, true);
+      UpdateHostData(unjoinableHostDataList, false);
     }
 
     #region QuickJoin

@@ -267,7 +267,7 @@ public class PvPJobTests : IDisposable
 	}
 
 	[Fact]
-	public void FullRoomsAndRoomsAboveThePlayersLevelAreLeftOutAndQuickJoinTakesTheOpenOne()
+	public void FullRoomsAreLeftOutRoomsAboveThePlayersLevelAreListedAndQuickJoinTakesTheOpenOne()
 	{
 		var got = new List<NetworkPeerEvent>();
 		LevelMetaData_V4 locked = MapGeneralLogic_V4.GetNormalLevelList()[9];
@@ -278,7 +278,7 @@ public class PvPJobTests : IDisposable
 		Until(() => joiner.isClient);
 		NetworkPeer open = Host("777", StageOfLevel2(false), got);
 		EnterLobby();
-		Assert.Null(GameObject.Find("RoomFrame888"));
+		Assert.NotNull(GameObject.Find("RoomFrame888"));
 		Assert.Null(GameObject.Find("RoomFrame999"));
 		Tap(GameObject.Find("MultiPlayerGameLobbyManager").transform.Find("QuickJoinButton"));
 		EngineHost.Step(60);
