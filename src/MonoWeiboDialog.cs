@@ -60,15 +60,16 @@ public class MonoWeiboDialog : MonoBehaviour
 
         // Aspect ratio of the loaded photo. The resized copy keeps it at PHOTO_HEIGHT pixels high;
         // a 1136 by 640 image gives a ratio of 1.775.
-        float ratio = www.texture.width*1.0f/www.texture.height;
+        Texture2D photo = www.texture;
+        float ratio = photo.width*1.0f/photo.height;
 
-        Texture2D resizeTexture   =  ScaleTexture(www.texture, (int)(ratio*FriendGeneralLogic.PHOTO_HEIGHT),FriendGeneralLogic.PHOTO_HEIGHT);
+        Texture2D resizeTexture   =  ScaleTexture(photo, (int)(ratio*FriendGeneralLogic.PHOTO_HEIGHT),FriendGeneralLogic.PHOTO_HEIGHT);
         // The PNG overwrites the file it was read from.
         byte[] byt = resizeTexture.EncodeToPNG();
         System.IO.File.WriteAllBytes(FriendGeneralLogic.PIC_PATH_IOS, byt);
 
         GameObject.Find("SnapShootPhoto").AddComponent("MeshFilter");
-        GameObject.Find("SnapShootPhoto").renderer.material.mainTexture = www.texture;
+        GameObject.Find("SnapShootPhoto").renderer.material.mainTexture = photo;
         Mesh mesh = ((MeshFilter)(GameObject.Find("SnapShootPhoto").GetComponent(typeof(MeshFilter)))).mesh;
 
         // The quad is 390 high and its width follows the ratio, so a ratio of 1.5 gives 585 by
