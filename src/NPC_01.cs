@@ -142,9 +142,14 @@ public partial class NPC_01: BaseNPC{
 			// No death animation or face is played while frozen by a weapon.
 			if(_isFreezingByWeapon == false)
 			{
+							String dieAni = DIE_ANI;
 							if(_notDieDramatically)
-								DIE_ANI = "NPC_01Die_2";
-							_npcAnimation.Play(DIE_ANI);
+							{
+								dieAni = "NPC_01Die_2";
+								_npcAnimation[dieAni].speed = _npcAnimation[DIE_ANI].speed;
+								_npcAnimation[dieAni].wrapMode = WrapMode.ClampForever;
+							}
+							_npcAnimation.Play(dieAni);
 							_faceMgr.PlayFace(CharacterFaceData.NPC_DIE_FACE_ID);
 			}
 		}
