@@ -93,8 +93,9 @@ public class NPC_30_Data
 		0f,
     0.1f
 	};
-	public static int [] NPC_FLAP_FACE_SEQUENCE_ID = new int [1] {
-		0
+	public static int [] NPC_FLAP_FACE_SEQUENCE_ID = new int [2] {
+		0,
+    1
   };
 	public static float NPC_HIT_FACE_TIME = 1f;
 	/// <summary>
