@@ -455,7 +455,12 @@ public partial class NPC_40 : BaseNPC
 		// Remote hits skip the shield check. Re-freezing with the remaining time rebuilds the ice
 		// shape if the shield stage changed.
 		if (_HP.IsEmpty() || attackValue == 0)	return;
-		if (_isFreezingByWeapon)	DoSetFreezingbyWeapon(_freezingByWeaponTimeLeft);
+		if (_isFreezingByWeapon)
+		{
+			float freezeLeft = _freezingByWeaponTimeLeft;
+			DoSetFreezingbyWeapon(freezeLeft);
+			_freezingByWeaponTimeLeft = freezeLeft;
+		}
 		_HP.DecreaseValueSafe(attackValue);
 		if (_HP.IsEmpty())	HandleHitToDie(attackFaceLeft, attackerPlayer.IsLocal());
 	}
