@@ -164,7 +164,7 @@ public class NPC_70_Data
 	public static float[] 		NPC_FLAP_FACE_SEQUENCE_TIME			= new float[2] { 0f, 0.1f };
 	
 	[System.NonSerialized]
-	public static int[] 		NPC_FLAP_FACE_SEQUENCE_ID			= new int[1];	// 0, 1
+	public static int[] 		NPC_FLAP_FACE_SEQUENCE_ID			= new int[2] { 0, 1 };	// 0, 1
 	
 	[System.NonSerialized]
 	public static float 		NPC_HIT_FACE_TIME					= 1f;	
