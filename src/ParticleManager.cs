@@ -424,7 +424,8 @@ public class ParticleManager
 			particle = this._repositories [ParticleData.TESLA_EXPLODE_TYPE].GetParticleEntity ();
 			TeslaExplodeEffectParticle bloodPrefab = particle as TeslaExplodeEffectParticle;
 			realActivePos = new Vector3 (activePos.x, activePos.y, activePos.z - 10);
-			((BasePreAnimatedParticle)bloodPrefab).SetActive (realActivePos, true);
+			if (bloodPrefab != null)
+				((BasePreAnimatedParticle)bloodPrefab).SetActive (realActivePos, true);
 		}
 	}
 	
@@ -444,7 +445,8 @@ public class ParticleManager
 			particle = this._repositories [ParticleData.DUMMY_EXPLODE_TYPE].GetParticleEntity ();
 			DummyExplodeEffectParticle bloodPrefab = particle as DummyExplodeEffectParticle;
 			realActivePos = new Vector3 (activePos.x, activePos.y, activePos.z - 10);
-			((BasePreAnimatedParticle)bloodPrefab).SetActive (realActivePos, true);
+			if (bloodPrefab != null)
+				((BasePreAnimatedParticle)bloodPrefab).SetActive (realActivePos, true);
 		}
 	}
 	

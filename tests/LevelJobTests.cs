@@ -323,6 +323,17 @@ public class LevelJobTests
 		Assert.IsType<PlayerWithPistol_C>(Field<object>(Level.GetPlayer(), "_currentWeaponState"));
 	}
 
+	[Fact]
+	public void AFourthBlastWhileItsEffectPoolIsFullStillGoesOff()
+	{
+		StartLevel(2);
+		ParticleManager particles = Level.GetParticleManager();
+		// the tesla and the dummy blast effects have three each, the flash under them four
+		for (int i = 0; i < 4; i++) particles.ActTeslaExplode(Vector3.zero);
+		EngineHost.Step(90);
+		for (int i = 0; i < 4; i++) particles.ActThrow_1_Explode(Vector3.zero);
+	}
+
 	// the revive prompt, once it has slid up and holds still for a tap
 	static MonoSaveMeButton HeldSaveMe()
 	{
