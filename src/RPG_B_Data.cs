@@ -7,7 +7,7 @@ using UnityEngine;
 public class RPG_B_Data {
 	
 	[System.NonSerialized] public static int TOTAL_GRADE_NUM = 3;
-	[System.NonSerialized] public static int[] ATTACK = new int[]{1200, 233, 266, 300};
+	[System.NonSerialized] public static int[] ATTACK = new int[]{200, 233, 266, 300};
 	[System.NonSerialized] public static int[] ATTACK_MIN = new int[]{100, 126, 133, 150};
 	[System.NonSerialized] public static int[] MAX_AMMO = new int[]{10, 12, 14, 16};
 	[System.NonSerialized] public static float[] CD = new float[]{0.83f, 0.83f, 0.83f, 0.83f};
