@@ -11,6 +11,9 @@ public class SaveMeButton : SimpleRectButtonBase
 	[NonSerialized]
 	private static int _HEIGHT = 250;
 
+	[NonSerialized]
+	private bool _buffLifeUsed = false;
+
 	public SaveMeButton(Transform buttonView) : 
 			base(buttonView.Find("ButtonUp"), buttonView.Find("ButtonDown"), _WIDTH, _HEIGHT)
 	{
@@ -18,7 +21,8 @@ public class SaveMeButton : SimpleRectButtonBase
 		buttonView.Find("SaveMeText").renderer.material.SetColor("_Color", CommonMenuUIData.BLACK_COLOR_1);
 		// Shows "free" when TryUseBuffLife returns true or free revives are left. The label moves
 		// to x 34 and the coin icon is hidden.
-		if (MonoBasicLevel.levelManager.GetPlayer().TryUseBuffLife() || PossiveGeneralLogic.GetReviveFreeTimeLeft() > 0)
+		_buffLifeUsed = MonoBasicLevel.levelManager.GetPlayer().TryUseBuffLife();
+		if (_buffLifeUsed || PossiveGeneralLogic.GetReviveFreeTimeLeft() > 0)
 		{
 			CommonMenuUIData.SetupSpeedTextDirectly(buttonView.Find("PriceText"), LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.FREE_TEXT_ID));
 			int tmpxPos = 34;
@@ -49,7 +53,12 @@ public class SaveMeButton : SimpleRectButtonBase
 	/// </summary>
 	public override void OnActiveHandler()
 	{
-		if (PossiveGeneralLogic.GetReviveFreeTimeLeft() > 0)
+		if (_buffLifeUsed)
+		{
+			_buffLifeUsed = false;
+			MonoBasicLevel.levelManager.GetPlayer().PlayRevive(true);
+		}
+		else if (PossiveGeneralLogic.GetReviveFreeTimeLeft() > 0)
 		{
 			// The free counter drops before the zero-cost purchase and is not restored if that
 			// purchase fails.

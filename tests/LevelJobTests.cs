@@ -343,6 +343,20 @@ public class LevelJobTests
 	}
 
 	[Fact]
+	public void ARevivePaidWithAnEndlessBuffLifeCostsNoHardCoins()
+	{
+		StartLevel(4);
+		while (PossiveGeneralLogic.GetReviveFreeTimeLeft() > 0) PossiveGeneralLogic.DecreaseReviveFreeTimeLeft();
+		Level.GetPlayer().AddInfiniteBuff(InfiniteBuffMeta.LIFE_BUFF_TYPE, 1);
+		int coins = PlayerGeneralLogic.GetHardCoinNum();
+		Tap(ButtonUp(Field<object>(HeldSaveMe(), "_saveMeButton")));
+		EngineHost.Step(20);
+		Assert.Equal(coins, PlayerGeneralLogic.GetHardCoinNum());
+		Assert.False(Level.GetPlayer().IsDied());
+		Assert.True(Level.IsRun());
+	}
+
+	[Fact]
 	public void ReviveSpendsHardCoinsAndTheTopUpIsClosedOnThisBuild()
 	{
 		StartLevel(4);
