@@ -95,6 +95,7 @@ public class SimpleJoyStickBase : SimpleCircleButtonBase
                     // no handler.
                     SetGraphicUp();
                     _fingerId = -1;
+                    _isDown = false;
                 }
             }
         }
