@@ -139,6 +139,8 @@ public partial class NPC_10 : BaseNPC
 		//这两个不要轻易修改
 		_npcAnimation[DIE_ANI].speed = 1.2f;
 		_npcAnimation[DIE_ANI].wrapMode = WrapMode.ClampForever;
+		_npcAnimation["NPC_10Die_2"].speed = 1.2f;
+		_npcAnimation["NPC_10Die_2"].wrapMode = WrapMode.ClampForever;
 		_npcAnimation[AFTER_LONG_RANGE_ATTACK_ANI].layer = 3;
 		_npcAnimation[AFTER_LONG_RANGE_ATTACK_ANI].blendMode = AnimationBlendMode.Additive;
 		_npcAnimation[AFTER_LONG_RANGE_ATTACK_ANI].weight = 1.0f;

@@ -124,6 +124,8 @@ public partial class NPC_30 : BaseNPC
         _npcAnimation[DIE_ANI].speed = 1.2f;
         // ClampForever holds the last frame after death and after birth.
         _npcAnimation[DIE_ANI].wrapMode = WrapMode.ClampForever;
+        _npcAnimation["NPC_30Die_2"].speed = 1.2f;
+        _npcAnimation["NPC_30Die_2"].wrapMode = WrapMode.ClampForever;
         _npcAnimation[BORN_ANI].wrapMode = WrapMode.ClampForever;
     }
 

@@ -99,6 +99,8 @@ public partial class NPC_40 : BaseNPC
 		_npcAnimation[HIT_ANI].speed = 1;
 		_npcAnimation[DIE_ANI].speed = 1.2f;
 		_npcAnimation[DIE_ANI].wrapMode = WrapMode.ClampForever;
+		_npcAnimation["NPC_40Die_2"].speed = 1.2f;
+		_npcAnimation["NPC_40Die_2"].wrapMode = WrapMode.ClampForever;
 		_npcAnimation[BORN_ANI].wrapMode = WrapMode.ClampForever;
 	}
 	

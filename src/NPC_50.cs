@@ -82,6 +82,8 @@ public partial class NPC_50 : BaseNPC
 		_npcAnimation[DIE_ANI].speed = 1.2f;
 		// ClampForever holds the last frame, so born and die poses stay until the state changes.
 		_npcAnimation[DIE_ANI].wrapMode = WrapMode.ClampForever;
+		_npcAnimation["NPC_50Die_2"].speed = 1.2f;
+		_npcAnimation["NPC_50Die_2"].wrapMode = WrapMode.ClampForever;
 		_npcAnimation[BORN_ANI].wrapMode = WrapMode.ClampForever;
 	}
 	

@@ -84,6 +84,8 @@ public partial class NPC_80 : BaseNPC
 		// ClampForever holds the last frame, so a dying or newly born NPC keeps its final pose
 		// until another clip replaces it.
 		_npcAnimation[DIE_ANI].wrapMode = WrapMode.ClampForever;
+		_npcAnimation["NPC_80Die_2"].speed = 1.2f;
+		_npcAnimation["NPC_80Die_2"].wrapMode = WrapMode.ClampForever;
 		_npcAnimation[BORN_ANI].wrapMode = WrapMode.ClampForever;
 	}
 	protected virtual void Init(bool skipBorn)
