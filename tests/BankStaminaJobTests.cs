@@ -1,4 +1,4 @@
-// Issue 4 jobs 4 and 5: the bank (StoreKit products, unpaid purchases, the server's receipt check)
+// The bank (StoreKit products, unpaid purchases, the server's receipt check)
 // from the store scene, and stamina (spent, refilled with hard coins, regained, refunded) from the map.
 using System;
 using System.Reflection;
@@ -68,7 +68,7 @@ public class BankStaminaJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job4_BankListsStoreKitProductsAPurchaseStaysUnpaidAndThePaidReceiptIsRefusedByTheServer()
+	public void BankListsStoreKitProductsAPurchaseStaysUnpaidAndThePaidReceiptIsRefusedByTheServer()
 	{
 		BootBank();
 		int hard = PlayerGeneralLogic.GetHardCoinNum();
@@ -152,7 +152,7 @@ public class BankStaminaJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job5_TheStaminaButtonOpensTheRefillWhichTakesHardCoinsAndPassesTheStaminaHint()
+	public void TheStaminaButtonOpensTheRefillWhichTakesHardCoinsAndPassesTheStaminaHint()
 	{
 		Player(2, 1);
 		Game.Store.SetInt("Hard_Coin_Num", 20);

@@ -1,4 +1,4 @@
-// Issue 6: a level plays on the stand-in engine, from the level scene to the result. A small player
+// A level plays on the stand-in engine, from the level scene to the result. A small player
 // feeds the move stick and the fire button as touches, at their places on the screen.
 using System;
 using System.Collections.Generic;

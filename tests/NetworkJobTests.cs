@@ -1,4 +1,4 @@
-// Issue 5: the game's network jobs against the game-server stand-in (stubs/GameServer), started by
+// The game's network jobs against the game-server stand-in (stubs/GameServer), started by
 // each test on a free loopback port; then the packet layouts and the error paths.
 using System;
 using System.Net;

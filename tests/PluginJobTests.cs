@@ -1,4 +1,4 @@
-// Issue 8: sharing, web pages, offer walls, notifications, the 91 build, alerts and the debug tools,
+// Sharing, web pages, offer walls, notifications, the 91 build, alerts and the debug tools,
 // each from the game's own button or script to its plug-in stand-in and back.
 using System;
 using System.IO;

@@ -1,5 +1,5 @@
-// Issue 4, jobs 6 to 12 (map and levels, achievements, daily rewards, level-up, settings, texts,
-// tutorials), each run from its screen on the stand-in engine; then the rules they rest on.
+// The map and levels, achievements, daily rewards, level-up, settings, texts and
+// tutorials, each run from its screen on the stand-in engine; then the rules they rest on.
 using System;
 using System.IO;
 using System.Collections.Generic;
@@ -108,7 +108,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job6_ChoosingALevelSpendsStaminaStoresTheLevelAndLoadsTheLoadingScene()
+	public void ChoosingALevelSpendsStaminaStoresTheLevelAndLoadsTheLoadingScene()
 	{
 		Launch();
 		PlayerGeneralLogic.SetPassStoreTutorial();
@@ -174,7 +174,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job7_AnAchievementTriggersOncePopsUpIsSavedAndListed()
+	public void AnAchievementTriggersOncePopsUpIsSavedAndListed()
 	{
 		Player(4);
 		Game.Store.SetInt("AchieveState_" + AchivementGeneralLogicData.CHAR_LEVEL_A, 4);
@@ -199,7 +199,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job8_TheDailyAwardIsTakenOnceADay()
+	public void TheDailyAwardIsTakenOnceADay()
 	{
 		Player(2);
 		// what the server-time session leaves: the time, and its success
@@ -221,7 +221,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job8_TheDailyWeaponOfferShowsOncePerRunAndLeadsToTheStore()
+	public void TheDailyWeaponOfferShowsOncePerRunAndLeadsToTheStore()
 	{
 		Player(5);
 		OpenMap();
@@ -263,7 +263,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job9_ExperiencePastTheBoundRaisesTheLevelAndTheMapRefillsStamina()
+	public void ExperiencePastTheBoundRaisesTheLevelAndTheMapRefillsStamina()
 	{
 		Player(1);
 		Assert.True(PlayerGeneralLogic.IncreaseEXP(PlayerGeneralLogicData.EXP_FOR_EACH_LEVEL[1] + 1));
@@ -301,7 +301,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job10_EachSettingIsSavedAndAppliedToTheSound()
+	public void EachSettingIsSavedAndAppliedToTheSound()
 	{
 		Player(2);
 		OpenMap();
@@ -330,7 +330,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job11_TheLevelDialogShowsTheTitleTheTextFileHoldsForItsID()
+	public void TheLevelDialogShowsTheTitleTheTextFileHoldsForItsID()
 	{
 		Player(1);
 		OpenMap();
@@ -340,7 +340,7 @@ public class ProgressJobTests : IDisposable
 	}
 
 	[Fact]
-	public void Job12_TheMapHintsFreezeUntilTheStoreStepsArePassedAndEachFlagIsSavedOnce()
+	public void TheMapHintsFreezeUntilTheStoreStepsArePassedAndEachFlagIsSavedOnce()
 	{
 		Launch();
 		PlayerGeneralLogic.UnSetJustLevelUp();

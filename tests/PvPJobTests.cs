@@ -1,4 +1,4 @@
-// Jobs 39-44: the PvP lobby, rooms and match on the stand-in's legacy networking (loopback TCP, the
+// The PvP lobby, rooms and match on the stand-in's legacy networking (loopback TCP, the
 // master server kept by the server stand-in). The game's scenes run for one peer (NetworkPeer.Current);
 // most tests play the other player as a second NetworkPeer whose Receiver collects what the game sends
 // it, and answer as that peer; one plays it as a second process (tests/PvPPlayer).
@@ -127,7 +127,7 @@ public class PvPJobTests : IDisposable
 		finally { PlayerGeneralLogic.SetUserID(mine); }
 	}
 
-	// Job 2 as the game runs it: lobby, Create (the map in room-select mode), the level's button.
+	// Creating a room as the game runs it: lobby, Create (the map in room-select mode), the level's button.
 	static void CreateRoom()
 	{
 		EnterLobby();
@@ -194,7 +194,7 @@ public class PvPJobTests : IDisposable
 		PlayToLevel(got, Remote(got));
 	}
 
-	// Job 4: the room, the profiles, Go; the host's level runs and its match manager reaches the other
+	// The room, the profiles, Go; the host's level runs and its match manager reaches the other
 	// player (the Instantiate event it got, whose view id the other answers on).
 	static NetworkPeerEvent PlayToLevel(List<NetworkPeerEvent> got, NetworkPeer other)
 	{
@@ -245,7 +245,7 @@ public class PvPJobTests : IDisposable
 		Assert.Equal(-1, MapGeneralLogic_V4.GetPVPLevelSelect());
 	}
 
-	// Job 3's failure: the host is gone before the tap on its room. The connect fails, the game alerts
+	// Joining fails when the host is gone before the tap on its room. The connect fails, the game alerts
 	// and goes back to the map, and the room has left the master server's list.
 	[Fact]
 	public void JoiningARoomWhoseHostIsGoneAlertsAndLeavesForTheMap()
@@ -304,7 +304,7 @@ public class PvPJobTests : IDisposable
 		Assert.NotNull(Got(got, "SetupRemotePlayerForLevelClient"));
 	}
 
-	// Job 5 up to the match's first playing frames: the other player's match manager reaches the host
+	// The match up to its first playing frames: the other player's match manager reaches the host
 	// (the other's own copy is a blank object with its view: only the host's side runs scripts), the
 	// host tells it to start, it answers. Returns its manager's view id (the state it sends).
 	static NetworkViewID StartMatch(List<NetworkPeerEvent> got, NetworkPeer other, NetworkView view)

@@ -1,4 +1,4 @@
-// Issue 2: the save store, the daily award rules and the next scene.
+// The save store, the daily award rules and the next scene.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 4, job 6 (map stages): the stage arrows and the lock of an area not yet open, tapped on the
+// The map stages: the stage arrows and the lock of an area not yet open, tapped on the
 // map scene as the player would.
 using System;
 using System.IO;
@@ -57,7 +57,7 @@ public class StageJobTests
 	}
 
 	[Fact]
-	public void Job6_TheForwardArrowShowsTheNextStageAndTheMapReopensOnIt()
+	public void TheForwardArrowShowsTheNextStageAndTheMapReopensOnIt()
 	{
 		OpenMap(LevelGeneralLogicData_V4.STAGE_UNLOCK_LEVEL[1]);
 		Assert.Equal(new[] { "1", "2", "3", "4", "5", "6", "7", "C1" }, Levels());

@@ -1,4 +1,4 @@
-// Issue 3: the game starts from its entry scene; its saved progress is stamped, kept and migrated.
+// The game starts from its entry scene; its saved progress is stamped, kept and migrated.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 4 jobs 1 to 3: weapons, costumes and passives bought, tried and equipped from the store scene.
+// Weapons, costumes and passives bought, tried and equipped from the store scene.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
