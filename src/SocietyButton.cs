@@ -105,7 +105,7 @@ public class SocietyButton : SimpleRectButtonBase
 	private int GetLatestFinishedNormalLevel()
 	{
 		LevelMetaData_V4[] normalLevelList = MapGeneralLogic_V4.GetNormalLevelList();
-		int levelID = LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM;//최소 level1은 끝냈다고 가정한다.
+		int levelID = LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM;//all normal levels are finished unless the loop finds one that is not
 		for(int i = 1; i <= LevelGeneralLogicData_V4.NORMAL_LEVEL_NUM - 1; i += 1)
 		{			
 			if(!normalLevelList[i].IsFinished())
