@@ -99,59 +99,59 @@ public class LevelDesignEndless : BaseLevelDesignExt {
     }
 
     protected virtual void SpawnAmmoContainer(bool hasAmmo, int positionXType) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
         // Float range between the z bounds. The cast below truncates it toward zero.
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
 
-        List<int> z = new List<int>();
+        List<int> dropList = new List<int>();
         // When hasAmmo is false this passes an empty list, not null.
         if (hasAmmo) {
-            z.Add(StaticObjectData.AMMO_01_TYPE);
+            dropList.Add(StaticObjectData.AMMO_01_TYPE);
         }
 
-        ExtCreateContainer((int)p, (int)j, z, true);
+        ExtCreateContainer((int)bornX, (int)bornZ, dropList, true);
     }
 
     protected virtual void SpawnMedicContainer(bool hasMedic, int positionXType) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
 
-        List<int> z = new List<int>();
+        List<int> dropList = new List<int>();
         if (hasMedic) {
-            z.Add(StaticObjectData.MEDIC_01_TYPE);
+            dropList.Add(StaticObjectData.MEDIC_01_TYPE);
         }
 
-        ExtCreateContainer((int)p, (int)j, z, true);
+        ExtCreateContainer((int)bornX, (int)bornZ, dropList, true);
     }
 
     protected virtual void SpawnThiefNpc(int positionXType) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
 
         // Drop list for the thief: six entries in this order, with the empty slots kept.
-        List<int> z = new List<int>();
-        z.Add(StaticObjectData.NULL_TYPE);
-        z.Add(StaticObjectData.NULL_TYPE);
-        z.Add(StaticObjectData.AMMO_01_TYPE);
-        z.Add(StaticObjectData.NULL_TYPE);
-        z.Add(StaticObjectData.AMMO_01_TYPE);
-        z.Add(StaticObjectData.MEDIC_01_TYPE);
+        List<int> dropList = new List<int>();
+        dropList.Add(StaticObjectData.NULL_TYPE);
+        dropList.Add(StaticObjectData.NULL_TYPE);
+        dropList.Add(StaticObjectData.AMMO_01_TYPE);
+        dropList.Add(StaticObjectData.NULL_TYPE);
+        dropList.Add(StaticObjectData.AMMO_01_TYPE);
+        dropList.Add(StaticObjectData.MEDIC_01_TYPE);
 
-        ExtCreateThiefNPC((int)p, (int)j, z);
+        ExtCreateThiefNPC((int)bornX, (int)bornZ, dropList);
     }
 
     protected virtual void SpawnNormalNpc(int npcTypeID, int positionXType) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
-        ExtCreateNPCWithAni(npcTypeID, (int)p, (int)j, null, null);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
+        ExtCreateNPCWithAni(npcTypeID, (int)bornX, (int)bornZ, null, null);
     }
 
     /// <summary>
@@ -164,15 +164,15 @@ public class LevelDesignEndless : BaseLevelDesignExt {
     }
 
     protected virtual void SpawnNormalAttrNpc(int npcTypeID, int positionXType, int eliteAttr1) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
 
-        List<int> z = new List<int>();
-        z.Add(eliteAttr1);
+        List<int> eliteTypeList = new List<int>();
+        eliteTypeList.Add(eliteAttr1);
 
-        ExtCreateNPCWithAni(npcTypeID, (int)p, (int)j, z, null);
+        ExtCreateNPCWithAni(npcTypeID, (int)bornX, (int)bornZ, eliteTypeList, null);
     }
 
     protected virtual void SpawnNormalAttrNpc(int npcTypeID, int positionXType, int eliteAttr1, int count) {
@@ -182,84 +182,84 @@ public class LevelDesignEndless : BaseLevelDesignExt {
     }
 
     protected virtual void SpawnEliteNpc(int npcTypeID, int positionXType) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
 
-        List<int> z = new List<int>();
+        List<int> eliteTypeList = new List<int>();
         // STRONG_ELITE is always appended after any caller-given attributes, so it is last in the
         // list.
-        z.Add(NPCData.STRONG_ELITE);
+        eliteTypeList.Add(NPCData.STRONG_ELITE);
 
-        ExtCreateNPCWithAni(npcTypeID, (int)p, (int)j, z, null);
+        ExtCreateNPCWithAni(npcTypeID, (int)bornX, (int)bornZ, eliteTypeList, null);
     }
 
     protected virtual void SpawnEliteNpc(int npcTypeID, int positionXType, int eliteAttr1) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
 
-        List<int> z = new List<int>();
-        z.Add(eliteAttr1);
-        z.Add(NPCData.STRONG_ELITE);
+        List<int> eliteTypeList = new List<int>();
+        eliteTypeList.Add(eliteAttr1);
+        eliteTypeList.Add(NPCData.STRONG_ELITE);
 
-        ExtCreateNPCWithAni(npcTypeID, (int)p, (int)j, z, null);
+        ExtCreateNPCWithAni(npcTypeID, (int)bornX, (int)bornZ, eliteTypeList, null);
     }
 
     protected virtual void SpawnEliteNpc(int npcTypeID, int positionXType, int eliteAttr1, int eliteAttr2) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
 
-        List<int> z = new List<int>();
-        z.Add(eliteAttr1);
-        z.Add(eliteAttr2);
-        z.Add(NPCData.STRONG_ELITE);
+        List<int> eliteTypeList = new List<int>();
+        eliteTypeList.Add(eliteAttr1);
+        eliteTypeList.Add(eliteAttr2);
+        eliteTypeList.Add(NPCData.STRONG_ELITE);
 
-        ExtCreateNPCWithAni(npcTypeID, (int)p, (int)j, z, null);
+        ExtCreateNPCWithAni(npcTypeID, (int)bornX, (int)bornZ, eliteTypeList, null);
     }
 
     protected virtual void SpawnEliteNpc(int npcTypeID, int positionXType, int eliteAttr1, int eliteAttr2, int eliteAttr3) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
 
-        List<int> z = new List<int>();
-        z.Add(eliteAttr1);
-        z.Add(eliteAttr2);
-        z.Add(eliteAttr3);
-        z.Add(NPCData.STRONG_ELITE);
+        List<int> eliteTypeList = new List<int>();
+        eliteTypeList.Add(eliteAttr1);
+        eliteTypeList.Add(eliteAttr2);
+        eliteTypeList.Add(eliteAttr3);
+        eliteTypeList.Add(NPCData.STRONG_ELITE);
 
-        ExtCreateNPCWithAni(npcTypeID, (int)p, (int)j, z, null);
+        ExtCreateNPCWithAni(npcTypeID, (int)bornX, (int)bornZ, eliteTypeList, null);
     }
 
     protected virtual void SpawnEliteNpc(int npcTypeID, int positionXType, int eliteAttr1, int eliteAttr2, int eliteAttr3, int eliteAttr4) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
 
-        List<int> z = new List<int>();
-        z.Add(eliteAttr1);
-        z.Add(eliteAttr2);
-        z.Add(eliteAttr3);
-        z.Add(eliteAttr4);
-        z.Add(NPCData.STRONG_ELITE);
+        List<int> eliteTypeList = new List<int>();
+        eliteTypeList.Add(eliteAttr1);
+        eliteTypeList.Add(eliteAttr2);
+        eliteTypeList.Add(eliteAttr3);
+        eliteTypeList.Add(eliteAttr4);
+        eliteTypeList.Add(NPCData.STRONG_ELITE);
 
-        ExtCreateNPCWithAni(npcTypeID, (int)p, (int)j, z, null);
+        ExtCreateNPCWithAni(npcTypeID, (int)bornX, (int)bornZ, eliteTypeList, null);
     }
 
     protected override void SpawnContainer(int positionXType) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
         // Plain container: passes null contents, unlike the ammo and medkit versions.
-        ExtCreateContainer((int)p, (int)j, null, true);
+        ExtCreateContainer((int)bornX, (int)bornZ, null, true);
     }
 
     protected override void SpawnContainer(int positionXType, int count) {
@@ -269,13 +269,13 @@ public class LevelDesignEndless : BaseLevelDesignExt {
     }
 
     protected virtual void SpawnStaticGas(int positionXType) {
-        float n = GetLevelLowerZ();
-        float i = GetLevelUpperZ();
-        float j = UnityEngine.Random.Range(n, i);
-        float p = GetRandomXByPositionType(positionXType);
+        float lowerZ = GetLevelLowerZ();
+        float upperZ = GetLevelUpperZ();
+        float bornZ = UnityEngine.Random.Range(lowerZ, upperZ);
+        float bornX = GetRandomXByPositionType(positionXType);
         // Damage scales with the current hard level. At the start that is list entry 10, then 11
         // after the first loop, and so on.
-        CreateEnvGas((int)p, (int)j,
+        CreateEnvGas((int)bornX, (int)bornZ,
           DynamicObjectData.ENV_GAS_ATTACK_VALUE * NPCData.HARD_LEVEL_ATTACK_RATIO_LIST[GetNPCHardLevel()]);
     }
 
