@@ -34,14 +34,14 @@ public class MonoMultiPlayerGameLobbyManager : MonoBehaviour
     
     // The ID text is aligned vertically with the player props bar.
     float y = GameObject.Find("PlayerBasicPropsUI").transform.position.y;
-    UnityEngine.Vector3 v31 = ((UnityEngine.Component) this).transform.Find("UIDText").position;
-    v31.y = y;
-    ((UnityEngine.Component) this).transform.Find("UIDText").position = v31;
+    UnityEngine.Vector3 uidTextPosition = ((UnityEngine.Component) this).transform.Find("UIDText").position;
+    uidTextPosition.y = y;
+    ((UnityEngine.Component) this).transform.Find("UIDText").position = uidTextPosition;
       // Places the ID text near the horizontal middle; for example, a width of 1280 gives 620.
       int x = GlobalVars.GetScreenWidth() / 2 - 20;
-    Vector3 v32 = ((UnityEngine.Component) this).transform.Find("UIDText").position;
-    v32.x = (float) x;
-    ((UnityEngine.Component) this).transform.Find("UIDText").position = v32;
+    Vector3 centredUidTextPosition = ((UnityEngine.Component) this).transform.Find("UIDText").position;
+    centredUidTextPosition.x = (float) x;
+    ((UnityEngine.Component) this).transform.Find("UIDText").position = centredUidTextPosition;
 
     string str = null;
     if (FriendGeneralLogic.GetNickName().Length > 0)
@@ -61,16 +61,16 @@ public class MonoMultiPlayerGameLobbyManager : MonoBehaviour
     
     
     // Both lobby buttons share the height of the back-to-map button.
-    float v31_3 = GameObject.Find("LobbyToMapButton").transform.position.y;
-    UnityEngine.Vector3 v37 = ((UnityEngine.Component) this).transform.Find("CreateButton").position;
-    v37.y = v31_3;
-    ((UnityEngine.Component) this).transform.Find("CreateButton").position = v37;
+    float createButtonY = GameObject.Find("LobbyToMapButton").transform.position.y;
+    UnityEngine.Vector3 createButtonPosition = ((UnityEngine.Component) this).transform.Find("CreateButton").position;
+    createButtonPosition.y = createButtonY;
+    ((UnityEngine.Component) this).transform.Find("CreateButton").position = createButtonPosition;
       this._createRoomButton = new CreateRoomButton_V4(((UnityEngine.Component) this).transform.Find("CreateButton"));
     
-    float v31_4 = GameObject.Find("LobbyToMapButton").transform.position.y;
-    UnityEngine.Vector3 v38 = ((UnityEngine.Component) this).transform.Find("QuickJoinButton").position;
-    v38.y = v31_4;
-    ((UnityEngine.Component) this).transform.Find("QuickJoinButton").position = v38;
+    float quickJoinButtonY = GameObject.Find("LobbyToMapButton").transform.position.y;
+    UnityEngine.Vector3 quickJoinButtonPosition = ((UnityEngine.Component) this).transform.Find("QuickJoinButton").position;
+    quickJoinButtonPosition.y = quickJoinButtonY;
+    ((UnityEngine.Component) this).transform.Find("QuickJoinButton").position = quickJoinButtonPosition;
       this._quickJoinButton = new QuickJoinButton(((UnityEngine.Component) this).transform.Find("QuickJoinButton"));
       
       // Reuses an existing lobby network manager and loads the prefab only when none is found.
