@@ -66,11 +66,11 @@ public class BankFrameButton : SimpleRectButtonBase {
 		frameView.transform.Find("PriceText").renderer.material.SetColor( "_Color", CommonMenuUIData.BLUE_COLOR_1 );	
 		
 		if( bankType != BankGeneralLogicData.FREE_TYPE_0 && bankType != BankGeneralLogicData.FREE_TYPE_1 ){
-			int weaponStatus = WeaponGeneralLogicData.NULL_STATUS;
+			int markStatus = WeaponGeneralLogicData.NULL_STATUS;
 			if( BankGeneralLogicData.OVER_PERCENT[_bankID] != 0 ){
-				weaponStatus = WeaponGeneralLogicData.REC_STATUS;
+				markStatus = WeaponGeneralLogicData.REC_STATUS;
 			}
-			if( weaponStatus != WeaponGeneralLogicData.NULL_STATUS ){
+			if( markStatus != WeaponGeneralLogicData.NULL_STATUS ){
 				GameObject sign = GameObject.Instantiate ( Resources.Load( CommonMenuUIData.FRAME_MARK_RESOURCES_PATH ) ) as GameObject;
 				sign.transform.position = _frameView.transform.position + CommonMenuUIData.FRAME_MARK_RECT_VECTOR;
 				sign.transform.parent = _frameView.transform;

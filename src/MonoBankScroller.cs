@@ -70,7 +70,7 @@ using UnityEngine;
         // at the end, which Update and SelectBank step over.
         _bankButtonList = new BankFrameButton[BankGeneralLogicData.BANK_NUM];
 
-        int shownCostumeIndex = 0;
+        int shownBankIndex = 0;
         for(int i = 0; i < BankGeneralLogicData.BANK_NUM; ++i)
         {
             int bankID = BankGeneralLogicData.BANK_ORDER_IN_STORE[i];
@@ -93,23 +93,23 @@ using UnityEngine;
                 continue;
             }
 
-            GameObject tmp1 = (GameObject)GameObject.Instantiate(bankButtonView);
+            GameObject bankButton = (GameObject)GameObject.Instantiate(bankButtonView);
             // Even indices go in the top row (y = ELEMENT_HEIGHT) and odd ones in the bottom row
             // (y = 0); each column holds two. With width 289: index 0 is at (144, H), index 1 at
             // (144, 0), index 2 at (433, H).
-            tmp1.transform.position = new Vector3(
-                    ELEMENT_WIDTH* (shownCostumeIndex/2) + ELEMENT_WIDTH/2
-                    ,ELEMENT_HEIGHT* ((shownCostumeIndex+1)%2)
+            bankButton.transform.position = new Vector3(
+                    ELEMENT_WIDTH* (shownBankIndex/2) + ELEMENT_WIDTH/2
+                    ,ELEMENT_HEIGHT* ((shownBankIndex+1)%2)
                     ,0
                 );
-            tmp1.transform.parent = this.transform;
+            bankButton.transform.parent = this.transform;
 
-            GameObject tmp2 = (GameObject)GameObject.Instantiate(_bankIcons[bankID]);
-            tmp2.transform.parent = this.transform;
+            GameObject bankIcon = (GameObject)GameObject.Instantiate(_bankIcons[bankID]);
+            bankIcon.transform.parent = this.transform;
 
-            _bankButtonList[shownCostumeIndex] = new BankFrameButton(tmp1, bankID, tmp2.transform);
+            _bankButtonList[shownBankIndex] = new BankFrameButton(bankButton, bankID, bankIcon.transform);
 
-            ++shownCostumeIndex;
+            ++shownBankIndex;
         }
 
         this.transform.position = new Vector3(0f,-93f,0f);
@@ -128,7 +128,7 @@ using UnityEngine;
         else
             _scroller = new AlignScrollerBase(
                     this.transform,
-                    ELEMENT_WIDTH*(shownCostumeIndex+1)/2,
+                    ELEMENT_WIDTH*(shownBankIndex+1)/2,
                     ELEMENT_WIDTH,
                     SCROLLER_LEFT_X,
                     SCROLLER_RIGHT_X,
@@ -205,8 +205,8 @@ using UnityEngine;
         else
         {
             // The dialog gets its own icon instance, separate from the one in the grid.
-            GameObject tmp = (GameObject)GameObject.Instantiate(_bankIcons[bankID]);
-            _bankDialog = new BankDialog((GameObject)GameObject.Instantiate(bankDialogView),bankID, tmp);
+            GameObject dialogIcon = (GameObject)GameObject.Instantiate(_bankIcons[bankID]);
+            _bankDialog = new BankDialog((GameObject)GameObject.Instantiate(bankDialogView),bankID, dialogIcon);
         }
     }
 

@@ -49,7 +49,7 @@ using System.Text.RegularExpressions;
 		int days = DailyAwardGeneralLogic.CountAwardDays();
 		for(int i = 0 ; i < DailyAwardGeneralLogicData.DAILY_AWARD_NUM ; i++){
 			int type = DailyAwardGeneralLogicData.DAILY_AWARD_TYPE[i];
-			int num = DailyAwardGeneralLogicData.DAILY_AWARD_CONTENT[i];
+			int amount = DailyAwardGeneralLogicData.DAILY_AWARD_CONTENT[i];
 			
 			GameObject awardFrame = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(DailyAwardGeneralLogicData.DAILY_AWARD_FRAME_PATH) as GameObject);
 			
@@ -57,13 +57,13 @@ using System.Text.RegularExpressions;
 			
 			if(type == DailyAwardGeneralLogicData.HARD_COIN_AWARD){
 				// The large icon is chosen when the amount is at or above the threshold.
-				if(num >= DailyAwardGeneralLogicData.LARGE_HARD_COIN_AWARD)
+				if(amount >= DailyAwardGeneralLogicData.LARGE_HARD_COIN_AWARD)
 					award = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(DailyAwardGeneralLogicData.LARGE_HARD_ICON_PATH) as GameObject);
 				else
 					award = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(DailyAwardGeneralLogicData.HARD_ICON_PATH) as GameObject);
 			}
 			else if(type == DailyAwardGeneralLogicData.SOFT_COIN_AWARD){
-				if(num >= DailyAwardGeneralLogicData.LARGE_SOFT_COIN_AWARD)
+				if(amount >= DailyAwardGeneralLogicData.LARGE_SOFT_COIN_AWARD)
 					award = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(DailyAwardGeneralLogicData.LARGE_SOFT_ICON_PATH) as GameObject);
 				else
 					award = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(DailyAwardGeneralLogicData.SOFT_ICON_PATH) as GameObject);
@@ -82,7 +82,7 @@ using System.Text.RegularExpressions;
 			// and i = 6 at 1156.
 			awardFrame.transform.localPosition = new Vector3(ELEMENT_WIDTH * (i - days + 1), 0, -0.5f);	
 			
-			Regex _pattern_1 = null;
+			Regex pattern = null;
 			string dayText = null;
 			
 			// Today's frame gets the effect and the "today" label. Other frames show the day label
@@ -96,9 +96,9 @@ using System.Text.RegularExpressions;
 			else{
 				dayText = (string)LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.DAILY_AWARD_DAY);
 				
-				_pattern_1 = new Regex("#1");
-				if(_pattern_1.IsMatch((string)dayText))
-					dayText = (string)_pattern_1.Replace((string)dayText, "" + (i+1));
+				pattern = new Regex("#1");
+				if(pattern.IsMatch((string)dayText))
+					dayText = (string)pattern.Replace((string)dayText, "" + (i+1));
 				
 				CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(awardFrame.transform.Find("DayText"), (string)dayText);
 			}
@@ -107,9 +107,9 @@ using System.Text.RegularExpressions;
 			// offset. #1 becomes the amount.
 			string text = (string)LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.DAILY_AWARD_TODAY + type);
 			
-			_pattern_1 = new Regex("#1");
-			if(_pattern_1.IsMatch(text))
-				text = _pattern_1.Replace(text, "" + num);
+			pattern = new Regex("#1");
+			if(pattern.IsMatch(text))
+				text = pattern.Replace(text, "" + amount);
 			
 			CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(awardFrame.transform.Find("AwardText"), text);
 		}
