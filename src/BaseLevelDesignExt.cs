@@ -646,9 +646,9 @@ public partial class BaseLevelDesignExt : BaseLevelDesign
 			case "wnd": AddNpcDieCountTrigger(param, MachineCore0); return;
 			case "wsl": AddStaticObjectLeftCountTrigger(param, MachineCore0); return;
 			case "wx": AddPositionXForwardTrigger(fparam, MachineCore0); return;
-			case "wka": AddKillAllCountdown(fparam, ContinueFunc2); return;
-			case "wks": AddKillAllCountdownStaticObject(fparam, ContinueFunc2); return;
-			case "tcw": AddKillAllCountdown(_tcCurrentRoundTime, ContinueFunc2); return;
+			case "wka": AddKillAllCountdown(fparam, OnKillAllCountdownEnd); return;
+			case "wks": AddKillAllCountdownStaticObject(fparam, OnKillAllCountdownEnd); return;
+			case "tcw": AddKillAllCountdown(_tcCurrentRoundTime, OnKillAllCountdownEnd); return;
 			default:
 				throw new Exception("Unknown level script command \"" + command + "\" at " + (state.GetProgramCounter() - 1));
 			}
@@ -744,10 +744,10 @@ public partial class BaseLevelDesignExt : BaseLevelDesign
 	{
 		SetDisplayTimeUp();
 		// The time-up display stays for 2 s before the level ends as failed.
-		AddTimeTrigger(2.0f, TimeChallengeEndFail2);
+		AddTimeTrigger(2.0f, EndLevelAfterTimeUp);
 	}
 	
-	protected virtual void TimeChallengeEndFail2()
+	protected virtual void EndLevelAfterTimeUp()
 	{
 		SetLevelEnd(false);
 	}
@@ -756,7 +756,7 @@ public partial class BaseLevelDesignExt : BaseLevelDesign
 	/// Has the Action&lt;bool&gt; shape of a kill-all callback. On success the machine resumes 0.1
 	/// s later, and on failure the script finishes and the fail sequence starts.
 	/// </summary>
-	protected virtual void ContinueFunc2(bool result)
+	protected virtual void OnKillAllCountdownEnd(bool result)
 	{
 		if(result == false)
 		{

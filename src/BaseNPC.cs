@@ -1837,16 +1837,16 @@ public class BaseNPC
 									(int)(_npcTransform.position.x + UnityEngine.Random.value * 10), (int)(_npcTransform.position.z + UnityEngine.Random.value * 10),
 									true, _eliteTypeList, null, true);
 		
-		BaseNPC es = MonoBasicLevel.levelManager.GetNPCManager().GetNPCByRuntimeID( newID );
+		BaseNPC mirror = MonoBasicLevel.levelManager.GetNPCManager().GetNPCByRuntimeID( newID );
 		
-		es.SetMirrorDestroyTime(NPCData.MIRROR_EXIST_TIME);
+		mirror.SetMirrorDestroyTime(NPCData.MIRROR_EXIST_TIME);
 		// The mirror starts with this NPC's current HP, not full HP.
-		es.GetHP().SetValue( _HP.GetValue() );
+		mirror.GetHP().SetValue( _HP.GetValue() );
 		
 		if (NeedSending())
 			MonoBasicLevel.levelManager.GetLocalNetworkView().RPC( "EliteMirrorSetHP", RPCMode.Others, newID, _HP.GetValue() );
 		
-		return es;
+		return mirror;
 	}
 	
 	public virtual bool IsMirror()

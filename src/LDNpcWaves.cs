@@ -115,36 +115,36 @@ public class LDNpcWaves {
     }
 
     private void InitNpcCountSeq() {
-        var cards0 = GenerateStaticNPCCountArray();
-        var cards1 = GenerateDynamicNPCCountArray();
+        var staticNpcCards = GenerateStaticNPCCountArray();
+        var dynamicNpcCards = GenerateDynamicNPCCountArray();
         
-        LDDebug.Log("cards0:" + LDUtils.IntArrayToString(cards0));
-        LDDebug.Log("cards1:" + LDUtils.IntArrayToString(cards1));
+        LDDebug.Log("cards0:" + LDUtils.IntArrayToString(staticNpcCards));
+        LDDebug.Log("cards1:" + LDUtils.IntArrayToString(dynamicNpcCards));
         
         int firstNonZeroIdx;
         // Finds the first wave where either the static or the dynamic count is non-zero. Both
         // arrays are _numWaves long.
-        for (firstNonZeroIdx = 0; firstNonZeroIdx < cards0.Length; ++firstNonZeroIdx)
-            if (cards0[firstNonZeroIdx] > 0 || cards1[firstNonZeroIdx] > 0)
+        for (firstNonZeroIdx = 0; firstNonZeroIdx < staticNpcCards.Length; ++firstNonZeroIdx)
+            if (staticNpcCards[firstNonZeroIdx] > 0 || dynamicNpcCards[firstNonZeroIdx] > 0)
                 break;
 
         // Leading waves that are empty in both arrays are dropped, but trailing empty waves are
         // kept. If every wave is empty, _numWaves becomes 0.
         if (firstNonZeroIdx > 0) {
             _numWaves -= firstNonZeroIdx;
-            int[] newCards0 = new int[_numWaves];
-            int[] newCards1 = new int[_numWaves];
-            Array.Copy(cards0, firstNonZeroIdx, newCards0, 0, _numWaves);
-            Array.Copy(cards1, firstNonZeroIdx, newCards1, 0, _numWaves);
-            cards0 = newCards0;
-            cards1 = newCards1;
+            int[] newStaticNpcCards = new int[_numWaves];
+            int[] newDynamicNpcCards = new int[_numWaves];
+            Array.Copy(staticNpcCards, firstNonZeroIdx, newStaticNpcCards, 0, _numWaves);
+            Array.Copy(dynamicNpcCards, firstNonZeroIdx, newDynamicNpcCards, 0, _numWaves);
+            staticNpcCards = newStaticNpcCards;
+            dynamicNpcCards = newDynamicNpcCards;
             LDDebug.Log(firstNonZeroIdx + "waves cutted.");
-            LDDebug.Log("cards0:" + LDUtils.IntArrayToString(cards0));
-            LDDebug.Log("cards1:" + LDUtils.IntArrayToString(cards1));
+            LDDebug.Log("cards0:" + LDUtils.IntArrayToString(staticNpcCards));
+            LDDebug.Log("cards1:" + LDUtils.IntArrayToString(dynamicNpcCards));
         }
 
-        _cardsStaticNpcs = new IntCardStack(cards0);
-        _cardsDynamicNpcs = new IntCardStack(cards1);
+        _cardsStaticNpcs = new IntCardStack(staticNpcCards);
+        _cardsDynamicNpcs = new IntCardStack(dynamicNpcCards);
     }
 
     private void InitNpcSeq() {

@@ -162,7 +162,7 @@ public class LevelDesignChallenge1 : BaseLevelDesignExt
 	}
 
 	/// <summary>
-	/// Runs when the last round is cleared, and also (from ContinueFunc2) right before
+	/// Runs when the last round is cleared, and also (from OnKillAllCountdownEnd) right before
 	/// TimeChallengeEndFail when a round's time ran out; the win waits a moment, so a failure
 	/// marked in between cancels it.
 	/// </summary>

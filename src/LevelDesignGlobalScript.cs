@@ -9,14 +9,14 @@ public class LevelDesignGlobalScript : MonoBehaviour {
     /// go through the tutorial check, then the challenge or normal tables.
     /// </summary>
     public static BaseLevelDesign GenerateLevelDesign(int levelID) {
-        BaseLevelDesign l;
+        BaseLevelDesign levelDesign;
         if (levelID == LevelGeneralLogicData_V4.PVP_LEVEL_ID) {
             Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)LevelGeneralLogic_V4.levelType, ","), (object)LevelGeneralLogic_V4.levelHardLevel));
             // Only type B selects V2B; every other PvP type gets V2A.
             if (LevelGeneralLogic_V4.levelType == LevelGeneralLogicData_V4.LEVEL_TYPE_B) {
-                l = new LevelDesignV2B(levelID, LevelGeneralLogic_V4.levelHardLevel);
+                levelDesign = new LevelDesignV2B(levelID, LevelGeneralLogic_V4.levelHardLevel);
             } else {
-                l = new LevelDesignV2A(levelID, LevelGeneralLogic_V4.levelHardLevel);
+                levelDesign = new LevelDesignV2A(levelID, LevelGeneralLogic_V4.levelHardLevel);
             }
         } else {
             BaseLevelDesign ld = null;
@@ -24,7 +24,7 @@ public class LevelDesignGlobalScript : MonoBehaviour {
             // level 1.
             if (GlobalVars.USE_TUTORIAL && !PlayerGeneralLogic.GetPassInLevelTutorial()) {
                 ld = new LevelDesignTutorial(1, 1);
-                l = ld;
+                levelDesign = ld;
             } else {
                 int ltype = default(int);
                 int hardLvl = default(int);
@@ -72,10 +72,10 @@ public class LevelDesignGlobalScript : MonoBehaviour {
                         }
                     }
                 }
-                l = ld;
+                levelDesign = ld;
             }
         }
-        return l;
+        return levelDesign;
     }
 
     public virtual void Main() { }
