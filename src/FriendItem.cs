@@ -18,12 +18,12 @@ public class FriendItem
 	{
 	}
 	
-	public FriendItem (string playerID, string playerNickName, int Lv, bool nnew)
+	public FriendItem (string playerID, string playerNickName, int Lv, bool isNew)
 	{
 		this._playerID = playerID;
 		this._playerNickName = playerNickName;
 		this._Lv = Lv;
-		this._new = nnew;
+		this._new = isNew;
 	
 	}
 	
@@ -42,9 +42,9 @@ public class FriendItem
 		this._Lv = Lv;
 	}
 	
-	public virtual void SetNew (bool nnew)
+	public virtual void SetNew (bool isNew)
 	{
-		this._new = nnew;
+		this._new = isNew;
 	}
 	
 	public virtual string GetPlayerName ()

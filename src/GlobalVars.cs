@@ -465,13 +465,13 @@ public class GlobalVars
 	/// </summary>
 	private static void UpdateUVFromtMod1to2(Vector2[] uvList) {
 		int uvArrayLen = uvList.Length / 4;
-		Vector2 rm2 = default(Vector2);
+		Vector2 lastUV = default(Vector2);
 		for (int i = 0; i < uvArrayLen; i++)
 		{
-			rm2 = uvList[i * 4 + 3];
+			lastUV = uvList[i * 4 + 3];
 			uvList[i * 4 + 3] = uvList[i * 4 + 2];
 			uvList[i * 4 + 2] = uvList[i * 4 + 1];
-			uvList[i * 4 + 1] = rm2;
+			uvList[i * 4 + 1] = lastUV;
 		}
 	}
 }

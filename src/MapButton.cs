@@ -119,8 +119,8 @@ public class MapButton : SimpleRectButtonBase
 	
 	public override void OnDownHandler()
 	{
-		MonoStoreTab	_mono	= GameObject.Find( "StoreTab" ).GetComponent( typeof(MonoStoreTab) ) as MonoStoreTab;
-		_mono.GetUIAudioManager().PlaySoundByID( AudioData.UI_BACK_SOUND_ID );
+		MonoStoreTab	storeTab	= GameObject.Find( "StoreTab" ).GetComponent( typeof(MonoStoreTab) ) as MonoStoreTab;
+		storeTab.GetUIAudioManager().PlaySoundByID( AudioData.UI_BACK_SOUND_ID );
 	}
 	
 	private void ShowTutorial()

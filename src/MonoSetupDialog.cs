@@ -81,18 +81,18 @@ public class MonoSetupDialog : MonoBehaviour
         if (Input.touchCount != 0)
         {
             // Only the most recent touch is checked.
-            Touch tmp = Input.GetTouch(Input.touchCount - 1);
+            Touch touch = Input.GetTouch(Input.touchCount - 1);
 
             float sX, sY;
-            sX = tmp.position.x /Screen.width;
-            sY = tmp.position.y /Screen.height;
+            sX = touch.position.x /Screen.width;
+            sY = touch.position.y /Screen.height;
                 
             // The dialog closes only on a touch's first frame, so a touch that was already down
             // when it opened does not close it.
             if (sX <= _right && sX >= _left && sY <= _top && sY >= _bottom)
                 if (!_soundSetupButton.TestInRange() && !_okButton.TestInRange() && !_musicSetupButton.TestInRange() &&
                     !_gfxSetupButton.TestInRange() && !_cvSetupButton.TestInRange())
-                    if (tmp.phase == TouchPhase.Began)
+                    if (touch.phase == TouchPhase.Began)
                         Destroy();
         }
 	}
