@@ -67,10 +67,9 @@ public class LevelEndDialog
 	{
 		_isShow = false;
 		Vector3 tmpPos3;
-		float tmpfloat3;
 		tmpPos3 = _levelEndDialogView.position;
 		// MonoSnapShootButton checks for this exact z to tell whether the dialog is open.
-		tmpfloat3 = (tmpPos3.z = GlobalVars.CAMERA_INVISIBLE_Z);
+		tmpPos3.z = GlobalVars.CAMERA_INVISIBLE_Z;
 		_levelEndDialogView.position = tmpPos3;
 	}
 	
@@ -78,9 +77,8 @@ public class LevelEndDialog
 	{
 		_isShow = true;
 		Vector3 tmpPos4;
-		float tmpfloat4;
 		tmpPos4 = _levelEndDialogView.position;
-		tmpfloat4 = (tmpPos4.z = 0);
+		tmpPos4.z = 0;
 		_levelEndDialogView.position = tmpPos4;
 	}
 	

@@ -56,9 +56,8 @@ public class LevelPauseDialog
 	{
 		_isShow = false;
 		Vector3 tmpPos5;
-		float tmpfloat5;
 		tmpPos5 = _levelPauseDialogView.position;
-		tmpfloat5 = (tmpPos5.z = GlobalVars.CAMERA_INVISIBLE_Z);
+		tmpPos5.z = GlobalVars.CAMERA_INVISIBLE_Z;
 		_levelPauseDialogView.position = tmpPos5;
 	}
 	
@@ -66,11 +65,10 @@ public class LevelPauseDialog
 	{
 		_isShow = true;
 		Vector3 tmpPos6;
-		float tmpfloat6;
 		tmpPos6 = _levelPauseDialogView.position;
 		// This sits at -0.01, where LevelEndDialog uses 0. Any z other than CAMERA_INVISIBLE_Z
 		// counts as open for MonoSnapShootButton.
-		tmpfloat6 = (tmpPos6.z = -0.01f);
+		tmpPos6.z = -0.01f;
 		_levelPauseDialogView.position = tmpPos6;
 	}
 	

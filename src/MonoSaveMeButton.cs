@@ -50,9 +50,8 @@ public class MonoSaveMeButton : MonoBehaviour
 		{
 			int tmpYPos = START_Y_POS;
 			Vector3 tmpPos7;
-			float tmpfloat7;
 			tmpPos7 = transform.position;
-			tmpfloat7 = (tmpPos7.y = tmpYPos);
+			tmpPos7.y = tmpYPos;
 			transform.position = tmpPos7;
 			_endYPos = END_Y_POS_IPAD;
 		}
@@ -60,9 +59,8 @@ public class MonoSaveMeButton : MonoBehaviour
 		{
 			int tmpYPos = START_Y_POS;
 			Vector3 tmpPos8;
-			float tmpfloat8;
 			tmpPos8 = transform.position;
-			tmpfloat8 = (tmpPos8.y = tmpYPos);
+			tmpPos8.y = tmpYPos;
 			transform.position = tmpPos8;
 			_endYPos = END_Y_POS_IPHONE;
 		}
@@ -89,18 +87,16 @@ public class MonoSaveMeButton : MonoBehaviour
 				// gap. The else branch snaps to the end.
 				float tmpyPos = Mathf.Lerp(transform.position.y, _endYPos, 1 - _timeLeft / ANI_TIME);
 				Vector3 tmpPos9;
-				float tmpfloat9;
 				tmpPos9 = transform.position;
-				tmpfloat9 = (tmpPos9.y = tmpyPos);
+				tmpPos9.y = tmpyPos;
 				transform.position = tmpPos9;
 			}
 			else
 			{
 				int tmpYPos = _endYPos;
 				Vector3 tmpPos10;
-				float tmpfloat10;
 				tmpPos10 = transform.position;
-				tmpfloat10 = (tmpPos10.y = tmpYPos);
+				tmpPos10.y = tmpYPos;
 				transform.position = tmpPos10;
 				_timeLeft = HOLD_TIME;
 				_status = HOLD_STATUS;
@@ -120,9 +116,8 @@ public class MonoSaveMeButton : MonoBehaviour
 			{
 				float tmpyPos = Mathf.Lerp(transform.position.y, START_Y_POS, 1 - _timeLeft / ANI_TIME);
 				Vector3 tmpPos9;
-				float tmpfloat9;
 				tmpPos9 = transform.position;
-				tmpfloat9 = (tmpPos9.y = tmpyPos);
+				tmpPos9.y = tmpyPos;
 				transform.position = tmpPos9;
 			}
 			else
