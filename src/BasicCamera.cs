@@ -117,12 +117,11 @@ public class BasicCamera
 	}
 
 	public virtual void Core() {
-		BasicCamera that = this;
 		// The left bound is recomputed every frame from the level manager, so it can move during
 		// play. The right bound keeps its constructor value.
 		this._cameraLeftX = MonoBasicLevel.levelManager.GetLevelLeftX() + (GlobalVars.GetScreenWidth() / 2);
 		// Lerp clamps its factor to 1, so a very long frame snaps straight to the target.
-		Vector3 newLocation = Vector3.Lerp(this._cameraTransform.position, that.GetTargetPosition(), Time.deltaTime * SPRINTNESS);
+		Vector3 newLocation = Vector3.Lerp(this._cameraTransform.position, this.GetTargetPosition(), Time.deltaTime * SPRINTNESS);
 		
 		// The left bound is tested first. The right bound is only checked when x is not below the
 		// left one.
@@ -305,18 +304,17 @@ public class BasicCamera
 	}
 
 	public virtual void ActShakeEffect(float time, float range) {
-		BasicCamera that = this;
 		// A new shake replaces a running one only if its range is at least as large. An equal
 		// range restarts the timer.
 		if (this._shakeTimeLeft <= 0)
 		{
-			that.StartAShake(time, range);
+			this.StartAShake(time, range);
 		}
 		else
 		{
 			if (this._shakeRange <= range)
 			{
-				that.StartAShake(time, range);
+				this.StartAShake(time, range);
 			}
 		}
 	}

@@ -19,12 +19,10 @@ public class LevelDesignGlobalScript : MonoBehaviour {
                 levelDesign = new LevelDesignV2A(levelID, LevelGeneralLogic_V4.levelHardLevel);
             }
         } else {
-            BaseLevelDesign ld = null;
             // An unfinished tutorial overrides the requested id and always runs level 1 at hard
             // level 1.
             if (GlobalVars.USE_TUTORIAL && !PlayerGeneralLogic.GetPassInLevelTutorial()) {
-                ld = new LevelDesignTutorial(1, 1);
-                levelDesign = ld;
+                levelDesign = new LevelDesignTutorial(1, 1);
             } else {
                 int ltype = default(int);
                 int hardLvl = default(int);
@@ -51,28 +49,26 @@ public class LevelDesignGlobalScript : MonoBehaviour {
                 }
 
                 if (ltype == LevelGeneralLogicData_V4.LEVEL_TYPE_TUTORIAL) {
-                    ld = new LevelDesignTutorial(levelID, hardLvl);
+                    levelDesign = new LevelDesignTutorial(levelID, hardLvl);
                 } else {
                     if (ltype == LevelGeneralLogicData_V4.LEVEL_TYPE_B) {
-                        ld = new LevelDesignV2B(levelID, hardLvl);
+                        levelDesign = new LevelDesignV2B(levelID, hardLvl);
                     } else {
                         if (ltype == LevelGeneralLogicData_V4.LEVEL_TYPE_A) {
-                            ld = new LevelDesignV2A(levelID, hardLvl);
+                            levelDesign = new LevelDesignV2A(levelID, hardLvl);
                         } else {
                             if (ltype == LevelGeneralLogicData_V4.LEVEL_TYPE_CHALLENGE) {
-                                ld = new LevelDesignChallenge1(levelID, hardLvl);
+                                levelDesign = new LevelDesignChallenge1(levelID, hardLvl);
                             } else if (ltype == LevelGeneralLogicData_V4.LEVEL_TYPE_INFINITE) {
-                                ld = new LevelDesignEndless(levelID, hardLvl);
+                                levelDesign = new LevelDesignEndless(levelID, hardLvl);
                             } else {
                                 // Any level type not handled above stops the build with an
                                 // exception.
-                                var ex = new Exception("Invalid level type");
-                                throw ex;
+                                throw new Exception("Invalid level type");
                             }
                         }
                     }
                 }
-                levelDesign = ld;
             }
         }
         return levelDesign;

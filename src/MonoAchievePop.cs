@@ -57,8 +57,7 @@ public class MonoAchievePop : MonoBehaviour {
 	/// </summary>
 	public virtual void Update(){
 		_timeLeft -= Time.deltaTime;
-		int _EnumSwitchTemp = _status;
-		if(_EnumSwitchTemp == UP_STATUS){
+		if(_status == UP_STATUS){
 			if(_timeLeft <= 0){
 				transform.position = new Vector3(transform.position.x , _endYPos , transform.position.z);
 				_status = HOLD_STATUS;
@@ -74,7 +73,7 @@ public class MonoAchievePop : MonoBehaviour {
 			}
 
 		}
-		else if(_EnumSwitchTemp == HOLD_STATUS){
+		else if(_status == HOLD_STATUS){
 			// The down slide gets a fresh ANI_TIME of 1.5 seconds.
 			if(_timeLeft <= 0){
 				_timeLeft = ANI_TIME;
@@ -82,7 +81,7 @@ public class MonoAchievePop : MonoBehaviour {
 				
 			}
 		}
-		else if(_EnumSwitchTemp == DOWN_STATUS){
+		else if(_status == DOWN_STATUS){
 			if(_timeLeft <= 0){
 				Destroy(gameObject);
 			}

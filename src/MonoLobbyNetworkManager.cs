@@ -675,8 +675,6 @@ public class MonoLobbyNetworkManager : MonoBehaviour {
 	}
 	
 	private bool IsInnerIP(string ipAddress) {
-		bool rs = false;
-		
 		long userIp = GetIpNum(ipAddress);
 		
 		long aBegin = GetIpNum("10.0.0.0");
@@ -694,9 +692,7 @@ public class MonoLobbyNetworkManager : MonoBehaviour {
 			isC = ipAddress.Equals("127.0.0.1");
 		}
 		
-		rs = isC;
-		
-		return rs;
+		return isC;
 	}
 
 	

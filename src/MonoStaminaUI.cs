@@ -72,11 +72,8 @@ public class MonoStaminaUI : MonoBehaviour
 	}
 	public virtual void UpdateAll(bool nonSkip)
 	{
-		MonoStaminaUI me = this;
-		
 		int currentStamina = PlayerGeneralLogic.GetStamina();//現在のスタミナ
 		
-		int maxStaminaMaxLimit = PlayerGeneralLogic.GetStaminaMaxValue(PlayerGeneralLogicData.EXP_LEVEL_MAX);
 		int currentStaminaMaxLimit = PlayerGeneralLogic.GetStaminaMaxValue();//現レベルでスタミナ最大上限
 		
 		_staminaTextMesh.text = currentStamina + "/" + currentStaminaMaxLimit;
@@ -84,7 +81,7 @@ public class MonoStaminaUI : MonoBehaviour
 		int leftTime = PlayerGeneralLogic.UpdateStamina();
 		int leftTimeFromLastTime = PlayerGeneralLogicData.STAMINA_CHARGE_TIME - leftTime;
 	
-		float staminaRate = 1-((float)leftTimeFromLastTime + (float)0)/PlayerGeneralLogicData.STAMINA_CHARGE_TIME;	
+		float staminaRate = 1-(float)leftTimeFromLastTime/PlayerGeneralLogicData.STAMINA_CHARGE_TIME;	
 		if(currentStaminaMaxLimit == currentStamina)
 		{
 			staminaRate = 0;
@@ -104,7 +101,7 @@ public class MonoStaminaUI : MonoBehaviour
 		}
 		_staminaButton.EffectCore();
 		
-		me.UpdateAniMark();
+		UpdateAniMark();
 		
 		_barRenerder.material.SetFloat("_Cutoff", -CUTOFF_MIN + 1 - (CUTOFF_MAX - CUTOFF_MIN)*staminaRate);//h:-CUTOFF_MIN, s:1-(CUTOFF_MAX - CUTOFF_MIN)
 		
