@@ -31,7 +31,7 @@ public class CostumeDialog
 		_costumeIcon = costumeIcon;
 		// The icon sits 130 left of and 20 above the frame centre, with a z 0.001 lower so it does
 		// not share the frame's depth.
-		_costumeIcon.transform.position = new Vector3(((float)_frameView.transform.position.x) - 130f, ((float)_frameView.transform.position.y) + 20f, ((float)_frameView.transform.position.z) - 0.001f);
+		_costumeIcon.transform.position = new Vector3(_frameView.transform.position.x - 130f, _frameView.transform.position.y + 20f, _frameView.transform.position.z - 0.001f);
 		_costumeIcon.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
 		// Bounds are screen fractions (0..1), taking the frame position as pixels from the screen
 		// centre. Example: height 640, frame y 0, _HEIGHT 408 gives top (320+204)/640 = 0.81875
@@ -40,12 +40,12 @@ public class CostumeDialog
 		_bottom = ((float)GlobalVars.GetScreenHeight() / 2f + (float)_frameView.transform.position.y - (float)_HEIGHT / 2f) / (float)GlobalVars.GetScreenHeight();
 		_left = ((float)GlobalVars.GetScreenWidth() / 2f + (float)_frameView.transform.position.x - (float)_WIDTH / 2f) / (float)GlobalVars.GetScreenWidth();
 		_right = ((float)GlobalVars.GetScreenWidth() / 2f + (float)_frameView.transform.position.x + (float)_WIDTH / 2f) / (float)GlobalVars.GetScreenWidth();
-		_softBuyButton = new CostumeBuyButton(((Transform)_frameView.transform.Find("SoftBuyButton")), _costumeID, GlobalVars.SOFT_COIN);
-		_hardBuyButton = new CostumeBuyButton(((Transform)_frameView.transform.Find("HardBuyButton")), _costumeID, GlobalVars.HARD_COIN);
-		_equipButton = new CostumeEquipButton(((Transform)_frameView.transform.Find("EquipButton")), _costumeID);
+		_softBuyButton = new CostumeBuyButton(_frameView.transform.Find("SoftBuyButton"), _costumeID, GlobalVars.SOFT_COIN);
+		_hardBuyButton = new CostumeBuyButton(_frameView.transform.Find("HardBuyButton"), _costumeID, GlobalVars.HARD_COIN);
+		_equipButton = new CostumeEquipButton(_frameView.transform.Find("EquipButton"), _costumeID);
 		_tryButton = new CostumeTryButton(_frameView.transform.Find("TryButton"), _costumeID);
-		CommonMenuUIData.SetupStoreFrameTitleFrontText(((Transform)_frameView.transform.Find("TitleTextFront")), LocalizationGeneralLogicData.ParseTextID(CostumeGeneralLogicData.DISPLAY_TITLE[_costumeID]));
-		CommonMenuUIData.SetupStoreFrameTitleBackText(((Transform)_frameView.transform.Find("TitleTextBack")), LocalizationGeneralLogicData.ParseTextID(CostumeGeneralLogicData.DISPLAY_TITLE[_costumeID]));
+		CommonMenuUIData.SetupStoreFrameTitleFrontText(_frameView.transform.Find("TitleTextFront"), LocalizationGeneralLogicData.ParseTextID(CostumeGeneralLogicData.DISPLAY_TITLE[_costumeID]));
+		CommonMenuUIData.SetupStoreFrameTitleBackText(_frameView.transform.Find("TitleTextBack"), LocalizationGeneralLogicData.ParseTextID(CostumeGeneralLogicData.DISPLAY_TITLE[_costumeID]));
 		ShowState();
 		_bgFlasher = null;
 		_iconFlasher = null;
@@ -113,8 +113,8 @@ public class CostumeDialog
 
 	private void NoticeHide()
 	{
-		((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_BACK_SOUND_ID);
-		((MonoCostumeScroller)((UnityEngine.GameObject.Find("CostumeScroller") as GameObject).GetComponent(typeof(MonoCostumeScroller)))).HideDialog();
+		((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_BACK_SOUND_ID);
+		((MonoCostumeScroller)(UnityEngine.GameObject.Find("CostumeScroller").GetComponent(typeof(MonoCostumeScroller)))).HideDialog();
 	}
 
 	/// <summary>

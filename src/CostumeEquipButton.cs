@@ -39,11 +39,11 @@ public class CostumeEquipButton : SimpleRectButtonBase
 			type = CostumeGeneralLogicData.GetCostumeType(_costumeID);
 			if (type == CostumeGeneralLogicData.HAIR_TYPE)
 			{
-				((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CHANGE_DECORATOR_SOUND_ID);
+				((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CHANGE_DECORATOR_SOUND_ID);
 			}
 			else
 			{
-				((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CHANGE_COSTUME_SOUND_ID);
+				((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CHANGE_COSTUME_SOUND_ID);
 			}
 		}
 		else
@@ -52,11 +52,11 @@ public class CostumeEquipButton : SimpleRectButtonBase
 			// the other states.
 			throw (new Exception(MoleExceptions.INVALID_STATE_EXCEPTION));
 		}
-		((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_WEAPON_EQUIP_SOUND_ID);
+		((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_WEAPON_EQUIP_SOUND_ID);
 	}
 
 	public override void OnDownHandler()
 	{
-		((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CLICK_SOUND_ID);
+		((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CLICK_SOUND_ID);
 	}
 }

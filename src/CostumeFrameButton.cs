@@ -21,7 +21,7 @@ public class CostumeFrameButton : SimpleRectButtonBase
 		_costumeIconTransform = costumeIcon;
 		// The icon is half size, 10 above BG, with a z 0.001 lower than BG.
 		_costumeIconTransform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-		_costumeIconTransform.position = new Vector3(((float)_buttonUp.position.x), ((float)_buttonUp.position.y) + 10f, ((float)_buttonUp.position.z) - 0.001f);
+		_costumeIconTransform.position = new Vector3(_buttonUp.position.x, _buttonUp.position.y + 10f, _buttonUp.position.z - 0.001f);
 		CommonMenuUIData.SetupStoreFrameTitleFrontText(_frameView.transform.Find("CostumeTitleTextFront"), LocalizationGeneralLogicData.ParseTextID(CostumeGeneralLogicData.DISPLAY_TITLE[_costumeID]));
 		CommonMenuUIData.SetupStoreFrameTitleBackText(_frameView.transform.Find("CostumeTitleTextBack"), LocalizationGeneralLogicData.ParseTextID(CostumeGeneralLogicData.DISPLAY_TITLE[_costumeID]));
 		int costumeState = CostumeGeneralLogic.GetCostumeStateList()[_costumeID];
@@ -41,13 +41,13 @@ public class CostumeFrameButton : SimpleRectButtonBase
 
 	public override void OnActiveHandler()
 	{
-		((MonoCostumeScroller)((UnityEngine.GameObject.Find("CostumeScroller") as GameObject).GetComponent(typeof(MonoCostumeScroller)))).SelectCostume(_costumeID);
+		((MonoCostumeScroller)(UnityEngine.GameObject.Find("CostumeScroller").GetComponent(typeof(MonoCostumeScroller)))).SelectCostume(_costumeID);
 		UnityEngine.Debug.Log(((object)"on active"));
 	}
 
 	public override void OnDownHandler()
 	{
-		((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CLICK_SOUND_ID);
+		((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CLICK_SOUND_ID);
 	}
 
 	/// <summary>
@@ -65,7 +65,7 @@ public class CostumeFrameButton : SimpleRectButtonBase
 	{
 		// Touches are handled only while the scroller is in its active range, but the marks below
 		// update every frame.
-		if (((MonoCostumeScroller)((UnityEngine.GameObject.Find("CostumeScroller") as GameObject).GetComponent(typeof(MonoCostumeScroller)))).IsInActiveRange())
+		if (((MonoCostumeScroller)(UnityEngine.GameObject.Find("CostumeScroller").GetComponent(typeof(MonoCostumeScroller)))).IsInActiveRange())
 		{
 			base.Core();
 		}

@@ -51,11 +51,11 @@ public class CostumeTryButton : SimpleRectButtonBase
 			int type = CostumeGeneralLogicData.GetCostumeType(_costumeID);
 			if (type == CostumeGeneralLogicData.HAIR_TYPE)
 			{
-				((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CHANGE_DECORATOR_SOUND_ID);
+				((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CHANGE_DECORATOR_SOUND_ID);
 			}
 			else
 			{
-				((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CHANGE_COSTUME_SOUND_ID);
+				((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CHANGE_COSTUME_SOUND_ID);
 			}
 		}
 		else
@@ -71,7 +71,7 @@ public class CostumeTryButton : SimpleRectButtonBase
 			_buttonView.Find("EquipIcon").localScale = UnityEngine.Vector3.one;
 			_buttonView.Find("UnEquipIcon").localScale = UnityEngine.Vector3.zero;
 		}
-		((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_WEAPON_EQUIP_SOUND_ID);
+		((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_WEAPON_EQUIP_SOUND_ID);
 	}
 
 	/// <summary>
@@ -89,6 +89,6 @@ public class CostumeTryButton : SimpleRectButtonBase
 
 	public override void OnDownHandler()
 	{
-		((MonoStoreTab)((UnityEngine.GameObject.Find("StoreTab") as GameObject).GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CLICK_SOUND_ID);
+		((MonoStoreTab)(UnityEngine.GameObject.Find("StoreTab").GetComponent(typeof(MonoStoreTab)))).GetUIAudioManager().PlaySoundByID(AudioData.UI_CLICK_SOUND_ID);
 	}
 }

@@ -228,7 +228,7 @@ public class FreeBankDialog : IBankDialog
 		_left = ((float)(GlobalVars.GetScreenWidth() / 2 + _frameView.transform.position.x - (_WIDTH / 2))) / GlobalVars.GetScreenWidth();
 		_right = ((float)(GlobalVars.GetScreenWidth() / 2 + _frameView.transform.position.x + (_WIDTH / 2))) / GlobalVars.GetScreenWidth();
 		
-		_buyButton = new FreeBankButton((Transform)_frameView.transform.Find("BuyButton"));
+		_buyButton = new FreeBankButton(_frameView.transform.Find("BuyButton"));
 
 		//Setup texts
 		CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(_frameView.transform.Find("TitleTextFront"), "" + LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.FREE_TEXT_ID) + LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.HARD_COIN_TEXT_ID));

@@ -88,7 +88,7 @@ public class MonoFreeCoinDialog : MonoBehaviour
 		_left = ((float)(GlobalVars.GetScreenWidth() / 2 + transform.position.x - (_WIDTH / 2))) / GlobalVars.GetScreenWidth();
 		_right = ((float)(GlobalVars.GetScreenWidth() / 2 + transform.position.x + (_WIDTH / 2))) / GlobalVars.GetScreenWidth();
 		
-		_okButton = new FreeCoinButton((Transform)transform.Find("OkButton"));
+		_okButton = new FreeCoinButton(transform.Find("OkButton"));
 		
 		//Setup texts
 		CommonMenuUIData.SetupStoreButtonText(transform.Find("OkButton").Find("DialogText"), CommonMenuUIData.OK_BUTTON_TEXT_ID);

@@ -1130,7 +1130,7 @@ public class FriendGeneralLogic : System.Object
 				break;
 			}
 		}
-		(((UnityEngine.GameObject)GameObject.Find("NotificationScroller")).GetComponent(typeof(MonoNotificationScroller)) as MonoNotificationScroller).RemoveNotification(notificationID);
+		(GameObject.Find("NotificationScroller").GetComponent(typeof(MonoNotificationScroller)) as MonoNotificationScroller).RemoveNotification(notificationID);
 	}
 	
 	public static void SetAnswerNotificationRetCode(int retCode)

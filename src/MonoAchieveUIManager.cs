@@ -51,8 +51,8 @@ public class MonoAchieveUIManager : MonoBehaviour {
 		if(regex.IsMatch(str))
 			str = regex.Replace(str , string.Empty + completedProgress);
 		
-		CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(_achieveText.transform.Find("AchieveFrontText") as Transform ,str);
-		CommonMenuUIData.SetupStoreFrameTitleBackTextDirectly(_achieveText.transform.Find("AchieveBackText") as Transform ,str);
+		CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(_achieveText.transform.Find("AchieveFrontText"),str);
+		CommonMenuUIData.SetupStoreFrameTitleBackTextDirectly(_achieveText.transform.Find("AchieveBackText"),str);
 		
 		// The text takes the player panel's position, then x moves to 40 in from the right edge. A
 		// width of 960 gives 440.
@@ -69,7 +69,7 @@ public class MonoAchieveUIManager : MonoBehaviour {
 		_UIAudioManager.StartBGM();
 		((Camera)GameObject.Find("HUDCamera").GetComponent(typeof(Camera))).orthographicSize = GlobalVars.GetScreenHeight() / 2;	
 
-		CommonMenuUIData.SetupStoreButtonText(GameObject.Find("AchieveMapButton").transform.Find("BackText") as Transform , CommonMenuUIData.BACK_BUTTON_TEXT_ID);
+		CommonMenuUIData.SetupStoreButtonText(GameObject.Find("AchieveMapButton").transform.Find("BackText"), CommonMenuUIData.BACK_BUTTON_TEXT_ID);
 		
 		// The spinner shown when leaving the previous screen comes down once setup is done.
 		LoadingWheel.Hide();

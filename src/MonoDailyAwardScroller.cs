@@ -94,18 +94,18 @@ using System.Text.RegularExpressions;
 				CommonMenuUIData.SetupStoreFrameTitleFrontText(awardFrame.transform.Find("DayText"), CommonMenuUIData.DAILY_AWARD_TODAY);
 			}
 			else{
-				dayText = (string)LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.DAILY_AWARD_DAY);
+				dayText = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.DAILY_AWARD_DAY);
 				
 				pattern = new Regex("#1");
-				if(pattern.IsMatch((string)dayText))
-					dayText = (string)pattern.Replace((string)dayText, "" + (i+1));
+				if(pattern.IsMatch(dayText))
+					dayText = pattern.Replace(dayText, "" + (i+1));
 				
-				CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(awardFrame.transform.Find("DayText"), (string)dayText);
+				CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(awardFrame.transform.Find("DayText"), dayText);
 			}
 			
 			// The text ID is DAILY_AWARD_TODAY + type, so each award type's text must sit at that
 			// offset. #1 becomes the amount.
-			string text = (string)LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.DAILY_AWARD_TODAY + type);
+			string text = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.DAILY_AWARD_TODAY + type);
 			
 			pattern = new Regex("#1");
 			if(pattern.IsMatch(text))

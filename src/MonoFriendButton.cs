@@ -27,9 +27,9 @@ public class MonoFriendButton : MonoBehaviour
 		// The mark is shown when notifications are pending or there is a new friend. It is hidden
 		// by scaling it to zero.
 		if (FriendGeneralLogic.GetNotificationListLength() == 0 && !FriendGeneralLogic.HasNewFriend())
-			(transform.Find("AttentionMark") as Transform).transform.localScale = Vector3.zero;
+			transform.Find("AttentionMark").localScale = Vector3.zero;
 		else
-			(transform.Find("AttentionMark") as Transform).transform.localScale = Vector3.one;
+			transform.Find("AttentionMark").localScale = Vector3.one;
 		
 		// The mark still updates while these dialogs are open, but the button ignores input.
 		if (GameObject.FindWithTag("ChargeStaminaDialog") != null || GameObject.FindWithTag("ChargeDialog") != null 

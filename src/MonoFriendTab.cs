@@ -29,7 +29,7 @@ public class MonoFriendTab : MonoBaseState
 	//Init Camera
 		(GameObject.Find("HUDCamera").GetComponent(typeof(Camera)) as Camera).orthographicSize = GlobalVars.GetScreenHeight()/2;
 	//Init StorTab
-		CommonMenuUIData.SetupStoreButtonText((GameObject.Find("FriendMapButton").transform.Find("BackText")) as Transform,CommonMenuUIData.BACK_BUTTON_TEXT_ID);
+		CommonMenuUIData.SetupStoreButtonText(GameObject.Find("FriendMapButton").transform.Find("BackText"),CommonMenuUIData.BACK_BUTTON_TEXT_ID);
 		_tabManager = new TabManagerBase(TAB_NUM);
 		SingleTabBase[] singleTab = new SingleTabBase[TAB_NUM];
 	

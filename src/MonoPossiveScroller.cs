@@ -93,7 +93,7 @@ public class MonoPossiveScroller : MonoBehaviour
         for (int i = 0; i < PossiveGeneralLogicData.POSSIVE_NUM; ++i)
         {
             // Grid slot i shows the passive at position i of the store order, not passive id i.
-            int possive_id = (int)PossiveGeneralLogicData.POSSIVE_ORDER_IN_STORE[i];
+            int possive_id = PossiveGeneralLogicData.POSSIVE_ORDER_IN_STORE[i];
             GameObject possive_frame_button;
             possive_frame_button = UnityEngine.Object.Instantiate(possiveButtonView) as GameObject;
             // Two rows, filled column by column. Even i goes on the top row (y = height) and odd i
@@ -137,7 +137,7 @@ public class MonoPossiveScroller : MonoBehaviour
             int[] possive_icon_list = PossiveGeneralLogic.GetPossiveIconList();
             for (int i = 0; i < PossiveGeneralLogicData.POSSIVE_NUM; ++i)
             {
-                int possive_id = (int)PossiveGeneralLogicData.POSSIVE_ORDER_IN_STORE[i];
+                int possive_id = PossiveGeneralLogicData.POSSIVE_ORDER_IN_STORE[i];
                 if (possive_icon_list[possive_id] == PossiveGeneralLogicData.JUST_UNLOCKED)
                 {
                     _scroller.SetCurrentWindow(i / 4 + 1);

@@ -75,12 +75,12 @@ public class MonoStoreTab : MonoBaseState
 	{
 		_UIAudioManager.StartBGM();
 		
-		GameObject hudcam = GameObject.Find("HUDCamera") as GameObject;
+		GameObject hudcam = GameObject.Find("HUDCamera");
 		Camera c = hudcam.GetComponent(typeof(Camera)) as Camera;
 		// An orthographic size of half the screen height maps one world unit to one pixel.
 		c.orthographicSize = GlobalVars.GetScreenHeight()/2;
 		
-		CommonMenuUIData.SetupStoreButtonText(GameObject.Find("MapButton").transform.Find("BackText") as Transform,CommonMenuUIData.BACK_BUTTON_TEXT_ID);
+		CommonMenuUIData.SetupStoreButtonText(GameObject.Find("MapButton").transform.Find("BackText"),CommonMenuUIData.BACK_BUTTON_TEXT_ID);
 		
 		_tabManager = new TabManagerBase(TAB_NUM);
 		SingleTabBase[] allTabs = new SingleTabBase[TAB_NUM];
