@@ -205,7 +205,7 @@ public class LevelButton_V4 : SimpleRectButtonBase
 				{
 					// Quadratic ease-in growth. Halfway through (0.15 s left) the scale is 1.15 *
 					// 0.5² ≈ 0.29, and challenge buttons are a further 1.3 times that.
-					_buttonView.transform.localScale = LEVEL_BTN_ON_MAP_LOCAL_SCALE*Mathf.Pow((float)(1-_aniTimeLeft/ANI_PLAY_TIME), (float)2);
+					_buttonView.transform.localScale = LEVEL_BTN_ON_MAP_LOCAL_SCALE*Mathf.Pow(1-_aniTimeLeft/ANI_PLAY_TIME, 2);
 					if(_levelMeta.IsChallengeLevel())
 					{
 						_buttonView.transform.localScale = _buttonView.transform.localScale*CHALLENGE_LEVEL_BTN_BIG;
@@ -215,7 +215,7 @@ public class LevelButton_V4 : SimpleRectButtonBase
 				{
 					// Mirror of the growth: the button shrinks quadratically from full scale
 					// toward zero.
-					_buttonView.transform.localScale = LEVEL_BTN_ON_MAP_LOCAL_SCALE*Mathf.Pow((float)(_aniTimeLeft/ANI_PLAY_TIME), (float)2);
+					_buttonView.transform.localScale = LEVEL_BTN_ON_MAP_LOCAL_SCALE*Mathf.Pow(_aniTimeLeft/ANI_PLAY_TIME, 2);
 					if(_levelMeta.IsChallengeLevel())
 					{
 						_buttonView.transform.localScale = _buttonView.transform.localScale*CHALLENGE_LEVEL_BTN_BIG;

@@ -9,6 +9,6 @@ public class MonoHUDCamera : MonoBehaviour
 	/// design pixel.
 	/// </summary>
 	public virtual void Awake() {
-		((Camera)GetComponent(typeof(Camera))).orthographicSize = (float)(GlobalVars.GetScreenHeight() / 2);
+		((Camera)GetComponent(typeof(Camera))).orthographicSize = (GlobalVars.GetScreenHeight() / 2);
 	}
 }

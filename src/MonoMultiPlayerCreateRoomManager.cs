@@ -119,7 +119,7 @@
     {
       _UIAudioManager.StartBGM();
 
-      CommonMenuUIData.SetupStoreButtonText(GameObject.Find("LobbyToMapButton").transform.Find("BackText") as Transform, CommonMenuUIData.BACK_BUTTON_TEXT_ID);
+      CommonMenuUIData.SetupStoreButtonText(GameObject.Find("LobbyToMapButton").transform.Find("BackText"), CommonMenuUIData.BACK_BUTTON_TEXT_ID);
       
       (GameObject.Find("HUDCamera").GetComponent(typeof(Camera)) as Camera).orthographicSize = GlobalVars.GetScreenHeight() / 2;
 

@@ -34,14 +34,14 @@ public class MonoMultiPlayerGameLobbyManager : MonoBehaviour
     
     // The ID text is aligned vertically with the player props bar.
     float y = GameObject.Find("PlayerBasicPropsUI").transform.position.y;
-    UnityEngine.Vector3 uidTextPosition = ((UnityEngine.Component) this).transform.Find("UIDText").position;
+    UnityEngine.Vector3 uidTextPosition = transform.Find("UIDText").position;
     uidTextPosition.y = y;
-    ((UnityEngine.Component) this).transform.Find("UIDText").position = uidTextPosition;
+    transform.Find("UIDText").position = uidTextPosition;
       // Places the ID text near the horizontal middle; for example, a width of 1280 gives 620.
       int x = GlobalVars.GetScreenWidth() / 2 - 20;
-    Vector3 centredUidTextPosition = ((UnityEngine.Component) this).transform.Find("UIDText").position;
-    centredUidTextPosition.x = (float) x;
-    ((UnityEngine.Component) this).transform.Find("UIDText").position = centredUidTextPosition;
+    Vector3 centredUidTextPosition = transform.Find("UIDText").position;
+    centredUidTextPosition.x = x;
+    transform.Find("UIDText").position = centredUidTextPosition;
 
     string str = null;
     if (FriendGeneralLogic.GetNickName().Length > 0)
@@ -57,21 +57,21 @@ public class MonoMultiPlayerGameLobbyManager : MonoBehaviour
         str = regex.Replace(str, (string.Empty) + PlayerGeneralLogic.GetUserID());
     }
       
-    CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(((UnityEngine.Component) this).transform.Find("UIDText"), str);
+    CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(transform.Find("UIDText"), str);
     
     
     // Both lobby buttons share the height of the back-to-map button.
     float createButtonY = GameObject.Find("LobbyToMapButton").transform.position.y;
-    UnityEngine.Vector3 createButtonPosition = ((UnityEngine.Component) this).transform.Find("CreateButton").position;
+    UnityEngine.Vector3 createButtonPosition = transform.Find("CreateButton").position;
     createButtonPosition.y = createButtonY;
-    ((UnityEngine.Component) this).transform.Find("CreateButton").position = createButtonPosition;
-      this._createRoomButton = new CreateRoomButton_V4(((UnityEngine.Component) this).transform.Find("CreateButton"));
+    transform.Find("CreateButton").position = createButtonPosition;
+      this._createRoomButton = new CreateRoomButton_V4(transform.Find("CreateButton"));
     
     float quickJoinButtonY = GameObject.Find("LobbyToMapButton").transform.position.y;
-    UnityEngine.Vector3 quickJoinButtonPosition = ((UnityEngine.Component) this).transform.Find("QuickJoinButton").position;
+    UnityEngine.Vector3 quickJoinButtonPosition = transform.Find("QuickJoinButton").position;
     quickJoinButtonPosition.y = quickJoinButtonY;
-    ((UnityEngine.Component) this).transform.Find("QuickJoinButton").position = quickJoinButtonPosition;
-      this._quickJoinButton = new QuickJoinButton(((UnityEngine.Component) this).transform.Find("QuickJoinButton"));
+    transform.Find("QuickJoinButton").position = quickJoinButtonPosition;
+      this._quickJoinButton = new QuickJoinButton(transform.Find("QuickJoinButton"));
       
       // Reuses an existing lobby network manager and loads the prefab only when none is found.
       _lobbyNetwork = MonoLobbyNetworkManager.GetLobbyNetworkManager();
@@ -102,7 +102,7 @@ public class MonoMultiPlayerGameLobbyManager : MonoBehaviour
 
     // Cleared after the check so the friend request is offered only once per finished match.
     PvPGeneralLogic.SetJustComplete(false);
-      ((Camera) GameObject.Find("HUDCamera").GetComponent(typeof(Camera))).orthographicSize = (float) (GlobalVars.GetScreenHeight() / 2);
+      ((Camera) GameObject.Find("HUDCamera").GetComponent(typeof(Camera))).orthographicSize = (GlobalVars.GetScreenHeight() / 2);
       CommonMenuUIData.SetupStoreButtonText(GameObject.Find("LobbyToMapButton").transform.Find("BackText"),  CommonMenuUIData.BACK_BUTTON_TEXT_ID);
 
     // Buttons stay inactive while setup runs, and the status checks below read only the values

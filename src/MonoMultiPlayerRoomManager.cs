@@ -68,7 +68,7 @@ public class MonoMultiPlayerRoomManager : MonoBehaviour {
 
 		((Camera)GameObject.Find("HUDCamera").GetComponent(typeof(Camera))).orthographicSize = GlobalVars.GetScreenHeight() / 2;
 
-		CommonMenuUIData.SetupStoreButtonText(GameObject.Find("LobbyToMapButton").transform.Find("BackText") as Transform, CommonMenuUIData.BACK_BUTTON_TEXT_ID);
+		CommonMenuUIData.SetupStoreButtonText(GameObject.Find("LobbyToMapButton").transform.Find("BackText"), CommonMenuUIData.BACK_BUTTON_TEXT_ID);
 
 		// The local figure goes on the side matching the lobby's server flag, which also hides
 		// that side's waiting text.

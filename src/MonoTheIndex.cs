@@ -38,25 +38,25 @@ public class MonoTheIndex : MonoBehaviour {
 
 		// Logo by screen mode
 		if (GlobalVars.GetScreenMode() == GlobalVars.IPAD_SCREEN_MODE) {
-			((UnityEngine.GameObject) GameObject.Find("IndexLogoIPhone")).transform.localScale = Vector3.zero;
+			GameObject.Find("IndexLogoIPhone").transform.localScale = Vector3.zero;
 			// Destroy takes effect only after the current frame, so the zero scale above hides the
 			// unused logo at once.
 			Object.Destroy((Object) GameObject.Find("IndexLogoIPhone"));
 			this._logoFadeFlasher = new Flasher(((Renderer) ((Renderer) GameObject.Find("IndexLogoIPad").GetComponentInChildren(typeof(Renderer)))), LOGO_FLASH_COLOR, LOGO_FLASH_UP_TIME, LOGO_FLASH_HOLD_TIME, LOGO_FLASH_DOWN_TIME, Flasher.MAINCOLOR);
-			((UnityEngine.GameObject) GameObject.Find("IndexCG")).transform.localScale = Vector3.one;
+			GameObject.Find("IndexCG").transform.localScale = Vector3.one;
 		}
 		else if (GlobalVars.GetScreenMode() == GlobalVars.IPHONE_5_SCREEN_MODE) {
-			((UnityEngine.GameObject) GameObject.Find("IndexLogoIPad")).transform.localScale = Vector3.zero;
+			GameObject.Find("IndexLogoIPad").transform.localScale = Vector3.zero;
 			Object.Destroy((Object) GameObject.Find("IndexLogoIPad"));
 			this._logoFadeFlasher = new Flasher(((Renderer) ((Renderer) GameObject.Find("IndexLogoIPhone").GetComponentInChildren(typeof(Renderer)))), LOGO_FLASH_COLOR, LOGO_FLASH_UP_TIME, LOGO_FLASH_HOLD_TIME, LOGO_FLASH_DOWN_TIME, Flasher.MAINCOLOR);
-			((UnityEngine.GameObject) GameObject.Find("IndexCG")).transform.localScale = Vector3.one * 1.11F;
+			GameObject.Find("IndexCG").transform.localScale = Vector3.one * 1.11F;
 		}
 		else
 		{
-			((UnityEngine.GameObject) GameObject.Find("IndexLogoIPad")).transform.localScale = Vector3.zero;
+			GameObject.Find("IndexLogoIPad").transform.localScale = Vector3.zero;
 			Object.Destroy((Object) GameObject.Find("IndexLogoIPad"));
 			this._logoFadeFlasher = new Flasher(((Renderer) ((Renderer) GameObject.Find("IndexLogoIPhone").GetComponentInChildren(typeof(Renderer)))), LOGO_FLASH_COLOR, LOGO_FLASH_UP_TIME, LOGO_FLASH_HOLD_TIME, LOGO_FLASH_DOWN_TIME, Flasher.MAINCOLOR);
-			((UnityEngine.GameObject) GameObject.Find("IndexCG")).transform.localScale = Vector3.one * 0.9375F;
+			GameObject.Find("IndexCG").transform.localScale = Vector3.one * 0.9375F;
 		}
 
 		this._indexFadeFlasher = new Flasher(((Renderer) ((Renderer) GameObject.Find("IndexCG").GetComponentInChildren(typeof(Renderer)))), INDEX_FLASH_COLOR, INDEX_FLASH_UP_TIME, INDEX_FLASH_HOLD_TIME, INDEX_FLASH_DOWN_TIME, Flasher.MAINCOLOR, ((Renderer) ((Renderer) GameObject.Find("IndexCG").GetComponentInChildren(typeof(Renderer)))).material.GetColor("_Color"));

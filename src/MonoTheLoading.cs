@@ -34,7 +34,7 @@ public class MonoTheLoading : MonoBehaviour
         _LoadingBarInnerUVXMIN = ((Vector2)_LoadingBarInner.uv[0]).x;
         _LoadingBarInnerUVXMAX = ((Vector2)_LoadingBarInner.uv[1]).x;
         // Resets the bar to empty before the first frame.
-        UpdateGraphics((float)0);
+        UpdateGraphics(0);
         UpdateTipText();
     }
     public virtual IEnumerator Start()
@@ -129,7 +129,7 @@ public class MonoTheLoading : MonoBehaviour
         AsyncOperation async = Application.LoadLevelAdditiveAsync(_nextScene);
         while (!async.isDone)
         {
-            int loadProgress = (int)(((float)async.progress) * 100);
+            int loadProgress = (int)(async.progress * 100);
             _text.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("LOADING ", loadProgress), "%");
             UpdateGraphics(async.progress);
             yield return null;
@@ -154,7 +154,7 @@ public class MonoTheLoading : MonoBehaviour
         AsyncOperation async = Application.LoadLevelAsync(_nextScene);
         while (!async.isDone)
         {
-            int loadProgress = (int)(((float)async.progress) * 100);
+            int loadProgress = (int)(async.progress * 100);
             _text.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("LOADING ", loadProgress), "%");
             UpdateGraphics(async.progress);
             yield return null;

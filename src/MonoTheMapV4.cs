@@ -109,7 +109,7 @@ public class MonoTheMapV4 : MonoBaseState
             Destroy(GameObject.Find("StaminaUI_V2"));
             Destroy(GameObject.Find("FriendButton"));
             
-            CommonMenuUIData.SetupStoreButtonText(GameObject.Find("LobbyToMapButton").transform.Find("BackText") as Transform, CommonMenuUIData.BACK_BUTTON_TEXT_ID);
+            CommonMenuUIData.SetupStoreButtonText(GameObject.Find("LobbyToMapButton").transform.Find("BackText"), CommonMenuUIData.BACK_BUTTON_TEXT_ID);
         }
         else
         {
@@ -132,8 +132,8 @@ public class MonoTheMapV4 : MonoBaseState
         // The scroll area is the virtual screen centred on 0, with a 20-unit margin on each side.
         // Example: 960 × 640 gives X from -460 to 460 and Y from -300 to 300.
         SCROLLER_LEFT_X = (int)(-GlobalVars.GetScreenWidth() / 2) + 20;
-        SCROLLER_RIGHT_X = (int)(GlobalVars.GetScreenWidth() / 2) - 20;
-        SCROLLER_TOP_Y = (int)(GlobalVars.GetScreenHeight() / 2) - 20;
+        SCROLLER_RIGHT_X = (GlobalVars.GetScreenWidth() / 2) - 20;
+        SCROLLER_TOP_Y = (GlobalVars.GetScreenHeight() / 2) - 20;
         SCROLLER_BOTTOM_Y = (int)(-GlobalVars.GetScreenHeight() / 2) + 20;
         
         

@@ -10,8 +10,8 @@ public class MultiLevelButton : SimpleRectButtonBase {
 
 	private GameObject _buttonView;
 
-	static int _WIDTH = (int)(210);
-	static int _HEIGHT = (int)(210);
+	static int _WIDTH = 210;
+	static int _HEIGHT = 210;
 
 	private int _levelType;
 	private int _levelLevel;
