@@ -41,7 +41,7 @@ public class BaseSession {
 		
 		//try to connect
 		_tcpClient = new TcpClient(_networkMgr.GetServerAddress(), _networkMgr.GetServerPort());
-		_tcpClient.ReceiveBufferSize = (int)NetworkConstants.MAX_PACKET_SIZE;
+		_tcpClient.ReceiveBufferSize = NetworkConstants.MAX_PACKET_SIZE;
 		_stream = _tcpClient.GetStream();
 		
 		Debug.Log("Session Type:"+_sessionType);

@@ -251,7 +251,7 @@ public class BasicCamera
 	/// x and y.
 	/// </summary>
 	public virtual Vector2 GetLevelPerspectiveLeftXRightXByWorldPoint(Vector3 worldPoint) {
-		Vector2 leftRightX = new Vector2((float)0, (float)0);
+		Vector2 leftRightX = new Vector2(0, 0);
 		Vector3 screenPoint = this._camera.WorldToScreenPoint(worldPoint);
 		screenPoint.x = 0;
 		leftRightX.x = this._camera.ScreenToWorldPoint(screenPoint).x;

@@ -252,7 +252,7 @@ public class BasicPlayer : INPCAttackable
 				// HP For Remote
 	
 				_HPBar = Object.Instantiate (Resources.Load (InLevelUIData.IN_LEVEL_REMOTE_PLAYER_HP_BAR_RESOURCE_PATH)) as GameObject;			
-				_HPBarInner = ((MeshFilter)((Transform)_HPBar.transform.Find ("RemotePlayerHPBarInner")).GetComponent (typeof (MeshFilter))).mesh;
+				_HPBarInner = ((MeshFilter)_HPBar.transform.Find ("RemotePlayerHPBarInner").GetComponent (typeof (MeshFilter))).mesh;
 					
 				// UV x of vertices 0 and 1 are the full bar's range. UpdateOnHeadUI scales within
 				// them by HP.
@@ -274,8 +274,8 @@ public class BasicPlayer : INPCAttackable
 				
 				}
 						
-				((TextMesh)((Transform)_HPBar.transform.Find ("IDText")).GetComponent (typeof (TextMesh))).renderer.material.SetColor ("_Color", CommonMenuUIData.RED_COLOR_2);
-				((TextMesh)((Transform)_HPBar.transform.Find ("IDText")).GetComponent (typeof (TextMesh))).renderer.material.renderQueue = ParticleData.PURE_PARTICLE_RENERDER_QUEUE;
+				((TextMesh)_HPBar.transform.Find ("IDText").GetComponent (typeof (TextMesh))).renderer.material.SetColor ("_Color", CommonMenuUIData.RED_COLOR_2);
+				((TextMesh)_HPBar.transform.Find ("IDText").GetComponent (typeof (TextMesh))).renderer.material.renderQueue = ParticleData.PURE_PARTICLE_RENERDER_QUEUE;
 				
 			}
 		

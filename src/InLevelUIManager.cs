@@ -1371,14 +1371,14 @@ public class InLevelUIManager
 			this._HPBuffTextUI.transform.parent = this._controlUIHolder;
 			this._HPBuffTextUI.transform.localScale = Vector3.one;
 			// The text id is the base buff id plus the buff type.
-			String temp = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SELECT_BUFF_UI_TEXT_ID + (int)(InfiniteBuffMeta.HP_BUFF_TYPE));
+			String temp = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SELECT_BUFF_UI_TEXT_ID + InfiniteBuffMeta.HP_BUFF_TYPE);
 			System.Text.RegularExpressions.Regex r = null;
 		    r = new System.Text.RegularExpressions.Regex("#1%");
 		    // "#1%" is replaced as a whole, so a ratio of 0.2 becomes "20%".
 		    if (r.IsMatch(temp)) temp = r.Replace(temp, String.Empty+hpRatio*100+"%");
 		    CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(this._HPBuffTextUI.transform.Find("BuffTextFront"), temp);
 			this._HPBuffTextUI.transform.Find("BuffTextFront").renderer.material.SetColor("_Color", HPBUFF_COLOR);
-		    ((TextMesh)((Transform)this._HPBuffTextUI.transform.Find("BuffTextBack")).GetComponent("TextMesh")).text = temp;
+		    ((TextMesh)this._HPBuffTextUI.transform.Find("BuffTextBack").GetComponent("TextMesh")).text = temp;
 		}
 		else 
 		{
@@ -1399,13 +1399,13 @@ public class InLevelUIManager
 			this._AmmoBuffTextUI.transform.position = this._AmmoBuffTextUI.transform.position + AMMOBUFF_POS_SHIFT;
 			this._AmmoBuffTextUI.transform.parent = this._controlUIHolder;
 			this._AmmoBuffTextUI.transform.localScale = Vector3.one;
-			String temp = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SELECT_BUFF_UI_TEXT_ID + (int)(InfiniteBuffMeta.AMMO_BUFF_TYPE));
+			String temp = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SELECT_BUFF_UI_TEXT_ID + InfiniteBuffMeta.AMMO_BUFF_TYPE);
 			System.Text.RegularExpressions.Regex r = null;
 		    r = new System.Text.RegularExpressions.Regex("#1%");
 		    if (r.IsMatch(temp)) temp = r.Replace(temp, String.Empty+ammoRatio*100+"%");
 		    CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(this._AmmoBuffTextUI.transform.Find("BuffTextFront"), temp);
 			this._AmmoBuffTextUI.transform.Find("BuffTextFront").renderer.material.SetColor("_Color", AMMOBUFF_COLOR);
-		    ((TextMesh)((Transform)this._AmmoBuffTextUI.transform.Find("BuffTextBack")).GetComponent("TextMesh")).text = temp;
+		    ((TextMesh)this._AmmoBuffTextUI.transform.Find("BuffTextBack").GetComponent("TextMesh")).text = temp;
 		}
 		else 
 		{
@@ -1426,13 +1426,13 @@ public class InLevelUIManager
 			this._AtkBuffTextUI.transform.position = this._AtkBuffTextUI.transform.position + ATKBUFF_POS_SHIFT;
 			this._AtkBuffTextUI.transform.parent = this._controlUIHolder;
 			this._AtkBuffTextUI.transform.localScale = Vector3.one;
-			String temp = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SELECT_BUFF_UI_TEXT_ID + (int)(InfiniteBuffMeta.ATK_BUFF_TYPE));
+			String temp = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SELECT_BUFF_UI_TEXT_ID + InfiniteBuffMeta.ATK_BUFF_TYPE);
 			System.Text.RegularExpressions.Regex r = null;
 		    r = new System.Text.RegularExpressions.Regex("#1%");
 		    if (r.IsMatch(temp)) temp = r.Replace(temp, String.Empty+atkRatio*100+"%");
 		    CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(this._AtkBuffTextUI.transform.Find("BuffTextFront"), temp);
 			this._AtkBuffTextUI.transform.Find("BuffTextFront").renderer.material.SetColor("_Color", ATKBUFF_COLOR);
-		    ((TextMesh)((Transform)this._AtkBuffTextUI.transform.Find("BuffTextBack")).GetComponent("TextMesh")).text = temp;
+		    ((TextMesh)this._AtkBuffTextUI.transform.Find("BuffTextBack").GetComponent("TextMesh")).text = temp;
 		}
 		else 
 		{
@@ -1453,7 +1453,7 @@ public class InLevelUIManager
 			this._LifeBuffTextUI.transform.position = this._LifeBuffTextUI.transform.position + LIFEBUFF_POS_SHIFT;
 			this._LifeBuffTextUI.transform.parent = this._controlUIHolder;
 			this._LifeBuffTextUI.transform.localScale = Vector3.one;
-			String temp = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SELECT_BUFF_UI_TEXT_ID + (int)(InfiniteBuffMeta.LIFE_BUFF_TYPE));
+			String temp = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.SELECT_BUFF_UI_TEXT_ID + InfiniteBuffMeta.LIFE_BUFF_TYPE);
 			System.Text.RegularExpressions.Regex r = null;
 		    r = new System.Text.RegularExpressions.Regex("#1");
 		    // Life shows a whole count. "#1" becomes the ratio truncated to an int, so 2.9 shows
@@ -1461,7 +1461,7 @@ public class InLevelUIManager
 		    if (r.IsMatch(temp)) temp = r.Replace(temp, String.Empty+((int)(lifeRatio)));
 		    CommonMenuUIData.SetupStoreFrameTitleFrontTextDirectly(this._LifeBuffTextUI.transform.Find("BuffTextFront"), temp);
 			this._LifeBuffTextUI.transform.Find("BuffTextFront").renderer.material.SetColor("_Color", LIFEBUFF_COLOR);
-		    ((TextMesh)((Transform)this._LifeBuffTextUI.transform.Find("BuffTextBack")).GetComponent("TextMesh")).text = temp;
+		    ((TextMesh)this._LifeBuffTextUI.transform.Find("BuffTextBack").GetComponent("TextMesh")).text = temp;
 		}
 		else 
 		{
