@@ -9,7 +9,7 @@ public class AddFriendSession : BaseSession {
 
 	public AddFriendSession(string uuid, int userid):base(CommandType.ADD_FRIEND_SESSION)
 	{
-		_sessionTimeOutLimit = 5.0f;
+		_sessionTimeOutLimit = NetworkConstants.DEFAULT_SESSION_TIME_OUT_LIMIT;
 		_UUID = uuid;
 		_userid = userid;
 	}

@@ -10,7 +10,7 @@ using System.Net.Sockets;
 
         public AnswerNotificationSession(string uuid, long messageid, byte actType):base(CommandType.REACT_NOTIFI_SESSION)
         {
-            _sessionTimeOutLimit = 5.0f;
+            _sessionTimeOutLimit = NetworkConstants.DEFAULT_SESSION_TIME_OUT_LIMIT;
             _strUUID = uuid;
             _messageId = messageid;
             _actType = actType;

@@ -12,7 +12,7 @@ public class DeleteFriendSession : BaseSession
 	public DeleteFriendSession(string uuid, int uFriendID)
 	: base(CommandType.DEL_FRIEND_SESSION)
 	{
-		_sessionTimeOutLimit = 5.0f;
+		_sessionTimeOutLimit = NetworkConstants.DEFAULT_SESSION_TIME_OUT_LIMIT;
 		_UUID 		 = uuid;
 		_uFriendID   = uFriendID;
 	}

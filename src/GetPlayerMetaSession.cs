@@ -11,7 +11,7 @@ public class GetPlayerMetaSession : BaseSession
 	: base(CommandType.FETCH_FRIEND_USERBIN_SESSION)
 	{
 		_uid = uid;
-		_sessionTimeOutLimit = 5.0f;
+		_sessionTimeOutLimit = NetworkConstants.DEFAULT_SESSION_TIME_OUT_LIMIT;
 	}
 	
 	protected override bool RunToDo ()

@@ -12,7 +12,7 @@ public class InviteSession : BaseSession
 	public InviteSession(string uuid, string code)
 	: base(CommandType.VERIFY_INVITATION_SESSION)
 	{
-		_sessionTimeOutLimit = 5.0f;
+		_sessionTimeOutLimit = NetworkConstants.DEFAULT_SESSION_TIME_OUT_LIMIT;
 		_UUID 		 = uuid;
 		_code 		 = code;	
 	}

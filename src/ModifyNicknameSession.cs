@@ -13,7 +13,7 @@ public class ModifyNicknameSession : BaseSession
 	{
 		_strUUID   	 = strUUID;
 		_strNickName = strNickName;
-		_sessionTimeOutLimit = 5.0f;
+		_sessionTimeOutLimit = NetworkConstants.DEFAULT_SESSION_TIME_OUT_LIMIT;
 	}
 
 	protected override bool RunToDo ()
