@@ -342,8 +342,8 @@ public class AddFriendTab : SingleTabBase
 			else
 			{
 				str = LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.UNLOCK_TEXT_ID);
-				// Regex.Replace swaps every "#1". With INVITE_UNLOCK_LEVEL 10, "level #1" becomes
-				// "level 10".
+				// Regex.Replace swaps every "#1". With INVITE_UNLOCK_LEVEL 5, "level #1" becomes
+				// "level 5".
 				regex = new System.Text.RegularExpressions.Regex("#1");
 				if (regex.IsMatch(str))
 					str = regex.Replace(str, "" + FriendGeneralLogic.INVITE_UNLOCK_LEVEL);
