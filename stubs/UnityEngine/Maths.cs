@@ -103,15 +103,15 @@ namespace UnityEngine
 		}
 		public static float DeltaAngle(float current, float target)
 		{
-			float num = Repeat(target - current, 360f);
-			if (num > 180f) num -= 360f;
-			return num;
+			float delta = Repeat(target - current, 360f);
+			if (delta > 180f) delta -= 360f;
+			return delta;
 		}
 		public static float LerpAngle(float a, float b, float t)
 		{
-			float num = Repeat(b - a, 360f);
-			if (num > 180f) num -= 360f;
-			return a + num * Clamp01(t);
+			float delta = Repeat(b - a, 360f);
+			if (delta > 180f) delta -= 360f;
+			return a + delta * Clamp01(t);
 		}
 
 		public static float Floor(float f) { return (float)Math.Floor(f); }

@@ -191,9 +191,9 @@ namespace UnityEngine
 		}
 		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
 		{
-			float num = Dot(onNormal, onNormal);
-			if (num < float.Epsilon) return zero;
-			return onNormal * Dot(vector, onNormal) / num;
+			float sqrMag = Dot(onNormal, onNormal);
+			if (sqrMag < float.Epsilon) return zero;
+			return onNormal * Dot(vector, onNormal) / sqrMag;
 		}
 		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
 		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
