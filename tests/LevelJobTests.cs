@@ -382,9 +382,9 @@ public class LevelJobTests
 		Tap(ButtonUp(Field<object>(HeldSaveMe(), "_saveMeButton")));
 		Assert.True(Level.IsPause());
 		object charge = Field<object>(Level.GetInLevelUIManager(), "_levelChargeDialog");
-		Assert.True((bool)Field<object>(charge, "_isShow"));
+		Assert.True(Field<bool>(charge, "_isShow"));
 		// the store build has no in-level top-up: its buy button is switched off
-		Assert.False((bool)Field<object>(Field<object>(charge, "_buyButton"), "_isActive"));
+		Assert.False(Field<bool>(Field<object>(charge, "_buyButton"), "_isActive"));
 		Tap(ButtonUp(Field<object>(charge, "_cancelButton")));
 		Assert.True(Level.IsRun());
 		Assert.Equal(3, PlayerGeneralLogic.GetHardCoinNum());

@@ -225,7 +225,7 @@ public class ProgressJobTests : IDisposable
 	{
 		Player(5);
 		OpenMap();
-		MonoDailyBonusDialog dialog = GameObject.Find("DailyBonusDialog").GetComponent<MonoDailyBonusDialog>();
+		Assert.NotNull(GameObject.Find("DailyBonusDialog").GetComponent<MonoDailyBonusDialog>());
 		int weapon = WeaponGeneralLogic.GetWeaponDailyBonusStatus(5, WeaponGeneralLogic.GetDailyBonusDay());
 		Assert.NotEqual(0, weapon);
 		Vector3 buy = GameObject.Find("DailyBonusDialog/OkButton/DialogButtonUp").transform.position;

@@ -638,7 +638,7 @@ namespace UnityEngine
 			ct._localRotation = rotation.HasValue ? rotation.Value : st.rotation;
 			ct._localScale = st._localScale;
 			Activate(clone);
-			return go != null ? (Object)clone : (Object)map[comp];
+			return go != null ? clone : map[comp];
 		}
 
 		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)

@@ -44,7 +44,7 @@ public static class PvPPlayer
 		Tap(GameObject.Find("LevelEndDialog(Clone)/ContinueButton/DialogButtonUp").transform, true);
 		StepUntil("the lobby", () => Application.loadedLevelName == SceneGeneralLogicData.MULTI_PLAYER_GAME_LOBBY);
 		Step(30);
-		Tap(((Component)GameObject.Find("LobbyToMapButton").GetComponent(typeof(MonoLobbyToMapButton))).transform, true);
+		Tap(GameObject.Find("LobbyToMapButton").GetComponent(typeof(MonoLobbyToMapButton)).transform, true);
 		StepUntil("the map", () => Application.loadedLevelName == SceneGeneralLogicData.MAP_MENU);
 		EngineHost.Quit();
 		Console.WriteLine("[player] done");
