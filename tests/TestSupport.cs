@@ -23,7 +23,7 @@ public static class Game
 		Program.Setup();
 		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
 		NetworkConstants.SERVER_PORT = 1;
-		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "prefs-tests.txt"));
+		Environment.SetEnvironmentVariable(PlayerPrefs.FILE_VARIABLE, Path.Combine(Path.GetTempPath(), "prefs-tests.txt"));
 	}
 
 	static string _prefsFile;
@@ -35,7 +35,7 @@ public static class Game
 		if (!keepPrefs || _prefsFile == null)
 		{
 			_prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
-			Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", _prefsFile);
+			Environment.SetEnvironmentVariable(PlayerPrefs.FILE_VARIABLE, _prefsFile);
 		}
 		// the last process's network session ends before this one starts
 		foreach (MonoNetworkManager manager in UnityEngine.Object.FindObjectsOfType(typeof(MonoNetworkManager)))
