@@ -26,13 +26,12 @@ public static class GameServer
 	public const int DEFAULT_PORT = 5001;
 	const int HEAD_SIZE = 38;          // ProtocolHead on the wire: 4+2+2+8+8+2+2+2+8
 	const int FIRST_UID = 10001;
+	// copies of FriendGeneralLogic's values: reading its fields runs its static initializer, which
+	// needs the game's engine set up (MonoNetworkManager.GetInstance) and throws in a server process
 	const int MAX_FRIEND_NUM = 100;    // FriendGeneralLogic.MAX_FRIEND_NUM
 	const int INVITE_AWARD = 15;       // FriendGeneralLogic.INVITE_LEFT_AWARD
+	const byte USER_USE_INVITE_CODE = 3;  // FriendGeneralLogic.USE_INVITE_CODE
 
-	// notification types and answers, as QueryNotificationListReadPacket names them
-	const byte FN_ADD_FRIEND_REQ = 1, FN_NEW_FRIEND = 2, FN_AWARD_INVITATION = 3, FN_AWARD_INVITATION_R = 4;
-	const byte RF_AGREE_FRIEND = 1, RF_DISAGREE_FRIEND = 2, RF_CONFIRM = 3;
-	const byte USER_TAKE_FREE_COIN = 1, USER_USE_INVITE_CODE = 3;
 	// the legacy network's servers named by the server list (connection tester, NAT facilitator, master
 	// server, proxy): on this machine; the master server is this program's own (0 here: its port)
 	static readonly int[] LOBBY_SERVER_PORTS = { 10737, 50005, 0, 9002 };
@@ -514,11 +513,11 @@ public static class GameServer
 			else if (a.Friends.Contains(friend.Uid)) ret = 3;                  // ADD_FRIEND_ALREADY_EXIST
 			else if (a.Friends.Count >= MAX_FRIEND_NUM) ret = 4;               // ADD_FRIEND_LEFT_FULL
 			else if (friend.Friends.Count >= MAX_FRIEND_NUM) ret = 5;          // ADD_FRIEND_RIGHT_FULL
-			else if (s_notifications.Exists(n => n.Type == FN_ADD_FRIEND_REQ && n.From == a.Uid && n.To == friend.Uid))
+			else if (s_notifications.Exists(n => n.Type == QueryNotificationListReadPacket.FN_ADD_FRIEND_REQ && n.From == a.Uid && n.To == friend.Uid))
 				ret = 6;                                                       // ADD_FRIEND_ALREADY_REQ
 			else
 			{
-				Notify(friend.Uid, a.Uid, FN_ADD_FRIEND_REQ, 0, a.Nickname);
+				Notify(friend.Uid, a.Uid, QueryNotificationListReadPacket.FN_ADD_FRIEND_REQ, 0, a.Nickname);
 				ret = 1;                                                       // ADD_FRIEND_SUCCESS
 			}
 			return Reply(CommandType.CMD_ADD_FRIEND_RSP, uid, ws => ws.Serialize(ret));
@@ -530,7 +529,7 @@ public static class GameServer
 			byte act = rs.Serialize((byte)0);
 			Notification n = s_notifications.Find(x => x.Id == id && a != null && x.To == a.Uid);
 			byte ret = 0;                                                      // ANSWER_NOTI_FAIL
-			if (n != null && n.Type == FN_ADD_FRIEND_REQ && act == RF_AGREE_FRIEND)
+			if (n != null && n.Type == QueryNotificationListReadPacket.FN_ADD_FRIEND_REQ && act == QueryNotificationListReadPacket.RF_AGREE_FRIEND)
 			{
 				Account from = ByUid(n.From);
 				if (a.Friends.Count >= MAX_FRIEND_NUM) ret = 2;                // ANSWER_NOTI_LEFT_NULL
@@ -538,11 +537,11 @@ public static class GameServer
 				else
 				{
 					if (!a.Friends.Contains(from.Uid)) { a.Friends.Add(from.Uid); from.Friends.Add(a.Uid); }
-					Notify(from.Uid, a.Uid, FN_NEW_FRIEND, 0, a.Nickname);
+					Notify(from.Uid, a.Uid, QueryNotificationListReadPacket.FN_NEW_FRIEND, 0, a.Nickname);
 					ret = 1;
 				}
 			}
-			else if (n != null && (act == RF_DISAGREE_FRIEND || act == RF_CONFIRM))
+			else if (n != null && (act == QueryNotificationListReadPacket.RF_DISAGREE_FRIEND || act == QueryNotificationListReadPacket.RF_CONFIRM))
 				ret = 1;                                                       // ANSWER_NOTI_SUCCESS
 			if (ret == 1) s_notifications.Remove(n);
 			return Reply(CommandType.CMD_REACT_NOTIFI_RSP, uid, ws => { ws.Serialize(id); ws.Serialize(ret); });
@@ -575,8 +574,8 @@ public static class GameServer
 			if (a != null && inviter != null && inviter != a && a.InvitedTime == 0)
 			{
 				a.InvitedTime = (int)Now();
-				Notify(inviter.Uid, a.Uid, FN_AWARD_INVITATION_R, INVITE_AWARD, a.Nickname);
-				Notify(a.Uid, inviter.Uid, FN_AWARD_INVITATION, INVITE_AWARD, inviter.Nickname);
+				Notify(inviter.Uid, a.Uid, QueryNotificationListReadPacket.FN_AWARD_INVITATION_R, INVITE_AWARD, a.Nickname);
+				Notify(a.Uid, inviter.Uid, QueryNotificationListReadPacket.FN_AWARD_INVITATION, INVITE_AWARD, inviter.Nickname);
 				ret = 1;                                                       // INVITE_SUCCESS
 			}
 			return Reply(CommandType.CMD_VERIFY_INVITATION_CODE_RSP, uid, ws => ws.Serialize(ret));
