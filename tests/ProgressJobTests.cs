@@ -122,7 +122,7 @@ public class ProgressJobTests : IDisposable
 		TapWorld(GameObject.Find("Map_V4/Locations/Location2").transform.position);
 		Assert.NotNull(GameObject.FindWithTag("LevelDialogFrame"));
 		TapUI(GameObject.Find("LevelDialogFrame(Clone)/AcceptButton/DialogButtonUp").transform.position);
-		// the loading scene and the level beyond it are other jobs'
+		// the loading scene and the level beyond it are other tests'
 		Step(40, check: false);
 
 		Assert.Contains(SceneGeneralLogicData.LOADING_MENU, _loaded);

@@ -381,7 +381,7 @@ public class PvPJobTests : IDisposable
 		Assert.False(Network.isMessageQueueRunning);
 	}
 
-	// Jobs 41-44 between two copies of the game: this process hosts (lobby, Create, the room, Go, the
+	// Two copies of the game: this process hosts (lobby, Create, the room, Go, the
 	// match), the second player is its own process (tests/PvPPlayer) with its own PlayerPrefs file and
 	// device id, and both see the match end as lost and leave it for the lobby.
 	[Fact]
