@@ -21,12 +21,6 @@ public static class StoreKitManager
 		if (h != null) h(products);
 	}
 
-	internal static void RaisePurchaseAwaitingConfirmation(StoreKitTransaction t)
-	{
-		Action<StoreKitTransaction> h = productPurchaseAwaitingConfirmationEvent;
-		if (h != null) h(t);
-	}
-
 	internal static void RaisePurchaseSuccessful(StoreKitTransaction t)
 	{
 		Action<StoreKitTransaction> h = purchaseSuccessfulEvent;

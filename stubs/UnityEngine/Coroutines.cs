@@ -47,8 +47,6 @@ namespace UnityEngine
 
 		static readonly List<Coroutine> s_active = new List<Coroutine>();
 
-		internal static int ActiveCount { get { return s_active.Count; } }
-
 		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			if (routine == null) return null;

@@ -1,7 +1,7 @@
 // Stand-in for the on-screen keyboards of Unity's iOS player: the Unity 3 iPhoneKeyboard and its
 // Unity 4 successor TouchScreenKeyboard. A keyboard keeps the text it was opened with; the host or a
-// test types into the open keyboards and presses Done or Cancel with TouchScreenKeyboard.HostType /
-// HostCancel (acting on open keyboards of both kinds).
+// test types into the open keyboards and presses Done with TouchScreenKeyboard.HostType (acting on
+// open keyboards of both kinds).
 using System;
 using System.Collections.Generic;
 
@@ -41,12 +41,9 @@ namespace UnityEngine
 		private bool _done;
 		private bool _wasCanceled;
 
-		internal string keyboardType;
-
-		protected void OpenWith(string text, string type)
+		protected void OpenWith(string text)
 		{
 			_text = text ?? string.Empty;
-			keyboardType = type;
 			_active = true;
 			_done = false;
 			_wasCanceled = false;
@@ -89,9 +86,6 @@ namespace UnityEngine
 			open.Remove(this);
 		}
 
-		/// <summary>The keyboards that are showing now.</summary>
-		public static HostKeyboard[] OpenKeyboards { get { return open.ToArray(); } }
-
 		internal static void Type(string text, bool pressDone)
 		{
 			foreach (HostKeyboard k in open.ToArray())
@@ -102,16 +96,6 @@ namespace UnityEngine
 					k._done = true;
 					k.Close();
 				}
-			}
-		}
-
-		internal static void Cancel()
-		{
-			foreach (HostKeyboard k in open.ToArray())
-			{
-				k._wasCanceled = true;
-				k._done = true;
-				k.Close();
 			}
 		}
 
@@ -132,7 +116,7 @@ namespace UnityEngine
 		public static iPhoneKeyboard Open(string text, iPhoneKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert)
 		{
 			iPhoneKeyboard k = new iPhoneKeyboard();
-			k.OpenWith(text, keyboardType.ToString());
+			k.OpenWith(text);
 			return k;
 		}
 	}
@@ -142,7 +126,7 @@ namespace UnityEngine
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert)
 		{
 			TouchScreenKeyboard k = new TouchScreenKeyboard();
-			k.OpenWith(text, keyboardType.ToString());
+			k.OpenWith(text);
 			return k;
 		}
 
@@ -154,12 +138,6 @@ namespace UnityEngine
 		public static void HostType(string text, bool done = true)
 		{
 			Type(text, done);
-		}
-
-		/// <summary>Host/test hook: presses Cancel on every open keyboard.</summary>
-		public static void HostCancel()
-		{
-			Cancel();
 		}
 	}
 }

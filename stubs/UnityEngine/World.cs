@@ -368,8 +368,6 @@ namespace UnityEngine
 
 		// ---- the frame ----
 
-		internal static bool InFrame { get { return s_inFrame; } }
-
 		internal static void RunFrame()
 		{
 			if (s_inFrame) throw new InvalidOperationException("EngineHost.Step called during a frame");
