@@ -8,7 +8,6 @@ using Xunit;
 
 public class ProgressJobTests : IDisposable
 {
-	static StringWriter _log;
 	static readonly List<string> _loaded = new List<string>();
 
 	public ProgressJobTests()
@@ -36,11 +35,11 @@ public class ProgressJobTests : IDisposable
 	static void Step(int frames, bool check = true)
 	{
 		TextWriter old = Console.Out;
-		_log = new StringWriter();
-		Console.SetOut(_log);
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
 		try { EngineHost.Step(frames); }
 		finally { Console.SetOut(old); }
-		if (check) Assert.DoesNotContain("Exception:", _log.ToString());
+		if (check) Assert.DoesNotContain("Exception:", log.ToString());
 	}
 
 	// a player past the first-run store hint, with no level-up pending
