@@ -2,7 +2,6 @@
 // each from the game's own button or script to its plug-in stand-in and back.
 using System;
 using System.IO;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;

@@ -9,7 +9,6 @@
 //   3 unregister -> nothing more
 //   4 list: gameType -> count, then per host: gameType, gameName, comment, ip, port, connectedPlayers, playerLimit, useNat, guid
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 

@@ -2,8 +2,6 @@
 // peer of a game run, or the peer a test selected), see NetworkPeer.cs: peers listen and connect over
 // TCP on 127.0.0.1. Proxy, connection-tester and NAT facilitator addresses are plain settings here:
 // nothing ever contacts them.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
