@@ -27,7 +27,6 @@ public class PvPJobTests : IDisposable
 		PlayerGeneralLogic.UnSetJustLevelUp();
 		PlayerGeneralLogic.SetPassStoreTutorial();
 		PlayerGeneralLogic.SetUserID(MY_ID);
-		EngineHost.SetScreenSize(960, 640);
 		EngineHost.NamesWithoutPlaceholder.UnionWith(GAME_MADE);
 		Game.Store.SetInt("EXP_Level", 5);
 		// the player has reached level 2 (level 1 is the tutorial, which the map hides in room-select mode)

@@ -21,7 +21,6 @@ public static class Game
 	internal static void Init()
 	{
 		Program.Setup();
-		NetworkConstants.SERVER_ADDRESS = "127.0.0.1";
 		NetworkConstants.SERVER_PORT = 1;
 		Environment.SetEnvironmentVariable(PlayerPrefs.FILE_VARIABLE, Path.Combine(Path.GetTempPath(), "prefs-tests.txt"));
 	}
