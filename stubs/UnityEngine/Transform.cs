@@ -53,8 +53,8 @@ namespace UnityEngine
 
 		public Quaternion rotation
 		{
-			get { return _parent == null ? _localRotation : Mul(_parent.rotation, _localRotation); }
-			set { _localRotation = Normalize(_parent == null ? value : Mul(Inverse(_parent.rotation), value)); }
+			get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
+			set { _localRotation = Normalize(_parent == null ? value : Inverse(_parent.rotation) * value); }
 		}
 
 		public Vector3 eulerAngles
@@ -184,15 +184,6 @@ namespace UnityEngine
 		static Quaternion Inverse(Quaternion q)
 		{
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
-		}
-
-		static Quaternion Mul(Quaternion a, Quaternion b)
-		{
-			return new Quaternion(
-				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
-				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
-				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
 
 		static Vector3 Rotate(Quaternion q, Vector3 v)
