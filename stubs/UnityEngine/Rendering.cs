@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -574,17 +573,7 @@ namespace UnityEngine
 					raw[p++] = Color.ToByte(c.a);
 				}
 			}
-			MemoryStream png = new MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-			byte[] header = new byte[13];
-			PutInt(header, 0, _width);
-			PutInt(header, 4, _height);
-			header[8] = 8;
-			header[9] = 6;
-			WriteChunk(png, "IHDR", header);
-			WriteChunk(png, "IDAT", Zlib(raw));
-			WriteChunk(png, "IEND", new byte[0]);
-			return png.ToArray();
+			return Png.Write(_width, _height, 6, Zlib(raw));
 		}
 
 		private static byte[] Zlib(byte[] data)
@@ -603,52 +592,11 @@ namespace UnityEngine
 				b = (b + a) % 65521;
 			}
 			byte[] adler = new byte[4];
-			PutInt(adler, 0, (int)((b << 16) | a));
+			Png.PutInt(adler, 0, (int)((b << 16) | a));
 			ms.Write(adler, 0, 4);
 			return ms.ToArray();
 		}
 
-		private static void WriteChunk(Stream s, string type, byte[] data)
-		{
-			byte[] len = new byte[4];
-			PutInt(len, 0, data.Length);
-			s.Write(len, 0, 4);
-			byte[] typeAndData = new byte[4 + data.Length];
-			Encoding.ASCII.GetBytes(type, 0, 4, typeAndData, 0);
-			Array.Copy(data, 0, typeAndData, 4, data.Length);
-			s.Write(typeAndData, 0, typeAndData.Length);
-			byte[] crc = new byte[4];
-			PutInt(crc, 0, (int)Crc32(typeAndData));
-			s.Write(crc, 0, 4);
-		}
-
-		private static uint[] CRC_TABLE;
-
-		private static uint Crc32(byte[] data)
-		{
-			if (CRC_TABLE == null)
-			{
-				uint[] table = new uint[256];
-				for (uint n = 0; n < 256; n++)
-				{
-					uint c = n;
-					for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-					table[n] = c;
-				}
-				CRC_TABLE = table;
-			}
-			uint crc = 0xFFFFFFFFu;
-			for (int i = 0; i < data.Length; i++) crc = CRC_TABLE[(crc ^ data[i]) & 0xFF] ^ (crc >> 8);
-			return crc ^ 0xFFFFFFFFu;
-		}
-
-		private static void PutInt(byte[] buffer, int offset, int value)
-		{
-			buffer[offset] = (byte)(value >> 24);
-			buffer[offset + 1] = (byte)(value >> 16);
-			buffer[offset + 2] = (byte)(value >> 8);
-			buffer[offset + 3] = (byte)value;
-		}
 	}
 
 	public class Font : Object
