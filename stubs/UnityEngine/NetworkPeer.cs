@@ -770,7 +770,7 @@ namespace UnityEngine
 			else
 				clone = CloneWithIds(prefab, position, rotation, me, null, ids);
 			GameObject go = GameObjectOf(clone);
-			NetworkMessageInfo info = new NetworkMessageInfo { senderPlayer = me.player, time = Time.realtimeSinceStartup, view = go != null ? go.GetComponent(typeof(NetworkView)) as NetworkView : null };
+			NetworkMessageInfo info = MakeInfo(me, go != null ? go.GetComponent(typeof(NetworkView)) as NetworkView : null);
 			if (go != null)
 				EngineHost.SendMessageTo(go, "OnNetworkInstantiate", info);
 
