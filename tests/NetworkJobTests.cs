@@ -68,12 +68,7 @@ public class NetworkJobTests : IDisposable
 	// the server restarted as a user starts it, with these arguments; answers what it printed
 	string StartServer(params string[] args)
 	{
-		System.IO.TextWriter console = Console.Out;
-		System.IO.StringWriter printed = new System.IO.StringWriter();
-		Console.SetOut(printed);
-		try { _port = GameServer.Start(args); }
-		finally { Console.SetOut(console); }
-		return printed.ToString();
+		return LevelJobTests.Logged(() => _port = GameServer.Start(args));
 	}
 
 	const string OTHER = "other-device";

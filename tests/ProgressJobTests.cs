@@ -34,12 +34,8 @@ public class ProgressJobTests : IDisposable
 
 	static void Step(int frames, bool check = true)
 	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { EngineHost.Step(frames); }
-		finally { Console.SetOut(old); }
-		if (check) Assert.DoesNotContain("Exception:", log.ToString());
+		string log = LevelJobTests.Logged(() => EngineHost.Step(frames));
+		if (check) Assert.DoesNotContain("Exception:", log);
 	}
 
 	// a player past the first-run store hint, with no level-up pending

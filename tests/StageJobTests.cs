@@ -1,7 +1,6 @@
 // The map stages: the stage arrows and the lock of an area not yet open, tapped on the
 // map scene as the player would.
 using System;
-using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -28,12 +27,7 @@ public class StageJobTests
 	// a script's exception fails the test
 	static void Step(int frames)
 	{
-		TextWriter old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { EngineHost.Step(frames); }
-		finally { Console.SetOut(old); }
-		Assert.DoesNotContain("Exception:", log.ToString());
+		Assert.DoesNotContain("Exception:", LevelJobTests.Logged(() => EngineHost.Step(frames)));
 	}
 
 	// A tap on a map icon, at the place its prefab gives it clear of the level icons.
