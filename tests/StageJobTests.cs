@@ -35,9 +35,7 @@ public class StageJobTests
 	{
 		Transform icon = GameObject.Find(name).transform;
 		icon.position = new Vector3(3, 0, 0);
-		Vector3 p = GameObject.Find("BasicCamera").GetComponent<Camera>().WorldToScreenPoint(icon.Find("BtnUp").position);
-		EngineHost.Tap(new Vector2(p.x, p.y));
-		Step(3);
+		ProgressJobTests.TapWorld(icon.Find("BtnUp").position);
 	}
 
 	// the labels of the level icons on the map
