@@ -336,8 +336,8 @@ public class NetworkJobTests : IDisposable
 	{
 		void Tap(int x, int y) { EngineHost.Tap(new Vector2(x, y)); EngineHost.Step(3); }
 		BootRegistered();
-		((GameObject)Resources.Load("Menus/Friend/ChangeNameButton")).transform.position = new Vector3(-200, -200, 0);   // clear of the tabs, as the prefab places it
-		((GameObject)Resources.Load("Menus/Friend/ChangeNameDialog")).transform.Find("CancelButton").position = new Vector3(0, -200, 0);   // apart from SubmitButton, as the prefab places it
+		StoreJobTests.Prefab("Menus/Friend/ChangeNameButton").transform.position = new Vector3(-200, -200, 0);   // clear of the tabs, as the prefab places it
+		StoreJobTests.Prefab("Menus/Friend/ChangeNameDialog").transform.Find("CancelButton").position = new Vector3(0, -200, 0);   // apart from SubmitButton, as the prefab places it
 		OpenFriends();                                    // the list opens on the player's own profile
 		Tap(230, 90);                                     // the change-name button opens the dialog
 		Assert.True(FriendGeneralLogic._freazeButton);
