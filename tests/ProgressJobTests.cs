@@ -22,7 +22,7 @@ public class ProgressJobTests : IDisposable
 		EngineHost.SceneLoaded -= Loaded;
 	}
 
-	// The game's own start-up, with the engine's log kept so a script's exception fails the test.
+	// The game's own start-up, with the statics a new process starts afresh and no scenes seen yet.
 	static void Launch(bool keepPrefs = false)
 	{
 		Game.Launch(keepPrefs);

@@ -11,7 +11,7 @@ using Xunit;
 
 public class PvPJobTests : IDisposable
 {
-	// the frames the lobby makes for these tests' rooms, and the revive prompt
+	// the frames the lobby makes for these tests' rooms
 	static readonly string[] GAME_MADE = { "RoomFrame888", "RoomFrame999" };
 
 	const int MY_ID = 1001;
