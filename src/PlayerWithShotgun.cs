@@ -202,10 +202,10 @@ public class PlayerWithShotgun : BasePlayerState
 				{
 					// Carries the shot pose into the running variant at a scaled point. For
 					// example, 0.4 becomes 0.65.
-					float num = _playerAnimation[STANDBY_SHOOT].normalizedTime * 65f / 40f;
+					float shootNormalizedTime = _playerAnimation[STANDBY_SHOOT].normalizedTime * 65f / 40f;
 					_playerAnimation.Stop(STANDBY_SHOOT);
 					_playerAnimation.Play(STANDBY_SHOOT_FOR_RUN);
-					_playerAnimation[STANDBY_SHOOT_FOR_RUN].normalizedTime = num;
+					_playerAnimation[STANDBY_SHOOT_FOR_RUN].normalizedTime = shootNormalizedTime;
 				}
 				_playerAnimation.CrossFade(RUN_ANI, 0f);
 			}
@@ -233,9 +233,9 @@ public class PlayerWithShotgun : BasePlayerState
 			else
 			{
 				_playerAnimation[RUN_ANI].speed = 1.3f;
-				bool flag = _playerAnimation.IsPlaying(STANDBY_HIT);
-				float value = _playerAnimation[STANDBY_HIT].normalizedTime;
-				if (flag && value >= 1f)
+				bool isHitPlaying = _playerAnimation.IsPlaying(STANDBY_HIT);
+				float hitNormalizedTime = _playerAnimation[STANDBY_HIT].normalizedTime;
+				if (isHitPlaying && hitNormalizedTime >= 1f)
 				{
 					_playerAnimation.Stop(STANDBY_HIT);
 				}
@@ -328,93 +328,93 @@ public class PlayerWithShotgun : BasePlayerState
 		_CDTimeLeft = CD;
 		_ammo.DecreaseValueSafe(1);
 		_onShoot = true;
-		float[] array = new float[SHOOT_LINE_NUM];
-		Vector3[] array2 = new Vector3[SHOOT_LINE_NUM];
-		float[] array3 = new float[SHOOT_LINE_NUM];
+		float[] shootDistances = new float[SHOOT_LINE_NUM];
+		Vector3[] relativeTargetPositions = new Vector3[SHOOT_LINE_NUM];
+		float[] flashRadians = new float[SHOOT_LINE_NUM];
 		// The step is computed in integer math before the cast, and SHOOT_LINE_NUM must be
 		// positive. With fan 30 and 4 lines the step is 15, so pellets centre on 30, 15, 0 and -15
 		// degrees; with fan 20 and 3 lines the step truncates to 13.
-		float num = (float)(SHOOT_FAN_ANGLE * 2 / SHOOT_LINE_NUM);
+		float angleStep = (float)(SHOOT_FAN_ANGLE * 2 / SHOOT_LINE_NUM);
 		for (int i = 0; i < SHOOT_LINE_NUM; i++)
 		{
-			float num2 = (float)SHOOT_FAN_ANGLE - num * (float)i;
-			float num3 = UnityEngine.Random.Range(num2 - (float)SHOOT_RAND_ANGLE, num2 + (float)SHOOT_RAND_ANGLE) * ((float)Math.PI / 180f);
+			float lineCenterAngle = (float)SHOOT_FAN_ANGLE - angleStep * (float)i;
+			float randRadian = UnityEngine.Random.Range(lineCenterAngle - (float)SHOOT_RAND_ANGLE, lineCenterAngle + (float)SHOOT_RAND_ANGLE) * ((float)Math.PI / 180f);
 			// The flash angle is scaled by Z_Y_RATIO before mirroring, so it is mirrored on its
 			// own below.
-			array3[i] = num3 * LevelConstants.Z_Y_RATIO;
+			flashRadians[i] = randRadian * LevelConstants.Z_Y_RATIO;
 			if (_basicPlayer.IsFaceLeft())
 			{
 				// Mirrors the angle for a left-facing shot while keeping it within [-pi, pi]. For
 				// example, 0.2 becomes about 2.94 and -0.2 becomes about -2.94. An angle of
 				// exactly 0 becomes -pi.
-				if (num3 > 0f)
+				if (randRadian > 0f)
 				{
-					num3 = (float)Math.PI - num3;
-					array3[i] = (float)Math.PI - array3[i];
+					randRadian = (float)Math.PI - randRadian;
+					flashRadians[i] = (float)Math.PI - flashRadians[i];
 				}
 				else
 				{
-					num3 = -(float)Math.PI - num3;
-					array3[i] = -(float)Math.PI - array3[i];
+					randRadian = -(float)Math.PI - randRadian;
+					flashRadians[i] = -(float)Math.PI - flashRadians[i];
 				}
 			}
 			BasicPlayer enemy = null;
 			// Other players are considered only in PvP with friendly fire on.
 			if (_basicPlayer.IsPvP() && MonoBasicLevel.levelManager.GetFrindlyFire())
 			{
-				enemy = NearestEnemyOnShootLine(num3);
+				enemy = NearestEnemyOnShootLine(randRadian);
 			}
-			BaseNPC baseNPC = NearestNPCOnShootLine(num3);
-			BaseContainer baseContainer = NearestContainerOnShootLine(num3);
-			BaseBarrier baseBarrier = NearestBarrierOnShootLine(num3);
-			DefendTarget defendTarget = NearestDefendTargetOnShootLine(num3);
+			BaseNPC baseNPC = NearestNPCOnShootLine(randRadian);
+			BaseContainer baseContainer = NearestContainerOnShootLine(randRadian);
+			BaseBarrier baseBarrier = NearestBarrierOnShootLine(randRadian);
+			DefendTarget defendTarget = NearestDefendTargetOnShootLine(randRadian);
 			// With no target, a pellet reaches twice the screen width, signed by facing.
-			array[i] = GlobalVars.GetScreenWidth() * 2;
+			shootDistances[i] = GlobalVars.GetScreenWidth() * 2;
 			if (_basicPlayer.IsFaceLeft())
 			{
-				array[i] = 0f - array[i];
+				shootDistances[i] = 0f - shootDistances[i];
 			}
-			array2[i] = _playerTransform.position;
-			array2[i].x += Mathf.Abs(array[i]) * Mathf.Cos(num3);
-			array2[i].z += Mathf.Abs(array[i]) * Mathf.Sin(num3);
+			relativeTargetPositions[i] = _playerTransform.position;
+			relativeTargetPositions[i].x += Mathf.Abs(shootDistances[i]) * Mathf.Cos(randRadian);
+			relativeTargetPositions[i].z += Mathf.Abs(shootDistances[i]) * Mathf.Sin(randRadian);
 			// y is derived from z through Z_Y_RATIO, matching the level's depth projection. The
 			// vector is then made relative to the player.
-			array2[i].y = array2[i].z * LevelConstants.Z_Y_RATIO;
-			array2[i] -= _playerTransform.position;
-			int num4 = 0;
-			Vector3 vector = _basicPlayer.GetPosition();
-			vector.x += array[i];
+			relativeTargetPositions[i].y = relativeTargetPositions[i].z * LevelConstants.Z_Y_RATIO;
+			relativeTargetPositions[i] -= _playerTransform.position;
+			int forAttackType = 0;
+			Vector3 destPosition = _basicPlayer.GetPosition();
+			destPosition.x += shootDistances[i];
 			// Each candidate replaces the current stop point if it lies at or before it along the
 			// facing direction, comparing x only. Later kinds win ties, so the order enemy, NPC,
-			// container, barrier, defend target matters. num4 records which one won, and 0 means
+			// container, barrier, defend target matters. forAttackType records which one won, and 0 means
 			// nothing was hit.
-			if (enemy != null && ((_basicPlayer.IsFaceLeft() && enemy.GetPosition().x >= vector.x) || (!_basicPlayer.IsFaceLeft() && enemy.GetPosition().x <= vector.x)))
+			if (enemy != null && ((_basicPlayer.IsFaceLeft() && enemy.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && enemy.GetPosition().x <= destPosition.x)))
 			{
-				vector = enemy.GetPosition();
-				num4 = 1;
+				destPosition = enemy.GetPosition();
+				forAttackType = 1;
 			}
-			if (baseNPC != null && ((_basicPlayer.IsFaceLeft() && baseNPC.GetPosition().x >= vector.x) || (!_basicPlayer.IsFaceLeft() && baseNPC.GetPosition().x <= vector.x)))
+			if (baseNPC != null && ((_basicPlayer.IsFaceLeft() && baseNPC.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && baseNPC.GetPosition().x <= destPosition.x)))
 			{
-				vector = baseNPC.GetPosition();
-				num4 = 2;
+				destPosition = baseNPC.GetPosition();
+				forAttackType = 2;
 			}
-			if (baseContainer != null && ((_basicPlayer.IsFaceLeft() && baseContainer.GetPosition().x >= vector.x) || (!_basicPlayer.IsFaceLeft() && baseContainer.GetPosition().x <= vector.x)))
+			if (baseContainer != null && ((_basicPlayer.IsFaceLeft() && baseContainer.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && baseContainer.GetPosition().x <= destPosition.x)))
 			{
-				vector = baseContainer.GetPosition();
-				num4 = 3;
+				destPosition = baseContainer.GetPosition();
+				forAttackType = 3;
 			}
-			if (baseBarrier != null && ((_basicPlayer.IsFaceLeft() && baseBarrier.GetPosition().x >= vector.x) || (!_basicPlayer.IsFaceLeft() && baseBarrier.GetPosition().x <= vector.x)))
+			if (baseBarrier != null && ((_basicPlayer.IsFaceLeft() && baseBarrier.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && baseBarrier.GetPosition().x <= destPosition.x)))
 			{
-				vector = baseBarrier.GetPosition();
-				num4 = 4;
+				destPosition = baseBarrier.GetPosition();
+				forAttackType = 4;
 			}
-			if (defendTarget != null && ((_basicPlayer.IsFaceLeft() && defendTarget.GetPosition().x >= vector.x) || (!_basicPlayer.IsFaceLeft() && defendTarget.GetPosition().x <= vector.x)))
+			if (defendTarget != null && ((_basicPlayer.IsFaceLeft() && defendTarget.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && defendTarget.GetPosition().x <= destPosition.x)))
 			{
-				vector = defendTarget.GetPosition();
-				num4 = 5;
+				destPosition = defendTarget.GetPosition();
+				forAttackType = 5;
 			}
-			float num5 = 0f;
-			switch (num4)
+			float missingDistance = 0f;
+			switch (forAttackType)
 			{
 			// Enemy players get no miss roll, and the flash keeps its full length. A critical hit
 			// doubles the damage.
@@ -430,28 +430,28 @@ public class PlayerWithShotgun : BasePlayerState
 				break;
 			case 2:
 			{
-				num5 = baseNPC.GetPosition().x - _playerTransform.position.x;
-				// A zero x-distance is forced to ±1 by facing. This keeps the knockback side (num5
+				missingDistance = baseNPC.GetPosition().x - _playerTransform.position.x;
+				// A zero x-distance is forced to ±1 by facing. This keeps the knockback side (missingDistance
 				// < 0) and the miss roll well defined.
-				if (num5 == 0f)
+				if (missingDistance == 0f)
 				{
 					if (_basicPlayer.IsFaceLeft())
 					{
-						num5 = -1f;
+						missingDistance = -1f;
 					}
 					else
 					{
-						num5 = 1f;
+						missingDistance = 1f;
 					}
 				}
 				// On a miss, the distance and target vector keep the full-range values, so the
 				// flash is drawn past the target.
-				if (IsMissing(num5, MAX_MISS_RATE))
+				if (IsMissing(missingDistance, MAX_MISS_RATE))
 				{
 					break;
 				}
-				array2[i] = baseNPC.GetPosition() - _playerTransform.position;
-				array[i] = num5;
+				relativeTargetPositions[i] = baseNPC.GetPosition() - _playerTransform.position;
+				shootDistances[i] = missingDistance;
 				if (IsCritical(CRITICAL_RATE))
 				{
 					// When the NPC faces the same way as the shooter, knockback uses a fixed angle
@@ -459,11 +459,11 @@ public class PlayerWithShotgun : BasePlayerState
 					// pi when it faces right.
 					if (baseNPC.IsFaceLeft() == _basicPlayer.IsFaceLeft())
 					{
-						baseNPC.BeHit(num5 < 0f, (float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, (float)Math.PI * (float)(baseNPC.IsFaceLeft() ? 0 : 1), _basicPlayer);
+						baseNPC.BeHit(missingDistance < 0f, (float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, (float)Math.PI * (float)(baseNPC.IsFaceLeft() ? 0 : 1), _basicPlayer);
 					}
 					else
 					{
-						baseNPC.BeHit(num5 < 0f, (float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, num3, _basicPlayer);
+						baseNPC.BeHit(missingDistance < 0f, (float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, randRadian, _basicPlayer);
 					}
 					// Leech equals the damage just dealt, so it doubles on a critical hit.
 					_basicPlayer.ActLeech((float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
@@ -476,11 +476,11 @@ public class PlayerWithShotgun : BasePlayerState
 				{
 					if (baseNPC.IsFaceLeft() == _basicPlayer.IsFaceLeft())
 					{
-						baseNPC.BeHit(num5 < 0f, (float)ATTACK * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, (float)Math.PI * (float)(baseNPC.IsFaceLeft() ? 0 : 1), _basicPlayer);
+						baseNPC.BeHit(missingDistance < 0f, (float)ATTACK * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, (float)Math.PI * (float)(baseNPC.IsFaceLeft() ? 0 : 1), _basicPlayer);
 					}
 					else
 					{
-						baseNPC.BeHit(num5 < 0f, (float)ATTACK * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, num3, _basicPlayer);
+						baseNPC.BeHit(missingDistance < 0f, (float)ATTACK * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, randRadian, _basicPlayer);
 					}
 					_basicPlayer.ActLeech((float)ATTACK * _basicPlayer.ATTACK_RATIO);
 					if (UnityEngine.Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
@@ -493,73 +493,73 @@ public class PlayerWithShotgun : BasePlayerState
 			}
 			case 3:
 			{
-				num5 = baseContainer.GetPosition().x - _playerTransform.position.x;
-				if (num5 == 0f)
+				missingDistance = baseContainer.GetPosition().x - _playerTransform.position.x;
+				if (missingDistance == 0f)
 				{
 					if (_basicPlayer.IsFaceLeft())
 					{
-						num5 = -1f;
+						missingDistance = -1f;
 					}
 					else
 					{
-						num5 = 1f;
+						missingDistance = 1f;
 					}
 				}
-				if (!IsMissing(num5, MAX_MISS_RATE))
+				if (!IsMissing(missingDistance, MAX_MISS_RATE))
 				{
-					array2[i] = baseContainer.GetPosition() - _playerTransform.position;
-					array[i] = num5;
+					relativeTargetPositions[i] = baseContainer.GetPosition() - _playerTransform.position;
+					shootDistances[i] = missingDistance;
 					if (IsCritical(CRITICAL_RATE))
 					{
-						baseContainer.BeHit(num5 < 0f, (float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
+						baseContainer.BeHit(missingDistance < 0f, (float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
 					}
 					else
 					{
-						baseContainer.BeHit(num5 < 0f, (float)ATTACK * _basicPlayer.ATTACK_RATIO);
+						baseContainer.BeHit(missingDistance < 0f, (float)ATTACK * _basicPlayer.ATTACK_RATIO);
 					}
 				}
 				break;
 			}
 			// Barriers take no damage; they only stop the pellet and shorten its flash.
 			case 4:
-				num5 = baseBarrier.GetPosition().x - _playerTransform.position.x;
-				if (num5 == 0f)
+				missingDistance = baseBarrier.GetPosition().x - _playerTransform.position.x;
+				if (missingDistance == 0f)
 				{
 					if (_basicPlayer.IsFaceLeft())
 					{
-						num5 = -1f;
+						missingDistance = -1f;
 					}
 					else
 					{
-						num5 = 1f;
+						missingDistance = 1f;
 					}
 				}
-				if (!IsMissing(num5, MAX_MISS_RATE))
+				if (!IsMissing(missingDistance, MAX_MISS_RATE))
 				{
-					array2[i] = baseBarrier.GetPosition() - _playerTransform.position;
-					array[i] = num5;
+					relativeTargetPositions[i] = baseBarrier.GetPosition() - _playerTransform.position;
+					shootDistances[i] = missingDistance;
 				}
 				break;
 			case 5:
 			{
-				num5 = defendTarget.GetPosition().x - _playerTransform.position.x;
-				if (num5 == 0f)
+				missingDistance = defendTarget.GetPosition().x - _playerTransform.position.x;
+				if (missingDistance == 0f)
 				{
 					if (_basicPlayer.IsFaceLeft())
 					{
-						num5 = -1f;
+						missingDistance = -1f;
 					}
 					else
 					{
-						num5 = 1f;
+						missingDistance = 1f;
 					}
 				}
-				if (IsMissing(num5, MAX_MISS_RATE))
+				if (IsMissing(missingDistance, MAX_MISS_RATE))
 				{
 					break;
 				}
-				array2[i] = defendTarget.GetPosition() - _playerTransform.position;
-				array[i] = num5;
+				relativeTargetPositions[i] = defendTarget.GetPosition() - _playerTransform.position;
+				shootDistances[i] = missingDistance;
 				if (IsCritical(CRITICAL_RATE))
 				{
 					defendTarget.BeHit((float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
@@ -572,33 +572,33 @@ public class PlayerWithShotgun : BasePlayerState
 			}
 			}
 		}
-		ShowGunFireEffect(array3, array, array2, _basicPlayer.IsFaceLeft());
+		ShowGunFireEffect(flashRadians, shootDistances, relativeTargetPositions, _basicPlayer.IsFaceLeft());
 		PlaySoundByID(BasePlayerState.WEAPON_FIRE_SOUND);
 	}
 
 	protected virtual void ShowGunFireEffect(float[] randRadian, float[] distance, Vector3[] relativeTargetPos, bool attackFaceLeft)
 	{
-		float num = _playerTransform.position.x;
+		float posX = _playerTransform.position.x;
 		float y = _playerTransform.position.y;
 		float z = _playerTransform.position.z;
 		if (_basicPlayer.IsFaceLeft())
 		{
-			num -= (float)SHOOT_POSITION_OFFSET_X;
+			posX -= (float)SHOOT_POSITION_OFFSET_X;
 		}
 		else
 		{
-			num += (float)SHOOT_POSITION_OFFSET_X;
+			posX += (float)SHOOT_POSITION_OFFSET_X;
 		}
 		y += (float)SHOOT_POSITION_OFFSET_Y;
-		_gunFirer.ActFlash(num, y, z, distance, randRadian, relativeTargetPos, attackFaceLeft);
+		_gunFirer.ActFlash(posX, y, z, distance, randRadian, relativeTargetPos, attackFaceLeft);
 		MonoBasicLevel.levelManager.GetMainCamera().ActShakeEffect(CAMERA_SHAKE_TIME, CAMERA_SHAKE_RANGE);
 		// The shell spawn offset is mirrored for left-facing shots.
-		Vector3 bULLET_INIT_POSITION_SHIFT = BULLET_INIT_POSITION_SHIFT;
+		Vector3 bulletShellInitPos = BULLET_INIT_POSITION_SHIFT;
 		if (attackFaceLeft)
 		{
-			bULLET_INIT_POSITION_SHIFT.x = 0f - bULLET_INIT_POSITION_SHIFT.x;
+			bulletShellInitPos.x = 0f - bulletShellInitPos.x;
 		}
-		MonoBasicLevel.levelManager.GetParticleManager().ActBulletShell(_playerTransform.position + bULLET_INIT_POSITION_SHIFT, _basicPlayer.IsFaceLeft(), BULLET_INIT_SPEED_X_RANGE, BULLET_INIT_SPEED_Y_RANGE, BULLET_INIT_SPEED_Z_RANGE, BULLET_INIT_SCALE_RANGE, BULLET_ROTATE_SPEED, BULLET_HIT_GROUND_LIMITED);
+		MonoBasicLevel.levelManager.GetParticleManager().ActBulletShell(_playerTransform.position + bulletShellInitPos, _basicPlayer.IsFaceLeft(), BULLET_INIT_SPEED_X_RANGE, BULLET_INIT_SPEED_Y_RANGE, BULLET_INIT_SPEED_Z_RANGE, BULLET_INIT_SCALE_RANGE, BULLET_ROTATE_SPEED, BULLET_HIT_GROUND_LIMITED);
 	}
 
 	public override void Reset(Vector3 pos, bool isFaceLeft)
