@@ -441,43 +441,43 @@ public class PlayerWithAutogun : BasePlayerState
 
 				// The target nearest along x in the facing direction wins, and on equal x the
 				// later check wins: defend target over barrier, container, NPC, then player.
-				// barrelTemp 0 means nothing within range.
-				int barrelTemp = 0;
+				// forAttackType 0 means nothing within range.
+				int forAttackType = 0;
 				Vector3 compareV = _basicPlayer.GetPosition();
 				compareV.x += effectedDisDis;
 				if( npa!=null && ((_basicPlayer.IsFaceLeft() && npa.GetPosition().x >= compareV.x) || 
 				    (!_basicPlayer.IsFaceLeft() && npa.GetPosition().x <= compareV.x)))
 				{
 					compareV = npa.GetPosition();
-					barrelTemp = 1;
+					forAttackType = 1;
 				}
 				if(na != null && ((_basicPlayer.IsFaceLeft() && na.GetPosition().x >= compareV.x) || 
 				   (!_basicPlayer.IsFaceLeft() && na.GetPosition().x <= compareV.x)))
 				{
 					compareV = na.GetPosition();
-					barrelTemp = 2;
+					forAttackType = 2;
 				}
 				if(ca != null && ((_basicPlayer.IsFaceLeft() && ca.GetPosition().x >= compareV.x) || 
 				                  (!_basicPlayer.IsFaceLeft() && ca.GetPosition().x <= compareV.x)))
 				{
 					compareV = ca.GetPosition();
-					barrelTemp = 3;
+					forAttackType = 3;
 				}
 				if(ba != null && ((_basicPlayer.IsFaceLeft() && ba.GetPosition().x >= compareV.x) || 
 				                  (!_basicPlayer.IsFaceLeft() && ba.GetPosition().x <= compareV.x)))
 				{
 					compareV = ba.GetPosition();
-					barrelTemp = 4;
+					forAttackType = 4;
 				}
 				if(da != null && ((_basicPlayer.IsFaceLeft() && da.GetPosition().x >= compareV.x) || 
 				                  (!_basicPlayer.IsFaceLeft() && da.GetPosition().x <= compareV.x)))
 				{
 					compareV = da.GetPosition();
-					barrelTemp = 5;
+					forAttackType = 5;
 				}
 				
-				float tempCoriectAngle = 0;
-				switch(barrelTemp)
+				float missingDistance = 0;
+				switch(forAttackType)
 				{
 				case 0: break;
 				case 1://PVP PLAYER
@@ -490,22 +490,22 @@ public class PlayerWithAutogun : BasePlayerState
 				case 2:
 					// Horizontal offset to the target. Its sign picks the hit direction, so a zero
 					// offset is replaced by ±1 from facing.
-					tempCoriectAngle = na.GetPosition().x - _playerTransform.position.x;
-					if(tempCoriectAngle == 0)
+					missingDistance = na.GetPosition().x - _playerTransform.position.x;
+					if(missingDistance == 0)
 					{
-						if(_basicPlayer.IsFaceLeft()) tempCoriectAngle = -1;
-						else tempCoriectAngle = 1;
+						if(_basicPlayer.IsFaceLeft()) missingDistance = -1;
+						else missingDistance = 1;
 					}
 					
 					// On a hit the tracer is cut at the target and the flash distance becomes this
 					// offset; a miss keeps the full-range line.
-					if(!IsMissing(tempCoriectAngle, MAX_MISS_RATE))
+					if(!IsMissing(missingDistance, MAX_MISS_RATE))
 					{
 						realShootPos = na.GetPosition() - _playerTransform.position;
-						effectedDisDis = tempCoriectAngle;
+						effectedDisDis = missingDistance;
 						if(IsCritical(CRITICAL_RATE))
 						{
-							na.BeHit(tempCoriectAngle < 0, ATTACK*2*_basicPlayer.ATTACK_RATIO, _basicPlayer); 
+							na.BeHit(missingDistance < 0, ATTACK*2*_basicPlayer.ATTACK_RATIO, _basicPlayer); 
 							// Leech equals the damage dealt, including the critical double.
 							_basicPlayer.ActLeech(ATTACK*2*_basicPlayer.ATTACK_RATIO);
 							if(UnityEngine.Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
@@ -515,7 +515,7 @@ public class PlayerWithAutogun : BasePlayerState
 						}
 						else
 						{
-							na.BeHit(tempCoriectAngle < 0, ATTACK*_basicPlayer.ATTACK_RATIO, _basicPlayer);
+							na.BeHit(missingDistance < 0, ATTACK*_basicPlayer.ATTACK_RATIO, _basicPlayer);
 							_basicPlayer.ActLeech(ATTACK*_basicPlayer.ATTACK_RATIO);
 							if(UnityEngine.Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
 							{
@@ -527,49 +527,49 @@ public class PlayerWithAutogun : BasePlayerState
 					}
 					break;
 				case 3:
-					tempCoriectAngle = ca.GetPosition().x - _playerTransform.position.x;
-					if(tempCoriectAngle == 0)
+					missingDistance = ca.GetPosition().x - _playerTransform.position.x;
+					if(missingDistance == 0)
 					{
-						if(_basicPlayer.IsFaceLeft()) tempCoriectAngle = -1;
-						else tempCoriectAngle = 1;
+						if(_basicPlayer.IsFaceLeft()) missingDistance = -1;
+						else missingDistance = 1;
 					}
 					
-					if(!IsMissing(tempCoriectAngle, MAX_MISS_RATE))
+					if(!IsMissing(missingDistance, MAX_MISS_RATE))
 					{
 						realShootPos = ca.GetPosition() - _playerTransform.position;
-						effectedDisDis = tempCoriectAngle;
+						effectedDisDis = missingDistance;
 						if(IsCritical(CRITICAL_RATE))
-							ca.BeHit(tempCoriectAngle < 0, ATTACK*2*_basicPlayer.ATTACK_RATIO);
+							ca.BeHit(missingDistance < 0, ATTACK*2*_basicPlayer.ATTACK_RATIO);
 						else
-							ca.BeHit(tempCoriectAngle < 0, ATTACK*_basicPlayer.ATTACK_RATIO);
+							ca.BeHit(missingDistance < 0, ATTACK*_basicPlayer.ATTACK_RATIO);
 					}
 					break;
 				case 4:
-					tempCoriectAngle = ba.GetPosition().x - _playerTransform.position.x;
-					if(tempCoriectAngle == 0)
+					missingDistance = ba.GetPosition().x - _playerTransform.position.x;
+					if(missingDistance == 0)
 					{
-						if(_basicPlayer.IsFaceLeft()) tempCoriectAngle = -1;
-						else tempCoriectAngle = 1;
+						if(_basicPlayer.IsFaceLeft()) missingDistance = -1;
+						else missingDistance = 1;
 					}
 					//No needs to compute the hit
-					if(!IsMissing(tempCoriectAngle, MAX_MISS_RATE))
+					if(!IsMissing(missingDistance, MAX_MISS_RATE))
 					{
 						realShootPos = ba.GetPosition() - _playerTransform.position;
-						effectedDisDis = tempCoriectAngle;
+						effectedDisDis = missingDistance;
 					}	
 					break;
 				case 5:
-					tempCoriectAngle = da.GetPosition().x - _playerTransform.position.x;
-					if(tempCoriectAngle == 0)
+					missingDistance = da.GetPosition().x - _playerTransform.position.x;
+					if(missingDistance == 0)
 					{
-						if(_basicPlayer.IsFaceLeft()) tempCoriectAngle = -1;
-						else tempCoriectAngle = 1;
+						if(_basicPlayer.IsFaceLeft()) missingDistance = -1;
+						else missingDistance = 1;
 					}
 					
-					if(!IsMissing(tempCoriectAngle, MAX_MISS_RATE))
+					if(!IsMissing(missingDistance, MAX_MISS_RATE))
 					{
 						realShootPos = da.GetPosition() - _playerTransform.position;
-						effectedDisDis = tempCoriectAngle;
+						effectedDisDis = missingDistance;
 						
 						if(IsCritical(CRITICAL_RATE))
 							da.BeHit(ATTACK*2*_basicPlayer.ATTACK_RATIO);
