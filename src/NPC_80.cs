@@ -258,10 +258,10 @@ public partial class NPC_80 : BaseNPC
 			// npc face right
 			if(_npcTransform.localScale.x < 0){
 				// npc face left
-				float abc = _npcTransform.localScale.z;
-				Vector3 aaa = _npcTransform.localScale;
-				aaa.x = abc;
-				_npcTransform.localScale = aaa;
+				float tmpZ = _npcTransform.localScale.z;
+				Vector3 tempScale = _npcTransform.localScale;
+				tempScale.x = tmpZ;
+				_npcTransform.localScale = tempScale;
 			}
 		}
 	}
@@ -409,10 +409,10 @@ public partial class NPC_80 : BaseNPC
 			// npc face right
 			if(_npcTransform.localScale.x < 0){
 				// npc face left
-				float abc = _npcTransform.localScale.z;
-				Vector3 aaa = _npcTransform.localScale;
-				aaa.x = abc;
-				_npcTransform.localScale = aaa;
+				float tmpZ = _npcTransform.localScale.z;
+				Vector3 tempScale = _npcTransform.localScale;
+				tempScale.x = tmpZ;
+				_npcTransform.localScale = tempScale;
 			}
 		}
 		
