@@ -28,109 +28,109 @@ public class PossiveGeneralLogic
 		int i = 0;
 		if (!LanraRaGameData.GetInstance().HasKey("PossiveState")) 
 		{
-			int[] array = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+			int[] possiveStateList = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
 			for (i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
 			{
-				array[i] = PossiveGeneralLogicData.LOCKED;
+				possiveStateList[i] = PossiveGeneralLogicData.LOCKED;
 			}
-			PlayerPrefsX.SetIntArray("PossiveState", array);
+			PlayerPrefsX.SetIntArray("PossiveState", possiveStateList);
 		}
 		else
 		{
-			int[] array = GetPossiveStateList();
+			int[] possiveStateList = GetPossiveStateList();
 			// Older saves with fewer skills are padded. Existing entries are kept, and new ones
 			// get the same defaults as a fresh save.
-			if (array.Length < PossiveGeneralLogicData.POSSIVE_NUM + 1)
+			if (possiveStateList.Length < PossiveGeneralLogicData.POSSIVE_NUM + 1)
 			{
-				int[] array2 = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+				int[] newContent = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
 				for (i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
 				{
-					if (i < array.Length)
+					if (i < possiveStateList.Length)
 					{
-						array2[i] = array[i];
+						newContent[i] = possiveStateList[i];
 					}
 					else
 					{
-						array2[i] = PossiveGeneralLogicData.LOCKED;
+						newContent[i] = PossiveGeneralLogicData.LOCKED;
 					}
 				}
-				PlayerPrefsX.SetIntArray("PossiveState", array2);
+				PlayerPrefsX.SetIntArray("PossiveState", newContent);
 			}
 		}
 		
 		if (!LanraRaGameData.GetInstance().HasKey("PossiveGrade"))
 		{
-			int[] array = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+			int[] possiveGradeList = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
 			for (i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
 			{
-				array[i] = 0;
+				possiveGradeList[i] = 0;
 			}
-			PlayerPrefsX.SetIntArray("PossiveGrade", array);
+			PlayerPrefsX.SetIntArray("PossiveGrade", possiveGradeList);
 		}
 		else
 		{
-			int[] array = GetPossiveGradeList();
-			if (array.Length < PossiveGeneralLogicData.POSSIVE_NUM + 1)
+			int[] possiveGradeList = GetPossiveGradeList();
+			if (possiveGradeList.Length < PossiveGeneralLogicData.POSSIVE_NUM + 1)
 			{
-				int[] array2 = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+				int[] newContent = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
 				for (i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
 				{
-					if (i < array.Length)
+					if (i < possiveGradeList.Length)
 					{
-						array2[i] = array[i];
+						newContent[i] = possiveGradeList[i];
 					}
 					else
 					{
-						array2[i] = 0;
+						newContent[i] = 0;
 					}
 				}
-				PlayerPrefsX.SetIntArray("PossiveGrade", array2);
+				PlayerPrefsX.SetIntArray("PossiveGrade", newContent);
 			}
 		}
 
 		if (!LanraRaGameData.GetInstance().HasKey("PossiveIcon"))
 		{
-			int[] array = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+			int[] possiveIconList = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
 			for (i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
 			{
 				// Skills unlocked by level 3 start as HAS_CHECKED, so they never show a new-unlock
 				// mark.
 				if (PossiveGeneralLogicData.UNLOCK_LEVEL[i] <= 3)
 				{
-					array[i] = PossiveGeneralLogicData.HAS_CHECKED;
+					possiveIconList[i] = PossiveGeneralLogicData.HAS_CHECKED;
 				}
 				else
 				{
-					array[i] = PossiveGeneralLogicData.NOTHING;
+					possiveIconList[i] = PossiveGeneralLogicData.NOTHING;
 				}
 			}
-			PlayerPrefsX.SetIntArray("PossiveIcon", array);
+			PlayerPrefsX.SetIntArray("PossiveIcon", possiveIconList);
 		}
 		else
 		{
-			int[] array = GetPossiveIconList();
-			if (array.Length < PossiveGeneralLogicData.POSSIVE_NUM + 1)
+			int[] possiveIconList = GetPossiveIconList();
+			if (possiveIconList.Length < PossiveGeneralLogicData.POSSIVE_NUM + 1)
 			{
-				int[] array2 = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
+				int[] newContent = new int[PossiveGeneralLogicData.POSSIVE_NUM + 1];
 				for (i = 1; i <= PossiveGeneralLogicData.POSSIVE_NUM; i++)
 				{
-					if (i < array.Length)
+					if (i < possiveIconList.Length)
 					{
-						array2[i] = array[i];
+						newContent[i] = possiveIconList[i];
 					}
 					else
 					{
 						if(PossiveGeneralLogicData.UNLOCK_LEVEL[i] <= 3)
 						{
-							array2[i] = PossiveGeneralLogicData.HAS_CHECKED;
+							newContent[i] = PossiveGeneralLogicData.HAS_CHECKED;
 						}
 						else
 						{
-							array2[i] = PossiveGeneralLogicData.NOTHING;
+							newContent[i] = PossiveGeneralLogicData.NOTHING;
 						}
 					}
 				}
-				PlayerPrefsX.SetIntArray("PossiveIcon", array2);
+				PlayerPrefsX.SetIntArray("PossiveIcon", newContent);
 			}
 		}
 
