@@ -115,7 +115,7 @@ public class PlayerWithShotgun_D : PlayerWithShotgun
 				{
 					_enemyPlayer = NearestEnemyOnShootLine(_randRadian);
 				}
-				BaseNPC _boss = NearestNPCOnShootLine(_randRadian);
+				BaseNPC _npc = NearestNPCOnShootLine(_randRadian);
 				BaseContainer _container = NearestContainerOnShootLine(_randRadian);
 				BaseBarrier _barrier = NearestBarrierOnShootLine(_randRadian);
 				DefendTarget _defendTarget = NearestDefendTargetOnShootLine(_randRadian);
@@ -151,11 +151,11 @@ public class PlayerWithShotgun_D : PlayerWithShotgun
 					}
 				}
 				
-				if (_boss != null)
+				if (_npc != null)
 				{
-					if ((_basicPlayer.IsFaceLeft() && _boss.GetPosition().x >= _destPosition.x) || (!_basicPlayer.IsFaceLeft() && _boss.GetPosition().x <= _destPosition.x))
+					if ((_basicPlayer.IsFaceLeft() && _npc.GetPosition().x >= _destPosition.x) || (!_basicPlayer.IsFaceLeft() && _npc.GetPosition().x <= _destPosition.x))
 					{
-						_destPosition = _boss.GetPosition();
+						_destPosition = _npc.GetPosition();
 						_forAttackType = (int)ForAttackType.NPC;
 					}
 				}
@@ -208,7 +208,7 @@ public class PlayerWithShotgun_D : PlayerWithShotgun
 				case (int)ForAttackType.NPC:
 					// Signed x distance to the target. A zero is replaced by ±1 by facing so the
 					// direction flag passed to BeHit (true when negative) always follows facing.
-					_missingDistance = _boss.GetPosition().x - _playerTransform.position.x;
+					_missingDistance = _npc.GetPosition().x - _playerTransform.position.x;
 					if (_missingDistance == 0)
 					{
 						if (_basicPlayer.IsFaceLeft())
@@ -223,7 +223,7 @@ public class PlayerWithShotgun_D : PlayerWithShotgun
 					if (!IsMissing(_missingDistance, MAX_MISS_RATE))
 					{
 						_isMiss = false;
-						_relativePos = _boss.GetPosition() - _playerTransform.position;
+						_relativePos = _npc.GetPosition() - _playerTransform.position;
 						// On a hit the flash is shortened to the target's x distance.
 						_shootDistance = _missingDistance;
 						if (IsCritical(CRITICAL_RATE))
@@ -238,11 +238,11 @@ public class PlayerWithShotgun_D : PlayerWithShotgun
 								break;
 							}
 							// A critical deals double ATTACK, and leech uses the same amount.
-							_boss.BeHit(_missingDistance < 0 ? true : false, ATTACK * 2 * _basicPlayer.ATTACK_RATIO, _basicPlayer);
+							_npc.BeHit(_missingDistance < 0 ? true : false, ATTACK * 2 * _basicPlayer.ATTACK_RATIO, _basicPlayer);
 							_basicPlayer.ActLeech(ATTACK * 2 * _basicPlayer.ATTACK_RATIO);
 							if (Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
 							{
-								_boss.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
+								_npc.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
 								_slowDown = true;
 							}
 						}
@@ -253,11 +253,11 @@ public class PlayerWithShotgun_D : PlayerWithShotgun
 								_neverPenetrate = true;
 								break;
 							}
-							_boss.BeHit(_missingDistance < 0 ? true : false, ATTACK * _basicPlayer.ATTACK_RATIO, _basicPlayer);
+							_npc.BeHit(_missingDistance < 0 ? true : false, ATTACK * _basicPlayer.ATTACK_RATIO, _basicPlayer);
 							_basicPlayer.ActLeech(ATTACK * _basicPlayer.ATTACK_RATIO);
 							if (Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
 							{
-								_boss.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
+								_npc.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
 								_slowDown = true;
 							}
 						}

@@ -114,7 +114,7 @@ public class PlayerWithShotgun_E : PlayerWithShotgun
 				{
 					_enemyPlayer = NearestEnemyOnShootLine(_randRadian);
 				}
-				BaseNPC _boss = NearestNPCOnShootLine(_randRadian);
+				BaseNPC _npc = NearestNPCOnShootLine(_randRadian);
 				BaseContainer _container = NearestContainerOnShootLine(_randRadian);
 				BaseBarrier _barrier = NearestBarrierOnShootLine(_randRadian);
 				DefendTarget _defendTarget = NearestDefendTargetOnShootLine(_randRadian);
@@ -143,11 +143,11 @@ public class PlayerWithShotgun_E : PlayerWithShotgun
 					}
 				}
 				
-				if (_boss != null)
+				if (_npc != null)
 				{
-					if ((_basicPlayer.IsFaceLeft() && _boss.GetPosition().x >= _destPosition.x) || (!_basicPlayer.IsFaceLeft() && _boss.GetPosition().x <= _destPosition.x))
+					if ((_basicPlayer.IsFaceLeft() && _npc.GetPosition().x >= _destPosition.x) || (!_basicPlayer.IsFaceLeft() && _npc.GetPosition().x <= _destPosition.x))
 					{
-						_destPosition = _boss.GetPosition();
+						_destPosition = _npc.GetPosition();
 						_forAttackType = (int)ForAttackType.NPC;
 					}
 				}
