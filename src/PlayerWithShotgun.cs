@@ -95,7 +95,7 @@ public class PlayerWithShotgun : BasePlayerState
 		_gunFirer = new GunFirer(PlayerData.CORE_FIRE_TYPE_NUM, gunFireView, SHOOT_LINE_NUM);
 		// Adding 0.001 stops float error from truncating a whole result down by one. For example,
 		// a product of 22.9999 becomes 23, not 22.
-		_ammo = new Counter((int)((float)MAX_AMMO * _basicPlayer.AMO_RATIO + 0.001f));
+		_ammo = new Counter((int)(MAX_AMMO * _basicPlayer.AMO_RATIO + 0.001f));
 		_CDTimeLeft = 0f;
 		_changeToFistTimeLeft = CHANGE_TO_FIST_LIMIT_TIMES;
 		// The unbuffed attack is kept so that repeated buffs do not compound.
@@ -168,9 +168,9 @@ public class PlayerWithShotgun : BasePlayerState
 	{
 		// For example, with MAX_AMMO 10, AMO_RATIO 1.5 and ammoBuff 0.5, the maximum is 15 + 5 =
 		// 20.
-		_ammo.ResetMaxValue((int)((float)MAX_AMMO * _basicPlayer.AMO_RATIO + (float)MAX_AMMO * ammoBuff + 0.001f));
+		_ammo.ResetMaxValue((int)(MAX_AMMO * _basicPlayer.AMO_RATIO + MAX_AMMO * ammoBuff + 0.001f));
 		// For example, base 10 with atkBuff 0.25 gives 12, truncated from 12.5.
-		ATTACK = (int)((float)_baseAttack * (1f + atkBuff));
+		ATTACK = (int)(_baseAttack * (1f + atkBuff));
 	}
 
 	private void UpdateAnimation()
@@ -337,8 +337,8 @@ public class PlayerWithShotgun : BasePlayerState
 		float angleStep = (float)(SHOOT_FAN_ANGLE * 2 / SHOOT_LINE_NUM);
 		for (int i = 0; i < SHOOT_LINE_NUM; i++)
 		{
-			float lineCenterAngle = (float)SHOOT_FAN_ANGLE - angleStep * (float)i;
-			float randRadian = UnityEngine.Random.Range(lineCenterAngle - (float)SHOOT_RAND_ANGLE, lineCenterAngle + (float)SHOOT_RAND_ANGLE) * ((float)Math.PI / 180f);
+			float lineCenterAngle = SHOOT_FAN_ANGLE - angleStep * i;
+			float randRadian = UnityEngine.Random.Range(lineCenterAngle - SHOOT_RAND_ANGLE, lineCenterAngle + SHOOT_RAND_ANGLE) * ((float)Math.PI / 180f);
 			// The flash angle is scaled by Z_Y_RATIO before mirroring, so it is mirrored on its
 			// own below.
 			flashRadians[i] = randRadian * LevelConstants.Z_Y_RATIO;
@@ -421,11 +421,11 @@ public class PlayerWithShotgun : BasePlayerState
 			case 1:
 				if (IsCritical(CRITICAL_RATE))
 				{
-					enemy.BeAttack((float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
+					enemy.BeAttack(ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
 				}
 				else
 				{
-					enemy.BeAttack((float)ATTACK * _basicPlayer.ATTACK_RATIO);
+					enemy.BeAttack(ATTACK * _basicPlayer.ATTACK_RATIO);
 				}
 				break;
 			case 2:
@@ -459,14 +459,14 @@ public class PlayerWithShotgun : BasePlayerState
 					// pi when it faces right.
 					if (baseNPC.IsFaceLeft() == _basicPlayer.IsFaceLeft())
 					{
-						baseNPC.BeHit(missingDistance < 0f, (float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, (float)Math.PI * (float)(baseNPC.IsFaceLeft() ? 0 : 1), _basicPlayer);
+						baseNPC.BeHit(missingDistance < 0f, ATTACK * 2f * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, (float)Math.PI * (baseNPC.IsFaceLeft() ? 0 : 1), _basicPlayer);
 					}
 					else
 					{
-						baseNPC.BeHit(missingDistance < 0f, (float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, randRadian, _basicPlayer);
+						baseNPC.BeHit(missingDistance < 0f, ATTACK * 2f * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, randRadian, _basicPlayer);
 					}
 					// Leech equals the damage just dealt, so it doubles on a critical hit.
-					_basicPlayer.ActLeech((float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
+					_basicPlayer.ActLeech(ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
 					if (UnityEngine.Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
 					{
 						baseNPC.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
@@ -476,13 +476,13 @@ public class PlayerWithShotgun : BasePlayerState
 				{
 					if (baseNPC.IsFaceLeft() == _basicPlayer.IsFaceLeft())
 					{
-						baseNPC.BeHit(missingDistance < 0f, (float)ATTACK * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, (float)Math.PI * (float)(baseNPC.IsFaceLeft() ? 0 : 1), _basicPlayer);
+						baseNPC.BeHit(missingDistance < 0f, ATTACK * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, (float)Math.PI * (baseNPC.IsFaceLeft() ? 0 : 1), _basicPlayer);
 					}
 					else
 					{
-						baseNPC.BeHit(missingDistance < 0f, (float)ATTACK * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, randRadian, _basicPlayer);
+						baseNPC.BeHit(missingDistance < 0f, ATTACK * _basicPlayer.ATTACK_RATIO, RETREAT_DISTANCE, randRadian, _basicPlayer);
 					}
-					_basicPlayer.ActLeech((float)ATTACK * _basicPlayer.ATTACK_RATIO);
+					_basicPlayer.ActLeech(ATTACK * _basicPlayer.ATTACK_RATIO);
 					if (UnityEngine.Random.value < _basicPlayer.SLOW_NPC_DOWN_RATIO)
 					{
 						baseNPC.AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
@@ -511,11 +511,11 @@ public class PlayerWithShotgun : BasePlayerState
 					shootDistances[i] = missingDistance;
 					if (IsCritical(CRITICAL_RATE))
 					{
-						baseContainer.BeHit(missingDistance < 0f, (float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
+						baseContainer.BeHit(missingDistance < 0f, ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
 					}
 					else
 					{
-						baseContainer.BeHit(missingDistance < 0f, (float)ATTACK * _basicPlayer.ATTACK_RATIO);
+						baseContainer.BeHit(missingDistance < 0f, ATTACK * _basicPlayer.ATTACK_RATIO);
 					}
 				}
 				break;
@@ -562,11 +562,11 @@ public class PlayerWithShotgun : BasePlayerState
 				shootDistances[i] = missingDistance;
 				if (IsCritical(CRITICAL_RATE))
 				{
-					defendTarget.BeHit((float)ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
+					defendTarget.BeHit(ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
 				}
 				else
 				{
-					defendTarget.BeHit((float)ATTACK * _basicPlayer.ATTACK_RATIO);
+					defendTarget.BeHit(ATTACK * _basicPlayer.ATTACK_RATIO);
 				}
 				break;
 			}
@@ -583,13 +583,13 @@ public class PlayerWithShotgun : BasePlayerState
 		float z = _playerTransform.position.z;
 		if (_basicPlayer.IsFaceLeft())
 		{
-			posX -= (float)SHOOT_POSITION_OFFSET_X;
+			posX -= SHOOT_POSITION_OFFSET_X;
 		}
 		else
 		{
-			posX += (float)SHOOT_POSITION_OFFSET_X;
+			posX += SHOOT_POSITION_OFFSET_X;
 		}
-		y += (float)SHOOT_POSITION_OFFSET_Y;
+		y += SHOOT_POSITION_OFFSET_Y;
 		_gunFirer.ActFlash(posX, y, z, distance, randRadian, relativeTargetPos, attackFaceLeft);
 		MonoBasicLevel.levelManager.GetMainCamera().ActShakeEffect(CAMERA_SHAKE_TIME, CAMERA_SHAKE_RANGE);
 		// The shell spawn offset is mirrored for left-facing shots.
