@@ -432,7 +432,7 @@ public class PlayerWithAutogun : BasePlayerState
 				if(_basicPlayer.IsFaceLeft()) effectedDisDis = -effectedDisDis;
 				
 				//the real shooting line
-				Vector3 realShootPos = (Vector3)_playerTransform.position;
+				Vector3 realShootPos = _playerTransform.position;
 				realShootPos.x += Mathf.Abs(effectedDisDis) * Mathf.Cos(randAngle);
 				realShootPos.z += Mathf.Abs(effectedDisDis) * Mathf.Sin(randAngle);
 				realShootPos.y = realShootPos.z * LevelConstants.Z_Y_RATIO;

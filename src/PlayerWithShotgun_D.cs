@@ -386,23 +386,23 @@ public class PlayerWithShotgun_D : PlayerWithShotgun
 					{
 						// No zero correction here, so an NPC at the player's exact x gets false
 						// for the direction flag.
-						_missingDistance = ((BaseNPC)_npcList[i]).GetPosition().x - _playerTransform.position.x;
+						_missingDistance = _npcList[i].GetPosition().x - _playerTransform.position.x;
 						if (_isCritical)
 						{
 							_totalHP += ATTACK * 2;
-							((BaseNPC)_npcList[i]).BeHit(_missingDistance < 0 ? true : false, ATTACK * 2 * _basicPlayer.ATTACK_RATIO, _basicPlayer);
+							_npcList[i].BeHit(_missingDistance < 0 ? true : false, ATTACK * 2 * _basicPlayer.ATTACK_RATIO, _basicPlayer);
 							if (_slowDown)
 							{
-								((BaseNPC)_npcList[i]).AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
+								_npcList[i].AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
 							}
 						}
 						else
 						{
 							_totalHP += ATTACK;
-							((BaseNPC)_npcList[i]).BeHit(_missingDistance < 0 ? true : false, ATTACK * _basicPlayer.ATTACK_RATIO, _basicPlayer);
+							_npcList[i].BeHit(_missingDistance < 0 ? true : false, ATTACK * _basicPlayer.ATTACK_RATIO, _basicPlayer);
 							if (_slowDown)
 							{
-								((BaseNPC)_npcList[i]).AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
+								_npcList[i].AddSlowBuff(_basicPlayer.SLOW_NPC_DOWN_SPEED_RATIO, _basicPlayer.CNT_RATIO);
 							}
 						}
 					}
@@ -410,14 +410,14 @@ public class PlayerWithShotgun_D : PlayerWithShotgun
 					// Containers add nothing to leech.
 					for (int i = 0; i < _containerList.Count; i++)
 					{
-						_missingDistance = ((BaseContainer)_containerList[i]).GetPosition().x - _playerTransform.position.x;
+						_missingDistance = _containerList[i].GetPosition().x - _playerTransform.position.x;
 						if (_isCritical)
 						{
-							((BaseContainer)_containerList[i]).BeHit(_missingDistance < 0 ? true : false, ATTACK * 2 * _basicPlayer.ATTACK_RATIO);
+							_containerList[i].BeHit(_missingDistance < 0 ? true : false, ATTACK * 2 * _basicPlayer.ATTACK_RATIO);
 						}
 						else
 						{
-							((BaseContainer)_containerList[i]).BeHit(_missingDistance < 0 ? true : false, ATTACK * _basicPlayer.ATTACK_RATIO);
+							_containerList[i].BeHit(_missingDistance < 0 ? true : false, ATTACK * _basicPlayer.ATTACK_RATIO);
 						}
 					}
 					ShowGunFireEffect(_randRadianScale, _shootDistance, _relativePos, _basicPlayer.IsFaceLeft());
