@@ -44,9 +44,9 @@ public class NPCBomb :  BaseDynamicObject {
 		_dynamicObjAnimation["NPCBombAni"].speed = _dynamicObjAnimation["NPCBombAni"].length/NPCData.BOMB_EXIST_TIME;
 		_dynamicObjAnimation.Play("NPCBombAni");
 		
-		_fadeFlasher = new Flasher(((Transform)_dynamicObjTransform.Find("NPCBomb_Skin")).renderer as SkinnedMeshRenderer, FADE_FLASH_COLOR, FADE_FLASH_UP_TIME, FADE_FLASH_HOLD_TIME, FADE_FLASH_DOWN_TIME, Flasher.MAINCOLOR, FADE_FLASH_ORIGIN_COLOR);
-		((MeshRenderer)((Transform)_dynamicObjTransform.Find("BombGround")).GetComponent(typeof(MeshRenderer))).material.shader=Shader.Find ("lanraRa/Both Side Vertex Lit With Color Effect For Platform Object");
-		_groundFadeFlasher = new Flasher(((MeshRenderer)((Transform)_dynamicObjTransform.Find("BombGround")).GetComponent(typeof(MeshRenderer))), FADE_FLASH_COLOR, FADE_FLASH_UP_TIME, FADE_FLASH_HOLD_TIME, FADE_FLASH_DOWN_TIME, Flasher.MAINCOLOR, FADE_FLASH_ORIGIN_COLOR);
+		_fadeFlasher = new Flasher(_dynamicObjTransform.Find("NPCBomb_Skin").renderer as SkinnedMeshRenderer, FADE_FLASH_COLOR, FADE_FLASH_UP_TIME, FADE_FLASH_HOLD_TIME, FADE_FLASH_DOWN_TIME, Flasher.MAINCOLOR, FADE_FLASH_ORIGIN_COLOR);
+		((MeshRenderer)_dynamicObjTransform.Find("BombGround").GetComponent(typeof(MeshRenderer))).material.shader=Shader.Find ("lanraRa/Both Side Vertex Lit With Color Effect For Platform Object");
+		_groundFadeFlasher = new Flasher(((MeshRenderer)_dynamicObjTransform.Find("BombGround").GetComponent(typeof(MeshRenderer))), FADE_FLASH_COLOR, FADE_FLASH_UP_TIME, FADE_FLASH_HOLD_TIME, FADE_FLASH_DOWN_TIME, Flasher.MAINCOLOR, FADE_FLASH_ORIGIN_COLOR);
 		
 		_fadeFlasher.ActFlash(FADE_FLASH_TIMES);
 		_groundFadeFlasher.ActFlash(FADE_FLASH_TIMES);

@@ -255,7 +255,7 @@ public class NPCManager
 			return 0;
 		}       
 		BaseNPC newNPC = null;
-		var newNPCTypeID = (int)typeID;
+		var newNPCTypeID = typeID;
 		if (newNPCTypeID == NPCData.NPC_01_TYPE) {
 			// The last flag is true outside PvP or on the PvP server, so only one peer drives each
 			// NPC.
@@ -383,7 +383,7 @@ public class NPCManager
 	private int GenerateNextNPCRuntimeID ()
 	{
 		this._sequenceID++;
-		return (int)this._sequenceID | LevelConstants.NPC_RUNTIME_ID_PREFIX;
+		return this._sequenceID | LevelConstants.NPC_RUNTIME_ID_PREFIX;
 	}
 	
 	/// <summary>

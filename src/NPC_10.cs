@@ -607,7 +607,7 @@ public partial class NPC_10 : BaseNPC
 		for(int i = 0; i < staticList.Count; i++)
 		{
 			Vector3 staticPosition = staticList[i].GetPosition();
-			int staticCollisionRadius = (int) staticList[i].GetCollisionRadius();
+			int staticCollisionRadius = staticList[i].GetCollisionRadius();
 			float offsetStaticX = staticPosition.x - _npcTransform.position.x;
 			float offsetStaticZ = staticPosition.z - _npcTransform.position.z;
 			float staticDistance = Mathf.Sqrt(offsetStaticX * offsetStaticX + offsetStaticZ * offsetStaticZ);
@@ -618,16 +618,16 @@ public partial class NPC_10 : BaseNPC
 				// is negative the enemy is already moving away and is left alone.
 				float staticRadian = Mathf.Atan2(offsetStaticZ, offsetStaticX);
 				float SLExpectedDistance = _speedX * Mathf.Cos(staticRadian) +
-					_speedZ * Mathf.Cos((float)Mathf.PI / 2 - staticRadian);
+					_speedZ * Mathf.Cos(Mathf.PI / 2 - staticRadian);
 				if(SLExpectedDistance < 0)
 				{
 					continue;
 				}
 				// These four terms project the velocity onto the obstacle's tangent (-sin, cos),
 				// removing the part aimed at its centre so the enemy slides around the edge.
-				float vxx = _speedX * Mathf.Cos((float)Mathf.PI / 2 + staticRadian) * Mathf.Cos((float)Mathf.PI / 2 + staticRadian);
-				float vxy = _speedX * Mathf.Cos((float)Mathf.PI / 2 + staticRadian) * Mathf.Cos(staticRadian);
-				float vzx = _speedZ * Mathf.Cos(staticRadian) * Mathf.Cos((float)Mathf.PI / 2 + staticRadian);
+				float vxx = _speedX * Mathf.Cos(Mathf.PI / 2 + staticRadian) * Mathf.Cos(Mathf.PI / 2 + staticRadian);
+				float vxy = _speedX * Mathf.Cos(Mathf.PI / 2 + staticRadian) * Mathf.Cos(staticRadian);
+				float vzx = _speedZ * Mathf.Cos(staticRadian) * Mathf.Cos(Mathf.PI / 2 + staticRadian);
 				float vzy = _speedZ * Mathf.Cos(staticRadian) * Mathf.Cos(staticRadian);
 				_speedX = vxx + vzx;
 				_speedZ = vxy + vzy;
@@ -638,7 +638,7 @@ public partial class NPC_10 : BaseNPC
 				for(int j = 0; j < staticList.Count; j++)
 				{
 					Vector3 anotherPosition = staticList[j].GetPosition();
-					int anotherRadius = (int) staticList[j].GetCollisionRadius();
+					int anotherRadius = staticList[j].GetCollisionRadius();
 					float offsetAnotherStaticX = anotherPosition.x - newPosition.x;
 					float offsetAnotherStaticZ = anotherPosition.z - newPosition.z;
 					float anotherDistance = Mathf.Sqrt(offsetAnotherStaticX * offsetAnotherStaticX + offsetAnotherStaticZ * offsetAnotherStaticZ);

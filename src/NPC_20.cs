@@ -387,15 +387,15 @@ public partial class NPC_20 : BaseNPC
 			
 			// Velocity component along the direction to the obstacle center, since cos(π/2 - θ)
 			// equals sin θ.
-			float relSpeed = _speedX * Mathf.Cos(theta) + _speedZ * Mathf.Cos((float)Mathf.PI / 2 - theta);
+			float relSpeed = _speedX * Mathf.Cos(theta) + _speedZ * Mathf.Cos(Mathf.PI / 2 - theta);
 			
 			if (relSpeed >= 0)
 			{
 				// These terms project the velocity onto the obstacle's tangent (-sin θ, cos θ),
 				// removing the part toward its center so the creature slides around it.
-				float tempSpeedX1 = _speedX * Mathf.Cos((float)Mathf.PI / 2 + theta) * Mathf.Cos((float)Mathf.PI / 2 + theta);
-				float tempSpeedX2 = _speedX * Mathf.Cos((float)Mathf.PI / 2 + theta) * Mathf.Cos(theta);
-				float tempSpeedZ1 = _speedZ * Mathf.Cos(theta) * Mathf.Cos((float)Mathf.PI / 2 + theta);
+				float tempSpeedX1 = _speedX * Mathf.Cos(Mathf.PI / 2 + theta) * Mathf.Cos(Mathf.PI / 2 + theta);
+				float tempSpeedX2 = _speedX * Mathf.Cos(Mathf.PI / 2 + theta) * Mathf.Cos(theta);
+				float tempSpeedZ1 = _speedZ * Mathf.Cos(theta) * Mathf.Cos(Mathf.PI / 2 + theta);
 				float tempSpeedZ2 = _speedZ * Mathf.Cos(theta) * Mathf.Cos(theta);
 					
 				_speedX = tempSpeedX1 + tempSpeedZ1;

@@ -338,8 +338,8 @@ public partial class NPC_30 : BaseNPC
             return;
 
         NPCSyncData syncPoint = _npcSync.GetNpcSyncData();
-        float syncRemoteMoveX = (float)syncPoint.x - _npcTransform.position.x; 
-        float syncRemoteMoveZ = (float)syncPoint.z;
+        float syncRemoteMoveX = syncPoint.x - _npcTransform.position.x; 
+        float syncRemoteMoveZ = syncPoint.z;
         Vector2 syncRemoteMoveVec = new Vector2(syncRemoteMoveX, syncRemoteMoveZ - _npcTransform.position.z);
 
         // Beyond the wrapping distance the copy jumps to the synced point, otherwise it steps
