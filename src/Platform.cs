@@ -112,11 +112,11 @@ public class Platform
 	/// to z. Results are truncated to int.
 	/// </summary>
 	protected virtual int CalculateYPos() {
-		return (int)(_blockZPos * LevelConstants.Z_Y_RATIO + _blockViewHeight * (float)UnityEngine.Mathf.Sin(LevelConstants.PLANTFORM_RATATION_X * Mole2dxMath.ANGLE_TO_RADI) * 0.5f + _blockYPos);
+		return (int)(_blockZPos * LevelConstants.Z_Y_RATIO + _blockViewHeight * UnityEngine.Mathf.Sin(LevelConstants.PLANTFORM_RATATION_X * Mole2dxMath.ANGLE_TO_RADI) * 0.5f + _blockYPos);
 	}
 	
 	protected virtual int CalculateZPos() {
-		return (int)(_blockZPos + _blockViewHeight * (float)UnityEngine.Mathf.Cos(LevelConstants.PLANTFORM_RATATION_X * Mole2dxMath.ANGLE_TO_RADI) * 0.5f);
+		return (int)(_blockZPos + _blockViewHeight * UnityEngine.Mathf.Cos(LevelConstants.PLANTFORM_RATATION_X * Mole2dxMath.ANGLE_TO_RADI) * 0.5f);
 	}
 	
 	protected virtual void Init () {
@@ -174,8 +174,8 @@ public class Platform
 			//檢查Z值，位於隱藏位置就是達成條件
 			if (_platformItemList[i].position.z == GlobalVars.CAMERA_INVISIBLE_Z) {
 				float tempFloat = UnityEngine.Random.Range(_platformItemZRange.x, _platformItemZRange.y);
-				UnityEngine.Vector2 leftXRIghtX = _mainCamera.GetLevelPerspectiveLeftXRightXByWorldPoint(new UnityEngine.Vector3((float)0, (float)0, tempFloat));
-				float calculationScreenWidth = (float)(leftXRIghtX.y - leftXRIghtX.x);
+				UnityEngine.Vector2 leftXRIghtX = _mainCamera.GetLevelPerspectiveLeftXRightXByWorldPoint(new UnityEngine.Vector3(0, 0, tempFloat));
+				float calculationScreenWidth = leftXRIghtX.y - leftXRIghtX.x;
 				float posX = UnityEngine.Random.Range(cameraCenterPosition.x + calculationScreenWidth / 2 + i * _platformItemIntervalX, cameraCenterPosition.x + calculationScreenWidth / 2 * 3 + i * _platformItemIntervalX);
 				// y follows z through Z_Y_RATIO, the same ratio the tiles use.
 				_platformItemList[i].position = new UnityEngine.Vector3(posX, tempFloat * LevelConstants.Z_Y_RATIO, tempFloat);
@@ -187,8 +187,8 @@ public class Platform
 					}
 				}
 				float tempFloat = UnityEngine.Random.Range(_platformItemZRange.x, _platformItemZRange.y);
-				UnityEngine.Vector2 leftXRIghtX = _mainCamera.GetLevelPerspectiveLeftXRightXByWorldPoint(new UnityEngine.Vector3((float)0, (float)0, tempFloat));
-				float calculationScreenWidth = (float)(leftXRIghtX.y - leftXRIghtX.x);
+				UnityEngine.Vector2 leftXRIghtX = _mainCamera.GetLevelPerspectiveLeftXRightXByWorldPoint(new UnityEngine.Vector3(0, 0, tempFloat));
+				float calculationScreenWidth = leftXRIghtX.y - leftXRIghtX.x;
 				float posX = UnityEngine.Random.Range(maxX + calculationScreenWidth / 2 + _platformItemIntervalX, maxX + calculationScreenWidth / 2 * 3 + _platformItemIntervalX);
 				_platformItemList[i].position = new UnityEngine.Vector3(posX, tempFloat * LevelConstants.Z_Y_RATIO, tempFloat);
 			}

@@ -523,7 +523,7 @@ public class StaticObjectManager {
 		else if(categoryID==StaticObjectData.BARRIER_CATEGORY_ID) {
 			for(i=0;i<_barrierList.Count;++i) {
 				if(_barrierList[i].GetRuntimeID()==runtimeID) {
-					obj=_barrierList[i] as BaseStaticObject;
+					obj=_barrierList[i];
 					break;
 				}
 			}

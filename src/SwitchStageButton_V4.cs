@@ -103,10 +103,10 @@ public class SwitchStageButton_V4 : SimpleRectButtonBase {
         Camera basicCamera = ((Camera)GameObject.Find("BasicCamera").GetComponent(typeof(Camera)));
         
         Vector3 pos = basicCamera.WorldToScreenPoint ( _buttonUp.position );
-        _top    = ((float)( pos.y ))/ Screen.height + _height / 2  / GlobalVars.GetScreenHeight();
-        _bottom = ((float)( pos.y ))/ Screen.height - _height / 2  / GlobalVars.GetScreenHeight();
-        _left   = ((float)( pos.x ))/ Screen.width  - _width  / 2  / GlobalVars.GetScreenWidth() ;
-        _right  = ((float)( pos.x ))/ Screen.width  + _width  / 2  / GlobalVars.GetScreenWidth() ;
+        _top    = pos.y / Screen.height + _height / 2  / GlobalVars.GetScreenHeight();
+        _bottom = pos.y / Screen.height - _height / 2  / GlobalVars.GetScreenHeight();
+        _left   = pos.x / Screen.width  - _width  / 2  / GlobalVars.GetScreenWidth() ;
+        _right  = pos.x / Screen.width  + _width  / 2  / GlobalVars.GetScreenWidth() ;
     }
     
     public virtual void SetShowTutorial (){

@@ -737,9 +737,9 @@ public class WeaponDialog {
 		
 		this._frameView.transform.Find("LockLevelText").localScale = Vector3.one*10;
 		
-		((TextMesh)((Transform)this._frameView.transform.Find("LockLevelText")).GetComponent("TextMesh")).text = 
+		((TextMesh)this._frameView.transform.Find("LockLevelText").GetComponent("TextMesh")).text = 
 			"LV." + WeaponGeneralLogic.UNLOCK_LEVEL[_weaponID];
-		((Transform)this._frameView.transform.Find("LockLevelText")).renderer.material.SetColor("_Color", CommonMenuUIData.PINK_COLOR_1);
+		this._frameView.transform.Find("LockLevelText").renderer.material.SetColor("_Color", CommonMenuUIData.PINK_COLOR_1);
 		
 		this._frameView.transform.Find("DialogLevelLockIcon").localScale = new Vector3(1.5f, 1.5f, 1.5f);
 		
@@ -768,15 +768,15 @@ public class WeaponDialog {
 			// The cast truncates toward zero: a price of 25 with a ratio of 0.5 shows 12, not 13.
 			// Only the hard-coin price is discounted.
 			int discount_price = (int) ((float) WeaponGeneralLogic.PRICE_HARD[_weaponID]*WeaponGeneralLogicData.DAILY_BONUS_DISCOUNT_RATIO);
-			((TextMesh)((Transform)this._frameView.transform.Find("HardBuyButton/DialogButtonText")).GetComponent("TextMesh")).text =
+			((TextMesh)this._frameView.transform.Find("HardBuyButton/DialogButtonText").GetComponent("TextMesh")).text =
 				string.Empty + discount_price;
 
 		}
 		else
-			((TextMesh)((Transform)this._frameView.transform.Find("HardBuyButton/DialogButtonText")).GetComponent("TextMesh")).text =
+			((TextMesh)this._frameView.transform.Find("HardBuyButton/DialogButtonText").GetComponent("TextMesh")).text =
 				string.Empty + WeaponGeneralLogic.PRICE_HARD[_weaponID];
 
-		((Transform)this._frameView.transform.Find("HardBuyButton/DialogButtonText")).renderer.material.SetColor("_Color", CommonMenuUIData.BLACK_COLOR_1);
+		this._frameView.transform.Find("HardBuyButton/DialogButtonText").renderer.material.SetColor("_Color", CommonMenuUIData.BLACK_COLOR_1);
 
 	}
 	
@@ -815,9 +815,9 @@ public class WeaponDialog {
 		
 		if (WeaponGeneralLogic.PRICE_SOFT[_weaponID] != 0)
 		{
-			((TextMesh)((Transform)this._frameView.transform.Find("SoftBuyButton/DialogButtonText")).GetComponent("TextMesh")).text =
+			((TextMesh)this._frameView.transform.Find("SoftBuyButton/DialogButtonText").GetComponent("TextMesh")).text =
 				string.Empty + WeaponGeneralLogic.PRICE_SOFT[_weaponID];
-			((Transform)this._frameView.transform.Find("SoftBuyButton/DialogButtonText")).renderer.material.SetColor("_Color", CommonMenuUIData.BLACK_COLOR_1);
+			this._frameView.transform.Find("SoftBuyButton/DialogButtonText").renderer.material.SetColor("_Color", CommonMenuUIData.BLACK_COLOR_1);
 
 		}
 		else
@@ -831,13 +831,13 @@ public class WeaponDialog {
 		if (this._discount)
 		{
 			int discount_price = (int) ((float) WeaponGeneralLogic.PRICE_HARD[_weaponID]*WeaponGeneralLogicData.DAILY_BONUS_DISCOUNT_RATIO);
-			((TextMesh)((Transform)this._frameView.transform.Find("HardBuyButton/DialogButtonText")).GetComponent("TextMesh")).text =
+			((TextMesh)this._frameView.transform.Find("HardBuyButton/DialogButtonText").GetComponent("TextMesh")).text =
 				string.Empty + discount_price;
 		}
 		else
-			((TextMesh)((Transform)this._frameView.transform.Find("HardBuyButton/DialogButtonText")).GetComponent("TextMesh")).text =
+			((TextMesh)this._frameView.transform.Find("HardBuyButton/DialogButtonText").GetComponent("TextMesh")).text =
 				string.Empty + WeaponGeneralLogic.PRICE_HARD[_weaponID];
-		((Transform)this._frameView.transform.Find("HardBuyButton/DialogButtonText")).renderer.material.SetColor("_Color", CommonMenuUIData.BLACK_COLOR_1);
+		this._frameView.transform.Find("HardBuyButton/DialogButtonText").renderer.material.SetColor("_Color", CommonMenuUIData.BLACK_COLOR_1);
 
 	}
 	
