@@ -36,10 +36,9 @@ public class TimeProfiler
 	public TimeProfiler()
 	{
 		_timeData = new int[PROFILE_NUM];
-		int tarValue = (int)0.0f;
 		
 		for(int i = 0; i < PROFILE_NUM; i++)
-			_timeData[i] = tarValue;
+			_timeData[i] = 0;
 		
 		_timeLeft = PRINT_CYCLE;
 	}
@@ -70,8 +69,6 @@ public class TimeProfiler
 
 	virtual public void Core()
 	{
-		int tarValue = (int)0.0f;
-		
 		_timeLeft -= Time.deltaTime;
 		
 		if(_timeLeft <= 0)
@@ -79,7 +76,7 @@ public class TimeProfiler
 			PrintProfile();
 			
 			for(int i = 0; i < PROFILE_NUM; i++)
-				_timeData[i] = tarValue;
+				_timeData[i] = 0;
 			_timeLeft = PRINT_CYCLE;
 		}
 	}
