@@ -269,8 +269,7 @@ public partial class NPC_20 : BaseNPC
 			if (_npcTransform.localScale.x > 0)
 			{
 				float temp = - _npcTransform.localScale.z;
-				Vector3 v3 = _npcTransform.localScale;
-				_npcTransform.localScale = v3 = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
+				_npcTransform.localScale = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
 			}
 		}
 		else if (dirX < 0)
@@ -278,8 +277,7 @@ public partial class NPC_20 : BaseNPC
 			if (_npcTransform.localScale.x < 0)
 			{
 				float temp = _npcTransform.localScale.z;
-				Vector3 v3 = _npcTransform.localScale;
-				_npcTransform.localScale = v3 = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
+				_npcTransform.localScale = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
 			}
 		}
 	}
@@ -438,8 +436,7 @@ public partial class NPC_20 : BaseNPC
 			if (_npcTransform.localScale.x > 0)
 			{
 				float temp = - _npcTransform.localScale.z;
-				Vector3 v3 = _npcTransform.localScale;
-				_npcTransform.localScale = v3 = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
+				_npcTransform.localScale = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
 			}
 		}
 		else if (dirX < 0)
@@ -447,8 +444,7 @@ public partial class NPC_20 : BaseNPC
 			if (_npcTransform.localScale.x < 0)
 			{
 				float temp = _npcTransform.localScale.z;
-				Vector3 v3 = _npcTransform.localScale;
-				_npcTransform.localScale = v3 = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
+				_npcTransform.localScale = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
 			}
 		}
 		
@@ -460,13 +456,11 @@ public partial class NPC_20 : BaseNPC
 
 		if (_npcTransform.position.z > MonoBasicLevel.levelManager.GetLevelUpperZ())
 		{
-			Vector3 v3 = _npcTransform.position;
-			_npcTransform.position = v3 = new Vector3(_npcTransform.position.x, _npcTransform.position.y, MonoBasicLevel.levelManager.GetLevelUpperZ());
+			_npcTransform.position = new Vector3(_npcTransform.position.x, _npcTransform.position.y, MonoBasicLevel.levelManager.GetLevelUpperZ());
 		}
 		else if (_npcTransform.position.z < MonoBasicLevel.levelManager.GetLevelLowerZ())
 		{
-			Vector3 v3 = _npcTransform.position;
-			_npcTransform.position = v3 = new Vector3(_npcTransform.position.x, _npcTransform.position.y, MonoBasicLevel.levelManager.GetLevelLowerZ());
+			_npcTransform.position = new Vector3(_npcTransform.position.x, _npcTransform.position.y, MonoBasicLevel.levelManager.GetLevelLowerZ());
 		}
 	}
 	

@@ -284,20 +284,18 @@ public partial class NPC_40 : BaseNPC
 		{
 			if (_npcTransform.localScale.x > 0)
 			{
-				float t;
 				Vector3 sc = _npcTransform.localScale;
 				// Facing is the sign of x scale, with negative meaning the target lies toward +x.
 				// The magnitude is read from z, so the z scale must hold the positive size.
-				_npcTransform.localScale = sc = new Vector3(t=-_npcTransform.localScale.z, sc.y, sc.z);
+				_npcTransform.localScale = new Vector3(-_npcTransform.localScale.z, sc.y, sc.z);
 			}
 		}
 		else if (deltaX < 0)
 		{
 			if (_npcTransform.localScale.x < 0)
 			{
-				float t;
 				Vector3 sc = _npcTransform.localScale;
-				_npcTransform.localScale = sc = new Vector3(t=_npcTransform.localScale.z, sc.y, sc.z);
+				_npcTransform.localScale = new Vector3(_npcTransform.localScale.z, sc.y, sc.z);
 			}
 		}
 	}
@@ -413,18 +411,16 @@ public partial class NPC_40 : BaseNPC
 		{
 			if (_npcTransform.localScale.x > 0)
 			{
-				float t;
 				Vector3 sc = _npcTransform.localScale;
-				_npcTransform.localScale = sc = new Vector3(t=-_npcTransform.localScale.z, sc.y, sc.z);
+				_npcTransform.localScale = new Vector3(-_npcTransform.localScale.z, sc.y, sc.z);
 			}
 		}
 		else if (deltaX < 0)
 		{
 			if (_npcTransform.localScale.x < 0)
 			{
-				float t;
 				Vector3 sc = _npcTransform.localScale;
-				_npcTransform.localScale = sc = new Vector3(t=_npcTransform.localScale.z, sc.y, sc.z);
+				_npcTransform.localScale = new Vector3(_npcTransform.localScale.z, sc.y, sc.z);
 			}
 		}
 		// The step is clamped per axis so the NPC never overshoots the target.
@@ -434,21 +430,15 @@ public partial class NPC_40 : BaseNPC
 		// Z is clamped to the level band through an int, so the bound is whole-numbered.
 		if (_npcTransform.position.z > MonoBasicLevel.levelManager.GetLevelUpperZ())
 		{
-			int t;
 			Vector3 pos = _npcTransform.position;
-			float z;
-			pos.z = z = t = MonoBasicLevel.levelManager.GetLevelUpperZ();
-			Vector3 vec;
-			_npcTransform.position = vec = pos;
+			pos.z = MonoBasicLevel.levelManager.GetLevelUpperZ();
+			_npcTransform.position = pos;
 		}
 		else if (_npcTransform.position.z < MonoBasicLevel.levelManager.GetLevelLowerZ())
 		{
-			int t;
 			Vector3 pos = _npcTransform.position;
-			float z;
-			pos.z = z = t = MonoBasicLevel.levelManager.GetLevelLowerZ();
-			Vector3 vec;
-			_npcTransform.position = vec = pos;
+			pos.z = MonoBasicLevel.levelManager.GetLevelLowerZ();
+			_npcTransform.position = pos;
 		}
 	}
 	
@@ -569,23 +559,17 @@ public partial class NPC_40 : BaseNPC
 		}
 		
 		_freezeShape.position = _npcTransform.position;
-		float t;
-		Vector3 vec;
 		// The z scale is copied into y and then into x, which makes the shape uniform, and it is
 		// mirrored when the NPC faces left.
-		_freezeShape.localScale = vec = new Vector3(_freezeShape.localScale.x, t=_freezeShape.localScale.z, _freezeShape.localScale.z);
-		_freezeShape.localScale = vec = new Vector3(t=_freezeShape.localScale.z, _freezeShape.localScale.y, _freezeShape.localScale.z);
+		_freezeShape.localScale = new Vector3(_freezeShape.localScale.x, _freezeShape.localScale.z, _freezeShape.localScale.z);
+		_freezeShape.localScale = new Vector3(_freezeShape.localScale.z, _freezeShape.localScale.y, _freezeShape.localScale.z);
 		if (IsFaceLeft())
 		{
-			float t1;
-			Vector3 vec1;
-			_freezeShape.localScale = vec1 = new Vector3(t1=-_freezeShape.localScale.z, _freezeShape.localScale.y, _freezeShape.localScale.z);
+			_freezeShape.localScale = new Vector3(-_freezeShape.localScale.z, _freezeShape.localScale.y, _freezeShape.localScale.z);
 		}
 		// The HP bar moves under the ice shape because the body is flattened to y scale 0 next.
 		if (_HPBar != null)	_HPBar.transform.parent = _freezeShape;		
-		int t2;
-		Vector3 vec2;
-		_npcTransform.localScale = vec2 = new Vector3(_npcTransform.localScale.x, t2=0, _npcTransform.localScale.z);		
+		_npcTransform.localScale = new Vector3(_npcTransform.localScale.x, 0, _npcTransform.localScale.z);		
 		_freezingByWeaponTimeLeft = freezeTime;
 		// Elites stay frozen longer, and the multiplier applies after the base time is stored.
 		if (_eliteMgr != null)		_freezingByWeaponTimeLeft*=NPCData.STRONG_WEAPON_FREEZE_RATIO;
