@@ -27,9 +27,8 @@ public class SaveMeButton : SimpleRectButtonBase
 			CommonMenuUIData.SetupSpeedTextDirectly(buttonView.Find("PriceText"), LocalizationGeneralLogicData.GetTextByID(CommonMenuUIData.FREE_TEXT_ID));
 			int tmpxPos = 34;
 			Vector3 tmpPos3;
-			float tmpfloat3;
 			tmpPos3 = buttonView.Find("PriceText").transform.position;
-			tmpfloat3 = (tmpPos3.x = tmpxPos);
+			tmpPos3.x = tmpxPos;
 			buttonView.Find("PriceText").transform.position = tmpPos3;
 			buttonView.Find("HardCoinICon").localScale = Vector3.zero;
 		}

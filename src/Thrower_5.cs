@@ -190,12 +190,10 @@ public class Thrower_5 : BaseThrower
 	
 	protected override void TriggerStopMovementLogic()
 	{
-		float a = FINAL_ROTATION;
-		
 		// Only the z angle changes, so the mine lies flat. X and y rotation are kept.
 		_dynamicObjTransform.localEulerAngles = new Vector3(_dynamicObjTransform.localEulerAngles.x,
 					                                        _dynamicObjTransform.localEulerAngles.y,
-					                                        a);
+					                                        FINAL_ROTATION);
 		
 		// Y is derived from z through Z_Y_RATIO, so the landed mine sits at the height its depth
 		// maps to and its shadow lines up.

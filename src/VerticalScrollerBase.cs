@@ -247,11 +247,9 @@ public class VerticalScrollerBase{
 		
 		frame.GetTransform().parent = _parentTransform;
 		
-		int x = 0;
-		frame.GetTransform().localPosition = new Vector3(x,frame.GetTransform().localPosition.y,frame.GetTransform().localPosition.z);
+		frame.GetTransform().localPosition = new Vector3(0,frame.GetTransform().localPosition.y,frame.GetTransform().localPosition.z);
 		
-		int y2 = 0;
-		frame.GetTransform().localPosition = new Vector3(frame.GetTransform().localPosition.x,y2,frame.GetTransform().localPosition.z);
+		frame.GetTransform().localPosition = new Vector3(frame.GetTransform().localPosition.x,0,frame.GetTransform().localPosition.z);
 		
 		_frameList.Insert(0,frame);
 		// Total height is the count times the newest frame's interval.
