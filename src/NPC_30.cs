@@ -358,7 +358,6 @@ public partial class NPC_30 : BaseNPC
 
         Vector3 targetPos = _attackTarget.GetPosition();
         float faceDx = targetPos.x - _npcTransform.position.x;
-        float faceDz = targetPos.z - _npcTransform.position.z;
 
         if (faceDx > 0)
         {

@@ -238,7 +238,6 @@ public partial class NPC_50 : BaseNPC
 		}	
 		Vector3 targetPos = _attackTarget.GetPosition();
 		float dttx = targetPos.x - _npcTransform.position.x;
-		float dttz = targetPos.z - _npcTransform.position.z;
 		// Negative x scale faces right. The size comes from z scale. When dttx is 0 the current
 		// facing is kept.
 		if( dttx > 0 )

@@ -275,7 +275,6 @@ public partial class NPC_70 : BaseNPC
 		
 		Vector3		_attackTargetPosition								= _attackTarget.GetPosition();
 		float		_targetDistX										= _attackTargetPosition.x - _npcTransform.position.x;
-		float		_targetDistY										= _attackTargetPosition.z - _npcTransform.position.z;
 		
 		if(_targetDistX > 0)
 		{

@@ -124,7 +124,6 @@ public class RPGArrow :  BaseDynamicObject {
 			
 			for (int i=0; i!=allCollision.Count; i++) {
 				Vector3 targetPosition = allCollision[i].GetPosition();
-				int targetCollisionRadius = allCollision[i].GetCollisionRadius();
 				float deltaPositionX = targetPosition.x - _dynamicObjTransform.position.x;
 				float deltaPositionZ = targetPosition.z - _dynamicObjTransform.position.z;
 				float distance = Mathf.Sqrt(deltaPositionX*deltaPositionX + deltaPositionZ*deltaPositionZ);
@@ -206,7 +205,6 @@ public class RPGArrow :  BaseDynamicObject {
 		List<ICollision> allCollision = MonoBasicLevel.levelManager.GetAllCollisionObjects();
 		for (int i=0; i!=allCollision.Count; i++) {
 			Vector3 targetPosition = allCollision[i].GetPosition();
-			int targetCollisionRadius = allCollision[i].GetCollisionRadius();
 			float deltaPositionX = targetPosition.x - _dynamicObjTransform.position.x;
 			float deltaPositionZ = targetPosition.z - _dynamicObjTransform.position.z;
 			float distance = Mathf.Sqrt(deltaPositionX*deltaPositionX + deltaPositionZ*deltaPositionZ);

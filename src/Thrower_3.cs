@@ -79,7 +79,6 @@ public class Thrower_3 : BaseThrower
         for (int i = 0; i < actCollisionObjects.Count; i++)
         {
             Vector3 targetPos = actCollisionObjects[i].GetPosition();
-            int targetCollisionRadius = actCollisionObjects[i].GetCollisionRadius();
             
             float deltaX = targetPos.x - _dynamicObjTransform.position.x;
             float deltaZ = targetPos.z - _dynamicObjTransform.position.z;

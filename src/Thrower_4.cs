@@ -100,7 +100,6 @@ public Thrower_4(GameObject dynamicObjView, int runtimeID, Vector3 activePos, bo
         for (int i = 0; i < actCollisionObjects.Count; i++)
         {
             Vector3 targetPos = actCollisionObjects[i].GetPosition();
-            int targetCollisionRadius = actCollisionObjects[i].GetCollisionRadius();
 
             float deltaX = targetPos.x - _dynamicObjTransform.position.x;
             float deltaZ = targetPos.z - _dynamicObjTransform.position.z;

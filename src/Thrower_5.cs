@@ -143,7 +143,6 @@ public class Thrower_5 : BaseThrower
 			//		NPC excluded,because it can be killed by the explode
 			
 			Vector3 activeNPCPos = activeCollisions[i].GetPosition();
-			int cRadius = activeCollisions[i].GetCollisionRadius();
 			
 			float dX = activeNPCPos.x - _dynamicObjTransform.position.x;	//get the radius
 			float dZ = activeNPCPos.z - _dynamicObjTransform.position.z;
