@@ -1,3 +1,4 @@
+using BasicLevelDefs;
 using Boo.Lang;
 using System;
 using UnityEngine;
@@ -381,7 +382,7 @@ public class PlayerWithShotgun : BasePlayerState
 			// vector is then made relative to the player.
 			relativeTargetPositions[i].y = relativeTargetPositions[i].z * LevelConstants.Z_Y_RATIO;
 			relativeTargetPositions[i] -= _playerTransform.position;
-			int forAttackType = 0;
+			int forAttackType = (int)ForAttackType.NONE;
 			Vector3 destPosition = _basicPlayer.GetPosition();
 			destPosition.x += shootDistances[i];
 			// Each candidate replaces the current stop point if it lies at or before it along the
@@ -391,34 +392,34 @@ public class PlayerWithShotgun : BasePlayerState
 			if (enemy != null && ((_basicPlayer.IsFaceLeft() && enemy.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && enemy.GetPosition().x <= destPosition.x)))
 			{
 				destPosition = enemy.GetPosition();
-				forAttackType = 1;
+				forAttackType = (int)ForAttackType.ENEMY_PLAYER;
 			}
 			if (baseNPC != null && ((_basicPlayer.IsFaceLeft() && baseNPC.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && baseNPC.GetPosition().x <= destPosition.x)))
 			{
 				destPosition = baseNPC.GetPosition();
-				forAttackType = 2;
+				forAttackType = (int)ForAttackType.NPC;
 			}
 			if (baseContainer != null && ((_basicPlayer.IsFaceLeft() && baseContainer.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && baseContainer.GetPosition().x <= destPosition.x)))
 			{
 				destPosition = baseContainer.GetPosition();
-				forAttackType = 3;
+				forAttackType = (int)ForAttackType.CONTAINER;
 			}
 			if (baseBarrier != null && ((_basicPlayer.IsFaceLeft() && baseBarrier.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && baseBarrier.GetPosition().x <= destPosition.x)))
 			{
 				destPosition = baseBarrier.GetPosition();
-				forAttackType = 4;
+				forAttackType = (int)ForAttackType.BARRIER;
 			}
 			if (defendTarget != null && ((_basicPlayer.IsFaceLeft() && defendTarget.GetPosition().x >= destPosition.x) || (!_basicPlayer.IsFaceLeft() && defendTarget.GetPosition().x <= destPosition.x)))
 			{
 				destPosition = defendTarget.GetPosition();
-				forAttackType = 5;
+				forAttackType = (int)ForAttackType.DEFEND_TARGET;
 			}
 			float missingDistance = 0f;
 			switch (forAttackType)
 			{
 			// Enemy players get no miss roll, and the flash keeps its full length. A critical hit
 			// doubles the damage.
-			case 1:
+			case (int)ForAttackType.ENEMY_PLAYER:
 				if (IsCritical(CRITICAL_RATE))
 				{
 					enemy.BeAttack(ATTACK * 2f * _basicPlayer.ATTACK_RATIO);
@@ -428,7 +429,7 @@ public class PlayerWithShotgun : BasePlayerState
 					enemy.BeAttack(ATTACK * _basicPlayer.ATTACK_RATIO);
 				}
 				break;
-			case 2:
+			case (int)ForAttackType.NPC:
 			{
 				missingDistance = baseNPC.GetPosition().x - _playerTransform.position.x;
 				// A zero x-distance is forced to ±1 by facing. This keeps the knockback side (missingDistance
@@ -491,7 +492,7 @@ public class PlayerWithShotgun : BasePlayerState
 				AchivementGeneralLogic.CheckWeaponKillAchievement(_basicPlayer, baseNPC, AchivementGeneralLogicData.SHOTGUN_KILL_A);
 				break;
 			}
-			case 3:
+			case (int)ForAttackType.CONTAINER:
 			{
 				missingDistance = baseContainer.GetPosition().x - _playerTransform.position.x;
 				if (missingDistance == 0f)
@@ -521,7 +522,7 @@ public class PlayerWithShotgun : BasePlayerState
 				break;
 			}
 			// Barriers take no damage; they only stop the pellet and shorten its flash.
-			case 4:
+			case (int)ForAttackType.BARRIER:
 				missingDistance = baseBarrier.GetPosition().x - _playerTransform.position.x;
 				if (missingDistance == 0f)
 				{
@@ -540,7 +541,7 @@ public class PlayerWithShotgun : BasePlayerState
 					shootDistances[i] = missingDistance;
 				}
 				break;
-			case 5:
+			case (int)ForAttackType.DEFEND_TARGET:
 			{
 				missingDistance = defendTarget.GetPosition().x - _playerTransform.position.x;
 				if (missingDistance == 0f)
