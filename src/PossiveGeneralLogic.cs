@@ -628,9 +628,9 @@ public class PossiveGeneralLogic
 	// 可能触发的技能相关成就
 	public static void CheckPossiveAchievements()
 	{
-		int[] possiveGrade = new int[4];
+		int[] possiveGrade = new int[PossiveGeneralLogicData.POSSIVE_CATCH_NUM + 1];
 		
-		for (int i = 1; i <= 3; i++)
+		for (int i = 1; i <= PossiveGeneralLogicData.POSSIVE_CATCH_NUM; i++)
 		{
 			int equipedPossive = GetPossiveEquipAtSlot(i);
 
@@ -646,7 +646,7 @@ public class PossiveGeneralLogic
 		for (int grade = 1; grade <= 3; grade++)
 		{
 			int starCountGrade = 0;
-			for (int i = 1; i <= 3; i++)
+			for (int i = 1; i <= PossiveGeneralLogicData.POSSIVE_CATCH_NUM; i++)
 			{
 				// Star tiers need grades of 3, 6 and 9. For example, equipped grades 9, 4 and
 				// empty give counts 2, 1 and 1 for tiers 1, 2 and 3.
