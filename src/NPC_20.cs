@@ -269,8 +269,7 @@ public partial class NPC_20 : BaseNPC
 			if (_npcTransform.localScale.x > 0)
 			{
 				float temp = - _npcTransform.localScale.z;
-				Vector3 v3 = _npcTransform.localScale;
-				_npcTransform.localScale = v3 = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
+				_npcTransform.localScale = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
 			}
 		}
 		else if (dirX < 0)
@@ -278,8 +277,7 @@ public partial class NPC_20 : BaseNPC
 			if (_npcTransform.localScale.x < 0)
 			{
 				float temp = _npcTransform.localScale.z;
-				Vector3 v3 = _npcTransform.localScale;
-				_npcTransform.localScale = v3 = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
+				_npcTransform.localScale = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
 			}
 		}
 	}
@@ -387,15 +385,15 @@ public partial class NPC_20 : BaseNPC
 			
 			// Velocity component along the direction to the obstacle center, since cos(π/2 - θ)
 			// equals sin θ.
-			float relSpeed = _speedX * Mathf.Cos(theta) + _speedZ * Mathf.Cos((float)Mathf.PI / 2 - theta);
+			float relSpeed = _speedX * Mathf.Cos(theta) + _speedZ * Mathf.Cos(Mathf.PI / 2 - theta);
 			
 			if (relSpeed >= 0)
 			{
 				// These terms project the velocity onto the obstacle's tangent (-sin θ, cos θ),
 				// removing the part toward its center so the creature slides around it.
-				float tempSpeedX1 = _speedX * Mathf.Cos((float)Mathf.PI / 2 + theta) * Mathf.Cos((float)Mathf.PI / 2 + theta);
-				float tempSpeedX2 = _speedX * Mathf.Cos((float)Mathf.PI / 2 + theta) * Mathf.Cos(theta);
-				float tempSpeedZ1 = _speedZ * Mathf.Cos(theta) * Mathf.Cos((float)Mathf.PI / 2 + theta);
+				float tempSpeedX1 = _speedX * Mathf.Cos(Mathf.PI / 2 + theta) * Mathf.Cos(Mathf.PI / 2 + theta);
+				float tempSpeedX2 = _speedX * Mathf.Cos(Mathf.PI / 2 + theta) * Mathf.Cos(theta);
+				float tempSpeedZ1 = _speedZ * Mathf.Cos(theta) * Mathf.Cos(Mathf.PI / 2 + theta);
 				float tempSpeedZ2 = _speedZ * Mathf.Cos(theta) * Mathf.Cos(theta);
 					
 				_speedX = tempSpeedX1 + tempSpeedZ1;
@@ -438,8 +436,7 @@ public partial class NPC_20 : BaseNPC
 			if (_npcTransform.localScale.x > 0)
 			{
 				float temp = - _npcTransform.localScale.z;
-				Vector3 v3 = _npcTransform.localScale;
-				_npcTransform.localScale = v3 = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
+				_npcTransform.localScale = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
 			}
 		}
 		else if (dirX < 0)
@@ -447,8 +444,7 @@ public partial class NPC_20 : BaseNPC
 			if (_npcTransform.localScale.x < 0)
 			{
 				float temp = _npcTransform.localScale.z;
-				Vector3 v3 = _npcTransform.localScale;
-				_npcTransform.localScale = v3 = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
+				_npcTransform.localScale = new Vector3(temp, _npcTransform.localScale.y, _npcTransform.localScale.z);
 			}
 		}
 		
@@ -460,13 +456,11 @@ public partial class NPC_20 : BaseNPC
 
 		if (_npcTransform.position.z > MonoBasicLevel.levelManager.GetLevelUpperZ())
 		{
-			Vector3 v3 = _npcTransform.position;
-			_npcTransform.position = v3 = new Vector3(_npcTransform.position.x, _npcTransform.position.y, MonoBasicLevel.levelManager.GetLevelUpperZ());
+			_npcTransform.position = new Vector3(_npcTransform.position.x, _npcTransform.position.y, MonoBasicLevel.levelManager.GetLevelUpperZ());
 		}
 		else if (_npcTransform.position.z < MonoBasicLevel.levelManager.GetLevelLowerZ())
 		{
-			Vector3 v3 = _npcTransform.position;
-			_npcTransform.position = v3 = new Vector3(_npcTransform.position.x, _npcTransform.position.y, MonoBasicLevel.levelManager.GetLevelLowerZ());
+			_npcTransform.position = new Vector3(_npcTransform.position.x, _npcTransform.position.y, MonoBasicLevel.levelManager.GetLevelLowerZ());
 		}
 	}
 	
