@@ -8,7 +8,6 @@ using Xunit;
 
 public class ProgressJobTests : IDisposable
 {
-	static StringWriter _log;
 	static readonly List<string> _loaded = new List<string>();
 
 	public ProgressJobTests()
@@ -23,7 +22,7 @@ public class ProgressJobTests : IDisposable
 		EngineHost.SceneLoaded -= Loaded;
 	}
 
-	// The game's own start-up, with the engine's log kept so a script's exception fails the test.
+	// The game's own start-up, with the statics a new process starts afresh and no scenes seen yet.
 	static void Launch(bool keepPrefs = false)
 	{
 		Game.Launch(keepPrefs);
@@ -35,12 +34,8 @@ public class ProgressJobTests : IDisposable
 
 	static void Step(int frames, bool check = true)
 	{
-		TextWriter old = Console.Out;
-		_log = new StringWriter();
-		Console.SetOut(_log);
-		try { EngineHost.Step(frames); }
-		finally { Console.SetOut(old); }
-		if (check) Assert.DoesNotContain("Exception:", _log.ToString());
+		string log = LevelJobTests.Logged(() => EngineHost.Step(frames));
+		if (check) Assert.DoesNotContain("Exception:", log);
 	}
 
 	// a player past the first-run store hint, with no level-up pending
@@ -122,7 +117,7 @@ public class ProgressJobTests : IDisposable
 		TapWorld(GameObject.Find("Map_V4/Locations/Location2").transform.position);
 		Assert.NotNull(GameObject.FindWithTag("LevelDialogFrame"));
 		TapUI(GameObject.Find("LevelDialogFrame(Clone)/AcceptButton/DialogButtonUp").transform.position);
-		// the loading scene and the level beyond it are other jobs'
+		// the loading scene and the level beyond it are other tests'
 		Step(40, check: false);
 
 		Assert.Contains(SceneGeneralLogicData.LOADING_MENU, _loaded);
@@ -225,7 +220,7 @@ public class ProgressJobTests : IDisposable
 	{
 		Player(5);
 		OpenMap();
-		MonoDailyBonusDialog dialog = GameObject.Find("DailyBonusDialog").GetComponent<MonoDailyBonusDialog>();
+		Assert.NotNull(GameObject.Find("DailyBonusDialog").GetComponent<MonoDailyBonusDialog>());
 		int weapon = WeaponGeneralLogic.GetWeaponDailyBonusStatus(5, WeaponGeneralLogic.GetDailyBonusDay());
 		Assert.NotEqual(0, weapon);
 		Vector3 buy = GameObject.Find("DailyBonusDialog/OkButton/DialogButtonUp").transform.position;

@@ -11,7 +11,7 @@ using Xunit;
 
 public class PvPJobTests : IDisposable
 {
-	// the frames the lobby makes for these tests' rooms, and the revive prompt
+	// the frames the lobby makes for these tests' rooms
 	static readonly string[] GAME_MADE = { "RoomFrame888", "RoomFrame999" };
 
 	const int MY_ID = 1001;
@@ -27,7 +27,6 @@ public class PvPJobTests : IDisposable
 		PlayerGeneralLogic.UnSetJustLevelUp();
 		PlayerGeneralLogic.SetPassStoreTutorial();
 		PlayerGeneralLogic.SetUserID(MY_ID);
-		EngineHost.SetScreenSize(960, 640);
 		EngineHost.NamesWithoutPlaceholder.UnionWith(GAME_MADE);
 		Game.Store.SetInt("EXP_Level", 5);
 		// the player has reached level 2 (level 1 is the tutorial, which the map hides in room-select mode)
@@ -381,7 +380,7 @@ public class PvPJobTests : IDisposable
 		Assert.False(Network.isMessageQueueRunning);
 	}
 
-	// Jobs 41-44 between two copies of the game: this process hosts (lobby, Create, the room, Go, the
+	// Two copies of the game: this process hosts (lobby, Create, the room, Go, the
 	// match), the second player is its own process (tests/PvPPlayer) with its own PlayerPrefs file and
 	// device id, and both see the match end as lost and leave it for the lobby.
 	[Fact]

@@ -368,8 +368,6 @@ namespace UnityEngine
 
 		// ---- the frame ----
 
-		internal static bool InFrame { get { return s_inFrame; } }
-
 		internal static void RunFrame()
 		{
 			if (s_inFrame) throw new InvalidOperationException("EngineHost.Step called during a frame");
@@ -638,7 +636,7 @@ namespace UnityEngine
 			ct._localRotation = rotation.HasValue ? rotation.Value : st.rotation;
 			ct._localScale = st._localScale;
 			Activate(clone);
-			return go != null ? (Object)clone : (Object)map[comp];
+			return go != null ? clone : map[comp];
 		}
 
 		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
