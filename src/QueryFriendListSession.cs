@@ -9,7 +9,7 @@ public class QueryFriendListSession : BaseSession
 	public QueryFriendListSession()
 	: base(CommandType.FETCH_FRIEND_LIST_SESSION)
 	{
-		_sessionTimeOutLimit = 5.0f;
+		_sessionTimeOutLimit = NetworkConstants.DEFAULT_SESSION_TIME_OUT_LIMIT;
 	}
 	
 	protected override bool RunToDo ()

@@ -9,7 +9,7 @@ public class QueryNotificationListSession : BaseSession
 	public QueryNotificationListSession()
 	: base(CommandType.FETCH_NOTIFI_LIST_SESSION)
 	{
-		_sessionTimeOutLimit = 5.0f;
+		_sessionTimeOutLimit = NetworkConstants.DEFAULT_SESSION_TIME_OUT_LIMIT;
 	}
 	
 	protected override bool RunToDo ()
