@@ -14,13 +14,13 @@ public class Throw_C_Data
     public static int TOTAL_GRADE_NUM = 3;
 
     /// <summary> 攻击力值 </summary>
-    public static int[] ATTACK = { 500, 570, 640, 1 };
+    public static int[] ATTACK = { 500, 570, 640, 640 };
 
     /// <summary> 弹药携带最大值 </summary>
-    public static int[] MAX_AMMO = { 100, 120, 140, 1 };
+    public static int[] MAX_AMMO = { 100, 120, 140, 140 };
 
     /// <summary> 攻击间隔 </summary>
-    public static float[] CD = { 0.42f, 0.42f, 0.42f, 1 };
+    public static float[] CD = { 0.42f, 0.42f, 0.42f, 0.42f };
 
     /// <summary> 暴击触发概率 </summary>
     public static float CRITICAL_RATE = 0.05f;
@@ -60,18 +60,18 @@ public class Throw_C_Data
     public static int[] DISPLAY_DAMAGE = ATTACK;
 
     /// <summary> 展示射速 </summary>
-    public static float[] DISPLAY_FIRE_RATE = { 2.2f, 2.2f, 2.2f, 1 };
+    public static float[] DISPLAY_FIRE_RATE = { 2.2f, 2.2f, 2.2f, 2.2f };
 
     /// <summary> 展示威力 </summary>
-    public static int[] DISPLAY_POWER = { 0, 0, 0, 1 };
+    public static int[] DISPLAY_POWER = { 0, 0, 0, 0 };
 
     /// <summary> 展示弹药 </summary>
     public static int[] DISPLAY_AMMO = MAX_AMMO;
 
     /// <summary> 软升级一 </summary>
-    public static int[] UPGRADE_PRICE_SOFT = { 0, 250, 360, 1 };
+    public static int[] UPGRADE_PRICE_SOFT = { 0, 250, 360, 360 };
     /// <summary> 硬升级一 </summary>
-    public static int[] UPGRADE_PRICE_HARD = { 0, 0, 0, 1 };
+    public static int[] UPGRADE_PRICE_HARD = { 0, 0, 0, 0 };
     #endregion
 
     #region 子弹 建造相关数据

@@ -324,6 +324,22 @@ public class LevelJobTests
 	}
 
 	[Fact]
+	public void AGrenadeUpgradedToItsTopGradeIsNoWeakerThanTheGradeBelow()
+	{
+		int bomb = WeaponGeneralLogicData.THROW_C;
+		StartLevel(2, setup: () =>
+		{
+			BuyAndEquip(bomb);
+			while (WeaponGeneralLogic.GetWeaponGradeList()[bomb] < WeaponGeneralLogic.TOTAL_GRADE_NUM[bomb])
+				Assert.True(WeaponGeneralLogic.TryToUpgradeWeapon(bomb, GlobalVars.SOFT_COIN));
+		});
+		object weapon = Field<object>(Level.GetPlayer(), "_currentWeaponState");
+		int top = WeaponGeneralLogic.TOTAL_GRADE_NUM[bomb];
+		Assert.True(Level.GetPlayer().GetAmmoMax() >= Throw_C_Data.MAX_AMMO[top - 1]);
+		Assert.True(Field<int>(weapon, "ATTACK") >= Throw_C_Data.ATTACK[top - 1]);
+	}
+
+	[Fact]
 	public void AFourthBlastWhileItsEffectPoolIsFullStillGoesOff()
 	{
 		StartLevel(2);
