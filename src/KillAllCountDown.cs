@@ -82,15 +82,16 @@ public class KillAllCountDown
 	public virtual void Start()
 	{
 		LDDebug.Log("KillAllCountDown..Start.");
-		// Registered before the trigger is added, because the trigger can fire at once when
-		// nothing is left. Its End then removes this countdown, which must already be in the list.
+		// Registered and set before the trigger is added, because the trigger can fire at once
+		// when nothing is left. Its End then removes this countdown, which must already be in the
+		// list, and hands on the whole time.
 		_levelDesign.AddCountdown(this);
-
-		AddLeftCountTrigger();
 
 		_timeLeft = _timeLength;
 		_timeLeftRaw = _timeLength;
 		_state = STATE_START;
+
+		AddLeftCountTrigger();
 	}
 
 	public virtual void End()

@@ -438,6 +438,21 @@ public class LevelJobTests
 	}
 
 	[Fact]
+	public void AKillAllCountdownStartedWithNoNPCLeftIsWonAtOnceAndHandsOnItsWholeTime()
+	{
+		StartLevel(LevelGeneralLogicData_V4.CHALLENGE_LEVEL_INDEX[0]);
+		Assert.Empty(Level.GetNPCManager().GetAllNPCs());      // the first round spawns after the hints
+		BaseLevelDesignExt design = (BaseLevelDesignExt)Level.GetLevelDesign();
+		TextMesh display = Field<TextMesh>(Level.GetInLevelUIManager(), "_headTextMesh");
+		bool? won = null;
+		design.AddKillAllCountdown(25, r => won = r);
+		Assert.True(won);
+		Assert.Equal("25.0", display.text);
+		design.AddKillAllCountdown(5, r => won = r);        // the next one adds what was left
+		Assert.Equal("30.0", display.text);
+	}
+
+	[Fact]
 	public void AnAmmoHintAfterARoundBannerStaysAndOneOverABannerEndsIt()
 	{
 		StartLevel(LevelGeneralLogicData_V4.CHALLENGE_LEVEL_INDEX[0]);
