@@ -9,7 +9,7 @@ public class UpdateLevelSession : BaseSession
 	
 	
 	public UpdateLevelSession(string uuid, byte expLevel)
-	: base(CommandType.DEL_FRIEND_SESSION)
+	: base(CommandType.UPDATE_USER_EXPLEVEL_SESSION)
 	{
 		_sessionTimeOutLimit = 10.0f;
 		_UUID 		 = uuid;

@@ -8,7 +8,7 @@ public class UserQuerySession : BaseSession
 	private UserQueryReadPacket _recvPack;
 	
 	public UserQuerySession(byte queryType)
-		:base(CommandType.CMD_USER_STATUS_SET)
+		:base(CommandType.USER_QUERY_SESSION)
 	{
 		_sessionTimeOutLimit = 20f;
 		_queryType = queryType;

@@ -247,9 +247,13 @@ public class NetworkJobTests : IDisposable
 
 		BootRegistered();                                                    // a reinstall: the server says taken
 		Assert.False(SPGeneralLogic.IsFreeCoinTaken());
-		EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
-		Pump(() => SPGeneralLogic.IsFreeCoinTaken());
-		Idle();
+		string log = LevelJobTests.Logged(() =>
+		{
+			EngineHost.LoadScene(SceneGeneralLogicData.MAP_MENU);
+			Pump(() => SPGeneralLogic.IsFreeCoinTaken());
+			Idle();
+		});
+		Assert.Contains("Session Type:" + CommandType.USER_QUERY_SESSION, log);
 		Assert.Empty(AlertDialogManager.Alerts);
 	}
 
@@ -269,9 +273,13 @@ public class NetworkJobTests : IDisposable
 		GameObject.Find("FriendButton").transform.position = new Vector3(400, -250, 0);   // in its corner, as the scene places it
 		EngineHost.Step(2);
 		Idle();
-		StoreJobTests.Tap(GameObject.Find("FriendButton").transform);
-		Pump(() => Application.loadedLevelName == SceneGeneralLogicData.FRIEND_MENU);
-		Idle();
+		string log = LevelJobTests.Logged(() =>
+		{
+			StoreJobTests.Tap(GameObject.Find("FriendButton").transform);
+			Pump(() => Application.loadedLevelName == SceneGeneralLogicData.FRIEND_MENU);
+			Idle();
+		});
+		Assert.Contains("Session Type:" + CommandType.UPDATE_USER_EXPLEVEL_SESSION, log);
 		PlaceFriends();
 
 		TapTab("NotificationTab");                         // the requests tab
